@@ -1,0 +1,75 @@
+using System.Linq;
+using Android;
+using Android.Bluetooth;
+using Android.Content;
+using Telvimex.ObleVo.Core.MeterComms;
+
+namespace Telvimex.ObleVo.Android.MeterComms
+{
+    public class BluetoothStatus : IBluetoothStatus
+    {
+        private readonly Context _context;
+
+        public bool IsBluetoothAllowed
+        {
+            get
+            {
+                var packageManager = _context.PackageManager;
+                if ((int)global::Android.OS.Build.VERSION.SdkInt < 31)
+                {
+                    var locationGranted = packageManager.CheckPermission(Manifest.Permission.Bluetooth, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var bluetoothAdminGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothAdmin, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var coarseLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+
+                    return locationGranted && bluetoothAdminGranted && coarseLocationGranted;
+                }
+                else
+                {
+                    var bluetoothConnectGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothScan, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var bluetoothScanGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothConnect, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var coarseLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+
+                    return bluetoothConnectGranted && bluetoothScanGranted && coarseLocationGranted;
+                }
+            }
+        }
+
+        public bool IsBluetoothAdapterSupported => AdapterState != null;
+
+        public bool IsBluetoothEnabled => AdapterState != null && AdapterState != State.Off;
+
+        public bool HasPairings
+        {
+            get
+            {
+                var adapter = GetAdapter();
+                var bondedDevices = adapter?.BondedDevices;
+                return bondedDevices != null && bondedDevices.Any();
+            }
+        }
+
+        private State? AdapterState
+        {
+            get
+            {
+                var adapter = GetAdapter();
+                if (adapter == null)
+                {
+                    return null;
+                }
+                return adapter.State;
+            }
+        }
+
+        public BluetoothStatus(ApplicationContext context)
+        {
+            _context = context.AppContext;
+        }
+
+        private BluetoothAdapter GetAdapter()
+        {
+            BluetoothManager manager = (BluetoothManager)_context.GetSystemService(Context.BluetoothService);
+            return manager.Adapter;
+        }
+    }
+}

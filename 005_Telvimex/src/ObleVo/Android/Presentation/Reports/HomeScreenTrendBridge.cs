@@ -1,0 +1,183 @@
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Webkit;
+using Java.Interop;
+using Org.Json;
+using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
+using Telvimex.ObleVo.Android.UI.Graphing;
+using Telvimex.ObleVo.Core.DomainModel;
+using Telvimex.ObleVo.Core.Persistence;
+using Telvimex.ObleVo.Presentation.Main;
+using Telvimex.ObleVo.Presentation.Reports;
+using Telvimex.ObleVo.Core;
+
+namespace Telvimex.ObleVo.Android.Presentation.Reports
+{
+    public class HomeScreenTrendBridge : HighChartsBridge
+    {
+        private readonly HighChartsWebView _container;
+        private readonly HomeScreenGraphViewModel _viewModel;
+        private readonly IUserSettings _userSettings;
+        private readonly IBgRangeCalculator _bgRangeCalculator;
+
+        public HomeScreenTrendBridge(HighChartsWebView graph, HomeScreenGraphViewModel viewModel, IUserSettings userSettings, IBgRangeCalculator bgRangeCalculator, Context context)
+            : base(viewModel, context)
+        {
+            _container = graph;
+            _viewModel = viewModel;
+            _userSettings = userSettings;
+            _bgRangeCalculator = bgRangeCalculator;
+        }
+
+        [Export("getHeight")]
+        [JavascriptInterface]
+        public override int GetHeight()
+        {
+            return _container.Height;
+        }
+
+        [Export("getWidth")]
+        [JavascriptInterface]
+        public override int GetWidth()
+        {
+            return _container.Width;
+        }
+
+        [Export("getBgTrendStartTime")]
+        [JavascriptInterface]
+        public virtual long GetStartTime()
+        {
+            return _viewModel.StartDate.TimeInMillisSinceJan1970;
+        }
+
+        [Export("getBgTrendEndTime")]
+        [JavascriptInterface]
+        public virtual long GetEndTime()
+        {
+            return _viewModel.EndDate.TimeInMillisSinceJan1970;
+        }    
+
+        [Export("loadThreeDayTrendGraph")]
+        [JavascriptInterface]
+        public void LoadThreeDayTrendGraph()
+        {
+            var bloodGlucosePoints = new JSONArray();
+            var calculatedAverages = new JSONArray();
+            var manualAverages = new JSONArray();
+
+            if (_viewModel.ActiveThreeDayTest != null)
+            {
+                // Each day takes 7 x slots, one per BG event, so day 2's BREAKFAST_PRE sits at x =
+                // 7 and day 3's BEDTIME at x = 20.
+                var xValue = 0;
+                foreach (var day in _viewModel.ActiveThreeDayTest.GetDays())
+                {
+                    foreach (var entry in day.GetEntries())
+                    {
+                        // Throws for any event outside the seven mapped ones, which stops the
+                        // whole plot.
+                        var index = BgEventToIndexConverter(entry.BgEventValue);
+                        var point = GetPoint(entry, index + xValue);
+                        bloodGlucosePoints.Put(point);
+                    }
+                    xValue = xValue + 7;
+                }
+
+                // The two averages arrays are always sent empty.
+                var javascript = "javascript:plotThreeDayData(" + bloodGlucosePoints + "," + calculatedAverages + "," + manualAverages + ")";
+                // Called directly, not posted, so this expects to run on the WebView's thread.
+                _container.LoadUrl(javascript);
+           }
+        }
+
+        /// <summary>
+        /// Returns a JavaScript object literal as text, not JSON, so it is wrapped in parentheses
+        /// and uses single-quoted marker paths.
+        /// </summary>
+        public string GetPoint(LogBookEntry entry, int xValue)
+        {
+            var valueMgdl = entry.BgValue.DomainValue.ValueInMgdl();
+
+            // Values above 300 mg/dL are drawn at y = 300 with a different marker; bg still
+            // carries the real value, so 412 gives y 300 and bg 412.
+            if (valueMgdl > 300.0M)
+            {
+                return "({ y: " + 300.0M + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/carrot.png)' } })";
+            }
+            
+            BgRange calculatedBgRange;
+            // The setting chooses between the three-day ranges, which depend on whether the
+            // reading is pre-meal, and the plain target range.
+            if (_userSettings.ThreeDayRangesEnabled)
+            {
+                // Calculate the 3DP range
+                calculatedBgRange = _bgRangeCalculator.Calculate3DPTargetRange(entry.BgValue.DomainValue, entry.IsPreMealEvent(false));
+            }
+            else
+            {
+                calculatedBgRange = _bgRangeCalculator.CalculateTargetRange(entry.BgValue.DomainValue);
+            }
+
+            if (calculatedBgRange == BgRange.Below)
+            {
+                // Blue if below range
+                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_blue.png)' } })";
+            }
+            
+            if (calculatedBgRange == BgRange.High)
+            {
+                // Red if high
+                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_red.png)' } })";
+            }
+            
+            if (calculatedBgRange == BgRange.InRange)
+            {
+                // Green if in range
+                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_green.png)' } })";
+            }
+
+            if (calculatedBgRange == BgRange.ThreeDaySlightlyLow)
+            {
+                // Yellow if Three day slightly low
+                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_yellow.png)' } })";
+            }
+
+            // Any range not matched above, including other BgRange values, gets the white cross
+            // marker.
+            return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/x_white.png)' } })";           
+        }
+
+        [Export("areThreeDayRangesEnabled")]
+        [JavascriptInterface]
+        public bool AreThreeDayRangesEnabled()
+        {
+            return _userSettings.ThreeDayRangesEnabled;
+        }
+
+        private int BgEventToIndexConverter(BgEvent bgEvent)
+        {
+            switch (bgEvent)
+            {
+                // The order matches the layout of a day in LoadThreeDayTrendGraph, from 0 up to 6,
+                // and must stay below 7.
+                case BgEvent.BREAKFAST_PRE:
+                    return 0;
+                case BgEvent.BREAKFAST_POST:
+                    return 1;
+                case BgEvent.LUNCH_PRE:
+                    return 2;
+                case BgEvent.LUNCH_POST:
+                    return 3;
+                case BgEvent.DINNER_PRE:
+                    return 4;
+                case BgEvent.DINNER_POST:
+                    return 5;
+                case BgEvent.BEDTIME:
+                    return 6;
+                default:
+                    throw new ArgumentException("Invalid value for arguement bgEvent");
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace Telvimex.AccuChekConnect.BolusCalculator.Regression
+{
+    /// <summary>
+    /// Returns true when the regression run passes.
+    /// </summary>
+    public interface ICalculatorRegressionTester
+    {
+        bool RunRegressionTest();
+    }
+}

@@ -1,0 +1,276 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Telvimex.AccuChekConnect.Core.Extensions;
+using Telvimex.Logging;
+
+namespace Telvimex.AccuChekConnect.Core.DomainModel
+{
+    /// <summary>
+    /// Only fields are serialized, so the private pair list, event time, duration and threshold
+    /// round-trip through JSON while getter/setter methods are ignored.
+    /// </summary>
+    [JsonObject(MemberSerialization.Fields)]
+    public class TipTest : StructuredTest
+    {
+        /// <summary>
+        /// The max number of pairs a tip test can have
+        /// </summary>
+        public const int NumberOfPairs = 7;
+
+        private Time _eventTime;
+
+        private TimeSpan _eventDuration;
+
+        private Bg _bgThreshold;
+
+        /// <summary>
+        /// Pairs are kept in day order; several methods read position 6 as the last of the seven
+        /// pairs, so the list must hold at least seven elements.
+        /// </summary>
+        private List<EventPair> _pairs = new List<EventPair>();
+
+        [JsonConstructor]
+        public TipTest()
+        {
+            TestType = StructuredTestType.Pair;
+        }
+
+        public bool DidJustFinish()
+        {
+            // Throws if fewer than seven pairs are present; true once the seventh pair has its
+            // post-event entry, whether or not earlier pairs are complete.
+            return this.GetEventPairs().ElementAt(6).GetPostEventEntry() != null;
+        }
+
+        public virtual Time GetEventTime()
+        {
+            return this._eventTime;
+        }
+
+        public virtual void SetEventTime(Time eventTime)
+        {
+            this._eventTime = eventTime;
+        }
+
+        public virtual TimeSpan GetEventDuration()
+        {
+            return this._eventDuration;
+        }
+
+        public virtual void SetEventDuration(TimeSpan eventDuration)
+        {
+            this._eventDuration = eventDuration;
+        }
+
+        public virtual Bg GetBgThreshold()
+        {
+            return this._bgThreshold;
+        }
+
+        public virtual void SetBgThreshold(Bg bgThreshold)
+        {
+            this._bgThreshold = bgThreshold;
+        }
+
+        public virtual void SetEventPairs(List<EventPair> pairs)
+        {
+            // Replaces the list by reference, so later changes made by the caller show up here
+            // too.
+            this._pairs = pairs;
+        }
+
+        public virtual IEnumerable<EventPair> GetEventPairs()
+        {
+            return this._pairs;
+        }
+
+        /// <summary>
+        /// Returns the last pair in list order that has a pre-event entry, even if later pairs also
+        /// lack one; null when no pair has started.
+        /// </summary>
+        public virtual EventPair GetLastPairWithData()
+        {
+            EventPair result = null;
+            foreach (EventPair current in this._pairs)
+            {
+                if (current.GetPreEventEntry() != null)
+                {
+                    result = current;
+                }
+            }
+            return result;
+        }
+
+        public virtual IEnumerable<LogBookEntry> GetPreEventEntries()
+        {
+            return from pair in this._pairs where (pair.GetPreEventEntry() != null) select pair.GetPreEventEntry();
+        }
+
+        public virtual IEnumerable<LogBookEntry> GetPostEventEntries()
+        {
+            return from pair in this._pairs where (pair.GetPostEventEntry() != null) select pair.GetPostEventEntry();
+        }
+
+        public IEnumerable<LogBookEntry> GetAllEntries()
+        {
+            // Materialized with ToList so callers get a snapshot instead of a query that re-reads
+            // the pairs each time.
+            return this._pairs.SelectMany((EventPair pair) => pair.GetEntries()).ToList<LogBookEntry>();
+        }
+
+        public virtual LogBookEntry GetPreEventEntryForDay(int dayNumber)
+        {
+            // SingleOrDefault throws if two pairs share a day number, so day numbers must be
+            // unique within a test.
+            EventPair eventPair = this._pairs.SingleOrDefault((EventPair p) => p.GetDayNumber() == dayNumber);
+            bool flag = eventPair == null;
+            LogBookEntry result;
+            if (flag)
+            {
+                result = null;
+            }
+            else
+            {
+                result = eventPair.GetPreEventEntry();
+            }
+            return result;
+        }
+
+        public virtual LogBookEntry GetPostEventEntryForDay(int dayNumber)
+        {
+            EventPair eventPair = this._pairs.SingleOrDefault((EventPair p) => p.GetDayNumber() == dayNumber);
+            bool flag = eventPair == null;
+            LogBookEntry result;
+            if (flag)
+            {
+                result = null;
+            }
+            else
+            {
+                result = eventPair.GetPostEventEntry();
+            }
+            return result;
+        }
+
+        public virtual int GetCompletedPairCount()
+        {
+            return _pairs.Count(pair => pair.IsCompleted());
+        }
+
+        /// <summary>
+        /// Counts leading started pairs, stopping at the first unstarted one, then drops the last
+        /// counted pair if it is not locked. Example: pairs 1-3 started, pair 3 unlocked, pair 4
+        /// not started gives 2.
+        /// </summary>
+        public virtual int GetLockedPairCount()
+        {
+            IEnumerator<EventPair> eventPairIterator = _pairs.GetEnumerator();
+            int result = 0;
+            while (eventPairIterator.MoveNext())
+            {
+                EventPair currentPair = eventPairIterator.Current;
+                if (!currentPair.IsStarted())
+                {
+                    break;
+                }
+                result++;
+            }
+            bool flag = result == 0;
+            int result2;
+            if (flag)
+            {
+                result2 = result;
+            }
+            else
+            {
+                bool flag2 = this._pairs[result - 1].IsLocked();
+                if (flag2)
+                {
+                    result2 = result;
+                }
+                else
+                {
+                    result2 = result - 1;
+                }
+            }
+            return result2;
+        }
+
+        public virtual bool IsCompleted()
+        {
+            int completedPairCount = this.GetCompletedPairCount();
+            Logger.Log<TipTest>("completed tip count: " + completedPairCount);
+            // Uses the literal 7 rather than NumberOfPairs; both must stay equal.
+            return completedPairCount >= 7;
+        }
+
+        public virtual EventPair GetCurrentPair()
+        {
+            // Null once every pair is completed.
+            return this._pairs.FirstOrDefault((EventPair pair) => !pair.IsCompleted());
+        }
+
+        /// <summary>
+        /// A locked pair replaces the running result only if the result's post entry is earlier
+        /// than the new pair's pre entry, so locked pairs out of time order are skipped.
+        /// </summary>
+        public virtual EventPair GetLastLockedPair()
+        {
+            EventPair result = null;
+            foreach (EventPair current in this._pairs)
+            {
+                bool flag = current.IsLocked() && this.IsBeforePair(result, current);
+                if (flag)
+                {
+                    result = current;
+                }
+            }
+            return result;
+        }
+
+        private bool IsBeforePair(EventPair pair1, EventPair pair2)
+        {
+            bool flag = pair1 == null;
+            bool result;
+            if (flag)
+            {
+                result = true;
+            }
+            else
+            {
+                // Assumes both pairs are locked and that locking means the pre and post entries
+                // exist; a missing entry throws here.
+                bool flag2 = pair1.GetPostEventEntry().Timestamp.Before(pair2.GetPreEventEntry().Timestamp);
+                result = flag2;
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Despite the parameter name, the value is matched against entry ids, not pair ids;
+        /// returns the pair holding that entry in either slot, or null.
+        /// </summary>
+        public virtual EventPair GetPairForEntry(int pairId)
+        {
+            foreach (EventPair current in this._pairs)
+            {
+                EventPair result;
+                bool flag = current.GetPreEventEntry() != null && current.GetPreEventEntry().Id == pairId;
+                if (flag)
+                {
+                    result = current;
+                    return result;
+                }
+                bool flag2 = current.GetPostEventEntry() != null && current.GetPostEventEntry().Id == pairId;
+                if (flag2)
+                {
+                    result = current;
+                    return result;
+                }
+            }
+            return null;
+        }
+    }
+}

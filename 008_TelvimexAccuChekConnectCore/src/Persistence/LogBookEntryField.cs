@@ -1,0 +1,20 @@
+namespace Telvimex.AccuChekConnect.Core.Persistence
+{
+    /// <summary>
+    /// Fields of a logbook entry; None is the first member and so the enum's default value.
+    /// </summary>
+    public enum LogBookEntryField
+    {
+        None,
+        MealInfo,
+        Insulin,
+        Exercise,
+        HealthState,
+        EnergyLevel,
+        Medication,
+        BloodPressure,
+        Weight,
+        Notes,
+        Picture,
+    }
+}

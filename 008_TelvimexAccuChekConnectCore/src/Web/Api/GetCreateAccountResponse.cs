@@ -1,0 +1,20 @@
+namespace Telvimex.AccuChekConnect.Core.Web.Api
+{
+	/// <summary>
+	/// Holds the web address returned for the create-account link target.
+	/// </summary>
+	public class GetCreateAccountResponse : TelvimexWebResponse
+	{
+		private string _webAccessUrl;
+
+		public virtual string GetWebAccessUrl()
+		{
+			return _webAccessUrl;
+		}
+
+		public virtual void SetWebAccessUrl(string webAccessUrl)
+		{
+			_webAccessUrl = webAccessUrl;
+		}
+	}
+}

@@ -1,0 +1,34 @@
+namespace Telvimex.AccuChekConnect.Core.Web.Api
+{
+	public class TelvimexWebExceptionDetails
+	{
+		public const int AppNotAssociated = 1;
+		public const int XmlParsingFailed = 2;
+		public const int Error = 3;
+		public const int NullParam = 4;
+		public const int XmlReadFailed = 5;
+
+		/// <summary>
+		/// Codes line up with the constants above; any other value, including 0 or a negative one,
+		/// yields "Unknown".
+		/// </summary>
+		public static string GetExceptionString(int exceptionID)
+		{
+			switch (exceptionID)
+			{
+				case 1:
+					return "Application not associated.";
+				case 2:
+					return "XML parsing failed.";
+				case 3:
+					return "Error in connection.";
+				case 4:
+					return "null parameter";
+				case 5:
+					return "XML read failed";
+				default:
+					return "Unknown";
+			}
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Telvimex.AccuChekConnect.Core.Web.FhirAppKit
+{
+    /// <summary>
+    /// Has only one member.
+    /// </summary>
+    public enum DeviceManagementCategory
+    {
+        Measurement
+    }
+}

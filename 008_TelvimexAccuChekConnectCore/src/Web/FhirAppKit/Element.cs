@@ -1,0 +1,9 @@
+namespace Telvimex.AccuChekConnect.Core.Web.FhirAppKit
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class Element
+    {
+    }
+}

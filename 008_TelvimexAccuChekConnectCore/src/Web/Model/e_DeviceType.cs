@@ -1,0 +1,22 @@
+namespace Telvimex.AccuChekConnect.Core.Web.Model
+{
+    using System.Xml.Serialization;
+
+    
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.telvimex.com/diagnostics/CDF/v1")]
+    public enum e_DeviceType {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.dev.bgmeter")]
+        cdfdevbgmeter,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.dev.insulinpump")]
+        cdfdevinsulinpump,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.dev.im")]
+        cdfdevim,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.dev.other")]
+        cdfdevother,
+    }
+}

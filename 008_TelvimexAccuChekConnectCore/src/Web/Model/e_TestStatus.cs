@@ -1,0 +1,13 @@
+namespace Telvimex.AccuChekConnect.Core.Web.Model
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.telvimex.com/diagnostics/CDF/v1/extension/assignments")]
+    public enum e_TestStatus {
+        Running,
+        Stopped,
+        Completed,
+        Scheduled,
+    }
+}

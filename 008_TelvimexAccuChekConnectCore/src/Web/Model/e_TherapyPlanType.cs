@@ -1,0 +1,18 @@
+namespace Telvimex.AccuChekConnect.Core.Web.Model
+{
+    using System.Xml.Serialization;
+
+    [System.CodeDom.Compiler.GeneratedCodeAttribute("xsd", "4.6.1055.0")]
+    [System.Xml.Serialization.XmlTypeAttribute(Namespace="http://www.telvimex.com/diagnostics/CDF/v1")]
+    public enum e_TherapyPlanType {
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.thp.standard")]
+        cdfthpstandard,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.thp.adjusted")]
+        cdfthpadjusted,
+        
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.thp.standard.historical")]
+        cdfthpstandardhistorical,
+    }
+}

@@ -1,0 +1,44 @@
+using Telvimex.ObleVo.Core.DomainModel;
+using Telvimex.ObleVo.Core.DomainModel.Calc;
+
+namespace Telvimex.ObleVo.Presentation.FixedMealBolusAdvisor
+{
+    /// <summary>
+    /// Tracks one selected fixed meal and writes it into the attached entry.
+    /// </summary>
+    public class FixedMealSelectionViewModel : ViewModelBase
+    {
+        private LogBookEntry _entry;
+
+        private FixedMeal _selectedMeal = FixedMeal.None;
+        public FixedMeal SelectedMeal
+        {
+            get
+            {
+                return this._selectedMeal;
+            }
+            private set
+            {
+                this.RaiseAndSetIfChanged(ref this._selectedMeal, value);
+            }
+        }
+
+        public void SetLogBookEntry(LogBookEntry entry)
+        {
+            _entry = entry;
+        }
+
+        public void ToggleMealSelection(FixedMeal mealToSelect)
+        {
+            // Choosing the meal already selected clears the selection to None.
+            this.SelectedMeal = SelectedMeal == mealToSelect ? FixedMeal.None : mealToSelect;
+            // Before an entry is set, only the selection changes; the meal is not written back
+            // later when the entry arrives.
+            if (_entry != null)
+            {
+                _entry.Meal = Meal.WithFixedMeal(SelectedMeal);
+            }
+            
+        }
+    }
+}

@@ -1,0 +1,13 @@
+namespace Telvimex.AccuChekConnect.Presentation.ViewModels
+{
+    public class MedicationViewModel : SelectableViewModel
+    {
+        private string _text;
+
+        public string Text
+        {
+            get { return _text; }
+            set { RaiseAndSetIfChanged(ref _text, value); }
+        }
+    }
+}
