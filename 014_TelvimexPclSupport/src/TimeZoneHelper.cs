@@ -19,7 +19,7 @@ namespace Telvimex.PclSupport
         
         public static DateTime ConvertTimeToUtc(DateTime dateTime, TimeZoneId sourceTimeZone)
         {
-            var sourceTimeZone2 = DateTimeZoneProviders.Tzdb.GetZoneOrNull(sourceTimeZone.DisplayName);
+            var sourceTimeZone2 = DateTimeZoneProviders.Tzdb.GetZoneOrNull(sourceTimeZone.Id);
             // Lenient mapping: a time in a spring-forward gap is shifted forward, and an ambiguous
             // autumn time takes the earlier offset.
             var localDateTime = LocalDateTime.FromDateTime(dateTime).InZoneLeniently(sourceTimeZone2);
