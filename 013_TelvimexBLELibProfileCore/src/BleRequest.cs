@@ -50,7 +50,26 @@ namespace Telvimex.BLELib.Profile.Core
             GetLastMealRecord,
             GetMealRecord,
             GetAllMealRecords,
-            GetMealRecordRange
+            GetMealRecordRange,
+            Disconnect,
+
+            // The names the app's core (008) reads the same requests under.
+            Manufacturer = GetManufacturer,
+            ModelNumber = GetModelNumber,
+            SerialNumber = GetSerialNumber,
+            FirmwareRevision = GetFirmwareRevision,
+            BaseTime = GetBaseTime,
+            GlucoseUnitOfMeasure = GetUnitOfMeasure,
+            FirstRecord = GetFirstRecord,
+            LastRecord = GetLastRecord,
+            AllRecords = GetAllRecords,
+            RecordRange = GetRecordRange,
+            Record = GetRecord,
+            FirstMealTimeRecord = GetFirstMealRecord,
+            LastMealTimeRecord = GetLastMealRecord,
+            AllMealTimeRecords = GetAllMealRecords,
+            MealTimeRecordRange = GetMealRecordRange,
+            MealTimeRecord = GetMealRecord
         }
 
         /// <summary>

@@ -164,7 +164,7 @@ namespace Telvimex.BLELib.Profile.Core
 		{
 			Task.Factory.StartNew(() =>
 			{
-				if(args.Status == PairStatus.Succeeded)
+				if(args.Status == PairStatus.Paired)
 				{
 					var profile=connectionManager.GetProfile(device.Identifier);
 					InitilizeProfile(profile);
@@ -336,12 +336,12 @@ namespace Telvimex.BLELib.Profile.Core
 
 		private void HandleAdapterStateChanged(object sender, DeviceManagerStateChangedEventArgs e)
 		{
-			if (e.State == DeviceManagerState.Initialized)
+			if (e.State == DeviceManagerState.DeviceManagerStatePoweredOn)
 			{
 				// start things back up if bluetooth is on
 				InitHelper();
 			}
-			else if (e.State == DeviceManagerState.DeInitialized)
+			else if (e.State == DeviceManagerState.DeviceManagerStatePoweredOff)
 			{
 				// shut things down if bluetooth is turned off
 				UnInitHelper();

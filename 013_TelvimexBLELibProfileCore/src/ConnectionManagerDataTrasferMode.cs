@@ -28,9 +28,9 @@ namespace Telvimex.BLELib.Profile.Core
         {
             Boolean isRequestValid = false;
 
-            // Only UNINITIALIZED devices are connected; any other state returns false and does
+            // Only Disconnected devices are connected; any other state returns false and does
             // nothing.
-            if (device.State == DeviceState.UNINITIALIZED)
+            if (device.State == DeviceState.Disconnected)
             {
                 isRequestValid = true;
                 GattDeviceManager.ConnectToDevice(device);                
@@ -91,7 +91,7 @@ namespace Telvimex.BLELib.Profile.Core
                     // connected afterwards.
                     if (await discoveryHelper.DiscoverServiceAndCharacteristics()
                         && OnConnectionCompeted != null
-                        && e.Device.State == DeviceState.CONNECTED)
+                        && e.Device.State == DeviceState.Connected)
                     {
                         OnConnectionCompeted(e.Device);
                     }
@@ -116,7 +116,7 @@ namespace Telvimex.BLELib.Profile.Core
             DeviceManagerStateChangedEventArgs e)
         {
             // Leaving ON stops every helper and empties the map under the lock.
-            if (e.State != DeviceManagerState.ON)
+            if (e.State != DeviceManagerState.DeviceManagerStatePoweredOn)
             {
                 lock (DiscoveryHelperMap)
                 {

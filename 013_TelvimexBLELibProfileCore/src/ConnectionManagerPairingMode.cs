@@ -54,7 +54,7 @@ namespace Telvimex.BLELib.Profile.Core
         /// </summary>
         public override void OnDeviceManagerStateChange(object sender, DeviceManagerStateChangedEventArgs e)
         {
-            if (e.State != DeviceManagerState.ON)
+            if (e.State != DeviceManagerState.DeviceManagerStatePoweredOn)
             {
                 ResetPairVariables();
             }
@@ -91,11 +91,11 @@ namespace Telvimex.BLELib.Profile.Core
                 CurrentPairConfig = configuration;
                 IsPairingInProgress = true;
 
-                if (device.State == DeviceState.CONNECTED)
+                if (device.State == DeviceState.Connected)
                 {
                     StartPairingProcess(device, CurrentPairConfig);
                 }
-                else if (device.State == DeviceState.UNINITIALIZED)
+                else if (device.State == DeviceState.Disconnected)
                 {
                     StartConnect(device);
                 }
@@ -137,7 +137,7 @@ namespace Telvimex.BLELib.Profile.Core
                 
                 // After the full 60 seconds pass uncancelled, only a DISCONNECTED device is
                 // treated as a failed pairing.
-                if (device.State == DeviceState.DISCONNECTED)
+                if (device.State == DeviceState.Disconnected)
                 {
                     DisconnectDevice(device);
 
@@ -208,7 +208,7 @@ namespace Telvimex.BLELib.Profile.Core
             if (ParingFailedHandler != null)
             {
                 ParingFailedHandler(this, new DevicePairStateEventArgs() { Device = device,
-                                        Status = PairStatus.PAIR_STATE_FAILD});
+                                        Status = PairStatus.PairingFailed});
             }
 
             ResetPairVariables();

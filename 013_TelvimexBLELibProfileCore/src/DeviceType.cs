@@ -13,6 +13,19 @@ namespace Telvimex.BLELib.Profile.Core
         Value_System,
         Main_Stream,
         UnitedStates_Meter,
-        GlucoseSupportedMeter
+        GlucoseSupportedMeter,
+        HrmDevice,
+
+        // The names the app's core (008, 005) uses for the same types.
+        Undefined = Unknown,
+        GlucoseBridge = BrideZa,
+        CalroZaMobile = BrideZa,
+        GlucoseMSL = Value_System,
+        Combo = Value_System,
+        Meter_With_Bond = Value_System,
+        GlucoseMainStream = Main_Stream,
+        V2 = Main_Stream,
+        GlucoseUnitedStatesMeter = UnitedStates_Meter,
+        GlucoseMeter = GlucoseSupportedMeter
     }
 }

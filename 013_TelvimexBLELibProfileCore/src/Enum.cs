@@ -36,7 +36,8 @@ namespace Telvimex.BLELib.Profile.Core
         Off,
         Single,
         BeforeAfterMeal,
-        NA
+        NA,
+        Active = Single
     }
 
     /// <summary>
@@ -57,6 +58,22 @@ namespace Telvimex.BLELib.Profile.Core
         AfterBreakfast,
         AfterLunch,
         AfterDinner,
-        AfterSnack
+        AfterSnack,
+
+        // The names the app's core (008) reads the same ids under.
+        RPC_MEAL_TIME_ID_UNSPECIFIED = NoEntry,
+        RPC_MEAL_TIME_ID_BEFORE_MEAL = BeforeMeal,
+        RPC_MEAL_TIME_ID_AFTER_MEAL = AfterMeal,
+        RPC_MEAL_TIME_ID_BEDTIME = Bedtime,
+        RPC_MEAL_TIME_ID_FASTING = Fasting,
+        RPC_MEAL_TIME_ID_OTHER = Other,
+        RPC_MEAL_TIME_ID_BEFORE_BREAKFAST = BeforeBreakfast,
+        RPC_MEAL_TIME_ID_BEFORE_LUNCH = BeforeLunch,
+        RPC_MEAL_TIME_ID_BEFORE_DINNER = BeforeDinner,
+        RPC_MEAL_TIME_ID_BEFORE_SNACK = BeforeSnack,
+        RPC_MEAL_TIME_ID_AFTER_BREAKFAST = AfterBreakfast,
+        RPC_MEAL_TIME_ID_AFTER_LUNCH = AfterLunch,
+        RPC_MEAL_TIME_ID_AFTER_DINNER = AfterDinner,
+        RPC_MEAL_TIME_ID_AFTER_SNACK = AfterSnack
     }
 }

@@ -45,7 +45,9 @@ namespace Telvimex.BLELib.Profile.Core
             UndeterminedWholeBlood = 0x0007,
             UndeterminedPlasma = 0x0008,
             InterstitialFluid = 0x0009,
-            ControlSolution = 0x000A
+            ControlSolution = 0x000A,
+            ControlSolutionGeneral = ControlSolution,
+            ControlSolutionProvidedWithMeter = ControlSolution
         }
 
         /// <summary>

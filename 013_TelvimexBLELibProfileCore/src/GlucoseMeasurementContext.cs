@@ -34,7 +34,11 @@ namespace Telvimex.BLELib.Profile.Core
             AfterMeal = 0x0002,
             Fasting = 0x0003,
             Casual = 0x0004,
-            BedTime = 0x0005
+            BedTime = 0x0005,
+            Preprandial = BeforeMeal,
+            Postprandial = AfterMeal,
+            Bedtime = BedTime,
+            NotApplicable = ReservedForFutureUse
         }
 
         /// <summary>

@@ -21,6 +21,11 @@ namespace Telvimex.BLELib.Profile.Core
         /// the device is not registered it is passed to the connection mgr's callback method with the pairing mode
         /// as true thus making it possible to present to UX as the device can be paired.
         /// </summary>
-        Pairing = 0x02
+        Pairing = 0x02,
+
+        // The app's names: scanning for a meter to pair, and waiting for paired meters.
+        Scan = Pairing,
+        Ready = DataTransfer,
+        ConnectOnly = DataTransfer
     }
 }

@@ -47,7 +47,7 @@ namespace Telvimex.BLELib.Profile.Core
 
         private void HandleRpcObjectDataNotificationStateChanged(object sender, GattEventArgs e)
         {
-            if (e.ErrorCode == GattStatusCode.StatusCode.SUCCESS)
+            if (e.ErrorCode == GattEventArgs.Success)
             {
                 stateMgr.OnInitilized();
             }
@@ -84,7 +84,7 @@ namespace Telvimex.BLELib.Profile.Core
 
         private void HandleRacpNotificationStateChanged(object sender, GattEventArgs e)
         {
-            if (e.ErrorCode == GattStatusCode.StatusCode.SUCCESS)
+            if (e.ErrorCode == GattEventArgs.Success)
             {
                 // Resets the counter so the object-data characteristic gets its own two attempts.
                 RetryNotificationCounter = 0;

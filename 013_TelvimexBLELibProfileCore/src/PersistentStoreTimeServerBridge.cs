@@ -77,7 +77,7 @@ namespace Telvimex.BLELib.Profile.Core
         /// </summary>
         private void HandlePairStateChange(object sender, DevicePairStateEventArgs e)
         {
-            if (e != null && e.Device != null && e.Status == PairStatus.Unpaired) {
+            if (e != null && e.Device != null && e.Status == PairStatus.UnPaired) {
                 DeviceMap.Instance.Delete (e.Device.Identifier);
             }
         }

@@ -27,11 +27,11 @@ namespace Telvimex.BLELib.Profile.Core
         {
             switch (type)
             {
-                case DeviceType.AccuChek_Aviva_Connect:
-                case DeviceType.AccuChek_Guide_Me:
-                case DeviceType.AccuChek_Guide:
-                case DeviceType.AccuChek_Performa_II:
-                case DeviceType.AccuChek_Soloist:
+                case DeviceType.BrideZa:
+                case DeviceType.Value_System:
+                case DeviceType.Main_Stream:
+                case DeviceType.UnitedStates_Meter:
+                case DeviceType.GlucoseSupportedMeter:
                     {
                         return new GlucoseMeter(device);
                     }

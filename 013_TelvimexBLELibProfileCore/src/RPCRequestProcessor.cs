@@ -70,7 +70,7 @@ namespace Telvimex.BLELib.Profile.Core
                     var arguments = RequestCmd.GetArguments();
                     // SetTimeDateFormat requires at least one argument, a TimeDateFormat; an empty
                     // or null list throws here and no result is reported.
-                    Request.TimeDateFormat format = (Request.TimeDateFormat)arguments[0];
+                    Services.RPCService.Request.TimeDateFormat format = (Services.RPCService.Request.TimeDateFormat)arguments[0];
                     basicStatus = this.rpcService.SetTimeDateFormat(format);
                 }
                 else if (type == BleRequest.Type.Authenticate)
@@ -151,17 +151,17 @@ namespace Telvimex.BLELib.Profile.Core
                 else if (type == BleRequest.Type.GetAllMealRecords)
                 {
                     var ret = rpcService.GetAllRpcMealRecords();
-                    if (ret == RpcMealTimeRequestStatusCodes.Success) basicStatus = true;
+                    if (ret == RacpRequestStatusCodes.Success) basicStatus = true;
                 }
                 else if (type == BleRequest.Type.GetFirstMealRecord)
                 {
                     var ret = rpcService.GetFirstRpcMealRecord();
-                    if (ret == RpcMealTimeRequestStatusCodes.Success) basicStatus = true;
+                    if (ret == RacpRequestStatusCodes.Success) basicStatus = true;
                 }
                 else if (type == BleRequest.Type.GetLastMealRecord)
                 {
                     var ret = rpcService.GetLastRpcMealRecord();
-                    if (ret == RpcMealTimeRequestStatusCodes.Success) basicStatus = true;
+                    if (ret == RacpRequestStatusCodes.Success) basicStatus = true;
                 }
                 else if (type == BleRequest.Type.GetMealRecord)
                 {
@@ -173,7 +173,7 @@ namespace Telvimex.BLELib.Profile.Core
                     {
                         int serialNumber = (int)arguments[0];
                         var ret = rpcService.GetRpcMealRecord(serialNumber);
-                        if (ret == RpcMealTimeRequestStatusCodes.Success) basicStatus = true;
+                        if (ret == RacpRequestStatusCodes.Success) basicStatus = true;
                     }
                 }
                 else if (type == BleRequest.Type.GetMealRecordRange)
@@ -185,7 +185,7 @@ namespace Telvimex.BLELib.Profile.Core
                         int beg = (int)arguments[0];
                         int end = (int)arguments[1];
                         var ret = rpcService.GetRpcMealRecords(beg, end);
-                        if (ret == RpcMealTimeRequestStatusCodes.Success) basicStatus = true;
+                        if (ret == RacpRequestStatusCodes.Success) basicStatus = true;
                     }
                 }
                 #endregion RPC Meal time command
@@ -231,7 +231,7 @@ namespace Telvimex.BLELib.Profile.Core
         {
             // e is checked for null here, but the else branch reads e.ErrorCode, so a null event
             // throws there.
-            if (e != null && (e.CmdType == CmdType.Authenticate) && (e.ErrorCode != ErrorCode.OK)
+            if (e != null && (e.CmdType == RPCCommandType.Authentication) && (e.ErrorCode != RpcErrorCode.NoError)
                             && RetryAuthentication < MaxRetry)
             {
                 HandleAuthenticationRetry(e);
@@ -240,7 +240,7 @@ namespace Telvimex.BLELib.Profile.Core
             {
 
                 int retStatus = ExecuterResponseEventArgs.Failure;
-                if (e.ErrorCode == ErrorCode.OK)
+                if (e.ErrorCode == RpcErrorCode.NoError)
                 {
                     retStatus = ExecuterResponseEventArgs.Success;
                 }

@@ -10,6 +10,7 @@ namespace Telvimex.BLELib.Profile.Core
         /// </summary>
         NA = 0,
         mgdL = 1,
-        mmolL = 2
+        mmolL = 2,
+        Mgdl = mgdL
     }
 }

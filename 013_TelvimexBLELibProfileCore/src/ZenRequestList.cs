@@ -458,8 +458,8 @@ namespace Telvimex.BLELib.Profile.Core
 
         private void OnDevicePairStateChange(object sender, DevicePairStateEventArgs e)
         {
-            // A null argument or a failed pairing is dropped, and no callback is made.
-            if (e != null && e.Status != PairStatus.Failed)
+            // A null argument is dropped; a failed pairing is reported like a completed one.
+            if (e != null && e.Status != PairStatus.PairingFailed)
             {
                 CurrentModeHelper.OnPairComplete(e.Device);
                 Tuple<IProfile, DeviceType> profileInfo = UpdateProfileObject(e.Device);
@@ -473,12 +473,12 @@ namespace Telvimex.BLELib.Profile.Core
         private void OnDeviceManagerStateChange(object sender, DeviceManagerStateChangedEventArgs e)
         {
             CurrentModeHelper.OnDeviceManagerStateChange(sender, e);
-            if (e.State == DeviceManagerState.PoweredOff)
+            if (e.State == DeviceManagerState.DeviceManagerStatePoweredOff)
             {
                 Stopscan();
                 return;
             }
-            if (e.State == DeviceManagerState.PoweredOn)
+            if (e.State == DeviceManagerState.DeviceManagerStatePoweredOn)
             {
                 StartScan();
             }

@@ -129,7 +129,7 @@ namespace Telvimex.BLELib.Profile.Core.RPC
                 if (Parser.GetType() != typeof(ErrorResponseParser) &&
                     IsErrorResponse(buffer))
                 {
-                    var response = new global::Telvimex.BLELib.Profile.Core.Services.RPCService.Parser.ErrorResponseParser().Parse(buffer) as ErrorResponse;
+                    var response = new global::Telvimex.BLELib.Profile.Core.ErrorResponseParser().Parse(buffer) as ErrorResponse;
 
                     RetryOrFailIfRetriesExpired(() => 
                     {

@@ -7,5 +7,10 @@ namespace Android.OS
         {
             return System.Environment.TickCount64;
         }
+
+        public static long UptimeMillis()
+        {
+            return System.Environment.TickCount64;
+        }
     }
 }

@@ -10,6 +10,16 @@ namespace Android.Util
             return Write('D', tag, msg);
         }
 
+        public static int Error(string tag, string msg)
+        {
+            return Write('E', tag, msg);
+        }
+
+        public static int Error(string tag, string format, params object[] args)
+        {
+            return Write('E', tag, args == null || args.Length == 0 ? format : format + " " + string.Join(" ", args));
+        }
+
         static int Write(char level, string tag, string msg)
         {
             var line = level + "/" + tag + ": " + msg;

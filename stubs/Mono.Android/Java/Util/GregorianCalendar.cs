@@ -1,42 +1,27 @@
-// Stand-in for java.util.GregorianCalendar: the current time in a zone, read field by field.
-using System;
+// Stand-in for java.util.GregorianCalendar: the Gregorian calendar of Java.Util.Calendar (now, in a zone, by default).
+using Android.Runtime;
 
 namespace Java.Util
 {
-    public enum CalendarField
+    [Register("java/util/GregorianCalendar")]
+    public class GregorianCalendar : Calendar
     {
-        Year = 1,
-        Month = 2,
-        DayOfMonth = 5,
-        HourOfDay = 11,
-        Minute = 12,
-        Second = 13,
-        Millisecond = 14,
-    }
-
-    public class GregorianCalendar : Java.Lang.Object
-    {
-        readonly DateTime time;
-
-        public GregorianCalendar(TimeZone zone)
+        public GregorianCalendar()
+            : base(TimeZone.Default)
         {
-            time = TimeZoneInfo.ConvertTime(DateTime.UtcNow, zone.Info);
         }
 
-        /// <summary>Months count from 0, as in Java.</summary>
-        public int Get(CalendarField field)
+        public GregorianCalendar(TimeZone zone)
+            : base(zone)
         {
-            switch (field)
-            {
-                case CalendarField.Year: return time.Year;
-                case CalendarField.Month: return time.Month - 1;
-                case CalendarField.DayOfMonth: return time.Day;
-                case CalendarField.HourOfDay: return time.Hour;
-                case CalendarField.Minute: return time.Minute;
-                case CalendarField.Second: return time.Second;
-                case CalendarField.Millisecond: return time.Millisecond;
-                default: throw new ArgumentOutOfRangeException(nameof(field));
-            }
+        }
+
+        /// <summary>Months count from 0, as in Java; the time is taken in the default zone.</summary>
+        public GregorianCalendar(int year, int month, int dayOfMonth, int hourOfDay, int minute, int second)
+            : base(TimeZone.Default)
+        {
+            Set(year, month, dayOfMonth, hourOfDay, minute, second);
+            Set(CalendarField.Millisecond, 0);
         }
     }
 }

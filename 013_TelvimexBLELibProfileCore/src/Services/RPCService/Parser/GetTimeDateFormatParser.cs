@@ -18,7 +18,7 @@ namespace Telvimex.BLELib.Profile.Core.Services.RPCService.Parser
         public IData Parse(byte[] buffer)
         {
             // parse the incoming byte array into a RPCData
-            var parser = new global::Telvimex.BLELib.Profile.Core.RPC.RPCParser();
+            var parser = new global::Telvimex.BLELib.Profile.Core.RPCParser();
 
             var rpcResponse = parser.ParseRPCData(buffer);
 
