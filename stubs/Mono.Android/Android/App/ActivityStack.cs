@@ -24,7 +24,9 @@ namespace Android.App
         static readonly List<Intent> externalIntents = new List<Intent>();
         static bool running;
 
+#pragma warning disable CA2255 // the host's own wiring, made when the stand-in assembly loads
         [System.Runtime.CompilerServices.ModuleInitializer]
+#pragma warning restore CA2255
         internal static void Install()
         {
             HostEnvironment.ActivityStarter = (context, intent) => Start(context, intent, -1);

@@ -52,7 +52,7 @@ namespace Android.Widget
                 Tag = tag;
             }
 
-            public new string Tag { get; }
+            public string Tag { get; }
 
             internal View IndicatorView;
             internal string IndicatorLabel;

@@ -590,7 +590,7 @@ namespace Android.Widget
     /// <summary>Keeps one of its radio buttons checked: checking one unchecks the others and raises CheckedChange.</summary>
     public class RadioGroup : LinearLayout
     {
-        public new class CheckedChangeEventArgs : EventArgs
+        public class CheckedChangeEventArgs : EventArgs
         {
             public CheckedChangeEventArgs(int checkedId)
             {
@@ -620,7 +620,7 @@ namespace Android.Widget
 
         public int CheckedRadioButtonId { get; private set; } = -1;
 
-        public new event EventHandler<CheckedChangeEventArgs> CheckedChange;
+        public event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
         public void SetOnCheckedChangeListener(IOnCheckedChangeListener listener)
         {

@@ -1,5 +1,5 @@
 // Stand-in for Java.Interop.ExportAttribute: exposes a managed method to Java under a Java name
-// (android:onClick handlers, JavaScript interfaces). The stand-in host finds such methods by that name.
+// (android:onClick handlers, JavaScript interfaces); the host finds such methods by that name.
 using System;
 
 namespace Java.Interop

@@ -80,7 +80,7 @@ namespace AndroidX.Fragment.App
             get { return ContainerId; }
         }
 
-        public new string Tag { get; internal set; }
+        public string Tag { get; internal set; }
 
         public View View { get; internal set; }
 
