@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
-using Telvimex.AccuChekConnect.Core.Settings.Dependencies;
 using Telvimex.AccuChekConnect.Core.Extensions.Dictionary;
 
 namespace Telvimex.AccuChekConnect.Core

@@ -2,9 +2,7 @@ using System;
 using Newtonsoft.Json;
 using Telvimex.AccuChekConnect.Core.Json;
 using Telvimex.AccuChekConnect.Core.Utilities;
-using Telvimex.AccuChekConnect.Core.Validation;
 using Telvimex.PclSupport;
-using Telvimex.PclSupport.Conversions;
 
 namespace Telvimex.AccuChekConnect.Core
 {

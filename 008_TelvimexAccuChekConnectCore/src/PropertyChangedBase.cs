@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 
-using Telvimex.AccuChekConnect.Core.Model;
 using Telvimex.AccuChekConnect.Core.Utilities;
 
 namespace Telvimex.AccuChekConnect.Core

@@ -1,5 +1,4 @@
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
-using Telvimex.AccuChekConnect.Core.DomainModel.Diary;
 
 namespace Telvimex.AccuChekConnect.Core
 {

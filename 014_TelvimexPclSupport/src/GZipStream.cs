@@ -28,6 +28,11 @@ namespace Telvimex.PclSupport
             _gzip.CopyTo(other);
         }
 
+        public int Read(byte[] buffer, int offset, int count)
+        {
+            return _gzip.Read(buffer, offset, count);
+        }
+
         public void Dispose()
         {
             _gzip.Dispose();

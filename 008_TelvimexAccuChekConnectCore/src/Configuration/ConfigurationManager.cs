@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using Newtonsoft.Json;
-using Telvimex.AccuChekConnect.Core.DomainModel.User;
 using Telvimex.AccuChekConnect.Core.Persistence;
 
 namespace Telvimex.AccuChekConnect.Core.Configuration

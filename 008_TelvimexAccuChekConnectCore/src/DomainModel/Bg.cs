@@ -142,9 +142,9 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             {
                 case BloodGlucoseUnit.Mgdl:
                     // Midpoints round away from zero, so 98.5 gives 99 and 5.55 mmol gives 5.6.
-                    return Math.Round(d, MgdlScale, MidpointRounding.AwayFromZero);
+                    return System.Math.Round(d, MgdlScale, MidpointRounding.AwayFromZero);
                 case BloodGlucoseUnit.Mmoll:
-                    return Math.Round(d, MmollScale, MidpointRounding.AwayFromZero);
+                    return System.Math.Round(d, MmollScale, MidpointRounding.AwayFromZero);
                 default:
                     throw new Exception("Unrecognized bG unit in use.");
             }

@@ -1,7 +1,6 @@
 using System;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Extensions;
-using Telvimex.AccuChekConnect.Core.IO.JsonSupport;
 
 namespace Telvimex.AccuChekConnect.Core.DomainModel
 {

@@ -557,11 +557,11 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         {
             if (FromMeter) return true;
 
-            // Seconds and nanoseconds are cleared, so an entry from exactly six months ago at the
+            // Seconds and milliseconds are cleared, so an entry from exactly six months ago at the
             // start of that minute still passes.
             var limit = DateTimeWrapper.Now
                 .AddMonths(-6)
-                .Mutate(second: 0, nanosecond: 0);
+                .Mutate(second: 0, millisecond: 0);
 
             return !dateTime.Before(limit);
         }

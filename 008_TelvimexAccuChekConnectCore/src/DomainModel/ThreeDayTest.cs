@@ -31,8 +31,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         /// <summary>
         /// Creates a new ThreeDayTest.
         /// </summary>
-        public ThreeDayTest (DateTimeWrapper startDate, string startDateText, Time breakfastTime, Time lunchTime,
-                             Time dinnerTime, Time bedTime, StructuredTestReminderType reminderType, StructuredTestStatus status) :
+        public ThreeDayTest (DateTimeWrapper startDate, string startDateText, Core.Time breakfastTime, Core.Time lunchTime,
+                             Core.Time dinnerTime, Core.Time bedTime, StructuredTestReminderType reminderType, StructuredTestStatus status) :
             base(startDate, startDateText, breakfastTime, lunchTime, dinnerTime, bedTime, reminderType, StructuredTestType.ThreeDay, status)
         {}
 
@@ -148,8 +148,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             DateTimeWrapper result = DateTimeWrapper.Now;
             // Event types without a fixed time of day, such as Other, keep the present hour and
             // minute.
-            Time time
-                = new Time(result.HourOfDay, result.Minute);
+            Core.Time time
+                = new Core.Time(result.HourOfDay, result.Minute);
             if ((type == BgEvent.BreakfastBefore) || (type == BgEvent.BreakfastAfter))
                 time = GetBreakfastTime();
             else if ((type == BgEvent.LunchBefore) || (type == BgEvent.LunchAfter))
@@ -159,7 +159,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             else if (type == BgEvent.Bedtime)
                 time = GetBedTime();
 
-            result = result.Mutate (hours: time.Hours, minutes: time.Minutes);
+            result = result.Mutate (hour: time.Hours, minute: time.Minutes);
             return result;
         }
 

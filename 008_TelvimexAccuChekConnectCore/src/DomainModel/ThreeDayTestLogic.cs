@@ -268,7 +268,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             BgEvent eventType = entry.BgEventValue;
             DateTimeWrapper[] entryTimes;
             
-            Time breakfast = _threeDayTest.GetBreakfastTime(),
+            Core.Time breakfast = _threeDayTest.GetBreakfastTime(),
                 lunch = _threeDayTest.GetLunchTime(),
                 dinner = _threeDayTest.GetDinnerTime(),
                 bed = _threeDayTest.GetBedTime();
@@ -278,47 +278,47 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             // start from the matching pre reading when one exists.
             if (eventType == BgEvent.BreakfastBefore)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: breakfast.Hours, 
-                    minutes: breakfast.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: breakfast.Hours, 
+                    minute: breakfast.Minutes));
                 SetPreMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.BreakfastAfter)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: breakfast.Hours, 
-                    minutes: breakfast.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: breakfast.Hours, 
+                    minute: breakfast.Minutes));
                 SetTimePreviousEntry (entries, entry, entryTimes);
                 SetPostMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.LunchBefore)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: lunch.Hours, 
-                    minutes: lunch.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: lunch.Hours, 
+                    minute: lunch.Minutes));
                 SetPreMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.LunchAfter)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: lunch.Hours, 
-                    minutes: lunch.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: lunch.Hours, 
+                    minute: lunch.Minutes));
                 SetTimePreviousEntry (entries, entry, entryTimes);
                 SetPostMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.DinnerBefore)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: dinner.Hours, 
-                    minutes: dinner.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: dinner.Hours, 
+                    minute: dinner.Minutes));
                 SetPreMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.DinnerAfter)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: dinner.Hours, 
-                    minutes: dinner.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: dinner.Hours, 
+                    minute: dinner.Minutes));
                 SetTimePreviousEntry (entries, entry, entryTimes);
                 SetPostMealTimes (entryTimes, result);
             }
             else if (eventType == BgEvent.Bedtime)
             {
-                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hours: bed.Hours, 
-                    minutes: bed.Minutes));
+                entryTimes = GetThreeDayEventDate (_threeDayTest.GetStartDate().Mutate (hour: bed.Hours, 
+                    minute: bed.Minutes));
                 SetPreMealTimes (entryTimes, result);
             }
         }
@@ -334,8 +334,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
 
                 // A time earlier than breakfast belongs to the next calendar day, e.g. a 01:00
                 // bedtime after a 07:00 breakfast.
-                if (eventTime.Date.Mutate (hours: _threeDayTest.GetBreakfastTime().Hours,
-                                                         minutes: _threeDayTest.GetBreakfastTime().Minutes)
+                if (eventTime.Date.Mutate (hour: _threeDayTest.GetBreakfastTime().Hours,
+                                                         minute: _threeDayTest.GetBreakfastTime().Minutes)
                          .After (eventTime))
                 {
                     dayOffset = 1; //day after day....after breakfast
@@ -344,9 +344,9 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 DateTimeWrapper calendar = DateTimeUtilities.CopyCalendar (day.GetDate());
                 if (calendar != null)
                 {
-                    calendar = calendar.Mutate (hours: 0, minutes: 0).Add (TimeSpan.FromDays (dayOffset));
-                    calendar = calendar.Mutate (hours: eventTime.HourOfDay,
-                                                              minutes: eventTime.Minute);
+                    calendar = calendar.Mutate (hour: 0, minute: 0).Add (TimeSpan.FromDays (dayOffset));
+                    calendar = calendar.Mutate (hour: eventTime.HourOfDay,
+                                                              minute: eventTime.Minute);
 
                     // Keeps the computed time from falling before the day's own start.
                     if (calendar.Before (day.GetDate()))
@@ -372,7 +372,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 {
                     // Seconds and milliseconds are dropped so minute-level comparisons line up
                     // with the meter reading.
-                    targetTimes [i] = adjacentEntry.Timestamp.Mutate (seconds: 0, milliseconds: 0);
+                    targetTimes [i] = adjacentEntry.Timestamp.Mutate (second: 0, millisecond: 0);
                 }
             }
 
@@ -408,7 +408,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             // valid.
             for (int i = 0; i < ranges.Length / 2; i++)
             {
-                DateTimeWrapper meterReadingTimestamp = entry.Timestamp.Mutate (seconds: 0, milliseconds: 0);
+                DateTimeWrapper meterReadingTimestamp = entry.Timestamp.Mutate (second: 0, millisecond: 0);
                 DateTimeWrapper startTimeWindow = ranges [2 * i];
                 DateTimeWrapper endTimeWindow = ranges [1 + (2 * i)];
 
@@ -488,7 +488,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 }
                 if (startTimeWindow != null)
                 {
-                    long MillisToDayBreakfast = Math.Abs (entry.Timestamp.TimeInMillisSinceJan1970
+                    long MillisToDayBreakfast = System.Math.Abs (entry.Timestamp.TimeInMillisSinceJan1970
                                     - startTimeWindow.TimeInMillisSinceJan1970);
                     if (MillisToDayBreakfast < minDayDiff)
                     {

@@ -19,7 +19,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         /// </summary>
         public const int NumberOfPairs = 7;
 
-        private Time _eventTime;
+        private Core.Time _eventTime;
 
         private TimeSpan _eventDuration;
 
@@ -44,12 +44,12 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             return this.GetEventPairs().ElementAt(6).GetPostEventEntry() != null;
         }
 
-        public virtual Time GetEventTime()
+        public virtual Core.Time GetEventTime()
         {
             return this._eventTime;
         }
 
-        public virtual void SetEventTime(Time eventTime)
+        public virtual void SetEventTime(Core.Time eventTime)
         {
             this._eventTime = eventTime;
         }

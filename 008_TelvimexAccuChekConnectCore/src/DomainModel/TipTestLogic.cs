@@ -582,7 +582,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         {
             // A reading from a meter carries its own context flag, and the new event type must be
             // a change that flag allows.
-            if (entry.MeterReading != null && !entry.MeterReading.MeasurementContextFlag.CanExplicitFlagChangeTo(entry.BgEventValue))
+            if (entry.MeterReading != null && !StructuredTestAutoFlagLogic.CanExplicitFlagChangeTo(entry.MeterReading.MeasurementContextFlag, entry.BgEventValue))
             {
                 return new List<string> {ErrorResources.ErrorEntryInvalidTipEvent};
             }

@@ -1,7 +1,6 @@
 using System;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Extensions;
-using Telvimex.AccuChekConnect.Core.IO.JsonSupport;
 
 namespace Telvimex.AccuChekConnect.Core.DomainModel
 {
@@ -49,9 +48,9 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             {
                 case WeightUnit.Kg:
                     // AwayFromZero makes 72.45 round to 72.5, not banker's 72.4.
-                    return Math.Round(value, KgDigits, MidpointRounding.AwayFromZero);
+                    return System.Math.Round(value, KgDigits, MidpointRounding.AwayFromZero);
                 case WeightUnit.Lbs:
-                    return Math.Round(value, LbsDigits, MidpointRounding.AwayFromZero);
+                    return System.Math.Round(value, LbsDigits, MidpointRounding.AwayFromZero);
                 default:
                     throw new Exception("Unrecognized bG unit in use.");
             }

@@ -83,7 +83,7 @@ namespace Telvimex.AccuChekConnect.Core.Messaging
                 _eventTracker.TrackEvent("metrics", "metrics", "logbookEntrySavedWithBg", 1);
 
             // Log entry saved with Bg Flag
-            if (message.Content.BgEventValue != BgEventFlagType.None)
+            if (message.Content.BgEventValue != BgEvent.None)
                 _eventTracker.TrackEvent("metrics", "metrics", "logbookEntrySavedWithBgFlag", 1);
 
             // Log entry saved with meal size
@@ -141,7 +141,7 @@ namespace Telvimex.AccuChekConnect.Core.Messaging
                         // Log if Recommendation Followed
                         if (message.Recommendation.RecTotalInject.HasValue
                             && message.Recommendation.ActualInsulin.HasValue
-                            && Math.Abs(
+                            && System.Math.Abs(
                                 message.Recommendation.RecTotalInject.Value - message.Recommendation.ActualInsulin.Value) < 0.01)
                             TrackRecommendationFollowed(message.LogBookEntry.Meal.IsFixedMeal);
 
@@ -158,7 +158,7 @@ namespace Telvimex.AccuChekConnect.Core.Messaging
                         // Log if Recommendation Followed
                         if (message.Recommendation.RecCarbEat.HasValue
                             && message.Recommendation.ActualCarbs.HasValue
-                            && Math.Abs(
+                            && System.Math.Abs(
                                 message.Recommendation.RecCarbEat.Value - message.Recommendation.ActualCarbs.Value) < 0.01)
                             TrackRecommendationFollowed(message.LogBookEntry.Meal.IsFixedMeal);
 
@@ -181,7 +181,7 @@ namespace Telvimex.AccuChekConnect.Core.Messaging
                         // Log if Recommendation Followed
                         if (message.Recommendation.RecTotalInject.HasValue
                             && message.Recommendation.ActualInsulin.HasValue
-                            && Math.Abs(
+                            && System.Math.Abs(
                                 message.Recommendation.RecTotalInject.Value - message.Recommendation.ActualInsulin.Value) < 0.01)
                             TrackRecommendationFollowed(message.LogBookEntry.Meal.IsFixedMeal);
 

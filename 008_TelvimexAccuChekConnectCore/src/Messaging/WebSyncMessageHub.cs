@@ -1,8 +1,6 @@
 using System;
 using Telvimex.AccuChekConnect.Core.CustomAttributes;
 using Telvimex.AccuChekConnect.Core.DomainModel;
-using Telvimex.AccuChekConnect.Core.DomainModel.BolusAdvisor;
-using Telvimex.AccuChekConnect.Core.Model.Enums.WebSync;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Web;
 using TinyMessenger;

@@ -1,6 +1,6 @@
 using System;
 
-using Telvimex.AccuChekConnect.Core.DomainModel.MeterReading;
+using static Telvimex.AccuChekConnect.Core.DomainModel.MeterReading;
 using Telvimex.BLELib.Profile.Core;
 
 namespace Telvimex.AccuChekConnect.Core.MeterComms

@@ -23,7 +23,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
             {
                 // Every future entry of any reminder and any type is deleted before the save, so
                 // at most the saved entry remains in the future state.
-                c.Table<ReminderScheduleHistoryDbItem>().Delete(r => r.Status == (int)ReminderStatus.Future);
+                c.Table<ReminderScheduleHistoryDbItem>().Delete(r => r.Status == ReminderScheduleHistoryDbItem.Future);
                 // Upsert takes the shared lock again on this thread. The C# lock is re-entrant, so
                 // this does not deadlock, but it runs on a second connection from the factory.
                 Upsert(entry);
@@ -50,7 +50,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
         {
             return WithConnection(c =>
                      c.Table<ReminderScheduleHistoryDbItem>()
-                      .Where(r => r.Status == (int)ReminderStatus.Future)
+                      .Where(r => r.Status == ReminderScheduleHistoryDbItem.Future)
                       .Where(r => r.ReminderType == reminderType)
                       .ToList());
         }
@@ -62,7 +62,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
             WithConnection(c =>
                      c.Table<ReminderScheduleHistoryDbItem>()
                       .Delete(r => r.ExpectedTime < threshold.TimeInMillisSinceJan1970 &&
-                                   r.Status == (int)ReminderStatus.Past));
+                                   r.Status == ReminderScheduleHistoryDbItem.Past));
         }
 
         public void DeleteFutureForReminder(int reminderId, string reminderType)
@@ -71,7 +71,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
                      c.Table<ReminderScheduleHistoryDbItem>()
                       .Delete(r => r.ReminderId == reminderId &&
                                    r.ReminderType == reminderType &&
-                                   r.Status == (int)ReminderStatus.Future));
+                                   r.Status == ReminderScheduleHistoryDbItem.Future));
         }
     }
 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using SQLite;
 using Telvimex.PclSupport;
-using Telvimex.Utility;
 using Telvimex.AccuChekConnect.Localization;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence.Converters;
@@ -302,7 +301,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
             var startDateTime = DateTimeWrapper.Parse(activeTest.GetStartDateText());
             // Each day starts at the breakfast time on its date, e.g. a start date of the 10th
             // with breakfast at 07:30 gives days 1 to 3 at 07:30 on the 10th, 11th and 12th.
-            startDateTime = startDateTime.Mutate(hours: breakfastTime.Hours, minutes: breakfastTime.Minutes);
+            startDateTime = startDateTime.Mutate(hour: breakfastTime.Hours, minute: breakfastTime.Minutes);
 
             // Day numbers run from 1 to 3, one per consecutive calendar day.
             for (int i = 1; i <= 3; i++)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Telvimex.AccuChekConnect.Core.Configuration;
 using Telvimex.AccuChekConnect.Core.DomainModel;
-using Telvimex.AccuChekConnect.Core.DomainModel.Predicates;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Extensions;
 using Telvimex.AccuChekConnect.Core.Messaging;

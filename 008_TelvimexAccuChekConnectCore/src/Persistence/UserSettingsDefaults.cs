@@ -98,8 +98,8 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
         /// changes this value. An empty list would make First() throw.
         /// </summary>
         public string TipEventSubtype { get { return TipEventMealSubtypeDisplayChoices.GetOrderedDisplayStrings().First(); } }
-        public TrendDateRange TrendDateRangeSelection { get { return TrendDateRange.THREE_DAY; } }
-        public DiaryDateRange DiaryDateRangeSelection { get { return DiaryDateRange.THIRTY_DAY; } }
+        public TrendDateRange TrendDateRangeSelection { get { return TrendDateRange.ThreeDays; } }
+        public DiaryDateRange DiaryDateRangeSelection { get { return DiaryDateRange.Last30Days; } }
         public string EncrypterBaseSeed { get { return null; } }
         public StructuredTestReminderType TipEventReminderType { get { return StructuredTestReminderType.All; } }
 

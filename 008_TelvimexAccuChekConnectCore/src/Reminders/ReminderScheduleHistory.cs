@@ -61,7 +61,7 @@ namespace Telvimex.AccuChekConnect.Core.Reminders
             var previousRecord = _historyRepository.FindEntryWithin(now, reminderId, type.ToString(), TimeSpan.FromMinutes(1));
             if (previousRecord != null)
             {
-                previousRecord.Status = ReminderScheduleHistoryStatus.Fired;
+                previousRecord.Status = ReminderScheduleHistoryDbItem.Past;
                 // The expected time is overwritten with the actual firing time, so a fired row
                 // stores when it fired rather than when it was planned.
                 previousRecord.ExpectedTime = now.TimeInMillisSinceJan1970;
@@ -75,7 +75,7 @@ namespace Telvimex.AccuChekConnect.Core.Reminders
                     {
                         ReminderId = reminderId,
                         ExpectedTime = now.TimeInMillisSinceJan1970,
-                        Status = ReminderScheduleHistoryStatus.Fired
+                        Status = ReminderScheduleHistoryDbItem.Past
                     };
                 _historyRepository.Save(item);
             }

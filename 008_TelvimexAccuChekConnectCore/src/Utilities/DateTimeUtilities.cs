@@ -142,8 +142,8 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
             var timeTwo = GetMsFromStartOfDay(time2);
             var comparable = GetMsFromStartOfDay(comparableTime);
 
-            var delta1 = Math.Abs(timeOne - comparable);
-            var delta2 = Math.Abs(timeTwo - comparable);
+            var delta1 = System.Math.Abs(timeOne - comparable);
+            var delta2 = System.Math.Abs(timeTwo - comparable);
 
             return delta1 <= delta2 ? time1 : time2;
         }

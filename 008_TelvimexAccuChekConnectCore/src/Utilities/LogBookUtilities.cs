@@ -68,7 +68,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
         /// <summary>
         /// Removes all logbook entries with control readings.
         /// </summary>
-        public static IEnumerable<LogBookEntry> RemoveControlEntries(IEnumerable<LogBookEntry> entries)
+        public static IEnumerable<LogBookEntry> RemoveControlEntries(this IEnumerable<LogBookEntry> entries)
         {
             // Entries with no reading are kept; only entries whose reading is a control test are
             // dropped. Deferred until enumerated.

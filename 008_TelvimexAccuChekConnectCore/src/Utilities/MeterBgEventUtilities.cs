@@ -57,7 +57,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
 
             // Only one structured test is used per reading. A three-day test is checked first, so
             // the testing-in-pairs test is used only when no three-day test is active.
-            StructuredTest activeTest = structuredTestRepository.GetActiveThreeDayTest() ??
+            StructuredTest activeTest = (StructuredTest) structuredTestRepository.GetActiveThreeDayTest() ??
                                         structuredTestRepository.GetActiveTestingInPairsTest();
 
             // Returns BgEvent.None when no test is active, when the test is completed or, for a

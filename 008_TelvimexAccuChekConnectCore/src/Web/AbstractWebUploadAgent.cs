@@ -102,7 +102,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
             DoneCallback = doneCallbackAction;
             // Fails at once only when an association exists and the network is unreachable;
             // otherwise returns true.
-            if (_webAssociationManager.HasAssociation && _networkMonitor.GetStatus() == NetworkStatus.Unreachable)
+            if (_webAssociationManager.HasAssociation && _networkMonitor.GetStatus() == NetworkStatus.None)
             {
                 doneCallbackAction?.Invoke(false);
                 return false;
@@ -116,7 +116,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
         {
             return !(Credentials == null ||
                      Credentials.Equals(AssociationInfo.None) ||
-                     _networkMonitor.GetStatus() == NetworkStatus.Unreachable);
+                     _networkMonitor.GetStatus() == NetworkStatus.None);
         }
 
         protected abstract SendDataToWebResponse SendWebRecord(WebRecord webRecord);

@@ -154,7 +154,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
         {
             // With this setting the picture stays queued as TryAgain while only cellular is
             // available.
-            if (_userSettings.PictureUploadMethod == PictureUploadMethod.CELLULAR_AND_WIFI && 
+            if (_userSettings.PictureUploadMethod == PictureUploadSettings.UploadOnWifiOnly && 
                 _networkMonitor.GetStatus() == NetworkStatus.CellularOnly)
             {
                 return new SendDataToWebResponse()
@@ -277,7 +277,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                     ModelName = _deviceIdentification.BrandName
                 };
 
-            return new Device(_deviceIdentification.SerialNumber, deviceModel);
+            return new Device(_deviceIdentification.SerialNumber, deviceModel, null);
         }
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Net.Http;
 using Telvimex.AccuChekConnect.Core.Web.Client;
 using Telvimex.Logging;
-using Telvimex.PclSupport.Http;
+using Telvimex.PclSupport;
 
 namespace Telvimex.AccuChekConnect.Core.Web
 {

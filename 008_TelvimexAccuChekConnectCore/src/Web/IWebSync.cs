@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Telvimex.AccuChekConnect.Core.DomainModel.WebRecord;
+using static Telvimex.AccuChekConnect.Core.DomainModel.WebRecord;
 
 namespace Telvimex.AccuChekConnect.Core.Web
 {

@@ -106,7 +106,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                 throw new InvalidOperationException("No association exists.");
             }
 
-            if (_networkMonitor.GetStatus() == NetworkStatus.NotReachable)
+            if (_networkMonitor.GetStatus() == NetworkStatus.None)
             {
                 return DeleteAssociationResult.NoNetworkError;
             }
@@ -137,7 +137,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                 throw new InvalidOperationException("An association already exists");
             }
 
-            if (_networkMonitor.GetStatus() == NetworkStatus.NotReachable)
+            if (_networkMonitor.GetStatus() == NetworkStatus.None)
             {
                 return CreateAssociationResult.NoNetworkError;
             }

@@ -37,7 +37,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         /// <summary>
         /// Initializes a new instance of the <see cref="TimeBlock" /> class.
         /// </summary>
-        public TimeBlock(Time desiredTime)
+        public TimeBlock(Core.Time desiredTime)
         {
             DesiredTime = desiredTime;
         }
@@ -46,7 +46,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         /// Initializes a new instance of the <see cref="TimeBlock"/> class.
         /// </summary>
         public TimeBlock(
-            Time desiredTime,
+            Core.Time desiredTime,
             Bg lower,
             Bg upper,
             decimal carbRatioInsulin,
@@ -72,7 +72,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         {
             // DesiredTime is rebuilt from hours and minutes, and a source with a null DesiredTime
             // throws here.
-            DesiredTime = new Time(tb.DesiredTime.Hours, tb.DesiredTime.Minutes);
+            DesiredTime = new Core.Time(tb.DesiredTime.Hours, tb.DesiredTime.Minutes);
 
             // TargetRange is shared with the source block, while the Carb and Bg values are
             // copied.
@@ -96,7 +96,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         /// <summary>
         /// Gets or sets the desired time the user wishes to change settings
         /// </summary>
-        public Time DesiredTime { get; set; }
+        public Core.Time DesiredTime { get; set; }
 
         /// <summary>
         /// Gets or sets the target range

@@ -201,7 +201,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Reminders
 
             int offset = configuredTime.DayOfWeek - tzAdjustedTime.DayOfWeek;
             // Wraps across the week edge: Sunday 0 against Saturday 6 gives -6, treated as +1.
-            if (Math.Abs(offset) > 1)
+            if (System.Math.Abs(offset) > 1)
             {
                 offset = offset < 0 ? 1 : -1;
             }

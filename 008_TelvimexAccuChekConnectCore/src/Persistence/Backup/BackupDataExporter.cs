@@ -211,7 +211,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
                                                  .ToString(System.Globalization.CultureInfo.InvariantCulture);
             // Unlike the targets above, HypoLimit follows the display unit: the same setting is
             // stored as mg/dL or as mmol/L depending on BGDisplayUnit.
-            data.HypoLimit = Convert.ToDouble(data.BGDisplayUnit == BgDisplayUnit.MgDl ? 
+            data.HypoLimit = Convert.ToDouble(data.BGDisplayUnit == DomainModel.Units.BloodGlucoseUnit.Mgdl ? 
                 _userSettings.BgTargetHypo.ValueInMgdl() : _userSettings.BgTargetHypo.ValueInMmoll());
         }
         

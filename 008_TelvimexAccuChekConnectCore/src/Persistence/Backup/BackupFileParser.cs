@@ -1062,7 +1062,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
                 DateTimeWrapper time;
                 if (InvariantDateTimeUtilities.TryParseTwentyFourHourTimeToDateTimeWrapper(atts["Time"], timeZone, out time))
                 {
-                    return date.Mutate(hourOfDay: time.HourOfDay, minute: time.Minute, second: time.Second);
+                    return date.Mutate(hour: time.HourOfDay, minute: time.Minute, second: time.Second);
                 }
             }
 

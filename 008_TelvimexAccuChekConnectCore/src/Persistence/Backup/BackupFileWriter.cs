@@ -1167,15 +1167,15 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
             // three are written out as true or false.
             byte flags = recommendation.CalcInput.TestFlags;
 
-            if ((flags & (byte)TestFlag.TestFlagHigh) == (byte)TestFlag.TestFlagHigh)
+            if ((flags & (byte)TestFlags.BGMeterFlagHi) == (byte)TestFlags.BGMeterFlagHi)
             {
                 isMeterRangeHI = true;
             }
-            if ((flags & (byte)TestFlag.TestFlagLow) == (byte)TestFlag.TestFlagLow)
+            if ((flags & (byte)TestFlags.BGMeterFlagLo) == (byte)TestFlags.BGMeterFlagLo)
             {
                 isMeterRangeLow = true;
             }
-            if ((flags & (byte)TestFlag.TestFlagHypo) == (byte)TestFlag.TestFlagHypo)
+            if ((flags & (byte)TestFlags.TestInHypo) == (byte)TestFlags.TestInHypo)
             {
                 isHypo = true;
             }
@@ -1604,7 +1604,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
                 this.WriteBasicMedicalTag(entry, "SPOTMEASUREDDATA", "Weight", entry.Weight.ValueInKg().ToString(CultureInfo.InvariantCulture));
             }
 
-            if (entry.EnergyLevelType != EnergyLevel.None)
+            if (entry.EnergyLevelType != EnergyLevelType.None)
             {
                 this.WriteBasicMedicalTag(entry, "SPOTMEASUREDDATA", "QEL", UnitBackupConversions.ToBackup(entry.EnergyLevelType));
             }
@@ -1653,7 +1653,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
             }
 
             // A size tag needs the size flag and a size other than None.
-            if (entry.Meal.IsSize && entry.Meal.Size != FixedMealSize.None)
+            if (entry.Meal.IsSize && entry.Meal.Size != MealSize.None)
             {
                 WriteBasicMedicalTag(entry, foodTagName, "MealSize", UnitBackupConversions.ToBackup(entry.Meal.Size));
             }
@@ -1912,7 +1912,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
             this._writer.Write(this.UpdateDigest(XmlGenerationTools.OpenTag(tag)));
 
             // Any unit other than MgdL is written as mmol/L.
-            string displayUnit = data.BGDisplayUnit == BgUnits.MgdL ? "mg/dL" : "mmol/L";
+            string displayUnit = data.BGDisplayUnit == DomainModel.Units.BloodGlucoseUnit.Mgdl ? "mg/dL" : "mmol/L";
             this.WriteSetting("BGDisplayUnit", displayUnit);
             this.WriteSetting("PreprandialLow", data.PreprandialLow);
             this.WriteSetting("PreprandialHigh", data.PreprandialHigh);

@@ -1,6 +1,5 @@
 using System;
 using Telvimex.AccuChekConnect.Core.Utilities;
-using Telvimex.AccuChekConnect.Core.Model3DP;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence.Model;
 

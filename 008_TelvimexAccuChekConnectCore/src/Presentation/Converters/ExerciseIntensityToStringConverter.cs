@@ -1,5 +1,5 @@
 using System;
-using Telvimex.AccuChekConnect.Core.DomainModel.Exercise;
+using static Telvimex.AccuChekConnect.Core.DomainModel.Exercise;
 using Telvimex.AccuChekConnect.Localization.App;
 
 namespace Telvimex.AccuChekConnect.Core.Presentation.Converters

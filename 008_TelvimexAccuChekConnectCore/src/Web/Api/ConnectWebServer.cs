@@ -12,9 +12,9 @@ using Telvimex.AccuChekConnect.Core.Web.LogbookEntry;
 using Telvimex.AccuChekConnect.Core.Web.Model;
 using Telvimex.Logging;
 using Telvimex.PclSupport;
-using DataProfile = Telvimex.AccuChekConnect.Core.Cloud.DataProfile;
-using Device = Telvimex.AccuChekConnect.Core.Cloud.Device;
-using DeviceSettings = Telvimex.AccuChekConnect.Core.Cloud.DeviceSettings;
+using DataProfile = Telvimex.AccuChekConnect.Core.Web.Api.DataProfile;
+using Device = Telvimex.AccuChekConnect.Core.Web.Api.Device;
+using DeviceSettings = Telvimex.AccuChekConnect.Core.Web.Api.DeviceSettings;
 using EEventType1 = Telvimex.AccuChekConnect.Core.Web.Model.e_EventType1;
 using InsulinWebItem = Telvimex.AccuChekConnect.Core.Web.LogbookEntry.InsulinWebItem;
 using MealWebItem = Telvimex.AccuChekConnect.Core.Web.LogbookEntry.MealWebItem;
@@ -1001,7 +1001,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
                     t_Result result = GetResultForAdviceInfo(timeStamp,
                                                              bgCorrectBolus.GetDataValue(),
                                                              e_DataType.cdfdatinsulindose,
-                                                             e_ResultQualifier.cdfresqadvicecorrection,
+                                                             e_ResultQualifier.cdfresqadviceboluscorrection,
                                                              bgCorrectBolus.GetBolusType(),
                                                              null,
                                                              bgCorrectBolus.GetUuid(),
@@ -1019,7 +1019,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
                     t_Result result = GetResultForAdviceInfo(timeStamp,
                                                              mealCorrectionBolus.GetDataValue(),
                                                              e_DataType.cdfdatinsulindose,
-                                                             e_ResultQualifier.cdfresqadvicemeal,
+                                                             e_ResultQualifier.cdfresqadvicebolusmeal,
                                                              mealCorrectionBolus.GetBolusType(),
                                                              null,
                                                              mealCorrectionBolus.GetUuid(),

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using Telvimex.AccuChekConnect.Infrastructure.Framework.Serializer;
 using Telvimex.AccuChekConnect.Core.Web.Model;
 
 namespace Telvimex.AccuChekConnect.Core.Web.Api

@@ -11,6 +11,7 @@ using Telvimex.AccuChekConnect.Core.Web.LogbookEntry;
 using Telvimex.AccuChekConnect.Core.Web.Model;
 using Telvimex.AccuChekConnect.Localization.App;
 using Exercise = Telvimex.AccuChekConnect.Core.Web.LogbookEntry.Exercise;
+using Weight = Telvimex.AccuChekConnect.Core.Web.LogbookEntry.Weight;
 
 namespace Telvimex.AccuChekConnect.Core.Web.Converters
 {
@@ -523,7 +524,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Converters
             // advice block with just the meal details.
             switch (action.RecType)
             {
-                case RecommendationAction.RecommendationType.CarbImm:
+                case RecommendationAction.RecommendationType.EAT:
                     // The carb amount is formatted with the invariant culture so the decimal
                     // separator stays a point on every device locale.
                     if (action.RecCarbEat != null)
@@ -544,8 +545,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Converters
                     }
                     break;
 
-                case RecommendationAction.RecommendationType.InjImm:
-                case RecommendationAction.RecommendationType.InjDel:
+                case RecommendationAction.RecommendationType.INJECT:
                     {
                         SetInjectAdviceInfo(action, adviceAction, adviceInformation);
                     }

@@ -74,7 +74,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Converters
             {
                 var bgUnit = storedEntry.GetBgUnit();
                 // Any unit other than mg/dL is coded as mmol/L.
-                var coding = bgUnit == BloodGlucoseUnit.MgPerDl ? Coding.MgdlUnitsCoding : Coding.MmolUnitsCoding;
+                var coding = bgUnit == BloodGlucoseUnit.Mgdl ? Coding.MgdlUnitsCoding : Coding.MmolUnitsCoding;
                 var codeUnit = CodeableConcept.For(coding);
 
                 DeviceComponent component;
@@ -226,7 +226,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Converters
                     Code = codeUnit.Code,
                     System = "http://unitsofmeasure.org",
                     Unit = codeUnit.Code,
-                    Value = unit == BloodGlucoseUnit.MgPerDl
+                    Value = unit == BloodGlucoseUnit.Mgdl
                         ? entry.BgValue.DomainValue.ValueInMgdl()
                         : entry.BgValue.DomainValue.ValueInMmoll(),
                 }

@@ -46,6 +46,9 @@ namespace Telvimex.AccuChekConnect.Core.Web.Model
         [System.Xml.Serialization.XmlEnumAttribute("cdf.resq.advice.bolus.correction")]
         cdfresqadviceboluscorrection,
         
+        [System.Xml.Serialization.XmlEnumAttribute("cdf.resq.advice.carbs")]
+        cdfresqadvicecarbs,
+        
         [System.Xml.Serialization.XmlEnumAttribute("cdf.resq.advice.accepted")]
         cdfresqadviceaccepted,
         

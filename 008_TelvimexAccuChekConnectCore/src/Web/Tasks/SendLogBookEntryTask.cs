@@ -1,10 +1,8 @@
 namespace Telvimex.AccuChekConnect.Core.Web.Tasks
 {
     using System.Threading.Tasks;
-    using ApplicationContext;
-    using DomainModel.WebRecord;
+    using static DomainModel.WebRecord;
     using Api;
-    using Extensions.Web;
     using LogbookEntry;
     using Telvimex.Logging;
  

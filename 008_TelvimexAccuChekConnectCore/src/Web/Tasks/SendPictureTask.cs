@@ -7,7 +7,6 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
     using DomainModel;
     using Api;
     using Extensions.Strings;
-    using Extensions.Web;
     using LogbookEntry;
     using Telvimex.Logging;
 

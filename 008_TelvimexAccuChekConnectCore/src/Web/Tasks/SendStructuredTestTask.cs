@@ -1,7 +1,7 @@
 namespace Telvimex.AccuChekConnect.Core.Web.Tasks
 {
     using Api;
-    using DomainModel.WebRecord;
+    using static DomainModel.WebRecord;
     using Telvimex.Logging;
 
     /// <summary>
@@ -9,7 +9,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
     /// </summary>
     public class SendStructuredTestTask : SendDataToWebTask<StructuredTest>
     {
-        public SendStructuredTestTask(IConnectWebServer webServer, AssociationInfo credentials, IDeviceIdentification device, StructuredTest structuredTest, string typeName, string broadcastData)
+        public SendStructuredTestTask(IConnectWebServer webServer, AssociationInfo credentials, IDeviceIdentification device, StructuredTest structuredTest, string typeName = null, string broadcastData = null)
             : base(webServer, credentials, device, structuredTest, typeName, broadcastData)
         {
             // The type name passed in is always replaced: a ThreeDayProfile maps to ThreeDay, and

@@ -2,7 +2,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
 {
     using System.Threading.Tasks;
     using Api;
-    using DomainModel.WebRecord;
+    using static DomainModel.WebRecord;
     using LogbookEntry;
     using Model;
     using Telvimex.Logging;
@@ -14,7 +14,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
     public class SendBolusSettingsTask :
         SendDataToWebTask<Api.DeviceSettings>
     {
-        public SendBolusSettingsTask(IConnectWebServer webServer, AssociationInfo credentials, IDeviceIdentification device, Api.DeviceSettings deviceSettings, string typeName, string broadcastData)
+        public SendBolusSettingsTask(IConnectWebServer webServer, AssociationInfo credentials, IDeviceIdentification device, Api.DeviceSettings deviceSettings, string typeName = null, string broadcastData = null)
             : base(webServer, credentials, device, deviceSettings, typeName, broadcastData)
         {
             this.TypeName = EntryType.BolusSettings.ToString();

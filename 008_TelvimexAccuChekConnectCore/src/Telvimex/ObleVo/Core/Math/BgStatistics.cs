@@ -1,9 +1,9 @@
 using System;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.DomainModel;
 using System.Collections.Generic;
 
-namespace Telvimex.ObleVo.Core.Math
+namespace Telvimex.AccuChekConnect.Core.Math
 {
     /// <summary>
     /// Calculation of BG Statistics.

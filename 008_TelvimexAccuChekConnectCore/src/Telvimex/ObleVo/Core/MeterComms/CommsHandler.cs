@@ -1,16 +1,15 @@
 using System;
 using System.Threading.Tasks;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.DomainModel.Devices;
-using Telvimex.ObleVo.Core.DomainModel.Meter;
-using Telvimex.ObleVo.Core.Extensions;
-using Telvimex.ObleVo.Core.Meters;
-using Telvimex.ObleVo.Core.Utilities;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Devices;
+using Telvimex.AccuChekConnect.Core.DomainModel.Meter;
+using Telvimex.AccuChekConnect.Core.Extensions;
+using Telvimex.AccuChekConnect.Core.Utilities;
 using Telvimex.BLELib.Gatt;
 using Telvimex.BLELib.Profile.Core;
 using Telvimex.Logging;
 
-namespace Telvimex.ObleVo.Core.MeterComms
+namespace Telvimex.AccuChekConnect.Core.MeterComms
 {
     /// <summary>
     /// Drives one meter at a time through pairing set-up, record download and an optional
@@ -206,14 +205,14 @@ namespace Telvimex.ObleVo.Core.MeterComms
                 deviceInfo.WasMeterFound = false;
             }
 
-            if (e.Status == PairStatus.Fail)
+            if (e.Status == PairStatus.PairingFailed)
             {
                 // Failure is reported before the disconnect, so listeners see it while the device
                 // is still known to the platform.
                 PairingFailed.Raise(this, new DeviceInfoEventArgs(deviceInfo));
                 _commsHandler.Disconnect(deviceIdentifier);        
             }
-            else if (e.Status == PairStatus.Success)
+            else if (e.Status == PairStatus.Paired)
             {
                 // Recorded here so that PerformMeterSetUpAsync and the record download use the
                 // type the platform reported.

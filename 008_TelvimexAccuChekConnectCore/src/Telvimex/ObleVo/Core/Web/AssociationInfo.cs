@@ -1,10 +1,9 @@
 using System;
-using Telvimex.ObleVo.Core.Extensions.Objects;
-using Telvimex.ObleVo.Core.Extensions.Parameters;
-using Telvimex.ObleVo.Core.Utilities;
-using Telvimex.ObleVo.Core.Web.Api;
+using Telvimex.AccuChekConnect.Core.Extensions.Parameters;
+using Telvimex.AccuChekConnect.Core.Utilities;
+using Telvimex.AccuChekConnect.Core.Web.Api;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public class AssociationInfo : IEquatable<AssociationInfo>
     {

@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
-using Telvimex.ObleVo.Localization.App;
+using Telvimex.AccuChekConnect.Localization.App;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public class AssociationNameGenerator : IAssociationNameGenerator
     {
@@ -24,7 +24,7 @@ namespace Telvimex.ObleVo.Core.Web
             // so the suffix is not always three digits.
             string shortNumber = uniqueNumber.Substring(uniqueNumber.Length - 3);
 
-            return (_metadata.UserInterfaceType == EUserInterfaceType.Phone ? AppResources.MyPhone : AppResources.MyTablet) + shortNumber;
+            return (_metadata.UserInterfaceType == UserInterfaceType.Phone ? AppResources.MyPhone : AppResources.MyTablet) + shortNumber;
         }
     }
 }

@@ -1,8 +1,8 @@
 using System;
 using System.Linq;
-using Telvimex.ObleVo.Core.Web.Model;
+using Telvimex.AccuChekConnect.Core.Web.Model;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public static class DataTransforms
     {

@@ -1,9 +1,9 @@
 using System;
 using System.Globalization;
-using Telvimex.ObleVo.Core.Extensions.Parameters;
+using Telvimex.AccuChekConnect.Core.Extensions.Parameters;
 
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public static class DeviceIdUriExt
     {

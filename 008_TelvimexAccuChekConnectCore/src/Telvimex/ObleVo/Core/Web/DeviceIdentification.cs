@@ -1,6 +1,6 @@
-using Telvimex.ObleVo.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Persistence;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public class DeviceIdentification : IDeviceIdentification
     {

@@ -1,13 +1,13 @@
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     /// <summary>
     /// Maps app-side values to the wire model sent to the web client.
     /// </summary>
     public static class ModelTransforms
     {
-        public static global::Telvimex.ObleVo.Core.Web.Model.Association BuildAssociationRequest(UserEnteredAssociation userAssociationData, IDeviceIdentification deviceId, IApplicationMetadata applicationMetadata, AccountActivationCode activationCode)
+        public static global::Telvimex.AccuChekConnect.Core.Web.Model.Association BuildAssociationRequest(UserEnteredAssociation userAssociationData, IDeviceIdentification deviceId, IApplicationMetadata applicationMetadata, AccountActivationCode activationCode)
         {
-            return new global::Telvimex.ObleVo.Core.Web.Model.Association
+            return new global::Telvimex.AccuChekConnect.Core.Web.Model.Association
                 {
                     // Device, DeviceModel, DeviceType and Client are set with nested initializers,
                     // which assign into existing objects; this needs the model constructor to
@@ -16,7 +16,7 @@ namespace Telvimex.ObleVo.Core.Web
                     Device =
                         {
                             DeviceModel =
-								{ModelUID = deviceId.ModelNumber, DeviceType = {TypeKey = global::Telvimex.ObleVo.Core.Web.Model.e_DeviceType.cdfdevim}, ModelName = deviceId.BrandName},
+								{ModelUID = deviceId.ModelNumber, DeviceType = {TypeKey = global::Telvimex.AccuChekConnect.Core.Web.Model.e_DeviceType.cdfdevim}, ModelName = deviceId.BrandName},
                                 SerialNumber = deviceId.SerialNumber
                         }, 
                     AccountActivationCode = activationCode.Value, 
@@ -32,9 +32,9 @@ namespace Telvimex.ObleVo.Core.Web
             return new UserCredentials(userAssociationData.UserName, userAssociationData.Password);
         }
 
-        public static global::Telvimex.ObleVo.Core.Web.Model.AssociationCredentials BuildAssociationCredentials(ServerAssociationCredentials serverAssociationCredentials)
+        public static global::Telvimex.AccuChekConnect.Core.Web.Model.AssociationCredentials BuildAssociationCredentials(ServerAssociationCredentials serverAssociationCredentials)
         {
-            return new global::Telvimex.ObleVo.Core.Web.Model.AssociationCredentials
+            return new global::Telvimex.AccuChekConnect.Core.Web.Model.AssociationCredentials
                 {
                     AssociationSecret = serverAssociationCredentials.Secret,
                     AssociationUsername = serverAssociationCredentials.UserName

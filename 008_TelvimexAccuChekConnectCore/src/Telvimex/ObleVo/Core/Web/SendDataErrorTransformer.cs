@@ -1,8 +1,8 @@
 using System.Net;
 using System.Net.Http;
-using Telvimex.ObleVo.Core.Web.Client;
+using Telvimex.AccuChekConnect.Core.Web.Client;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     /// <summary>
     /// For data uploads, 400 and 500 responses are read as rejected content (InvalidCdf). All other

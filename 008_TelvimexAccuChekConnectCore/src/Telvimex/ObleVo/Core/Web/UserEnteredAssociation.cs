@@ -1,4 +1,4 @@
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     /// <summary>
     /// Holds what the user entered for linking. The values are checked only once, when the object

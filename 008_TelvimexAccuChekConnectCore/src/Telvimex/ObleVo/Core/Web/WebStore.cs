@@ -4,12 +4,12 @@ using System.Linq;
 using System.Net;
 using System.Threading;
 using System.Threading.Tasks;
-using Telvimex.ObleVo.Core.Extensions.Parameters;
-using Telvimex.ObleVo.Core.Utilities;
-using Telvimex.ObleVo.Core.Web.Api;
-using Telvimex.ObleVo.Core.Web.Model;
+using Telvimex.AccuChekConnect.Core.Extensions.Parameters;
+using Telvimex.AccuChekConnect.Core.Utilities;
+using Telvimex.AccuChekConnect.Core.Web.Api;
+using Telvimex.AccuChekConnect.Core.Web.Model;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     /// <summary>
     /// Wraps the web client with per-request cancellation, a bounded retry loop and mapping of
@@ -18,7 +18,7 @@ namespace Telvimex.ObleVo.Core.Web
     public sealed class WebStore : IWebStore
     {
         private readonly IWebClient _client;
-        private readonly global::Telvimex.ObleVo.Core.Web.Client.IWebClientConfiguration _clientConfiguration;
+        private readonly global::Telvimex.AccuChekConnect.Core.Web.Client.IWebClientConfiguration _clientConfiguration;
         private readonly IApplicationMetadata _metadata;
         private readonly ITaskContinuer _taskContinuer;
 
@@ -29,7 +29,7 @@ namespace Telvimex.ObleVo.Core.Web
         /// </summary>
         private readonly List<CancellationTokenSource> _cancellationSources = new List<CancellationTokenSource>();
 
-        public WebStore(IWebClient client, global::Telvimex.ObleVo.Core.Web.Client.IWebClientConfiguration clientConfiguration, IApplicationMetadata metadata, ITaskContinuer taskContinuer)
+        public WebStore(IWebClient client, global::Telvimex.AccuChekConnect.Core.Web.Client.IWebClientConfiguration clientConfiguration, IApplicationMetadata metadata, ITaskContinuer taskContinuer)
         {
             _client = client.CheckParameter("client");
             _clientConfiguration = clientConfiguration.CheckParameter("clientConfiguration");

@@ -1,7 +1,7 @@
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public class WebStructuredTestsScheduler
     {
@@ -14,7 +14,7 @@ namespace Telvimex.ObleVo.Core.Web
         ISendToWebRepository _sendToWebRepository;
         IWebSync _webSync;
 
-        public WebStructuredTestsScheduler(global::Telvimex.ObleVo.Core.Persistence.IStructuredTestRepository structuredTestRepository, ISendToWebRepository sendToWebRepository, IWebSync webSync)
+        public WebStructuredTestsScheduler(global::Telvimex.AccuChekConnect.Core.Persistence.IStructuredTestRepository structuredTestRepository, ISendToWebRepository sendToWebRepository, IWebSync webSync)
         {
             _structuredTestRepository = structuredTestRepository;
             _sendToWebRepository = sendToWebRepository;

@@ -1,13 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Web.Api;
-using Telvimex.ObleVo.Core.Web.LogbookEntry.BgWebItem;
-using Telvimex.ObleVo.Core.Web.LogbookEntry.BloodPressureWebItem;
-using Telvimex.ObleVo.Core.Web.LogbookEntry.InsulinWebItem;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Web.Api;
+using static Telvimex.AccuChekConnect.Core.Web.LogbookEntry.BG;
+using static Telvimex.AccuChekConnect.Core.Web.LogbookEntry.BloodPressureWebItem;
+using static Telvimex.AccuChekConnect.Core.Web.LogbookEntry.InsulinWebItem;
 
-namespace Telvimex.ObleVo.Core.Web
+namespace Telvimex.AccuChekConnect.Core.Web
 {
     public class WebUtilities
     {

@@ -1,0 +1,9 @@
+namespace Telvimex.AccuChekConnect.Core.DomainModel
+{
+    public enum DayStatus
+    {
+        NONE,
+        ACTIVE,
+        INVALID
+    }
+}

@@ -1,0 +1,7 @@
+namespace Telvimex.AccuChekConnect.Core.DomainModel
+{
+    public interface IHasTimestamp
+    {
+        DateTimeWrapper Timestamp { get; }
+    }
+}

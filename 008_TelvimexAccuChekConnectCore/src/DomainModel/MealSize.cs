@@ -1,0 +1,14 @@
+namespace Telvimex.AccuChekConnect.Core.DomainModel
+{
+    /// <summary>
+    /// Size of a meal; NotSpecified means no choice was made, None that no meal was eaten.
+    /// </summary>
+    public enum MealSize
+    {
+        NotSpecified,
+        None,
+        Small,
+        Medium,
+        Large
+    }
+}

@@ -1,0 +1,11 @@
+namespace Telvimex.AccuChekConnect.Core.DomainModel
+{
+    public enum StructuredTestStatus
+    {
+        NONE,
+        SCHEDULED,
+        ACTIVE,
+        INCOMPLETE,
+        PAST
+    }
+}

@@ -1,0 +1,8 @@
+namespace Telvimex.AccuChekConnect.Core.DomainModel.Units
+{
+    public enum CalorieUnit
+    {
+        Kcal,
+        Calorie
+    }
+}

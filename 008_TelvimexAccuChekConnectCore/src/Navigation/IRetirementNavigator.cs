@@ -1,0 +1,12 @@
+namespace Telvimex.AccuChekConnect.Core.Navigation
+{
+    public interface IRetirementNavigator : IBaseNavigator
+    {
+        void DismissRetirement();
+    }
+
+    public interface IConnectOnlineDiscontinuationNavigator : IBaseNavigator
+    {
+        void DismissDialog();
+    }
+}

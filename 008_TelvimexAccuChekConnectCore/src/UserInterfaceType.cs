@@ -1,0 +1,8 @@
+namespace Telvimex.AccuChekConnect.Core
+{
+    public enum UserInterfaceType
+    {
+        Phone,
+        Tablet
+    }
+}
