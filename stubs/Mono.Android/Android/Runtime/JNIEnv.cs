@@ -6,10 +6,14 @@
 // Its constructors, methods, fields and properties serve "<init>", methods and fields of that Java
 // class: a member matches when its C# name is the Java name (or the Java name with its first letter
 // upper-cased) and the JNI signature computed from its C# types is the one asked for, or when it
-// carries [Android.Runtime.Register("javaName", "signature", "")]. C# types map to JNI types as
+// carries [Android.Runtime.Register("javaName", "signature", "")]; a bean accessor getX/isX/setX may be
+// served by a C# property X, and a Java enum by a C# enum (its constants are the static fields, its
+// name and ordinal the constant's name and position). C# types map to JNI types as
 // bool Z, sbyte/byte B, char C, short S, int I, long J, float F, double D, string java/lang/String,
 // object java/lang/Object, double?/int?/long?/bool? java/lang/Double/Integer/Long/Boolean, arrays
-// "[", other peers their registered Java name, binding wrappers their [Register] name.
+// "[", List<T>/IList<T> java/util/ArrayList/List, other peers their registered Java name, binding
+// wrappers their [Register] name, the stand-in's framework types their Android name
+// (Android.Database.ICursor android/database/Cursor).
 using System;
 
 namespace Android.Runtime

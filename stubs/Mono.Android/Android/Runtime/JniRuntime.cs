@@ -214,6 +214,30 @@ namespace Android.Runtime
             }
         }
 
+        /// <summary>Java's toString of a Java-side object: Java's text of strings, booleans and numbers, the peer's own ToString, else "class@hash".</summary>
+        internal static string JavaToString(object instance)
+        {
+            switch (instance)
+            {
+                case null:
+                    return null;
+                case string s:
+                    return s;
+                case bool b:
+                    return b ? "true" : "false";
+                case double d:
+                    return d == Math.Floor(d) && Math.Abs(d) < 1e7 ? d.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) : d.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+                case float f:
+                    return f == Math.Floor(f) && Math.Abs(f) < 1e7 ? f.ToString("0.0", System.Globalization.CultureInfo.InvariantCulture) : f.ToString("R", System.Globalization.CultureInfo.InvariantCulture);
+                case IConvertible c when instance.GetType().IsPrimitive:
+                    return c.ToString(System.Globalization.CultureInfo.InvariantCulture);
+            }
+            var toString = instance.GetType().GetMethod("ToString", Type.EmptyTypes);
+            if (toString.DeclaringType != typeof(object) && toString.DeclaringType != typeof(Java.Lang.Object))
+                return instance.ToString();
+            return ClassOf(instance) + "@" + RuntimeHelpers.GetHashCode(instance).ToString("x");
+        }
+
         /// <summary>A managed object of the given type for the Java-side object: itself, its live wrapper, or a new wrapper.</summary>
         internal static object Managed(object instance, Type type)
         {
@@ -254,7 +278,7 @@ namespace Android.Runtime
                 foreach (var t in Registered(c.Name))
                 {
                     Type candidate = t.IsInterface ? InvokerType(t) : t;
-                    if (candidate != null && wanted.IsAssignableFrom(candidate) && !candidate.IsAbstract && (best == null || best.IsAssignableFrom(candidate)))
+                    if (candidate != null && !candidate.ContainsGenericParameters && wanted.IsAssignableFrom(candidate) && !candidate.IsAbstract && (best == null || best.IsAssignableFrom(candidate)))
                         best = candidate;
                 }
                 if (best != null)
@@ -400,6 +424,8 @@ namespace Android.Runtime
                     return Define(jniName, null);
                 // A managed Java.Lang.Object type of the app, named after its C# name.
                 var managed = ManagedTypeNamed(jniName);
+                if (managed != null && managed.IsInterface)
+                    return Define(jniName, managed);
                 return managed == null ? null : ClassOf(managed);
             }
             return Define(jniName, peerType);
@@ -416,8 +442,20 @@ namespace Android.Runtime
                 if (t != null && IsSelfServed(t) && JniName(t) == jniName)
                     return t;
             }
-            return null;
+            if (framework == null)
+            {
+                var names = new Dictionary<string, Type>();
+                foreach (var t in typeof(JniRuntime).Assembly.GetTypes())
+                {
+                    if ((t.IsInterface || IsSelfServed(t)) && !t.IsGenericType && t.IsPublic | t.IsNestedPublic)
+                        names.TryAdd(JniName(t), t);
+                }
+                framework = names;
+            }
+            return framework.TryGetValue(jniName, out var served) ? served : null;
         }
+
+        static Dictionary<string, Type> framework;
 
         static bool IsSelfServed(Type t)
         {
@@ -505,6 +543,18 @@ namespace Android.Runtime
             var reg = t.GetCustomAttribute<RegisterAttribute>(false);
             if (reg != null)
                 return reg.Name;
+            if (t.Assembly == typeof(JniRuntime).Assembly && t.Namespace != null && !t.IsGenericType)
+            {
+                // A stand-in for a framework type: its Java name by the bindings' rule, the package
+                // in lower case and an interface without its "I" (Android.Database.ICursor is
+                // android/database/Cursor).
+                string name = t.Name;
+                if (t.IsInterface && name.Length > 1 && name[0] == 'I' && char.IsUpper(name[1]))
+                    name = name.Substring(1);
+                for (Type outer = t.DeclaringType; outer != null; outer = outer.DeclaringType)
+                    name = outer.Name + "$" + name;
+                return t.Namespace.ToLowerInvariant().Replace('.', '/') + "/" + name;
+            }
             return (t.FullName ?? t.Name).Replace('.', '/').Replace('+', '$');
         }
 
@@ -563,7 +613,14 @@ namespace Android.Runtime
 
         static bool NameMatches(string csName, string javaName)
         {
-            return csName == javaName || csName == Pascal(javaName) || javaName == "hashCode" && csName == "GetHashCode";
+            if (csName == javaName || csName == Pascal(javaName) || javaName == "hashCode" && csName == "GetHashCode")
+                return true;
+            // A bean accessor (getX, isX, setX) may be served by the peer's property X.
+            if (csName.StartsWith("get_", StringComparison.Ordinal))
+                return javaName == "get" + csName.Substring(4) || javaName == "is" + csName.Substring(4) || javaName == "get" + Pascal(csName.Substring(4)) || javaName == "is" + Pascal(csName.Substring(4));
+            if (csName.StartsWith("set_", StringComparison.Ordinal))
+                return javaName == "set" + csName.Substring(4) || javaName == "set" + Pascal(csName.Substring(4));
+            return false;
         }
 
         static bool Matches(MemberInfo m, string name, string sig)

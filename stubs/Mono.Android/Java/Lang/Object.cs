@@ -171,7 +171,7 @@ namespace Java.Lang
         {
             if (self || handle == IntPtr.Zero)
                 return JniRuntime.ClassOf(GetType()).ToString() + "@" + RuntimeHelpers.GetHashCode(this).ToString("x");
-            return JniRuntime.Get(handle)?.ToString();
+            return JniRuntime.JavaToString(JniRuntime.Get(handle));
         }
 
         public override bool Equals(object obj)

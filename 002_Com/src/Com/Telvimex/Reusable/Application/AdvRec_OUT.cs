@@ -270,6 +270,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCrc", "(S)V", "GetSetCrc_SHandler")]
+			set { CallVoid (ref id_setCrc_S, "setCrc", "(S)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCurrentDeltabG;

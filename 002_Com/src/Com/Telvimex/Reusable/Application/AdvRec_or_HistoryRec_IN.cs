@@ -329,6 +329,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setActingTime", "(S)V", "GetSetActingTime_SHandler")]
+			set { CallVoid (ref id_setActingTime_S, "setActingTime", "(S)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCarbAmount;
@@ -381,6 +383,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCarbAmount", "(F)V", "GetSetCarbAmount_FHandler")]
+			set { CallVoid (ref id_setCarbAmount_F, "setCarbAmount", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCarbRatioCarb;
@@ -433,6 +437,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCarbRatioCarb", "(F)V", "GetSetCarbRatioCarb_FHandler")]
+			set { CallVoid (ref id_setCarbRatioCarb_F, "setCarbRatioCarb", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCarbRatioInsulin;
@@ -484,6 +490,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCarbRatioInsulin", "(F)V", "GetSetCarbRatioInsulin_FHandler")]
+			set { CallVoid (ref id_setCarbRatioInsulin_F, "setCarbRatioInsulin", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getConcentration;
@@ -536,6 +544,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setConcentration", "(F)V", "GetSetConcentration_FHandler")]
+			set { CallVoid (ref id_setConcentration_F, "setConcentration", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getConfirmedCorrectionBolus;
@@ -588,6 +598,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setConfirmedCorrectionBolus", "(F)V", "GetSetConfirmedCorrectionBolus_FHandler")]
+			set { CallVoid (ref id_setConfirmedCorrectionBolus_F, "setConfirmedCorrectionBolus", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getConfirmedMealBolus;
@@ -640,6 +652,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setConfirmedMealBolus", "(F)V", "GetSetConfirmedMealBolus_FHandler")]
+			set { CallVoid (ref id_setConfirmedMealBolus_F, "setConfirmedMealBolus", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCrc;
@@ -692,6 +706,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCrc", "(S)V", "GetSetCrc_SHandler")]
+			set { CallVoid (ref id_setCrc_S, "setCrc", "(S)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getCurrentlyAllowedbG;
@@ -744,6 +760,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setCurrentlyAllowedbG", "(F)V", "GetSetCurrentlyAllowedbG_FHandler")]
+			set { CallVoid (ref id_setCurrentlyAllowedbG_F, "setCurrentlyAllowedbG", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getHealthPercentage;
@@ -796,6 +814,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setHealthPercentage", "(F)V", "GetSetHealthPercentage_FHandler")]
+			set { CallVoid (ref id_setHealthPercentage_F, "setHealthPercentage", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getInsulinSensitivityInsulin;
@@ -847,6 +867,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setInsulinSensitivityInsulin", "(F)V", "GetSetInsulinSensitivityInsulin_FHandler")]
+			set { CallVoid (ref id_setInsulinSensitivityInsulin_F, "setInsulinSensitivityInsulin", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getInsulinSensitivitybG;
@@ -899,6 +921,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setInsulinSensitivitybG", "(F)V", "GetSetInsulinSensitivitybG_FHandler")]
+			set { CallVoid (ref id_setInsulinSensitivitybG_F, "setInsulinSensitivitybG", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_isInitializedProperly;
@@ -988,6 +1012,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setMealRise", "(F)V", "GetSetMealRise_FHandler")]
+			set { CallVoid (ref id_setMealRise_F, "setMealRise", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getOffsetTime;
@@ -1039,6 +1065,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setOffsetTime", "(S)V", "GetSetOffsetTime_SHandler")]
+			set { CallVoid (ref id_setOffsetTime_S, "setOffsetTime", "(S)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getRecordContents;
@@ -1092,6 +1120,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setRecordContents", "(S)V", "GetSetRecordContents_SHandler")]
+			set { CallVoid (ref id_setRecordContents_S, "setRecordContents", "(S)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getSnackLimit;
@@ -1143,6 +1173,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setSnackLimit", "(F)V", "GetSetSnackLimit_FHandler")]
+			set { CallVoid (ref id_setSnackLimit_F, "setSnackLimit", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getStartDay;
@@ -1196,6 +1228,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setStartDay", "(B)V", "GetSetStartDay_BHandler")]
+			set { CallVoid (ref id_setStartDay_B, "setStartDay", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getStartHours;
@@ -1244,6 +1278,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setStartHours", "(B)V", "GetSetStartHours_BHandler")]
+			set { CallVoid (ref id_setStartHours_B, "setStartHours", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getStartMinutes;
@@ -1292,6 +1328,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setStartMinutes", "(B)V", "GetSetStartMinutes_BHandler")]
+			set { CallVoid (ref id_setStartMinutes_B, "setStartMinutes", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getStartMonth;
@@ -1340,6 +1378,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setStartMonth", "(B)V", "GetSetStartMonth_BHandler")]
+			set { CallVoid (ref id_setStartMonth_B, "setStartMonth", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getStartYear;
@@ -1391,6 +1431,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setStartYear", "(B)V", "GetSetStartYear_BHandler")]
+			set { CallVoid (ref id_setStartYear_B, "setStartYear", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getTestFlags;
@@ -1444,6 +1486,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setTestFlags", "(B)V", "GetSetTestFlags_BHandler")]
+			set { CallVoid (ref id_setTestFlags_B, "setTestFlags", "(B)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getUserSelectedCorrectionBolus;
@@ -1495,6 +1539,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setUserSelectedCorrectionBolus", "(F)V", "GetSetUserSelectedCorrectionBolus_FHandler")]
+			set { CallVoid (ref id_setUserSelectedCorrectionBolus_F, "setUserSelectedCorrectionBolus", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_getUserSelectedMealBolus;
@@ -1546,6 +1592,8 @@ namespace Com.Telvimex.Reusable.Application
 				} finally {
 				}
 			}
+			[Register ("setUserSelectedMealBolus", "(F)V", "GetSetUserSelectedMealBolus_FHandler")]
+			set { CallVoid (ref id_setUserSelectedMealBolus_F, "setUserSelectedMealBolus", "(F)V", new JValue (value)); }
 		}
 
 		static Delegate cb_buildByteArray;
