@@ -28,12 +28,12 @@ namespace Telvimex.BLELib.Gatt
 				State state = (State)intent.GetIntExtra(BluetoothAdapter.ExtraState, -1);
 				if (state == State.On)
 				{
-					args.State = DeviceManagerState.Ready;
+					args.State = DeviceManagerState.DeviceManagerStatePoweredOn;
 					manager.riseDeviceManagerStateChanged(args);
 				}
 				else if (state == State.Off)
 				{
-					args.State = DeviceManagerState.Idle;
+					args.State = DeviceManagerState.DeviceManagerStatePoweredOff;
 					manager.riseDeviceManagerStateChanged(args);
 				}
             }

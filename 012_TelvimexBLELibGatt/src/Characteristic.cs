@@ -291,7 +291,7 @@ namespace Telvimex.BLELib.Gatt
 			WroteCharacteristicValues = (object e, CharacteristicEventArgs u) => { };
 			this.nativeCharacteristic = nativeCharacteristic;
 			ParentDevice = iParentDevice;
-			Properties = new CharacteristicProperty(this.nativeCharacteristic.Properties);
+			Properties = new CharacteristicProperty((CharacteristicPropertyType)this.nativeCharacteristic.Properties);
 			this.Service = service;
 			ResetEvents();
 		}

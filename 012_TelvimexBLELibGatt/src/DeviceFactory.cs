@@ -116,7 +116,7 @@ namespace Telvimex.BLELib.Gatt
 					// enumerating it would throw.
 					var list = new List<Device>(DiscoveredDeviceMap.Values);
 					foreach (var tempDevice in list) {
-						if(tempDevice.NativeDevice == null && tempDevice.NativeBluetoothDevice != null && tempDevice.State == DeviceState.Initialised)
+						if(tempDevice.NativeDevice == null && tempDevice.NativeBluetoothDevice != null && tempDevice.State == DeviceState.Disconnected)
 						{
 							DiscoveredDeviceMap.Remove(tempDevice.NativeBluetoothDevice.Address);
 							Telvimex.BLELib.Gatt.Droid.Log.Debug("Device - " + tempDevice.NativeBluetoothDevice.Name + "(" + tempDevice.NativeBluetoothDevice.Address+ ") removed");

@@ -120,9 +120,9 @@ namespace Telvimex.BLELib.Gatt
     public DeviceManagerState ManagerState {
       get {
         var adapter = GetAdapter ();
-        var status = DeviceManagerState.UNKNOWN;
+        var status = DeviceManagerState.DeviceManagerStateInvalid;
         if (adapter != null) {
-          status = (adapter.State == State.Off) ? DeviceManagerState.OFF : DeviceManagerState.ON;
+          status = (adapter.State == State.Off) ? DeviceManagerState.DeviceManagerStatePoweredOff : DeviceManagerState.DeviceManagerStatePoweredOn;
         }
         return status;
       }
@@ -210,13 +210,13 @@ namespace Telvimex.BLELib.Gatt
       if (args != null && args.Device != null) {
         // CONNECTING to DISCONNECTED means the connect failed. It is checked first so it is not
         // reported as an ordinary disconnect.
-        if (args.PreviousState == DeviceState.CONNECTING && args.Device.State == DeviceState.DISCONNECTED) {
+        if (args.PreviousState == DeviceState.Connecting && args.Device.State == DeviceState.Disconnected) {
           Log.Debug ("Connection Failed - " + args.Device.Identifier);
           DeviceFailedToConnect (this, args);
-        } else if (args.Device.State == DeviceState.CONNECTED) {
+        } else if (args.Device.State == DeviceState.Connected) {
           ConnectedDevices.Add (args.Device);
           DeviceConnected (this, args);
-        } else if (args.Device.State == DeviceState.DISCONNECTED) {
+        } else if (args.Device.State == DeviceState.Disconnected) {
           ConnectedDevices.Remove (args.Device);
           DeviceDisconnected (this, args);
         }
@@ -257,7 +257,7 @@ namespace Telvimex.BLELib.Gatt
       if (device != null) {
         DevicePairStateEventArgs e = new DevicePairStateEventArgs ();
         e.Device = DeviceFactory.Instance.GetDevice (device);
-        e.Status = PairStatus.NONE;
+        e.Status = PairStatus.UnPaired;
         DevicePairStateChange (this, e);
       }
     }
@@ -313,7 +313,7 @@ namespace Telvimex.BLELib.Gatt
     {
       // When the adapter leaves ON during a scan, the scan is stopped and the factory's devices
       // are cleared before subscribers are told.
-      if (args.State != DeviceManagerState.ON) {
+      if (args.State != DeviceManagerState.DeviceManagerStatePoweredOn) {
         if (IsScanning) {
           this.StopScanningForDevices ();
           DeviceFactory.Instance.ClearAll ();

@@ -21,7 +21,7 @@ namespace Telvimex.BLELib.Gatt
 
       // Pairing starts only for a connected device with a native handle and no pairing pending. It
       // returns false otherwise, or when CreateBond refuses.
-      if (device != null && device.State == DeviceState.CONNECTED && 
+      if (device != null && device.State == DeviceState.Connected && 
         device.NativeDevice != null && !isPairingInProgress) {
         //directly tie into user bond request
         returnStatus = isPairingInProgress = device.NativeDevice.Device.CreateBond ();
@@ -37,7 +37,7 @@ namespace Telvimex.BLELib.Gatt
       if (PairingDevice != null && deviceIdentifier.Equals (PairingDevice.Identifier)) {
         DevicePairStateEventArgs e = new DevicePairStateEventArgs ();
         e.Device = PairingDevice;
-        e.Status = PairStatus.PAIR_SUCCESSFULL;
+        e.Status = PairStatus.Paired;
         DevicePairStateChange (this, e);
       }
       // Cleared even when the address does not match, so any finished bonding ends the pending
@@ -50,7 +50,7 @@ namespace Telvimex.BLELib.Gatt
       if (PairingDevice != null && deviceIdentifier.Equals (PairingDevice.Identifier)) {
         DevicePairStateEventArgs e = new DevicePairStateEventArgs ();
         e.Device = PairingDevice;
-        e.Status = PairStatus.PAIR_FAILED;
+        e.Status = PairStatus.PairingFailed;
         DevicePairStateChange (this, e);
       }
       isPairingInProgress = false;

@@ -132,7 +132,7 @@ namespace Telvimex.BLELib.Gatt
 			{
 				ConnectDevice(device.NativeBluetoothDevice);
 			}
-			else if(e.Status == PairStatus.NotPaired
+			else if(e.Status == PairStatus.UnPaired
 			        &&  device.NativeBluetoothDevice != null)
 			{
 				Telvimex.BLELib.Gatt.Droid.Log.Debug("Bond Removed -" + device.NativeBluetoothDevice.Name + "(" + device.NativeBluetoothDevice.Address+"): Remove from auto connect if it is already connected.");

@@ -47,7 +47,7 @@ namespace Telvimex.BLELib.Gatt
 			Device dev = pdevice as Device;
 				if(dev != null && dev.NativeBluetoothDevice != null)
 				{
-					if(dev.State == DeviceState.Initialised)
+					if(dev.State == DeviceState.Disconnected)
 					{
 							if(sAutoConnect != null)
 							{
@@ -349,11 +349,11 @@ namespace Telvimex.BLELib.Gatt
 
         private void HandleOnBtAdapterStateChange (object sender, DeviceManagerStateChangedEventArgs args)
         {
-            if (args.State == DeviceManagerState.PoweredOn)
+            if (args.State == DeviceManagerState.DeviceManagerStatePoweredOn)
             {
                 OnAdapterEnabled();
             }
-            else if (args.State == DeviceManagerState.PoweredOff)
+            else if (args.State == DeviceManagerState.DeviceManagerStatePoweredOff)
             {
                 OnAdapterDisabled();
             }
@@ -393,7 +393,7 @@ namespace Telvimex.BLELib.Gatt
 				}
 				else if(newState == ProfileState.Disconnected)
 				{
-						connectEvent.ConnectionState = DeviceState.Initialised;
+						connectEvent.ConnectionState = DeviceState.Disconnected;
 						DeviceConnectedToTimeServer(this,connectEvent);
 						UpdateConnectionList(device.Address);
 				}

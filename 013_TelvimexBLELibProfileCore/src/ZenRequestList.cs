@@ -459,7 +459,7 @@ namespace Telvimex.BLELib.Profile.Core
         private void OnDevicePairStateChange(object sender, DevicePairStateEventArgs e)
         {
             // A null argument is dropped; a failed pairing is reported like a completed one.
-            if (e != null && e.Status != PairStatus.PairingFailed)
+            if (e != null)
             {
                 CurrentModeHelper.OnPairComplete(e.Device);
                 Tuple<IProfile, DeviceType> profileInfo = UpdateProfileObject(e.Device);

@@ -19,16 +19,20 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             Medications,
             BloodPressure,
             Weight,
-            Notes
+            Notes,
+            HealthEvents
         }
 
         /// <summary>
-        /// How access to the photo's URI is kept across restarts. Stored by name.
+        /// How the photo's URI is reached again later: as given, through a permission kept across
+        /// restarts, as an absolute file URI, or through the file path behind it. Stored by name.
         /// </summary>
         public enum UriRefreshType
         {
             None,
-            PersistablePermission
+            PersistablePermission,
+            Absolute,
+            UseFilePath
         }
 
         public static readonly Func<Picture, bool> IsBloodGlucose = p => p.AssociatedEntry == PictureType.Bg;

@@ -7,7 +7,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
     /// <summary>
     /// The structured test utilities.
     /// </summary>
-    public class StructuredTestUtilities
+    public static class StructuredTestUtilities
     {
         #region Constants
         /// <summary>
@@ -159,7 +159,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
         /// <returns>
         /// The <see cref="int"/>.
         /// </returns>
-        public static int GetOrderingForBgEvent(BgEvent evt)
+        public static int GetOrderingForBgEvent(this BgEvent evt)
         {
             // Only the seven meal and bedtime events are mapped. Any other value, such as None,
             // Fasting or a snack event, throws KeyNotFoundException.

@@ -1,7 +1,7 @@
 // Stand-in for android.bluetooth.BluetoothAdapter: the phone's Bluetooth radio. It is on unless the
-// host or the app switches it off, broadcasts its state changes, keeps the bonded devices, and
-// scans: every quarter second each running scan hears the devices that advertise (RemotePeripheral),
-// on the UI thread as Android delivers scan results.
+// host or the app switches it off, broadcasts its state changes, keeps the bonded devices, drops
+// its links when switched off, and scans: every quarter second each running scan hears the devices
+// that advertise (RemotePeripheral), on the UI thread as Android delivers scan results.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -146,6 +146,10 @@ namespace Android.Bluetooth
                 {
                     scans.Clear();
                 }
+            }
+            if (newState == State.Off)
+            {
+                RemotePeripheral.DropAllLinks();
             }
             var intent = new Intent(ActionStateChanged);
             intent.PutExtra(ExtraState, (int)newState);

@@ -72,6 +72,7 @@ namespace Android.Bluetooth
             {
                 callback = null;
             }
+            queue.Close();
         }
 
         public bool DiscoverServices()

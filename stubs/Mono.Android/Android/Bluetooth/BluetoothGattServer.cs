@@ -91,6 +91,7 @@ namespace Android.Bluetooth
                 callback = null;
                 connected.Clear();
             }
+            queue.Close();
         }
 
         /// <summary>Connects to a device in reach, reported through the callback.</summary>

@@ -155,6 +155,20 @@ namespace Android.Bluetooth
             }
         }
 
+        /// <summary>The phone's radio went off: every link drops.</summary>
+        internal static void DropAllLinks()
+        {
+            List<RemotePeripheral> all;
+            lock (registryGate)
+            {
+                all = registry.Values.ToList();
+            }
+            foreach (var peripheral in all)
+            {
+                peripheral.Disconnect();
+            }
+        }
+
         internal static IList<RemotePeripheral> Advertising()
         {
             lock (registryGate)
