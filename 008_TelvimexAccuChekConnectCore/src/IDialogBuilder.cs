@@ -35,6 +35,6 @@ namespace Telvimex.AccuChekConnect.Core
         /// Asks for a combined exercise and health-event effect; the callback gets the amount typed
         /// and whether it is an increase.
         /// </summary>
-        void ShowBolusAdviceCombinedEffectInput(string effectText, Action<string, bool> onEntered);
+        void ShowBolusAdviceCombinedEffectInput(IEnumerable<string> effectTexts, Action<string, bool> onEntered);
     }
 }

@@ -48,6 +48,9 @@ namespace Telvimex.AccuChekConnect.Core
             return TotalMinutes().CompareTo(other.TotalMinutes());
         }
 
+        public static bool operator >(Time left, Time right) => left.CompareTo(right) > 0;
+        public static bool operator <(Time left, Time right) => left.CompareTo(right) < 0;
+
         public bool Equals(Time other)
         {
             return (object) other != null && TotalMinutes() == other.TotalMinutes();

@@ -48,7 +48,7 @@ namespace Telvimex.AccuChekConnect.Core
             return localCalendar.ZonedDateTime.ToString(DateFormats.TimeFormat, CultureInfo.CurrentCulture);
 		}
         
-        public static string DateTimeWrapperToTimeString(DateTimeWrapper calendar)
+        public static string DateTimeWrapperToTimeString(this DateTimeWrapper calendar)
         {
             if( SystemTime.Is24HourFormat() ) {
                 return calendar.ZonedDateTime.ToString(DateFormats.Time24HourFormat, CultureInfo.CurrentCulture);
@@ -63,7 +63,7 @@ namespace Telvimex.AccuChekConnect.Core
             return DateTimeWrapperToTimeString(DateTimeWrapper.Now.Date.Mutate(hour: time.Hours, minute: time.Minutes));
         }
         
-        public static string DateTimeWrapperToDateString(DateTimeWrapper calendar)
+        public static string DateTimeWrapperToDateString(this DateTimeWrapper calendar)
 		{
 			return calendar.ZonedDateTime.ToString(DateFormats.DateFormat, CultureInfo.CurrentCulture);
 		}

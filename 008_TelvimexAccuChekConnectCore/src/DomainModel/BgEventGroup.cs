@@ -16,6 +16,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         Insulin,
         HighBg,
         LowBg,
-        Other
+        Other,
+        BeforeMeal = None,
     }
 }

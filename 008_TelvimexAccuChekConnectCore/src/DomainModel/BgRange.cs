@@ -9,6 +9,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         Hypo,
         Low,
         InRange,
-        High
+        High,
+        Na = None,
     }
 }

@@ -11,6 +11,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         Two,
         Three,
         Four,
-        Five
+        Five,
+        undefined = None,
     }
 }

@@ -8,6 +8,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         MealSize,
         Carbs,
         Calories,
-        FixedMeal
+        FixedMeal,
+        NotSet,
+        None = NotSet,
     }
 }

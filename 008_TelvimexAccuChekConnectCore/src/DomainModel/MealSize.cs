@@ -9,6 +9,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         None,
         Small,
         Medium,
-        Large
+        Large,
+        Empty = None,
     }
 }

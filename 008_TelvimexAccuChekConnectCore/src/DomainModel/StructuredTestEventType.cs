@@ -11,6 +11,16 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         EXERCISE,
         INSULIN,
         HIGH_BG,
-        LOW_BG
+        LOW_BG,
+        Meal = MEAL,
+        MealOrBedtime = MEAL,
+        Exercise = EXERCISE,
+        Insulin = INSULIN,
+        HighBloodGlucose = HIGH_BG,
+        LowBloodGlucose = LOW_BG,
+        AboveTargetBg = HIGH_BG,
+        BelowTargetBg = LOW_BG,
+        Medication = LOW_BG + 1,
+        Snack = LOW_BG + 2,
     }
 }

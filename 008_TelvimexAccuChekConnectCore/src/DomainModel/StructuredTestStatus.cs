@@ -6,6 +6,9 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         SCHEDULED,
         ACTIVE,
         INCOMPLETE,
-        PAST
+        PAST,
+        Scheduled = SCHEDULED,
+        Active = ACTIVE,
+        InProgress = ACTIVE,
     }
 }

@@ -8,6 +8,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
     {
         None,
         ThreeDay,
-        Pair
+        Pair,
+        TipTest = Pair,
+        TestingInPairs = Pair,
     }
 }

@@ -2,7 +2,7 @@ using System;
 
 namespace Telvimex.AccuChekConnect.Core.Extensions
 {
-    public static class ObjectExtensions
+    public static class ObjectExt
     {
         /// <summary>
         /// Applies the function to a present value; a missing value gives the default instead.

@@ -15,5 +15,6 @@ namespace Telvimex.AccuChekConnect.Core.Navigation
         void ShowEditEntry(LogBookEntry entry);
         void ShowRetirementNotification();
         void ShowConnectOnlineDiscontinuationNotification();
+        void ShowPictureGallery(System.Collections.Generic.IEnumerable<string> picturePaths);
     }
 }

@@ -16,5 +16,14 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
         Weight,
         Notes,
         Picture,
+        Meal = MealInfo,
+        MealMetric = MealInfo,
+        MealExpand = MealInfo,
+        Medications = Medication,
+        HealthEvents = HealthState,
+        BgMealMetric = Picture + 1,
+        BgValue = Picture + 2,
+        Interactions = Picture + 3,
+        Bg = BgValue,
     }
 }

@@ -32,7 +32,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
         {
             // Query values are concatenated without escaping, so settings containing reserved URL
             // characters would change the query.
-            return "https://" + _userSettings.OpenIdHostAccessUri + "/oidc/authorize"
+            return HostUri(_userSettings.OpenIdHostAccessUri) + "/oidc/authorize"
                 + "?apiKey=" + _userSettings.OpenIdApiKey
                 + "&client_id=" + _userSettings.OpenIdClientId
                 + "&redirect_uri=" + _userSettings.OpenIdRedirectUri;
@@ -44,6 +44,14 @@ namespace Telvimex.AccuChekConnect.Core.Web
             get { return _userSettings.OpenIdRedirectUri; }
         }
         
+        /// <summary>
+        /// A bare host is reached over https; a host setting that names its scheme keeps it.
+        /// </summary>
+        private static string HostUri(string host)
+        {
+            return host.Contains("://") ? host : "https://" + host;
+        }
+
         public OpenIdLoginManager(WebAuthBackendManager webAuthBackendManager, ITinyMessengerHub tinyMessengerHub, IUserSettings userSettings)
         {
             _webAuthBackendManager = webAuthBackendManager;
@@ -67,7 +75,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                 // TokenResponse and the failure shows up later in AcquireStsToken.
                 var response =
                     await
-                    client.PostAsync("https://" + _userSettings.OpenIdHostApiManagerUri + "/Gigya/oidc/token",
+                    client.PostAsync(HostUri(_userSettings.OpenIdHostApiManagerUri) + "/Gigya/oidc/token",
                         httpContent).ConfigureAwait(false);
                 var responseData =
                     await response.Content.ReadAsStringAsync().ConfigureAwait(false);
@@ -92,7 +100,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                     "\",\"apiKey\":\"" + _userSettings.OpenIdApiKey + "\"}";
                 var httpContent = new StringContent(stringPayload, Encoding.UTF8, "application/json");
 
-                var response = await client.PostAsync("https://" + _userSettings.OpenIdHostApiManagerUri + "/Gigya/oidc/token",
+                var response = await client.PostAsync(HostUri(_userSettings.OpenIdHostApiManagerUri) + "/Gigya/oidc/token",
                     httpContent).ConfigureAwait(false);
                 var responseData = await response.Content.ReadAsStringAsync();
 
@@ -132,7 +140,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
 
                 var response =
                     await
-                        client.PostAsync("https://" + _userSettings.OpenIdHostApiManagerUri + "/STS/v2/auth",
+                        client.PostAsync(HostUri(_userSettings.OpenIdHostApiManagerUri) + "/STS/v2/auth",
                             null).ConfigureAwait(false);
                 var responseData = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
 

@@ -6,6 +6,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Units
     public enum BloodGlucoseUnit
     {
         Mgdl,
-        Mmoll
+        Mmoll,
+        MilligramsPerDeciliter = Mgdl,
+        MillimolesPerLiter = Mmoll,
     }
 }

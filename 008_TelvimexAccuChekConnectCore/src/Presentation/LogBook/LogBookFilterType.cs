@@ -17,5 +17,6 @@ namespace Telvimex.AccuChekConnect.Core.Presentation.LogBook
         HealthState,
         Medication,
         Weight,
+        LatestEntry,
     }
 }
