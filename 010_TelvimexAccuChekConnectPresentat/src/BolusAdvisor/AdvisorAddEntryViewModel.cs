@@ -1,16 +1,18 @@
-using Telvimex.AccuChekConnect.BolusCalculator.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
 using Telvimex.AccuChekConnect.Core.Navigation.Data;
+using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation;
-using Telvimex.AccuChekConnect.Core.Presentation.Commands;
+using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Localization.Errors;
-using Telvimex.AccuChekConnect.Logging;
+using Telvimex.Logging;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
 using Telvimex.AccuChekConnect.Presentation.FixedMealBolusAdvisor;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.ViewModels;
 using Splat;
@@ -83,6 +85,50 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             get { return _userSettings.AdvisorEnabled; }
         }
 
+        public AdvisorAddEntryViewModel(
+            IBolusNavigator bolusNavigator,
+            IDialogBuilder dialogBuilder,
+            IRecommendationStatusHelper recommendationStatusHelper,
+            IMainDispatcher dispatcher,
+            ILogBookEntryRepository logBookEntryRepository,
+            IEntryTimeRepository entryTimeRepository,
+            IStructuredTestRepository structuredTestRepository,
+            IThreeDayTestLogic threeDayTestLogic,
+            ITipTestLogic tipTestLogic,
+            IUserSettings userSettings,
+            IBgRangeCalculator bgRangeCalculator,
+            IMenuViewModelFactory menuViewModelFactory,
+            MealViewModel mealViewModel,
+            HealthEventsViewModel healthEventsViewModel,
+            BgEventViewModel bgEventViewModel,
+            ExerciseViewModel exerciseViewModel,
+            FixedMealSelectionViewModel fixedMealViewModel,
+            PicturesViewModel picturesViewModel)
+            : base(bolusNavigator, dialogBuilder, recommendationStatusHelper, dispatcher)
+        {
+            _logBookEntryRepository = logBookEntryRepository;
+            _entryTimeRepository = entryTimeRepository;
+            _structuredTestRepository = structuredTestRepository;
+            _threeDayTestLogic = threeDayTestLogic;
+            _tipTestLogic = tipTestLogic;
+            _userSettings = userSettings;
+            _mealViewModel = mealViewModel;
+            HealthEventsViewModel = healthEventsViewModel;
+            BgEventViewModel = bgEventViewModel;
+            ExerciseViewModel = exerciseViewModel;
+            FixedMealViewModel = fixedMealViewModel;
+            PicturesViewModel = picturesViewModel;
+
+            MenuViewModel = menuViewModelFactory.Create(MenuItem.PushToWeb, MenuItem.PullFromMeter, MenuItem.Instructions);
+            NextCommand = new DelegateCommand(Next);
+            BackCommand = new DelegateCommand(() => _bolusNavigator.GoBack());
+
+            // A new entry is advised on unless Initialize takes the latest meter reading.
+            _currentEntry = new LogBookEntry(userSettings);
+            Initialize();
+            BgRange = bgRangeCalculator.CalculateRange(_currentEntry);
+        }
+
         private void Initialize()
         {
             LogBookEntry mostRecentEntry = GetMostRecentEntry();
@@ -126,7 +172,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             {
                 // The fixed meal selection is reset to Unknown before the meter binding can pick a
                 // BG event for the meal.
-                FixedMealViewModel.ToggleMealSelection(FixedMeal.Unknown);
+                FixedMealViewModel.ToggleMealSelection(FixedMeal.NoMeal);
                 if (_currentEntry.FromMeter)
                 {
                     // Show the corresponding fixed meal record from the meter in the UI.
@@ -341,7 +387,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         {
             // When there is a BG reading, a recommendation can be made without picking a meal.
             // Without one, a meal must be chosen.
-            if (!HasBGReading && FixedMealViewModel.SelectedMeal == FixedMeal.Unknown)
+            if (!HasBGReading && FixedMealViewModel.SelectedMeal == FixedMeal.NoMeal)
             {
                 _dialogBuilder.ShowAlert(string.Empty, AppResources.PleaseSelectMealToGetARecommendation, AppResources.OkButton);
                 return false;
@@ -519,14 +565,14 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                     LogBookEntry meterEntry = LogBookEntry.NewFromMeter(
                         new Bg(
                                 _userSettings.ReleaseFeatures.DevFeatures.MockMeterBg.Value,
-                                KnownUnits.MilligramsPerDeciliter), _userSettings);
+                                BloodGlucoseUnit.MilligramsPerDeciliter), _userSettings);
                     meterEntry.MeterReading = new MeterReading
                     {
                         LogBookEntryUuid = meterEntry.Uuid,
                         MeterFlagHI = _userSettings.ReleaseFeatures.DevFeatures.MockMeterBgHighFlag ?? false,
                         ReadingDate = meterEntry.Timestamp
                     };
-                    _entryTimeRepository.Save(new EntryTime(meterEntry.Uuid, meterEntry.Timestamp.TimeInMillisSinceJan1970));
+                    _entryTimeRepository.Save(new EntryTime(meterEntry.Uuid, meterEntry.Timestamp.TimeInMillisSinceJan1970, 0));
                     entry = meterEntry;
                 }
             }

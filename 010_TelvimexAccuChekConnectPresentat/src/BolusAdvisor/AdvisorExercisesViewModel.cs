@@ -52,7 +52,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             // Materialised once so the empty check and the projection below enumerate the
             // repository result only one time.
-            var exercises = repository.GetExerciseTypes().ToArray();
+            var exercises = repository.GetAllExerciseTypes().ToArray();
             // An empty store falls back to the presets, so a first Save writes the presets back to
             // the repository.
             if (exercises.Length == 0)

@@ -7,7 +7,6 @@ using Telvimex.AccuChekConnect.Core.Navigation.Data;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.BolusAdvisor;
 using Telvimex.AccuChekConnect.Core.Utilities.Analytics;
-using Telvimex.AccuChekConnect.Core.Utilities.Common;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 
@@ -78,6 +77,40 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         }
 
         public MenuViewModel MenuModel { get; private set; }
+
+        public AdvisorHomeViewModel(IBolusNavigator bolusNavigator,
+                                    IUserSettings userSettings,
+                                    IDialogBuilder dialogBuilder,
+                                    IEventTracker eventTracker,
+                                    IBolusSettingsRepository bolusSettingsRepository,
+                                    IHealthStateRepository healthStateRepository,
+                                    ITimeBlockRepository timeBlockRepository,
+                                    IMenuViewModelFactory menuViewModelFactory)
+        {
+            _bolusNavigator = bolusNavigator;
+            _userSettings = userSettings;
+            _dialogBuilder = dialogBuilder;
+            _eventTracker = eventTracker;
+            _bolusSettingsRepository = bolusSettingsRepository;
+            _healthStateRepository = healthStateRepository;
+            _timeBlockRepository = timeBlockRepository;
+
+            MenuModel = menuViewModelFactory.Create(MenuItem.PushToWeb, MenuItem.PullFromMeter, MenuItem.Instructions);
+
+            // The sub-screens open only while an advisor is on.
+            ShowTimeBlocksCommand = new DelegateCommand(_bolusNavigator.ShowTimeBlocks, IsEitherAdvisorEnabled);
+            ShowMealRiseCommand = new DelegateCommand(ShowMealRise, IsEitherAdvisorEnabled);
+            ShowInsulinDetailsCommand = new DelegateCommand(_bolusNavigator.ShowInsulinDetails, IsEitherAdvisorEnabled);
+            ShowExercisesCommand = new DelegateCommand(_bolusNavigator.ShowExercises, IsEitherAdvisorEnabled);
+            ShowHealthEventsCommand = new DelegateCommand(_bolusNavigator.ShowHealthEvents, IsEitherAdvisorEnabled);
+            ShowChangeAdvisorTypeCommand = new DelegateCommand(ChangeAdvisorType, IsEitherAdvisorEnabled);
+            ToggleAdvisorEnabledCommand = new DelegateCommand(ToggleAdvisorEnabled);
+
+            // Both flags follow the stored settings, so a change made by the set-up screens shows
+            // here too. The commands must exist first, since the setters refresh them.
+            Bindings.OneWayBind(_userSettings, us => us.AdvisorEnabled, SetAdvisorEnabled);
+            Bindings.OneWayBind(_userSettings, us => us.UseFixedMealAdvisor, SetFmdbaEnabled);
+        }
 
         public void SetData(AdvisorSettingsHomeData data) {
             // Toggling is only allowed when the user came from settings. This value is the only

@@ -122,7 +122,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
                 // An entry with no slot recorded is kept; only an explicit slot other than Slot1
                 // is dropped.
-                if (entry.Insulin.SlotId.HasValue && entry.Insulin.SlotId.Value != InsulinSlotType.Slot1) continue;
+                if (entry.Insulin.SlotId.HasValue && entry.Insulin.SlotId.Value != InsulinSlotType.Bolus) continue;
 
                 if (!ValidWhenFixedMeal(entry)) continue;
 

@@ -10,10 +10,8 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
     using Core;
     using Core.Application;
     using Core.Configuration;
-    using Core.Defaults;
     using Core.DomainModel;
     using Core.DomainModel.Calc;
-    using Core.DomainModel.Lookup;
     using Core.DomainModel.Time;
     using Core.DomainModel.Units;
     using Core.Extensions;
@@ -121,7 +119,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
         public CarbUnit CarbDisplayUnit => _userSettings.CarbUnit;
 
-        public bool IsCarbDecimal => _userSettings.CarbUnit != CarbUnit.Gram;
+        public bool IsCarbDecimal => _userSettings.CarbUnit != CarbUnit.Grams;
 
         public BloodGlucoseUnit BgDisplayUnit => _userSettings.BgUnit;
 
@@ -387,7 +385,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             _recommendationAction = new RecommendationAction();
             _currentStructuredTest = _unitOfWork.GetActiveStructuredTest();
             CanIncludeInStructuredTest = _currentStructuredTest != null;
-            ActiveStructuredTestType = _currentStructuredTest == null ? StructuredTestType.NotInTest : _currentStructuredTest.Type;
+            ActiveStructuredTestType = _currentStructuredTest == null ? StructuredTestType.None : _currentStructuredTest.Type;
             InsulinTypeName = _effectiveBolusSettings.HasBolusInsulinId ? InsulinConfiguration.ForId(_effectiveBolusSettings.BolusInsulinId).Name
                                                                         : _userSettings.InsulinSlot1.Name;
 
@@ -571,8 +569,8 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             if (output.RecordContentsAsEnum.HasFlag(OutRecordContents.BG_OUTSIDE_AUTO_MODE))
             {
                 RecommendationType = RecommendationAction.RecommendationType.EAT;
-                EatRecommendation = new Carb((decimal)output.CarbSuggestion, CarbUnit.Gram);
-                ActualCarbsEaten = new Carb((decimal)output.CarbSuggestion, CarbUnit.Gram);
+                EatRecommendation = new Carb((decimal)output.CarbSuggestion, CarbUnit.Grams);
+                ActualCarbsEaten = new Carb((decimal)output.CarbSuggestion, CarbUnit.Grams);
                 ShowHypoRecommendationMessage(EatRecommendation);
             }
             else if (output.RecommendedTotalBolus > 0)
@@ -587,7 +585,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             }
             else
             {
-                RecommendationType = RecommendationAction.RecommendationType.ZERO;
+                RecommendationType = RecommendationAction.RecommendationType.DO_NOTHING;
                 TotalInsulinRecommendation = output.RecommendedTotalBolus;
                 BGInsulinRecommendation = output.RecommendedCorrectionBolus;
                 MealInsulinRecommendation = output.RecommendedMealBolus;
@@ -628,13 +626,13 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             switch (e.ErrorMessages)
             {
-                case BolusCalculatorError.I_ALLOWED_BG:
+                case BolusCalculatorError.I_ALLOWED_BG_CALC_OVERFLOW:
                     ShowAllowedBgCalcOverflowMessage();
                     break;
                 case BolusCalculatorError.I_BG_RECORD_EXPIRE_TIME:
                     Logger.Log<AdvisorRecommendationViewModel>("Bolus calculator indicated error: I_BG_RECORD_EXPIRE_TIME");
                     break;
-                case BolusCalculatorError.I_BOLUS_EXCEEDS_APP_MAX:
+                case BolusCalculatorError.I_BOLUS_CALC_EXCEEDED:
                     _appMaxBolusWarningShown = true;
                     BolusWarningMessage = string.Format(AppResources.MaxBolusExceededWarningSystem, _effectiveBolusSettings.MaxInsulinDose, AppResources.EntryInsulinUnits, 50, AppResources.EntryInsulinUnits);
                     break;
@@ -644,7 +642,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                 case BolusCalculatorError.I_ERROR_CODE_RETURNED:
                     Logger.Log<AdvisorRecommendationViewModel>("Bolus calculator indicated error: I_ERROR_CODE_RETURNED");
                     break;
-                case BolusCalculatorError.I_BOLUS_EXCEEDS_USER_MAX:
+                case BolusCalculatorError.I_MAX_BOLUS_HIGH:
                     // If the app-wide maximum warning was already raised during this calculation,
                     // the user-maximum warning must not replace it. SetUp clears the flag before
                     // each run.
@@ -653,7 +651,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                         BolusWarningMessage = string.Format(AppResources.MaxBolusExceededWarningUser, _effectiveBolusSettings.MaxInsulinDose, AppResources.EntryInsulinUnits);
                     }
                     break;
-                case BolusCalculatorError.I_BOLUS_RESET:
+                case BolusCalculatorError.W_BOLUS_ADVICE_DATA_RESET:
                     ShowBolusResetMessage();
                     break;
             }
@@ -862,7 +860,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         private void TrackNetworkStatusAnalytic()
         {
             var networkStatus = _networkMonitor.GetStatus();
-            _eventTracker.TrackEvent("advisor", "analytics", networkStatus == NetworkStatus.Offline
+            _eventTracker.TrackEvent("advisor", "analytics", networkStatus == NetworkStatus.None
                 ? "offline" : "online",
                 1);
         }
@@ -878,7 +876,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
         private bool IsInsulinInjectedBelowUserMaxBolus()
         {
-            return RecommendationType == RecommendationAction.RecommendationType.ZERO ||
+            return RecommendationType == RecommendationAction.RecommendationType.DO_NOTHING ||
                    float.IsNaN(ActualInsulinInjected) ||
                    ActualInsulinInjected <= _effectiveBolusSettings.MaxInsulinDose;
         }
@@ -915,7 +913,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             switch (RecommendationType)
             {
-                case RecommendationAction.RecommendationType.ZERO:
+                case RecommendationAction.RecommendationType.DO_NOTHING:
                     {
                         // Only an exact zero actual dose marks the entry as advisor eligible. A
                         // user who injects anyway does not change the flag here.
@@ -1074,7 +1072,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             }
 
             //Save the CalcInput, CalcOutput, and RecommendationAction
-            if (RecommendationType == RecommendationAction.RecommendationType.ZERO ||
+            if (RecommendationType == RecommendationAction.RecommendationType.DO_NOTHING ||
                     RecommendationType == RecommendationAction.RecommendationType.INJECT)
             {
                 SaveInjectRecommendation(_recommendationAction);
@@ -1094,7 +1092,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             // The actual dose, not the recommended one, is applied to the calculator, and it is
             // stored on the entry in insulin slot 1.
-            _dualBolusCalculator.ApplyRecommendation(rec.CalcInput, rec.CalcOutput, ActualInsulinInjected);
+            _dualBolusCalculator.ApplyRecommendation(rec.CalcInput, rec.CalcOutput, ActualInsulinInjected, null);
         
             _inputs.LogBookEntry.Insulin = new InsulinDose(_userSettings.InsulinSlot1, (decimal)ActualInsulinInjected);
             _unitOfWork.SaveLogBookEntry(_inputs.LogBookEntry);

@@ -201,7 +201,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         {
             return _logBookEntryRepository.Get24HoursOfEntriesFromLatest()
                 .Where(e => e.Insulin != null && e.Insulin != InsulinDose.Empty)
-                .Where(e => e.Insulin.SlotId == InsulinSlotType.Slot3)
+                .Where(e => e.Insulin.SlotId == InsulinSlotType.Other)
                 .Where(e => e.Timestamp.After(DateTimeWrapper.Now.Subtract(TimeSpan.FromHours(8.0)))).Any();
         }
 

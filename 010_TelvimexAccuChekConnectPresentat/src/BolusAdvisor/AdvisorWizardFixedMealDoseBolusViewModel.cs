@@ -45,7 +45,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             FixedMeal.Breakfast,
             FixedMeal.Lunch,
             FixedMeal.Dinner,
-            FixedMeal.Correction
+            FixedMeal.Snack
         };
 
         private readonly Validatable<double?> _maxInsulinSensInsulinValidator =
@@ -429,7 +429,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         {
             // The correction entry is left out here, so a missing or invalid correction dose does
             // not block continuing.
-            return BolusSettings.FixedMealInsulinDoses.Keys.Where(p => p != FixedMeal.Correction)
+            return BolusSettings.FixedMealInsulinDoses.Keys.Where(p => p != FixedMeal.Snack)
                 .All(key => IsValidMealDosage((BolusSettings.FixedMealInsulinDoses[key]).ToString()));
         }
 

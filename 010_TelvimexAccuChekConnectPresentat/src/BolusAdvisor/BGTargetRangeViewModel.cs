@@ -81,13 +81,13 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             // These defaults are kept apart from the editable values so TrackChangedDefaults can
             // tell whether the user changed anything.
-            _bgTargetHighDefault = new Bg(110, BloodGlucoseUnit.MGDL);
-            _bgTargetLowDefault = new Bg(70, BloodGlucoseUnit.MGDL);
-            _mealRiseDefault = new Bg(70, BloodGlucoseUnit.MGDL);
+            _bgTargetHighDefault = new Bg(110, BloodGlucoseUnit.Mgdl);
+            _bgTargetLowDefault = new Bg(70, BloodGlucoseUnit.Mgdl);
+            _mealRiseDefault = new Bg(70, BloodGlucoseUnit.Mgdl);
 
-            BGTargetHigh = new Bg(110, BloodGlucoseUnit.MGDL);
-            BGTargetLow = new Bg(70, BloodGlucoseUnit.MGDL);
-            MealRise = new Bg(70, BloodGlucoseUnit.MGDL);
+            BGTargetHigh = new Bg(110, BloodGlucoseUnit.Mgdl);
+            BGTargetLow = new Bg(70, BloodGlucoseUnit.Mgdl);
+            MealRise = new Bg(70, BloodGlucoseUnit.Mgdl);
 
             NextCommand = new DelegateCommand(NextAction);
         }

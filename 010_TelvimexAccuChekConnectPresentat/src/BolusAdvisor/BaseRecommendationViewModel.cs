@@ -9,7 +9,6 @@ using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using System.ComponentModel;
 using Telvimex.AccuChekConnect.Core.Utilities;
-using Telvimex.AccuChekConnect.Presentation.Helpers;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
 
 namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
@@ -35,8 +34,8 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         /// Carb amounts are allowed from 0 to 240 g inclusive; AreCarbsWithinRange compares the two
         /// in grams whatever the unit.
         /// </summary>
-        protected readonly Carb MinCarbAmount = new Carb(0, CarbUnit.Gram);
-        protected readonly Carb MaxCarbAmount = new Carb(240, CarbUnit.Gram);
+        protected readonly Carb MinCarbAmount = new Carb(0, CarbUnit.Grams);
+        protected readonly Carb MaxCarbAmount = new Carb(240, CarbUnit.Grams);
 
         public bool HasBGReading
         {

@@ -78,14 +78,14 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         private readonly Dictionary<CarbUnit, Validatable<decimal>> _maxCarbRatioCarbValidators = new Dictionary<CarbUnit, Validatable<decimal>>
         {
             { CarbUnit.Grams, CarbValidator(1, new decimal(240)) },
-            { CarbUnit.Bu, CarbValidator(0.1m, 20) },
-            { CarbUnit.Ccho, CarbValidator(0.1m, 16) },
-            { CarbUnit.ECarbs, CarbValidator(0.1m, 12) },
-            { CarbUnit.Ex, CarbValidator(0.1m, 20) },
-            { CarbUnit.Ka, CarbValidator(0.1m, 16) },
-            { CarbUnit.Kh, CarbValidator(0.1m, 24) },
-            { CarbUnit.Wwbe, CarbValidator(0.1m, 24) },
-            { CarbUnit.Xe, CarbValidator(0.1m, 12) }
+            { CarbUnit.BE, CarbValidator(0.1m, 20) },
+            { CarbUnit.CB, CarbValidator(0.1m, 16) },
+            { CarbUnit.CE_120, CarbValidator(0.1m, 12) },
+            { CarbUnit.CE_112, CarbValidator(0.1m, 20) },
+            { CarbUnit.CE_115, CarbValidator(0.1m, 16) },
+            { CarbUnit.KE, CarbValidator(0.1m, 24) },
+            { CarbUnit.BW, CarbValidator(0.1m, 24) },
+            { CarbUnit.PTGL, CarbValidator(0.1m, 12) }
         };
 
         private readonly Validatable<decimal> _maxCarbRatioValidator;
@@ -261,7 +261,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
             // Going back reloads the stored settings into step one and passes along the current
             // wizard data.
-            BackCommand = new DelegateCommand(() => _navigator.ShowBolusWizardStep1(_wizardData, doLoadSettings: true));
+            BackCommand = new DelegateCommand(() => _navigator.ShowBolusWizardStep1(_wizardData, true));
             GetDataFromSettings(settingsRepo);
             // GetDataFromSettings goes through the property setters, which always set IsCarbsSet
             // and IsBgInsulinSet to true. These two lines must run after that call to reset the

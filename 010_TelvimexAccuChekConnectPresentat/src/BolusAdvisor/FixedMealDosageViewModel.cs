@@ -3,10 +3,8 @@ using System.Collections.Generic;
 using System.Linq;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
-using Telvimex.AccuChekConnect.Core.DomainModel.Exceptions;
 using Telvimex.AccuChekConnect.Core.DomainModel.Validation;
 using Telvimex.AccuChekConnect.Core.Utilities.Analytics;
-using Telvimex.AccuChekConnect.Core.Utilities.Diagnostics;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Localization.Errors;
 

@@ -41,6 +41,30 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             _messengerHub = messengerHub;
         }
 
+        /// <summary>
+        /// True when started from the home screen: the inputs screen of the advisor in use opens
+        /// unless the latest entry is a hypo. Otherwise (a meter transfer) only the hypo path runs.
+        /// </summary>
+        public void Execute(bool isNotified)
+        {
+            GetBolusAdviceForLatestEntry(() =>
+            {
+                if (!isNotified)
+                {
+                    return;
+                }
+
+                if (_userSettings.UseFixedMealAdvisor)
+                {
+                    _bolusNavigator.ShowFixedMealAdviceInputs();
+                }
+                else
+                {
+                    _bolusNavigator.ShowCarbCountingAdviceInputs();
+                }
+            });
+        }
+
         private void GetBolusAdviceForLatestEntry(Action navigateToAdviceInputsScreen)
         {
             // With no entry recorded yet, there is nothing to check, so the inputs screen opens.

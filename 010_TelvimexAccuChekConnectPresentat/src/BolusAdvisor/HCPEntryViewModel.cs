@@ -160,7 +160,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
         private bool NetworkUnavailable
         {
-            get { return _networkMonitor.GetStatus() == NetworkStatus.Disconnected; }
+            get { return _networkMonitor.GetStatus() == NetworkStatus.None; }
         }
 
         private async Task<bool> ValidateHCPCode()

@@ -91,7 +91,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 
 			// Settings store meal rise as a double in mg/dL; it is wrapped as a mg/dL Bg so
 			// display can convert to the user's unit.
-			MealRise = new Bg ((decimal)_bolusSettings.MealRise.Value, BloodGlucoseUnit.MgPerDl);
+			MealRise = new Bg ((decimal)_bolusSettings.MealRise.Value, BloodGlucoseUnit.Mgdl);
 		}
 
 		void PerformSave()

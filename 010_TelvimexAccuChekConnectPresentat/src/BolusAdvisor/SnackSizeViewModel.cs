@@ -43,7 +43,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             _bolusSettings = bolusSettings;
             // A stored snack size is read as grams. When none is stored, the field starts at zero,
             // which the range check may reject.
-            SnackSize = _bolusSettings.SnackSize.HasValue ? new Carb((decimal)_bolusSettings.SnackSize.Value, CarbUnit.grams) : new Carb(Convert.ToDecimal(0f));
+            SnackSize = _bolusSettings.SnackSize.HasValue ? new Carb((decimal)_bolusSettings.SnackSize.Value, CarbUnit.Grams) : new Carb(Convert.ToDecimal(0f), CarbUnit.Grams);
         }
 
         public bool ValidateAndSaveToSettings()

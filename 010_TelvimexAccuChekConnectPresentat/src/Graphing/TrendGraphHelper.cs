@@ -21,7 +21,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Graphing
             {BgEvent.AfterLunch, 3},
             {BgEvent.BeforeDinner, 4},
             {BgEvent.AfterDinner, 5},
-            {BgEvent.Sleep, 6}
+            {BgEvent.Bedtime, 6}
         };
 
         public static readonly long MillisecondsPerDay = (long)TimeSpan.FromDays(1).TotalMilliseconds;

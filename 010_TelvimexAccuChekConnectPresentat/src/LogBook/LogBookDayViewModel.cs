@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.Collections;
 using Telvimex.AccuChekConnect.Core.DomainModel;
@@ -62,8 +63,8 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
             _date = date;
             // Both flags are fixed when the day is built. They are not refreshed if the day view
             // model outlives midnight.
-            _isToday = date.IsToday();
-            _isYesterday = DateTimeWrapper.Now.IsYesterday(date);
+            _isToday = DateTimeUtilities.IsToday(date);
+            _isYesterday = DateTimeUtilities.IsYesterday(DateTimeWrapper.Now, date);
         }
 
         /// <summary>

@@ -27,7 +27,7 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         {
             switch (group)
             {
-            case BgEventGroup.NoGroup:
+            case BgEventGroup.None:
                 return AppResources.LatestEntryNoGroup;
             case BgEventGroup.Breakfast:
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_Breakfast);
@@ -45,9 +45,9 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_Other);
             case BgEventGroup.Exercise:
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_Exercise);
-            case BgEventGroup.HighBloodGlucose:
+            case BgEventGroup.HighBg:
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_HighBg);
-            case BgEventGroup.LowBloodGlucose:
+            case BgEventGroup.LowBg:
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_LowBg);
             case BgEventGroup.Insulin:
                 return FormatLatestEntryHeader(AppResources.LatestEntryHeader_Insulin);
@@ -204,7 +204,7 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         {
             if (advisorEnabled && entry.HasDisplayableRecommendation)
             {
-                if (entry.RecommendationAction.RecType.Value == RecommendationAction.RecommendationType.EatRecommendation)
+                if (entry.RecommendationAction.RecType.Value == RecommendationAction.RecommendationType.EAT)
                 {
                     return BuildAdvisorCarbDisplay(entry.RecommendationAction, entry.GetCarbUnit(), normalTextColor);
                 }
@@ -223,8 +223,8 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         public static TextRun BuildAdvisorCarbDisplay(RecommendationAction recommendationAction, CarbUnit displayUnit, Color normalTextColor)
         {
             TextRun run = new TextRun();
-            var recCarbEat = new Carb(Convert.ToDecimal(recommendationAction.RecCarbEat.Value), CarbUnit.G);
-            var actualCarbs = new Carb(Convert.ToDecimal(recommendationAction.ActualCarbs.Value), CarbUnit.G);
+            var recCarbEat = new Carb(Convert.ToDecimal(recommendationAction.RecCarbEat.Value), CarbUnit.Grams);
+            var actualCarbs = new Carb(Convert.ToDecimal(recommendationAction.ActualCarbs.Value), CarbUnit.Grams);
 
             if (recommendationAction.FollowedEatRecommendation)
             {
@@ -274,7 +274,7 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
             // Types are compared by Title, so any type titled like None is hidden.
             bool showExerciseType = exercise.Type.Title != ExerciseType.None.Title;
             bool showDuration = exercise.Duration.HasValue;
-            bool showExerciseIntensity = exercise.Intensity != ExerciseIntensity.None;
+            bool showExerciseIntensity = exercise.Intensity != Exercise.IntensityType.NONE;
 
             var sb = new StringBuilder();
             if (showExerciseType)
@@ -382,17 +382,17 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
                 return Picture.PictureType.Exercise;
             // Insulin entries use the medical strip picture type.
             case LogBookEntryField.Insulin:
-                return Picture.PictureType.MedicalStrip;
+                return Picture.PictureType.Insulin;
             case LogBookEntryField.Weight:
                 return Picture.PictureType.Weight;
             case LogBookEntryField.Medication:
-                return Picture.PictureType.Medication;
+                return Picture.PictureType.Medications;
             case LogBookEntryField.BloodPressure:
                 return Picture.PictureType.BloodPressure;
-            case LogBookEntryField.HealthEvent:
+            case LogBookEntryField.HealthState:
                 return Picture.PictureType.HealthEvents;
-            case LogBookEntryField.Energy:
-            case LogBookEntryField.Note:
+            case LogBookEntryField.EnergyLevel:
+            case LogBookEntryField.Notes:
             case LogBookEntryField.None:
                 return null;
             default:    
@@ -414,7 +414,7 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
 
             if (advisorEnabled && logBookEntry.HasDisplayableRecommendation)
             {
-                if (logBookEntry.RecommendationAction.RecType.Value != RecommendationAction.RecommendationType.EatRecommendation)
+                if (logBookEntry.RecommendationAction.RecType.Value != RecommendationAction.RecommendationType.EAT)
                 {
                     return BuildAdvisorInsulinString(logBookEntry, normalTextColor, includeAdditionalDetails);
                 }
@@ -532,28 +532,28 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         {
             switch (filter)
             {
-            case LogBookFilterType.AllEntries:
+            case LogBookFilterType.All:
                 return true;
             case LogBookFilterType.LatestEntry:
                 return false;
-            case LogBookFilterType.BgReading:
+            case LogBookFilterType.bG:
                 return entry.BgValue.HasBgValue;
-            case LogBookFilterType.Meal:
+            case LogBookFilterType.MealMetric:
                 Meal meal = entry.Meal;
                 // A meal counts if any one of size, calorie, carb or fixed meal is set, even with
                 // a zero amount.
-                return ((meal.Size != MealSize.Unknown) || (meal.IsCalorie) || (meal.IsCarb) || (meal.IsFixedMeal));
+                return ((meal.Size != MealSize.None) || (meal.IsCalorie) || (meal.IsCarb) || (meal.IsFixedMeal));
             case LogBookFilterType.Energy:
-                return entry.EnergyLevelType != EnergyLevelType.Unknown;
+                return entry.EnergyLevelType != EnergyLevelType.None;
             case LogBookFilterType.Exercise:
                 return entry.Exercise.HasValue;
             case LogBookFilterType.Insulin:
                 return entry.Insulin != InsulinDose.Empty;
             case LogBookFilterType.BloodPressure:
                 return entry.BloodPressure.HasValue;
-            case LogBookFilterType.Notes:
+            case LogBookFilterType.Note:
                 return entry.Notes.Any();
-            case LogBookFilterType.HealthEvents:
+            case LogBookFilterType.HealthState:
                 return entry.HealthEvents.Any();
             case LogBookFilterType.Medication:
                 return entry.Medications.Any();

@@ -6,7 +6,6 @@ using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation;
 using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
-using Telvimex.AccuChekConnect.Presentation.LogBookEntryViews;
 using Telvimex.AccuChekConnect.Localization.App;
 
 namespace Telvimex.AccuChekConnect.Presentation.LogBook

@@ -138,7 +138,7 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
             // With the advisor off, the Advice filter is not offered at all.
             if (!userSettings.AdvisorEnabled)
             {
-                filterOptionValues = filterOptionValues.Except(new[] { LogBookFilterType.Advice });
+                filterOptionValues = filterOptionValues.Except(new[] { LogBookFilterType.Advisor });
             }
             _filterOptions = new ItemTrackingObservableCollection<LogBookFilterType>(filterOptionValues);
         }
@@ -234,28 +234,28 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         {
             switch (filterType)
             {
-                case LogBookFilterType.Advice:
+                case LogBookFilterType.Advisor:
                     return entries.Where(entry => entry.HasRecommendation);
-                case LogBookFilterType.None:
+                case LogBookFilterType.All:
                     return entries;
-                case LogBookFilterType.BG:
+                case LogBookFilterType.bG:
                     return entries.Where(entry => entry.BgValue?.DomainValue != null);
                 case LogBookFilterType.BloodPressure:
                     return entries.Where(entry => entry.BloodPressure.HasValue);
-                case LogBookFilterType.EnergyLevel:
-                    return entries.Where(entry => entry.EnergyLevelType != EnergyLevel.Default);
+                case LogBookFilterType.Energy:
+                    return entries.Where(entry => entry.EnergyLevelType != EnergyLevelType.None);
                 case LogBookFilterType.Exercise:
                     return entries.Where(entry => entry.Exercise.HasValue);
-                case LogBookFilterType.HealthEvents:
+                case LogBookFilterType.HealthState:
                     return entries.Where(entry => !entry.HealthEvents.IsEmpty());
                 case LogBookFilterType.Insulin:
                     return entries.Where(entry => entry.Insulin != InsulinDose.Empty);
-                case LogBookFilterType.Meal:
+                case LogBookFilterType.MealMetric:
                     // A meal counts only when set and not the default value.
                     return entries.Where(entry => entry.Meal.HasValue() && entry.Meal != Meal.Default);
-                case LogBookFilterType.Medications:
+                case LogBookFilterType.Medication:
                     return entries.Where(entry => !entry.Medications.IsEmpty());
-                case LogBookFilterType.Notes:
+                case LogBookFilterType.Note:
                     return entries.Where(entry => !entry.Notes.IsEmpty());
                 case LogBookFilterType.Weight:
                     return entries.Where(entry => entry.Weight != null);

@@ -88,14 +88,14 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
             NowTime now = _timeKeeper.GetNow();
             if (!IsEntryWithinAdviceTimeRange(entryTime, now)) return false;
 
-            // An existing Meal or Decoupled recommendation with insulin actually given, or a Bg
+            // An existing inject or do-nothing recommendation with insulin actually given, or an eat
             // recommendation whose carbs are anything but UserCanceled, rules out a new advice.
             if (logBookEntry.HasRecommendation)
             {
                 var recommendation = logBookEntry.RecommendationAction;
-                if ((recommendation.RecType == RecommendationAction.RecommendationType.Meal || recommendation.RecType == RecommendationAction.RecommendationType.Decoupled)
+                if ((recommendation.RecType == RecommendationAction.RecommendationType.INJECT || recommendation.RecType == RecommendationAction.RecommendationType.DO_NOTHING)
                     && !recommendation.ActualInsulin.Value.IsZero()) return false;
-                if (recommendation.RecType == RecommendationAction.RecommendationType.Bg &&
+                if (recommendation.RecType == RecommendationAction.RecommendationType.EAT &&
                     !recommendation.ActualCarbs.Value.EqualTo(RecommendationAction.UserCanceled)) return false;
             }
 

@@ -1,7 +1,6 @@
 using System.Linq;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
-using Telvimex.AccuChekConnect.Core.Extensions.Generic;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Presentation.Graphing;

@@ -76,10 +76,10 @@ namespace Telvimex.AccuChekConnect.Presentation.Main
             // percentage from the statistics.
             IDictionary<BgRange, RangeStats> ranges = new Dictionary<BgRange, RangeStats>
             {
-                { BgRange.Hypoglycemic, new RangeStats(BgRange.Hypoglycemic, CalculatePercentForRange(_bgStatistics.GetTotalHypoglycemicRangeCount()), FormatPercentage(_bgStatistics.GetTotalHypoglycemicRangePercentage())) },
-                { BgRange.BelowTarget, new RangeStats(BgRange.BelowTarget, CalculatePercentForRange(_bgStatistics.GetTotalBelowTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalBelowTargetRangePercentage())) },
-                { BgRange.InTarget, new RangeStats(BgRange.InTarget, CalculatePercentForRange(_bgStatistics.GetTotalWithinTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalWithinTargetRangePercentage())) },
-                { BgRange.AboveTarget, new RangeStats(BgRange.AboveTarget, CalculatePercentForRange(_bgStatistics.GetTotalAboveTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalAboveTargetRangePercentage())) }
+                { BgRange.Hypo, new RangeStats(BgRange.Hypo, CalculatePercentForRange(_bgStatistics.GetTotalHypoglycemicRangeCount()), FormatPercentage(_bgStatistics.GetTotalHypoglycemicRangePercentage())) },
+                { BgRange.Low, new RangeStats(BgRange.Low, CalculatePercentForRange(_bgStatistics.GetTotalBelowTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalBelowTargetRangePercentage())) },
+                { BgRange.InRange, new RangeStats(BgRange.InRange, CalculatePercentForRange(_bgStatistics.GetTotalWithinTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalWithinTargetRangePercentage())) },
+                { BgRange.High, new RangeStats(BgRange.High, CalculatePercentForRange(_bgStatistics.GetTotalAboveTargetRangeCount()), FormatPercentage(_bgStatistics.GetTotalAboveTargetRangePercentage())) }
             };
 
             RoundPercentagesUp(ranges.Values.ToList());

@@ -252,7 +252,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Main
                     return Entry.Insulin != InsulinDose.Empty;
                 case LogBookEntryField.Exercise:
                     return Entry.Exercise != null;
-                case LogBookEntryField.HealthEvent:
+                case LogBookEntryField.HealthState:
                     return Entry.HealthEvents.Any();
                 case LogBookEntryField.EnergyLevel:
                     return Entry.EnergyLevelType != EnergyLevelType.None;
@@ -260,9 +260,9 @@ namespace Telvimex.AccuChekConnect.Presentation.Main
                     return Entry.Medications.Any();
                 case LogBookEntryField.BloodPressure:
                     return Entry.BloodPressure != null;
-                case LogBookEntryField.BodyWeight:
+                case LogBookEntryField.Weight:
                     return Entry.Weight != null;
-                case LogBookEntryField.Note:
+                case LogBookEntryField.Notes:
                     return Entry.Notes.Any();
                 case LogBookEntryField.Interactions:
                     return false;

@@ -76,11 +76,11 @@ namespace Telvimex.AccuChekConnect.Presentation.Main
                 {
                     case BgRange.Low:
                         return 0;
-                    case BgRange.Within:
+                    case BgRange.InRange:
                         return 1;
                     case BgRange.High:
                         return 2;
-                    case BgRange.Unknown:
+                    case BgRange.None:
                         return 3;
                     default:
                         // An unexpected range sorts before Low.

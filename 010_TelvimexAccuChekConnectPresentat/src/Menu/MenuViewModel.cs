@@ -4,6 +4,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Menu
     using System.Collections.Generic;
     using System.Linq;
     using System.Windows.Input;
+    using Core;
     using Logging;
     using static System.FormattableString;
 

@@ -26,7 +26,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Menu
             _eventTracker.TrackEvent("ui", "uiButton", "menuSettingsClick", 1);
             // Passing false tells the navigator that settings is opened from inside the app, not
             // as the first screen.
-            _homeNavigator.ShowSettings(isTheFirstScreen: false);
+            _homeNavigator.ShowSettings(shouldClearHistory: false);
         }
     }
 }

@@ -7,7 +7,6 @@ namespace Telvimex.AccuChekConnect.Presentation.MeterPairing
     using System.Windows.Input;
     using Core;
     using Core.DomainModel;
-    using Core.DomainModel.Support;
     using Core.Extensions;
     using Core.MeterComms;
     using Core.Navigation;

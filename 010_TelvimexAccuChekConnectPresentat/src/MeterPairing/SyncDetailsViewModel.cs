@@ -88,12 +88,12 @@ namespace Telvimex.AccuChekConnect.Presentation.MeterPairing
         /// </summary>
         private IEnumerable<string> CollectSyncDetails()
         {
-            if (TargetRangesSynced == TargetRangeSyncStatus.Success)
+            if (TargetRangesSynced == TargetRangeSyncStatus.Succeeded)
             {
                 var syncTargetRangesEntry = AppResources.TargetRangesSyncedText;
                 yield return syncTargetRangesEntry;
             }
-            else if (TargetRangesSynced == TargetRangeSyncStatus.Failure)
+            else if (TargetRangesSynced == TargetRangeSyncStatus.Failed)
             {
                 // Only the failure line carries the bullet prefix.
                 var syncTargetRangeFailedEntry = AppResources.FirstLevelBulletpoint + " " + AppResources.SyncTargetRangeFailTitle;

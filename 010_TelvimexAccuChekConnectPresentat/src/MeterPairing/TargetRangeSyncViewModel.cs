@@ -3,7 +3,6 @@ namespace Telvimex.AccuChekConnect.Presentation.MeterPairing
     using System.Windows.Input;
     using Core;
     using Core.DomainModel;
-    using Core.DomainModel.Support;
     using Core.Extensions;
     using Core.Json;
     using Core.MeterComms;
@@ -167,7 +166,7 @@ namespace Telvimex.AccuChekConnect.Presentation.MeterPairing
             var dialogTitle = AppResources.HypoValueTooHighDialogTitle;
             // Shown in the unit the user picked so the number matches the unit label in the text.
             var hypoValue =
-                _userSettings.BgUnit.Equals(Core.DomainModel.Units.BloodGlucoseUnit.MilligramsPerDecilitre)
+                _userSettings.BgUnit.Equals(Core.DomainModel.Units.BloodGlucoseUnit.Mgdl)
                     ? _userSettings.BgTargetHypo.ValueInMgdl()
                     : _userSettings.BgTargetHypo.ValueInMmoll();
             var unit = BloodGlucoseUnitToStringConverter.Convert(_userSettings.BgUnit);

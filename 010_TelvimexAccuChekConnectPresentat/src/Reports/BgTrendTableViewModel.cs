@@ -229,10 +229,10 @@ namespace Telvimex.AccuChekConnect.Presentation.Reports
     {
       var entries = TrendViewModel.LogBookEntries;
       HasBgColumn = entries.Any(l => l.BgValue.HasBgValue);
-      HasBgEventColumn = entries.Any(l => l.BgEventValue != BgEventValues.None);
+      HasBgEventColumn = entries.Any(l => l.BgEventValue != BgEvent.None);
       HasMealMetricColumn = entries.Any(l => l.Meal.HasValue());
       HasMedicationsColumn = entries.Any(l => l.Medications.Any());
-      HasEnergyLevelColumn = entries.Any(l => l.EnergyLevelType != EnergyLevel.None);
+      HasEnergyLevelColumn = entries.Any(l => l.EnergyLevelType != EnergyLevelType.None);
       // Weight counts as present when it is not null, unlike the other fields, which use their own
       // emptiness checks.
       HasWeightColumn = entries.Any(l => l.Weight != null);

@@ -118,7 +118,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Reports
             return entry.Exercise != null 
                 && !entry.Exercise.Type.IsNone
                 && entry.Exercise.Duration.HasValue
-                && entry.Exercise.Intensity != ExerciseIntensity.Undefined;
+                && entry.Exercise.Intensity != Exercise.IntensityType.NONE;
         }
 
         // Show Insulin

@@ -182,7 +182,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Reports
             }
             // The last millisecond of today, so readings taken later today still fall inside the
             // range.
-            return DateTimeWrapper.Now.Date.Mutate(h: 23, m: 59, s: 59, ms: 999);
+            return DateTimeWrapper.Now.Date.Mutate(hour: 23, minute: 59, second: 59, millisecond: 999);
         }
 
         private DateTimeWrapper CalculateStartTime()
@@ -194,7 +194,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Reports
             }
 
             // Today's midnight; the predefined ranges count back whole days from it.
-            DateTimeWrapper midnight = DateTimeWrapper.Now.Mutate(h: 0, m: 0, s: 0, ms: 0);
+            DateTimeWrapper midnight = DateTimeWrapper.Now.Mutate(hour: 0, minute: 0, second: 0, millisecond: 0);
             switch (selectedDateOption)
             {
                 case TrendDateRange.ThreeDays:

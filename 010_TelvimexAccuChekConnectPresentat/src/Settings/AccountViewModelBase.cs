@@ -82,11 +82,11 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
         {
             switch (PictureUploadMethod)
             {
-                case PictureUploadSettings.Direct:
-                    PictureUploadMethod = PictureUploadSettings.WhenYouSync;
+                case PictureUploadSettings.UploadOnWifiOrCellular:
+                    PictureUploadMethod = PictureUploadSettings.UploadOnWifiOnly;
                     break;
-                case PictureUploadSettings.WhenYouSync:
-                    PictureUploadMethod = PictureUploadSettings.Direct;
+                case PictureUploadSettings.UploadOnWifiOnly:
+                    PictureUploadMethod = PictureUploadSettings.UploadOnWifiOrCellular;
                     break;
                 default:
                     throw new InvalidOperationException("Invalid picture upload state.");

@@ -3,7 +3,6 @@ using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Utilities.Analytics;
-using Telvimex.AccuChekConnect.Core.Utilities.Extensions;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 
 namespace Telvimex.AccuChekConnect.Presentation.Settings

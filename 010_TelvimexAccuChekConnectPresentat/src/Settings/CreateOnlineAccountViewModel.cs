@@ -1,6 +1,5 @@
 using Telvimex.AccuChekConnect.BolusCalculator;
 using Telvimex.AccuChekConnect.Core;
-using Telvimex.AccuChekConnect.Core.Diabetes;
 using Telvimex.AccuChekConnect.Core.Extensions;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Core.Persistence;

@@ -38,10 +38,10 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                 case LogBookEntryField.HealthState:
                     Initialize(type, AppResources.EntryHealthStates, "health_state");
                     break;
-                case LogBookEntryField.InsulinInjections:
+                case LogBookEntryField.Insulin:
                     Initialize(type, AppResources.EntryInsulin, "insulin");
                     break;
-                case LogBookEntryField.Meals:
+                case LogBookEntryField.MealInfo:
                     // This always uses the metric meal title, whatever unit setting the user has
                     // chosen.
                     Initialize(type, AppResources.EntryMealInfoMetric, "carbs_icon");
@@ -49,7 +49,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                 case LogBookEntryField.Medication:
                     Initialize(type, AppResources.EntryMedications, "medication");
                     break;
-                case LogBookEntryField.TextNotes:
+                case LogBookEntryField.Notes:
                     Initialize(type, AppResources.EntryNotes, "notes");
                     break;
                 case LogBookEntryField.Picture:

@@ -299,18 +299,18 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                 case CreateAssociationResult.Success:
                     // The upload agent is switched before SendAllDataToWeb so the queued readings
                     // go to the online backend.
-                    _webAuthBackendManager.UpdateWebUploadAgent(WebAuthBackend.AccuChekOnline);
+                    _webAuthBackendManager.UpdateWebUploadAgent(WebAuthBackend.BrideZaWebUploadAgent);
                     // Refreshes the name and username from the new association before upload
                     // starts.
                     UpdateAssociationStatus();
                     _webScheduler.SendAllDataToWeb();
                     break;
 
-                case CreateAssociationResult.NoNetwork:
+                case CreateAssociationResult.NoNetworkError:
                     DisplayNoNetworkError();
                     break;
 
-                case CreateAssociationResult.InvalidLogin:
+                case CreateAssociationResult.InvalidCredentials:
                     DisplayLoginIssueMessage();
                     break;
 
@@ -318,7 +318,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                     DisplayAccountPendingMessage();
                     break;
 
-                case CreateAssociationResult.UnknownFailure:
+                case CreateAssociationResult.Failure:
                     DisplayConnectionIssueMessage();
                     break;
 
@@ -338,8 +338,8 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
             Username = _webAssociationManager.Association.WebAccountUsername;
             if (!IsAssociated)
             {
-                // Make sure picture uploads are disabled if this account is not linked
-                PictureUploadMethod = PictureUploadSettings.Never;
+                // An account that is not linked falls back to the Wi-Fi-only picture upload default
+                PictureUploadMethod = PictureUploadSettings.UploadOnWifiOnly;
             }
         }
 

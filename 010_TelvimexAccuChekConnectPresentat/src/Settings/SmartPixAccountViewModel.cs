@@ -73,7 +73,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                                                          "test.user@mail.example", "123", "123");
                     // The authentication message is published only after the association has been
                     // saved, so listeners can rely on the stored association.
-                    tinyMessenger.Publish(new AuthenticationStateMessage(this, AuthenticationStateAction.StartAuthentication));
+                    tinyMessenger.Publish(new AuthenticationStateMessage(this, AuthenticationStateAction.AUTH_SUCCESS));
                 };
 
             openIdLoginManager.LoginWithToken(accessCode, onCredentialsFetched).Wait();

@@ -1,5 +1,4 @@
 using Autofac;
-using Telvimex.AccuChekConnect.BolusCalculator.Portable.BolusCalculator;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.Collections;
 using Telvimex.AccuChekConnect.Core.DomainModel;
@@ -358,33 +357,33 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
         private void InitializeAvailableUnits()
         {
             AvailableBgUnits = new ItemTrackingObservableCollection<GenericSelectableViewModel<BloodGlucoseUnit>>(new[]{
-                new GenericSelectableViewModel<BloodGlucoseUnit>(BloodGlucoseUnit.MmolPerL,BloodGlucoseUnitToStringConverter.Convert(BloodGlucoseUnit.MmolPerL)),
-                new GenericSelectableViewModel<BloodGlucoseUnit>(BloodGlucoseUnit.MgPerDL,BloodGlucoseUnitToStringConverter.Convert(BloodGlucoseUnit.MgPerDL))
+                new GenericSelectableViewModel<BloodGlucoseUnit>(BloodGlucoseUnit.Mmoll,BloodGlucoseUnitToStringConverter.Convert(BloodGlucoseUnit.Mmoll)),
+                new GenericSelectableViewModel<BloodGlucoseUnit>(BloodGlucoseUnit.Mgdl,BloodGlucoseUnitToStringConverter.Convert(BloodGlucoseUnit.Mgdl))
             });
             AvailableCalorieUnits = new ItemTrackingObservableCollection<GenericSelectableViewModel<CalorieUnit>>(new[]{
                 new GenericSelectableViewModel<CalorieUnit>(CalorieUnit.Calorie,CalorieUnitToStringConverter.Convert(CalorieUnit.Calorie)),
-                new GenericSelectableViewModel<CalorieUnit>(CalorieUnit.Kilojoule,CalorieUnitToStringConverter.Convert(CalorieUnit.Kilojoule))
+                new GenericSelectableViewModel<CalorieUnit>(CalorieUnit.Kcal,CalorieUnitToStringConverter.Convert(CalorieUnit.Kcal))
             });
             // Carbohydrate is the only group with more than two choices; all nine have to be
             // listed here for a stored unit to be selectable.
             AvailableCarbUnits = new ItemTrackingObservableCollection<GenericSelectableViewModel<CarbUnit>>(new[]{
                 new GenericSelectableViewModel<CarbUnit>(CarbUnit.Grams,CarbUnitSelectionToStringConverter.Convert(CarbUnit.Grams)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE_24,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE_24)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE_36,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE_36)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE_48,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE_48)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE_60,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE_60)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE_72,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE_72)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.ExchangesOf12GramsCarb,CarbUnitSelectionToStringConverter.Convert(CarbUnit.ExchangesOf12GramsCarb)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.ExchangesOf10GramsCarb,CarbUnitSelectionToStringConverter.Convert(CarbUnit.ExchangesOf10GramsCarb)),
-                new GenericSelectableViewModel<CarbUnit>(CarbUnit.CarbohydratesGrams,CarbUnitSelectionToStringConverter.Convert(CarbUnit.CarbohydratesGrams))
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BE,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BE)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.CE_115,CarbUnitSelectionToStringConverter.Convert(CarbUnit.CE_115)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.CE_120,CarbUnitSelectionToStringConverter.Convert(CarbUnit.CE_120)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.CB,CarbUnitSelectionToStringConverter.Convert(CarbUnit.CB)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.KE,CarbUnitSelectionToStringConverter.Convert(CarbUnit.KE)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.CE_112,CarbUnitSelectionToStringConverter.Convert(CarbUnit.CE_112)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.BW,CarbUnitSelectionToStringConverter.Convert(CarbUnit.BW)),
+                new GenericSelectableViewModel<CarbUnit>(CarbUnit.PTGL,CarbUnitSelectionToStringConverter.Convert(CarbUnit.PTGL))
             });
             AvailableWeightUnits = new ItemTrackingObservableCollection<GenericSelectableViewModel<WeightUnit>>(new[]{
                 new GenericSelectableViewModel<WeightUnit>(WeightUnit.Kg,WeightUnitToStringConverter.Convert(WeightUnit.Kg)),
                 new GenericSelectableViewModel<WeightUnit>(WeightUnit.Lbs,WeightUnitToStringConverter.Convert(WeightUnit.Lbs))
             });
             AvailableBloodPressureUnits = new ItemTrackingObservableCollection<GenericSelectableViewModel<BloodPressureUnit>>(new[]{
-                new GenericSelectableViewModel<BloodPressureUnit>(BloodPressureUnit.MillimetersMercury,BloodPressureUnitToStringConverter.Convert(BloodPressureUnit.MillimetersMercury)),
-                new GenericSelectableViewModel<BloodPressureUnit>(BloodPressureUnit.KiloPascals,BloodPressureUnitToStringConverter.Convert(BloodPressureUnit.KiloPascals))
+                new GenericSelectableViewModel<BloodPressureUnit>(BloodPressureUnit.Mmhg,BloodPressureUnitToStringConverter.Convert(BloodPressureUnit.Mmhg)),
+                new GenericSelectableViewModel<BloodPressureUnit>(BloodPressureUnit.Kpa,BloodPressureUnitToStringConverter.Convert(BloodPressureUnit.Kpa))
             });
         }
     }

@@ -1,11 +1,9 @@
 using System;
 using Telvimex.AccuChekConnect.Core;
-using Telvimex.AccuChekConnect.Core.DelegateCommands;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Telvimex.AccuChekConnect.Presentation.Unlock;
 
 namespace Telvimex.AccuChekConnect.Presentation.Settings
 {

@@ -10,7 +10,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
     using Telvimex.AccuChekConnect.Core.Configuration;
     using Telvimex.AccuChekConnect.Core.DomainModel;
     using Telvimex.AccuChekConnect.Core.DomainModel.Converters;
-    using Telvimex.AccuChekConnect.Core.DomainModel.Exercise;
+    using static Telvimex.AccuChekConnect.Core.DomainModel.Exercise;
     using Telvimex.AccuChekConnect.Core.Extensions.Disposable;
     using Telvimex.AccuChekConnect.Core.MeterComms;
     using Telvimex.AccuChekConnect.Core.Messaging;
@@ -334,22 +334,22 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
 
         public bool IsCarbDecimal
         {
-            get { return _userSettings.CarbUnit != Core.DomainModel.Units.CarbUnit.CU; }
+            get { return _userSettings.CarbUnit != Core.DomainModel.Units.CarbUnit.Grams; }
         }
 
         public bool IsBloodPressureDecimal
         {
-            get { return _userSettings.BloodPressureUnit == Core.DomainModel.Units.BloodPressureUnit.mmHg; }
+            get { return _userSettings.BloodPressureUnit == Core.DomainModel.Units.BloodPressureUnit.Mmhg; }
         }
 
         public bool IsWeightDecimal
         {
-            get { return _userSettings.WeightUnit == Core.DomainModel.Units.WeightUnit.Kgs; }
+            get { return _userSettings.WeightUnit == Core.DomainModel.Units.WeightUnit.Kg; }
         }
 
         public bool IsBgDecimal
         {
-            get { return _userSettings.BgUnit == Core.DomainModel.Units.BloodGlucoseUnit.mmolL; }
+            get { return _userSettings.BgUnit == Core.DomainModel.Units.BloodGlucoseUnit.Mmoll; }
         }
 
         public bool CanIncludeInStructuredTest
@@ -648,7 +648,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
         {
             var tipTest = structuredTest as TipTest;
             if (tipTest != null &&
-                entryBeingEdited.StructuredTestType != StructuredTestType.Tip)
+                entryBeingEdited.StructuredTestType != StructuredTestType.Pair)
             {
                 var associatedEntry = tipTest.GetEventPairs().Where(ep => ep.GetPreEventEntry() != null && entryBeingEdited.Id == ep.GetPreEventEntry().Id).Select(ep => ep.GetPostEventEntry()).FirstOrDefault();
                 if (associatedEntry != null)
@@ -696,7 +696,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
         private bool DidFinishTip()
         {
             var structuredTest = GetStructuredTestToUse();
-            if (DataEntryMode == DataEntryMode.Add && structuredTest.Type == StructuredTestType.Tip)
+            if (DataEntryMode == DataEntryMode.Add && structuredTest.Type == StructuredTestType.Pair)
             {
                 if (LogBookEntryViewModel.Data.DayId != null)
                 {
@@ -794,7 +794,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
             _reminderScheduleHistory.ClearExpectationsForTest(reminder.GetId());
             _alarmBuilder.StopNotificationForTest(reminder);
 
-            if (structuredTest.Type == StructuredTestType.Tip)
+            if (structuredTest.Type == StructuredTestType.Pair)
             {
                 if (((TipTest)structuredTest).DidJustFinish())
                 {

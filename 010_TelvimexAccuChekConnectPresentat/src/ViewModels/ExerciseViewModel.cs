@@ -76,7 +76,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
         /// </summary>
         public bool IsNone
         {
-            get { return !_duration.HasValue && Type == ExerciseTypeViewModel.None && _intensityType == IntensityType.None; }
+            get { return !_duration.HasValue && Type == ExerciseTypeViewModel.None && _intensityType == IntensityType.NONE; }
         }
 
         private bool _isVisible;
@@ -138,7 +138,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
             };
             _type = ExerciseTypeViewModel.None;
                 
-            var types = healthStateRepository.GetExerciseTypes(MeasurementSourceType.AccuChekConnect);
+            var types = healthStateRepository.GetAllExerciseTypes();
             foreach (var currentType in types)
             {
                 AddType(new ExerciseTypeViewModel

@@ -98,24 +98,24 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
         {
             Func<int, string, string> formatSlotName =
                 (slot, name) => String.Format("{0} {1} {2}", AppResources.EntryInsulinPrefix, slot, name);
-            int slot1Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Slot1);
-            int slot2Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Slot2);
+            int slot1Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Bolus);
+            int slot2Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Basal);
             var insulinTypes = new List<InsulinTypeViewModel>
                 {
                     new InsulinTypeViewModel {
-                        Id = slot1.Id, Name = formatSlotName(slot1Index, slot1.Name), Slot = InsulinSlotType.Slot1
+                        Id = slot1.Id, Name = formatSlotName(slot1Index, slot1.Name), Slot = InsulinSlotType.Bolus
                     },
                     new InsulinTypeViewModel {
-                        Id = slot2.Id, Name = formatSlotName(slot2Index, slot2.Name), Slot = InsulinSlotType.Slot2
+                        Id = slot2.Id, Name = formatSlotName(slot2Index, slot2.Name), Slot = InsulinSlotType.Basal
                     },
                 };
 
             if(!_userSettings.AdvisorEnabled)
             {
-                var slot3Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Slot3);
+                var slot3Index = InsulinSlotTypeConverter.ConvertSlotTypeToInt(InsulinSlotType.Other);
                 insulinTypes.Add(new InsulinTypeViewModel
                 {
-                    Id = slot3.Id, Name = formatSlotName(slot3Index, slot3.Name), Slot = InsulinSlotType.Slot3
+                    Id = slot3.Id, Name = formatSlotName(slot3Index, slot3.Name), Slot = InsulinSlotType.Other
                 });
             }
 
@@ -123,7 +123,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
             // slot setup changed, unless it is a slot-3 dose while the advisor is on.
             var isEntryInsulinTypeNotSlot = insulinTypes.None(slot => slot.Id == LogBookEntry.Insulin.Type.Id) && !LogBookEntry.Insulin.Type.IsNone;
             
-            var isEntryInsulinTypeEqualsSlot3 = _userSettings.AdvisorEnabled && LogBookEntry.Insulin.SlotId == InsulinSlotType.Slot3;
+            var isEntryInsulinTypeEqualsSlot3 = _userSettings.AdvisorEnabled && LogBookEntry.Insulin.SlotId == InsulinSlotType.Other;
 
             if (isEntryInsulinTypeNotSlot && !isEntryInsulinTypeEqualsSlot3)
             {

@@ -24,17 +24,17 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters
 
         public string Convert(Meal source)
         {
-            if (source.Info == MealInfo.SizeSelection)
+            if (source.Info == MealInfo.MealSize)
             {
                 // Throws KeyNotFoundException when the size was not among the picker items given
                 // to the constructor.
                 return _sizeValues[source.Size];
             }
-            if (source.Info == MealInfo.CarbCount)
+            if (source.Info == MealInfo.Carbs)
             {
                 return CarbConverter.ConvertToDisplay(source.CarbAmount, _displayUnits.CarbUnit);
             }
-            if (source.Info == MealInfo.Calorie)
+            if (source.Info == MealInfo.Calories)
             {
                 return CalorieConverter.ConvertToDisplay(source.CalorieAmount, _displayUnits.CalorieUnit);
             }

@@ -1,5 +1,3 @@
-using Telvimex.AccuChekConnect.Core.Localization;
-
 namespace Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters
 {
     /// <summary>

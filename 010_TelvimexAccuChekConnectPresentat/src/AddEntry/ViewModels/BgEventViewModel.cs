@@ -31,10 +31,10 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
             new PickerItem<BgEvent>(BgEvent.BeforeDinner, BgEventToStringConverter.Convert(BgEvent.BeforeDinner)),
             new PickerItem<BgEvent>(BgEvent.AfterDinner, BgEventToStringConverter.Convert(BgEvent.AfterDinner)),
             new PickerItem<BgEvent>(BgEvent.Other, BgEventToStringConverter.Convert(BgEvent.Other)),
-            new PickerItem<BgEvent>(BgEvent.BeforeStructuredTestTip,BgEventToStringConverter.Convert(BgEvent.BeforeStructuredTestTip)),
+            new PickerItem<BgEvent>(BgEvent.SnackBefore,BgEventToStringConverter.Convert(BgEvent.SnackBefore)),
             new PickerItem<BgEvent>(BgEvent.Bedtime, BgEventToStringConverter.Convert(BgEvent.Bedtime)),
-            new PickerItem<BgEvent>(BgEvent.Night, BgEventToStringConverter.Convert(BgEvent.Night)),
-            new PickerItem<BgEvent>(BgEvent.StructuredTestTcTip,BgEventToStringConverter.Convert(BgEvent.StructuredTestTcTip)),
+            new PickerItem<BgEvent>(BgEvent.Fasting, BgEventToStringConverter.Convert(BgEvent.Fasting)),
+            new PickerItem<BgEvent>(BgEvent.SnackAfter,BgEventToStringConverter.Convert(BgEvent.SnackAfter)),
         };
 
         /// <summary>
@@ -166,7 +166,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
                     // edited.
                     CanEdit = !logBookEntry.HasRecommendation
                         || logBookEntry.RecommendationAction.RecType == null
-                        || logBookEntry.RecommendationAction.RecType.Value == RecommendationAction.RecommendationType.Undefined
+                        || logBookEntry.RecommendationAction.RecType.Value == RecommendationAction.RecommendationType.DO_NOTHING
                         || logBookEntry.BgValue.HasBgValue;
                     break;
             }
@@ -192,7 +192,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
         {
             // Precondition for this and the next check: an active test exists, which the &&
             // ordering in SetLogBookEntry ensures.
-            return _activeTest.Type == StructuredTestType.ThreeDayTest;
+            return _activeTest.Type == StructuredTestType.ThreeDay;
         }
 
         private bool IsActiveTestIncompleteTipTest()
@@ -229,7 +229,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
                     AllowedBgEventValues = GetItemsBasedOnTipTest();
                     ResetOptions();
                     break;
-                case StructuredTestType.ThreeDayTest:
+                case StructuredTestType.ThreeDay:
                     AllowedBgEventValues = _threeDayEventValues;
                     ResetOptions();
                     break;
@@ -243,7 +243,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
             var type = _activeTest.GetEventType().Value;
             switch (type)
             {
-                case StructuredTestEventType.MealAdd:
+                case StructuredTestEventType.MealOrBedtime:
                     var eventSubtype = _activeTest.GetEventSubtype();
                     // The subtype is matched against localized text, so it must come from the same
                     // resources and language.
@@ -265,25 +265,25 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
                     else if (eventSubtype.Equals(AppResources.LogbookEntryMealAddEvent_Bedtime))
                     {
                         result.Add(new PickerItem<BgEvent>(BgEvent.Bedtime, BgEventToStringConverter.Convert(BgEvent.Bedtime)));
-                        result.Add(new PickerItem<BgEvent>(BgEvent.Night, BgEventToStringConverter.Convert(BgEvent.Night)));
+                        result.Add(new PickerItem<BgEvent>(BgEvent.Fasting, BgEventToStringConverter.Convert(BgEvent.Fasting)));
                     }
                     // An unknown meal subtype returns an empty list.
                     return result;
-                case StructuredTestEventType.BolusCalculation:
-                    result.Add(new PickerItem<BgEvent>(BgEvent.BolusCalculationTipBefore, BgEventToStringConverter.Convert(BgEvent.BolusCalculationTipBefore)));
-                    result.Add(new PickerItem<BgEvent>(BgEvent.BolusCalculationTipAfter, BgEventToStringConverter.Convert(BgEvent.BolusCalculationTipAfter)));
+                case StructuredTestEventType.Insulin:
+                    result.Add(new PickerItem<BgEvent>(BgEvent.InsulinBefore, BgEventToStringConverter.Convert(BgEvent.InsulinBefore)));
+                    result.Add(new PickerItem<BgEvent>(BgEvent.InsulinAfter, BgEventToStringConverter.Convert(BgEvent.InsulinAfter)));
                     return result;
-                case StructuredTestEventType.Meal:
-                    result.Add(new PickerItem<BgEvent>(BgEvent.MealTipBefore, BgEventToStringConverter.Convert(BgEvent.MealTipBefore)));
-                    result.Add(new PickerItem<BgEvent>(BgEvent.MealTipAfter, BgEventToStringConverter.Convert(BgEvent.MealTipAfter)));
+                case StructuredTestEventType.LowBloodGlucose:
+                    result.Add(new PickerItem<BgEvent>(BgEvent.LowBg, BgEventToStringConverter.Convert(BgEvent.LowBg)));
+                    result.Add(new PickerItem<BgEvent>(BgEvent.LowBgAfter, BgEventToStringConverter.Convert(BgEvent.LowBgAfter)));
                     return result;
-                case StructuredTestEventType.CorrectionDose:
-                    result.Add(new PickerItem<BgEvent>(BgEvent.CorrectionTipBefore, BgEventToStringConverter.Convert(BgEvent.CorrectionTipBefore)));
-                    result.Add(new PickerItem<BgEvent>(BgEvent.CorrectionTipAfter, BgEventToStringConverter.Convert(BgEvent.CorrectionTipAfter)));
+                case StructuredTestEventType.HighBloodGlucose:
+                    result.Add(new PickerItem<BgEvent>(BgEvent.HighBg, BgEventToStringConverter.Convert(BgEvent.HighBg)));
+                    result.Add(new PickerItem<BgEvent>(BgEvent.HighBgAfter, BgEventToStringConverter.Convert(BgEvent.HighBgAfter)));
                     return result;
                 case StructuredTestEventType.Exercise:
-                    result.Add(new PickerItem<BgEvent>(BgEvent.ExerciseTipBefore, BgEventToStringConverter.Convert(BgEvent.ExerciseTipBefore)));
-                    result.Add(new PickerItem<BgEvent>(BgEvent.ExerciseTipAfter, BgEventToStringConverter.Convert(BgEvent.ExerciseTipAfter)));
+                    result.Add(new PickerItem<BgEvent>(BgEvent.ExerciseBefore, BgEventToStringConverter.Convert(BgEvent.ExerciseBefore)));
+                    result.Add(new PickerItem<BgEvent>(BgEvent.ExerciseAfter, BgEventToStringConverter.Convert(BgEvent.ExerciseAfter)));
                     return result;
                 default:
                     // An empty list makes ResetOptions throw on First() unless the current event

@@ -120,7 +120,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
             // CanEdit is set before LogBookEntry so the rebuild applies the new IsEnabled value to
             // every item. In non-entry modes, an entry that has a recommendation becomes
             // read-only.
-            CanEdit = mode == DataEntryMode.Entry || !logBookEntry.HasRecommendation;
+            CanEdit = mode == DataEntryMode.Add || !logBookEntry.HasRecommendation;
             LogBookEntry = logBookEntry;
         }
 

@@ -6,7 +6,6 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
     using System;
     using System.Collections.Generic;
     using Core.DomainModel;
-    using Core.Presentation.Bindings;
     using Core.Presentation.Converters;
     using Localization.App;
 
@@ -30,7 +29,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
                 {
                     new PickerItem<MealInfo>(MealInfo.MealSize, AppResources.MealInfoMealSize),
                     Meal != null && Meal.IsFixedMeal
-                        ? new PickerItem<MealInfo>(MealInfo.MealType, AppResources.MealInfoMealType)
+                        ? new PickerItem<MealInfo>(MealInfo.FixedMeal, AppResources.MealInfoMealType)
                         : new PickerItem<MealInfo>(MealInfo.Carbs, AppResources.MealInfoCarbs),
                     new PickerItem<MealInfo>(MealInfo.Calories, AppResources.MealInfoCalories)
                 };

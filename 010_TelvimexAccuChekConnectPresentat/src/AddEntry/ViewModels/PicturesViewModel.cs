@@ -185,7 +185,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
         /// </summary>
         private readonly IReadOnlyList<PickerItemInfo> _allPickerItems = new List<PickerItemInfo>
         {
-            new PickerItemInfo(MapPictureEntry.BloodGlucose, AppResources.BloodGlucose, false),
+            new PickerItemInfo(MapPictureEntry.Bg, AppResources.BloodGlucose, false),
             new PickerItemInfo(MapPictureEntry.Meal, AppResources.MealTitle, false),
             new PickerItemInfo(MapPictureEntry.Insulin, AppResources.EntryInsulin, false),
             new PickerItemInfo(MapPictureEntry.Medications, AppResources.EntryMedications, true),

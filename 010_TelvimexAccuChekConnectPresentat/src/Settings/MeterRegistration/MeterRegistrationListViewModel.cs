@@ -46,6 +46,29 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.MeterRegistration
         public DelegateCommand<MeterInfoViewModel> RegisterMeterCommand { get; private set; }
         public DelegateCommand BackCommand { get; private set; }        
 
+        public MeterRegistrationListViewModel(
+            IRegisteredMeterRepository registeredMeterRepository,
+            IMeterRegistrationClient meterRegistrationClient,
+            ISettingsNavigator settingsNavigator,
+            INetworkMonitor networkMonitor,
+            IDialogBuilder dialogBuilder,
+            IUserSettings userSettings,
+            IEventTracker eventTracker,
+            IMenuViewModelFactory menuViewModelFactory)
+        {
+            _registeredMeterRepository = registeredMeterRepository;
+            _meterRegistrationClient = meterRegistrationClient;
+            _settingsNavigator = settingsNavigator;
+            _networkMonitor = networkMonitor;
+            _dialogBuilder = dialogBuilder;
+            _userSettings = userSettings;
+            _eventTracker = eventTracker;
+            _meters = new ItemTrackingObservableCollection<MeterInfoViewModel>();
+            _menu = menuViewModelFactory.Create(new[] { MenuItem.PushToWeb, MenuItem.PullFromMeter, MenuItem.Instructions });
+            RegisterMeterCommand = new DelegateCommand<MeterInfoViewModel>(RegisterMeter);
+            BackCommand = new DelegateCommand(_settingsNavigator.GoBack);
+        }
+
         /// <summary>
         /// Each call rebuilds the whole list from the repository. The item view models read their
         /// meter on every get but raise no change notifications, so reload after the repository
@@ -66,9 +89,9 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.MeterRegistration
 
         public async Task UpdateSettings(MeterInfoViewModel meterInfo, bool optIn)
         {
-            // Only NotConnected is rejected up front, with no busy dialog and no request; any
+            // Only having no network is rejected up front, with no busy dialog and no request; any
             // other status goes on to try the call.
-            if (_networkMonitor.GetStatus() == NetworkStatus.NotConnected)
+            if (_networkMonitor.GetStatus() == NetworkStatus.None)
             {
                 ShowConnectionProblemDialog();
                 return;

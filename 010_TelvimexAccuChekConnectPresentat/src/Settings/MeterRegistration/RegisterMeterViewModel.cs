@@ -222,7 +222,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.MeterRegistration
                 return;
             }
 
-            if (_networkMonitor.GetStatus() == NetworkStatus.NotConnected)
+            if (_networkMonitor.GetStatus() == NetworkStatus.None)
             {
                 ShowConnectionProblemDialog();
                 return;

@@ -3,7 +3,6 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
     using System.ComponentModel;
     using System.Linq;
     using System.Windows.Input;
-    using Collections;
     using Core;
     using Core.Collections;
     using Core.DomainModel;

@@ -33,12 +33,12 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports
         /// </summary>
         public double GetLowRangeBg(bool isPreEvent)
         {
-            return (ThreeDayRangesEnabled ? UserSettings.GetThreeDayBgTargetLow(isPreEvent) : UserSettings.BgTargetLow).ValueInMgdl();
+            return (double)(ThreeDayRangesEnabled ? UserSettings.GetThreeDayBgTargetLow(isPreEvent) : UserSettings.BgTargetLow).ValueInMgdl();
         }
 
         public double GetHighRangeBg(bool isPreEvent)
         {
-            return (ThreeDayRangesEnabled ? UserSettings.GetThreeDayBgTargetHigh(isPreEvent) : UserSettings.BgTargetHigh).ValueInMgdl();
+            return (double)(ThreeDayRangesEnabled ? UserSettings.GetThreeDayBgTargetHigh(isPreEvent) : UserSettings.BgTargetHigh).ValueInMgdl();
         }
 
         public ThreeDayTestReportsViewModel ThreeDayViewModel { get; set; }

@@ -1,7 +1,5 @@
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
-using Telvimex.AccuChekConnect.Presentation.HasEditText;
-using Telvimex.AccuChekConnect.Presentation.Converters;
 
 namespace Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.BloodPressure
 {

@@ -1,14 +1,14 @@
 using System.Windows.Input;
 using Newtonsoft.Json;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.DomainModel.Calc;
-using Telvimex.ObleVo.Core.Extensions;
-using Telvimex.ObleVo.Core.Navigation;
-using Telvimex.ObleVo.Core.Navigation.Data;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
+using Telvimex.AccuChekConnect.Core.Extensions;
+using Telvimex.AccuChekConnect.Core.Navigation;
+using Telvimex.AccuChekConnect.Core.Navigation.Data;
 using Telvimex.ObleVo.Localization.App;
 
-namespace Telvimex.ObleVo.Presentation.BolusAdvisor
+namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
 {
     /// <summary>
     /// Introduces the dose advisor wizard, using inputs that can be saved and restored as JSON.
@@ -49,7 +49,7 @@ namespace Telvimex.ObleVo.Presentation.BolusAdvisor
             {
                 NavigatedFromHome = _isFromHome,
                 IsForFmdba = this._isBATypeFmdba,
-            }, calledFromScheduled:false);
+            }, removeCurrentFromHistory:false);
         }
 
         void IAcceptData<HcpEntryInputs>.SetData(HcpEntryInputs data)

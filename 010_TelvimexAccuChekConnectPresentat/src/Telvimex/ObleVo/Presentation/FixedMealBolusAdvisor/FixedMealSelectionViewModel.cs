@@ -1,7 +1,7 @@
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.DomainModel.Calc;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
 
-namespace Telvimex.ObleVo.Presentation.FixedMealBolusAdvisor
+namespace Telvimex.AccuChekConnect.Presentation.FixedMealBolusAdvisor
 {
     /// <summary>
     /// Tracks one selected fixed meal and writes it into the attached entry.
@@ -10,7 +10,7 @@ namespace Telvimex.ObleVo.Presentation.FixedMealBolusAdvisor
     {
         private LogBookEntry _entry;
 
-        private FixedMeal _selectedMeal = FixedMeal.None;
+        private FixedMeal _selectedMeal = FixedMeal.NoMeal;
         public FixedMeal SelectedMeal
         {
             get
@@ -31,7 +31,7 @@ namespace Telvimex.ObleVo.Presentation.FixedMealBolusAdvisor
         public void ToggleMealSelection(FixedMeal mealToSelect)
         {
             // Choosing the meal already selected clears the selection to None.
-            this.SelectedMeal = SelectedMeal == mealToSelect ? FixedMeal.None : mealToSelect;
+            this.SelectedMeal = SelectedMeal == mealToSelect ? FixedMeal.NoMeal : mealToSelect;
             // Before an entry is set, only the selection changes; the meal is not written back
             // later when the entry arrives.
             if (_entry != null)

@@ -1,9 +1,9 @@
 using System.Drawing;
 using JetBrains.Annotations;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Presentation.Extensions;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Presentation.Extensions;
 
-namespace Telvimex.ObleVo.Presentation.Graphing
+namespace Telvimex.AccuChekConnect.Presentation.Graphing
 {
     /// <summary>
     /// Holds a graph point's position with its range, marker kind and colour, all fixed when the

@@ -1,12 +1,12 @@
 using System.Collections.Generic;
 using JetBrains.Annotations;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.DomainModel.Units;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Core.Presentation.Converters;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 
-namespace Telvimex.ObleVo.Presentation.Graphing
+namespace Telvimex.AccuChekConnect.Presentation.Graphing
 {
     /// <summary>
     /// Shared state for graph screens: the date window, the entries and unit settings taken from
@@ -66,23 +66,23 @@ namespace Telvimex.ObleVo.Presentation.Graphing
         /// <summary>
         /// Always 300 mg/dL, matching the MaxBgValue axis top used by the graph helper.
         /// </summary>
-        public Bg MaxDisplayBg => new Bg(300m, BloodGlucoseUnit.MgPerDl);
+        public Bg MaxDisplayBg => new Bg(300m, BloodGlucoseUnit.Mgdl);
 
         /// <summary>
         /// Decimal places to show: 0 for mg/dL, 1 for the other unit.
         /// </summary>
-        public int BgUnitScaleFactor => this.UserSettings.BgUnit == BloodGlucoseUnit.MgPerDl ? 0 : 1;
+        public int BgUnitScaleFactor => this.UserSettings.BgUnit == BloodGlucoseUnit.Mgdl ? 0 : 1;
 
         /// <summary>
         /// Dividing mg/dL by 18.02 gives the other unit, so 180 mg/dL shows as about 9.99.
         /// </summary>
-        public decimal BgUnitOfMeasureConversionFactor => this.UserSettings.BgUnit == BloodGlucoseUnit.MgPerDl
+        public decimal BgUnitOfMeasureConversionFactor => this.UserSettings.BgUnit == BloodGlucoseUnit.Mgdl
             ? 1.0m
             : 18.02m;
 
         public string BgUnitForDisplay => BloodGlucoseUnitToStringConverter.Convert(this.UserSettings.BgUnit);
 
-        public int LocalizedDecimalPrecision => this.UserSettings.BgUnit == BloodGlucoseUnit.MgPerDl ? 0 : 1;
+        public int LocalizedDecimalPrecision => this.UserSettings.BgUnit == BloodGlucoseUnit.Mgdl ? 0 : 1;
 
         public IEnumerable<string> LocalizedShortMonthNames => UIDateTimeFormatter.AbbreviatedMonthNames;
 

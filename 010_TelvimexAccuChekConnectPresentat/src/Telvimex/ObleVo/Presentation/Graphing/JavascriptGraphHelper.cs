@@ -4,11 +4,11 @@ using System.Globalization;
 using System.Linq;
 using JetBrains.Annotations;
 using Newtonsoft.Json;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Utilities;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Utilities;
 
-namespace Telvimex.ObleVo.Presentation.Graphing
+namespace Telvimex.AccuChekConnect.Presentation.Graphing
 {
     /// <summary>
     /// Builds the JavaScript call strings and point literals that the web view graph consumes.
@@ -153,7 +153,7 @@ namespace Telvimex.ObleVo.Presentation.Graphing
                 case BgRange.Low:
                     return GraphingConstants.LowIconPointBig;
 
-                case BgRange.XIcon:
+                case BgRange.None:
                     return GraphingConstants.XIcon;
 
                 default:

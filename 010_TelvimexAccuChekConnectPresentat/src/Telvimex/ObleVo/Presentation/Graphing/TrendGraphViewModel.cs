@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Navigation;
-using Telvimex.ObleVo.Core.Persistence;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Navigation;
+using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.ObleVo.Localization.App;
 
-namespace Telvimex.ObleVo.Presentation.Graphing
+namespace Telvimex.AccuChekConnect.Presentation.Graphing
 {
     /// <summary>
     /// Supplies the seven-day trend graph with its dates and its entries.

@@ -1,4 +1,4 @@
-namespace Telvimex.ObleVo.Presentation.Reports
+namespace Telvimex.AccuChekConnect.Presentation.Reports
 {
     using System;
     using System.Collections.Generic;

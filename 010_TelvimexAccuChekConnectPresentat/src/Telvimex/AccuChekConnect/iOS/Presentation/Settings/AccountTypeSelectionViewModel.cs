@@ -57,7 +57,7 @@ namespace Telvimex.AccuChekConnect.iOS.Presentation.Settings
 
         public bool IsUsingBrideZaBackend()
         {
-            return _webAuthBackendManager.GetCurrentUploadAgent() == WebAuthBackend.WebAuth;
+            return _webAuthBackendManager.GetCurrentUploadAgent() == WebAuthBackend.BrideZaWebUploadAgent;
         }
 
         public async Task Logout()
@@ -138,16 +138,16 @@ namespace Telvimex.AccuChekConnect.iOS.Presentation.Settings
             {
                 // Disabled and Error leave the backend, cache and view untouched, so the user
                 // stays logged in.
-                case DeleteAssociationResult.Disabled:
+                case DeleteAssociationResult.NoNetworkError:
                     DisplayNoNetworkError();
                     break;
-                case DeleteAssociationResult.Error:
+                case DeleteAssociationResult.Failure:
                     DisplayConnectionIssueMessage();
                     break;
                 // Any other result counts as success: the upload agent is reset to None, pending
                 // credentials are blanked, then the view refreshes.
                 default:
-                    _webAuthBackendManager.UpdateWebUploadAgent(WebAuthBackend.None);
+                    _webAuthBackendManager.UpdateWebUploadAgent(WebAuthBackend.NoWebUploadAgent);
                     ClearCacheAndCredentials();
                     // RefreshViewCommand is set by the view and may be null if no view is
                     // attached.
