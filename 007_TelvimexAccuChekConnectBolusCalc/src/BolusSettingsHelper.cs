@@ -250,7 +250,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             {
                 return new BolusSettings(bolusSettings)
                 {
-					CarbRatio = new CarbRatio(new Carb(10m, CarbUnit.Carb), 1d),
+					CarbRatio = new CarbRatio(new Carb(10m, CarbUnit.Grams), 1d),
                     SnackSize = 0
                 };
             }

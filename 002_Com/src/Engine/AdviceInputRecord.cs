@@ -23,8 +23,6 @@ namespace Com.Telvimex.Reusable.Application.Engine
         public const short RecordContentsConcentration = 1;
         public const short RecordContentsCarbAmount = 2;
         public const short RecordContentsHealthPercentage = 4;
-        public const short RecordContentsInsulin = 8;
-        public const short RecordContentsConfirmedInsulinBitZero = 16;
 
         private sbyte _startYear;
         private sbyte _startMonth;

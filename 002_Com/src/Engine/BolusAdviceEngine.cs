@@ -189,7 +189,8 @@ namespace Com.Telvimex.Reusable.Application.Engine
                 {
                     continue;
                 }
-                bool confirmed = record.Has(AdviceInputRecord.RecordContentsConfirmedInsulinBitZero);
+                // Confirmed amounts, where the record has any, stand for what was injected.
+                bool confirmed = record.GetConfirmedCorrectionBolus() != 0 || record.GetConfirmedMealBolus() != 0;
                 float correctionInsulin = confirmed ? record.GetConfirmedCorrectionBolus() : record.GetUserSelectedCorrectionBolus();
                 if (correctionInsulin > 0)
                 {

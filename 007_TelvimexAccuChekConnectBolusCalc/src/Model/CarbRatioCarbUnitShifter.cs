@@ -34,22 +34,22 @@ namespace Telvimex.AccuChekConnect.BolusCalculator.Model
             {
                 case CarbUnit.Grams:
                     return UnitShiftConvert(inputValue, 1.0m, 0);
-                case CarbUnit.Bu:
+                case CarbUnit.BE:
                     // The factor is 12 g per unit at scale 1, so 30 g gives 2.5 and then 30.0.
                     return UnitShiftConvert(inputValue, 12.0m, 1);
-                case CarbUnit.ExchGrams:
+                case CarbUnit.CE_115:
                     return UnitShiftConvert(inputValue, 15.0m, 1);
-                case CarbUnit.FatPercents:
+                case CarbUnit.CE_120:
                     return UnitShiftConvert(inputValue, 20.0m, 1);
-                case CarbUnit.Pp:
+                case CarbUnit.CE_112:
                     return UnitShiftConvert(inputValue, 12.0m, 1);
-                case CarbUnit.Ee:
+                case CarbUnit.BW:
                     return UnitShiftConvert(inputValue, 10.0m, 1);
-                case CarbUnit.Wwunit:
+                case CarbUnit.CB:
                     return UnitShiftConvert(inputValue, 15.0m, 1);
-                case CarbUnit.ExchGramsD:
+                case CarbUnit.KE:
                     return UnitShiftConvert(inputValue, 10.0m, 1);
-                case CarbUnit.FatPercentsD:
+                case CarbUnit.PTGL:
                     return UnitShiftConvert(inputValue, 20.0m, 1);
 
                 default:

@@ -10,6 +10,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         Breakfast,
         Lunch,
         Dinner,
-        Snack
+        Snack,
+        CorrectionBolus
     }
 }
