@@ -1,7 +1,7 @@
 using System;
 using Android.Widget;
 using Java.Interop;
-using Telvimex.ObleVo.Core;
+using Telvimex.AccuChekConnect.Core;
 
 namespace Telvimex.ObleVo.Android.JavaHelpers.Listeners
 {

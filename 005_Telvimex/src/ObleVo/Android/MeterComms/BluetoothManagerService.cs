@@ -9,7 +9,7 @@ using Android.OS;
 using AndroidX.Core.Content;
 using Telvimex.ObleVo.Android.Extensions;
 using Telvimex.ObleVo.Android.JavaHelpers;
-using Telvimex.ObleVo.Core;
+using Telvimex.AccuChekConnect.Core;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.BLELib.Gatt;
 using Telvimex.BLELib.Profile.Core;

@@ -2,7 +2,7 @@ using System.Linq;
 using Android;
 using Android.Bluetooth;
 using Android.Content;
-using Telvimex.ObleVo.Core.MeterComms;
+using Telvimex.AccuChekConnect.Core.MeterComms;
 
 namespace Telvimex.ObleVo.Android.MeterComms
 {

@@ -1,5 +1,5 @@
 using System;
-using Telvimex.ObleVo.Core.MeterComms;
+using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.BLELib.Profile.Core;
 
 namespace Telvimex.ObleVo.Android.MeterComms

@@ -5,11 +5,11 @@ using Android.Content;
 using Telvimex.ObleVo.Android.Platform;
 using Telvimex.ObleVo.Android.Presentation.Main;
 using Telvimex.ObleVo.Android.Presentation.Settings;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.Application;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.MeterComms;
-using Telvimex.ObleVo.Presentation.BolusAdvisor;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.Application;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.MeterComms;
+using Telvimex.AccuChekConnect.Presentation.BolusAdvisor;
 
 namespace Telvimex.ObleVo.Android.MeterComms
 {

@@ -2,9 +2,9 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Autofac;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Core.Utilities.Time;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Utilities.Time;
 using Telvimex.Logging;
 
 namespace Telvimex.ObleVo.Android.MeterComms

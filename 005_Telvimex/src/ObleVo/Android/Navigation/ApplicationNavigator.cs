@@ -1,6 +1,6 @@
 using Android.App;
 using Telvimex.ObleVo.Android.Presentation;
-using Telvimex.ObleVo.Core.Navigation;
+using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.ObleVo.Android.Presentation.AddEntry;
 using Telvimex.ObleVo.Android.Presentation.StructuredTests;
 using Android.Content;

@@ -3,9 +3,9 @@ using Telvimex.ObleVo.Android.Presentation;
 using Telvimex.ObleVo.Android.Presentation.AddEntry;
 using Telvimex.ObleVo.Android.Presentation.Logbook;
 using Telvimex.ObleVo.Android.Presentation.PhotoGallery;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Navigation;
-using Telvimex.ObleVo.Presentation.AddEntry.ViewModels;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Navigation;
+using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {

@@ -2,10 +2,10 @@ using Android.Content;
 using Telvimex.ObleVo.Android.Presentation;
 using Telvimex.ObleVo.Android.Presentation.Settings.MeterRegistration;
 using Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
-using Telvimex.ObleVo.Core.DomainModel.Meter;
-using Telvimex.ObleVo.Core.MeterComms;
-using Telvimex.ObleVo.Core.Navigation;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Core.DomainModel.Meter;
+using Telvimex.AccuChekConnect.Core.MeterComms;
+using Telvimex.AccuChekConnect.Core.Navigation;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 using Telvimex.Logging;
 
 namespace Telvimex.ObleVo.Android.Navigation

@@ -1,8 +1,8 @@
 using Telvimex.ObleVo.Android.Presentation;
 using Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Navigation;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Navigation;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {

@@ -8,9 +8,9 @@ using Android.Views;
 using Android.Widget;
 using Autofac;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Presentation.Menu;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.ObleVo.Localization.App;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook

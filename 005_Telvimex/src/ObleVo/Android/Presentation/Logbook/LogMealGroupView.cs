@@ -8,12 +8,12 @@ using Android.Widget;
 
 using Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Core.Presentation;
-using Telvimex.ObleVo.Core.Presentation.LogBook;
-using Telvimex.ObleVo.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Presentation;
+using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Autofac;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook

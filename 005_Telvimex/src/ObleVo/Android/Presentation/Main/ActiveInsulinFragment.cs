@@ -2,7 +2,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
 {
     using global::Android.OS;
     using global::Android.Views;
-    using Telvimex.ObleVo.Presentation.Main;
+    using Telvimex.AccuChekConnect.Presentation.Main;
     using Telvimex.ObleVo.Android;
     using Telvimex.ObleVo.Android.Extensions;
 

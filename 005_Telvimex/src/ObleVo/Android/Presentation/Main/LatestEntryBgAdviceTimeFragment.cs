@@ -3,7 +3,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using System;
     using global::Android.OS;
     using global::Android.Views;
-    using Telvimex.ObleVo.Presentation.Main;
+    using Telvimex.AccuChekConnect.Presentation.Main;
     using System.Windows.Input;
     using Telvimex.ObleVo.Android;
     using Telvimex.ObleVo.Android.Extensions;

@@ -10,11 +10,11 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using global::Android.Text.Style;
     using global::Android.Util;
     using Telvimex.ObleVo.Android.Extensions;
-    using Telvimex.ObleVo.Core.DomainModel;
-    using Telvimex.ObleVo.Core.Presentation.Converters;
-    using Telvimex.ObleVo.Presentation;
-    using Telvimex.ObleVo.Presentation.AddEntry.BindingConverters.Bg;
-    using Telvimex.ObleVo.Presentation.Graphing;
+    using Telvimex.AccuChekConnect.Core.DomainModel;
+    using Telvimex.AccuChekConnect.Core.Presentation.Converters;
+    using Telvimex.AccuChekConnect.Presentation;
+    using Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.Bg;
+    using Telvimex.AccuChekConnect.Presentation.Graphing;
     using Splat;
 
     /// <summary>

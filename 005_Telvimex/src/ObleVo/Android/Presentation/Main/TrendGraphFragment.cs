@@ -8,8 +8,8 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using global::Android.Widget;
     using global::Android.App;
     using Telvimex.ObleVo.Android.Extensions;
-    using Telvimex.ObleVo.Presentation.Graphing;
-    using Telvimex.ObleVo.Presentation.Main;
+    using Telvimex.AccuChekConnect.Presentation.Graphing;
+    using Telvimex.AccuChekConnect.Presentation.Main;
     using System.Windows.Input;
 
     /// <summary>

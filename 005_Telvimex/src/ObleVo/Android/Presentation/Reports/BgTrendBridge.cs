@@ -3,8 +3,8 @@ using Android.Content;
 using Android.Webkit;
 using Java.Interop;
 using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Presentation.Reports;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Presentation.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.Reports
 {

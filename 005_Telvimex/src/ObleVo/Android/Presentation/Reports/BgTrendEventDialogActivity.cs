@@ -5,8 +5,8 @@ using Android.Views;
 using Android.Widget;
 using Java.Interop;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.Reports;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Reports;
 using Telvimex.ObleVo.Localization.App;
 using System.ComponentModel;
 

@@ -7,11 +7,11 @@ using Java.Interop;
 using Org.Json;
 using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
 using Telvimex.ObleVo.Android.UI.Graphing;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Presentation.Graphing;
-using Telvimex.ObleVo.Presentation.Reports;
-using Telvimex.ObleVo.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Presentation.Graphing;
+using Telvimex.AccuChekConnect.Presentation.Reports;
+using Telvimex.AccuChekConnect.Core;
 
 namespace Telvimex.ObleVo.Android.Presentation.Reports
 {

@@ -5,8 +5,8 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.Settings;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Settings;
 using System.ComponentModel;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings

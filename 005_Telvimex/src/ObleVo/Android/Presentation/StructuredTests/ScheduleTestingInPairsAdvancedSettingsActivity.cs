@@ -13,10 +13,10 @@ using Telvimex.ObleVo.Android.Extensions;
 using Telvimex.ObleVo.Android.Presentation.Menu;
 using Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
 using Telvimex.ObleVo.Android.Presentation.Structured_Tests;
-using Telvimex.ObleVo.Core.Extensions;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.Settings.Reminders;
-using Telvimex.ObleVo.Presentation.StructuredTests;
+using Telvimex.AccuChekConnect.Core.Extensions;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests;
 
 using Uri = System.Uri;
 

@@ -8,11 +8,11 @@ using Autofac;
 
 using Telvimex.ObleVo.Android.Presentation.Menu;
 using Telvimex.ObleVo.Android.Presentation.Structured_Tests;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.Settings.Reminders;
-using Telvimex.ObleVo.Presentation.StructuredTests;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
 {

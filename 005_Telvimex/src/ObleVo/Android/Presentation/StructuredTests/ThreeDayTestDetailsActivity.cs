@@ -6,12 +6,12 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Telvimex.ObleVo.Android.Presentation.Logbook;
-using Telvimex.ObleVo.Core;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Presentation.Converters;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.StructuredTests;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
 {

@@ -4,10 +4,10 @@ using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Text;
 using Android.Widget;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.Persistence;
-using Telvimex.ObleVo.Core.Presentation.Converters;
-using Telvimex.ObleVo.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Presentation.Converters;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Java.Lang;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls

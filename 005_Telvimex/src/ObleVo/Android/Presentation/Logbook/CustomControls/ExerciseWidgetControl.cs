@@ -2,7 +2,7 @@ using System;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using Telvimex.ObleVo.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {

@@ -4,8 +4,8 @@ using System.Linq;
 using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {

@@ -3,9 +3,9 @@ using Android.Graphics.Drawables;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using Telvimex.ObleVo.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Presentation.LogBook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {

@@ -1,6 +1,6 @@
 using Android.App;
 using Android.Graphics.Drawables;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Pairing
 {

@@ -1,7 +1,7 @@
 using Android.App;
 using Android.Content.PM;
 using Android.Graphics.Drawables;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Pairing
 {

@@ -4,7 +4,7 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Widget;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
 

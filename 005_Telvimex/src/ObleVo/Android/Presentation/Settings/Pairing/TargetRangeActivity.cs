@@ -4,10 +4,10 @@ using System.Linq.Expressions;
 using Android.App;
 using Android.OS;
 using Android.Widget;
-using Telvimex.ObleVo.Core.DomainModel;
-using Telvimex.ObleVo.Core.DomainModel.Units;
-using Telvimex.ObleVo.Core.Presentation.Converters;
-using Telvimex.ObleVo.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
+using Telvimex.AccuChekConnect.Core.Presentation.Converters;
+using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
 

@@ -11,16 +11,16 @@ using Android.Widget;
 using Android.Views.InputMethods;
 using Telvimex.ObleVo.Android.Helpers;
 using Telvimex.ObleVo.Android.Resources.Tools;
-using Telvimex.ObleVo.Core;
+using Telvimex.AccuChekConnect.Core;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation;
-using Telvimex.ObleVo.Presentation.Settings.Reminders;
+using Telvimex.AccuChekConnect.Presentation;
+using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
 using Splat;
 using Android.Views.Animations;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
-using Telvimex.ObleVo.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Menu;
 using System.ComponentModel;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Reminders

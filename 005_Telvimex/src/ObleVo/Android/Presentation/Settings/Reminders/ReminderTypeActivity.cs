@@ -8,11 +8,11 @@ using Android.Content.PM;
 using Android.Views;
 using Android.Widget;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
-using Telvimex.ObleVo.Core.DomainModel.Reminders;
-using Telvimex.ObleVo.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.DomainModel.Reminders;
+using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.Settings.Reminders;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
 

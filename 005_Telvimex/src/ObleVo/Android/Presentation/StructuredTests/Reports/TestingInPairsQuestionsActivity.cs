@@ -7,9 +7,9 @@ using Android.Widget;
 using Java.Lang;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
 using Telvimex.ObleVo.Android.Presentation.Logbook;
-using Telvimex.ObleVo.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {

@@ -5,8 +5,8 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Widget;
 using Telvimex.ObleVo.Localization.App;
-using Telvimex.ObleVo.Presentation.Menu;
-using Telvimex.ObleVo.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Presentation.Menu;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {

@@ -1,6 +1,6 @@
 using Android.Webkit;
 using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
-using Telvimex.ObleVo.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
 using Telvimex.ObleVo.Android.Presentation.Reports;
 using Telvimex.Logging;
 using System;
