@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Navigation;
@@ -9,6 +8,7 @@ using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Presentation.BolusAdvisor;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Telvimex.Tests.Core;
+using Telvimex.Tests.Presentation;
 using TinyMessenger;
 using Xunit;
 
@@ -20,59 +20,32 @@ namespace Telvimex.Tests.BolusAdvisor
     /// </summary>
     public class GetBolusAdviceCommandTests
     {
-        /// <summary>
-        /// Records each call on an interface and answers from the values a test gives by name.
-        /// </summary>
-        public class Recorder : DispatchProxy
-        {
-            public readonly List<KeyValuePair<string, object[]>> Calls = new List<KeyValuePair<string, object[]>>();
-            public readonly Dictionary<string, object> Answers = new Dictionary<string, object>();
-
-            public static T Create<T>(out Recorder recorder) where T : class
-            {
-                var proxy = Create<T, Recorder>();
-                recorder = (Recorder) (object) proxy;
-                return proxy;
-            }
-
-            protected override object Invoke(MethodInfo targetMethod, object[] args)
-            {
-                Calls.Add(new KeyValuePair<string, object[]>(targetMethod.Name, args));
-                object value;
-                if (Answers.TryGetValue(targetMethod.Name, out value))
-                {
-                    return value;
-                }
-                var type = targetMethod.ReturnType;
-                return type.IsValueType && type != typeof(void) ? System.Activator.CreateInstance(type) : null;
-            }
-        }
-
-        private Recorder _navigator;
+        private Fake _navigator;
 
         private GetBolusAdviceCommand CreateCommand(decimal latestBgMgdl, bool fixedMealAdvisor)
         {
             var entry = LogBookEntry.NewFromMeter(new Bg(latestBgMgdl, BloodGlucoseUnit.Mgdl), new TestDisplayUnits());
-            Recorder times, entries, helper, recommendation;
-            var entryTimes = Recorder.Create<IEntryTimeRepository>(out times);
-            times.Answers["GetLatestEntryTime"] = new EntryTime(entry.Uuid, 1000L, 0L);
-            var logBook = Recorder.Create<ILogBookEntryRepository>(out entries);
-            entries.Answers["GetEntry"] = entry;
-            var statusHelper = Recorder.Create<IRecommendationStatusHelper>(out helper);
-            helper.Answers["IsEntryForRecommendation"] = true;
+            var entryTimes = Fake.Of<IEntryTimeRepository>();
+            Fake.Of(entryTimes).Answers["GetLatestEntryTime"] = args => new EntryTime(entry.Uuid, 1000L, 0L);
+            var logBook = Fake.Of<ILogBookEntryRepository>();
+            Fake.Of(logBook).Answers["GetEntry"] = args => entry;
+            var statusHelper = Fake.Of<IRecommendationStatusHelper>();
+            Fake.Of(statusHelper).Answers["IsEntryForRecommendation"] = args => true;
             var settings = SettingsDouble.Create(new Dictionary<string, object>
             {
                 { "BgTargetHypo", new Bg(70, BloodGlucoseUnit.Mgdl) },
                 { "UseFixedMealAdvisor", fixedMealAdvisor }
             });
-            return new GetBolusAdviceCommand(Recorder.Create<IBolusNavigator>(out _navigator), logBook, entryTimes,
-                statusHelper, settings, Recorder.Create<IAdvisorRecommendationViewModel>(out recommendation),
+            var navigator = Fake.Of<IBolusNavigator>();
+            _navigator = Fake.Of(navigator);
+            return new GetBolusAdviceCommand(navigator, logBook, entryTimes,
+                statusHelper, settings, Fake.Of<IAdvisorRecommendationViewModel>(),
                 new TinyMessengerHub());
         }
 
         private string[] Navigations()
         {
-            return _navigator.Calls.Select(c => c.Key).ToArray();
+            return _navigator.Calls.Select(c => c.Name).ToArray();
         }
 
         [Fact]
@@ -95,8 +68,8 @@ namespace Telvimex.Tests.BolusAdvisor
             {
                 CreateCommand(60, false).Execute(fromHome);
                 var call = Assert.Single(_navigator.Calls);
-                Assert.Equal("ShowAdviceRecommendation", call.Key);
-                Assert.True(((AdvisorInputs) call.Value[0]).FromHypoWarning);
+                Assert.Equal("ShowAdviceRecommendation", call.Name);
+                Assert.True(((AdvisorInputs) call.Args[0]).FromHypoWarning);
             }
         }
     }
