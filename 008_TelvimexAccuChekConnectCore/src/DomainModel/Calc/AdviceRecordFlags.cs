@@ -34,7 +34,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
     }
 
     /// <summary>
-    /// Which parts an advice output holds (BolusCalculatorAdviceOutput.RecordContents). A
+    /// Which parts an advice output holds (BolusCalculatorAdviceOutput.RecordContents), with the
+    /// bits the engine behind the JNI binding sets (002, AdviceOutputRecord). A
     /// correction suggestion is the tuning of the reading, a meal suggestion the insulin for the
     /// carbohydrates.
     /// </summary>
@@ -48,8 +49,12 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
         CARB_IN_RECORD = MealBolusSuggested,
         TotalBolusSuggested = 4,
         CarbSuggestion = 8,
-        CurrentlyAllowedBG = 16,
-        MaxAllowedBG = 32,
-        BG_OUTSIDE_AUTO_MODE = 64
+        CurrentTarget = 16,
+        CorrectionMealIncrease = 32,
+        CorrectionDeltaBG = 64,
+        CurrentlyAllowedBG = 128,
+        CurrentDeltaBG = 256,
+        MaxAllowedBG = 512,
+        BG_OUTSIDE_AUTO_MODE = 1024
     }
 }
