@@ -141,6 +141,13 @@ namespace Telvimex.AccuChekConnect.Android
 
 		public static partial class Id
 		{
+			public const int app_intro_title = 0x7f0a0f00;
+			public const int app_intro_description = 0x7f0a0f01;
+			public const int app_intro_skip_button = 0x7f0a0f02;
+			public const int app_intro_next_button = 0x7f0a0f03;
+			public const int app_intro_done_button = 0x7f0a0f04;
+			public const int setup_screen_title = 0x7f0a0f05;
+			public const int setup_screen_done_button = 0x7f0a0f06;
 			public const int ABOVE = 0x7f0a0000;
 			public const int ABOVECOUNT = 0x7f0a0001;
 			public const int ABOVEPERCENTAGE = 0x7f0a0002;
@@ -866,10 +873,47 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int widget_meal_size = 0x7f0a02d2;
 			public const int widget_meal_unit_text = 0x7f0a02d3;
 			public const int wizardTitle = 0x7f0a02d4;
+			public const int unitsSettings_bg = 0x7f0a02d5;
+			public const int unitsSettings_blood_pressure = 0x7f0a02d6;
+			public const int unitsSettings_calories = 0x7f0a02d7;
+			public const int unitsSettings_carbs = 0x7f0a02d8;
+			public const int unitsSettings_weight = 0x7f0a02d9;
+			public const int meterRegistrationItem_name = 0x7f0a02da;
+			public const int meterRegistrationItem_opt_in = 0x7f0a02db;
+			public const int meterRegistrationItem_status = 0x7f0a02dc;
+			public const int meterRegistrationList_list = 0x7f0a02dd;
+			public const int registerMeter_cancel = 0x7f0a02de;
+			public const int registerMeter_country = 0x7f0a02df;
+			public const int registerMeter_date_of_birth = 0x7f0a02e0;
+			public const int registerMeter_email = 0x7f0a02e1;
+			public const int registerMeter_email_opt_in = 0x7f0a02e2;
+			public const int registerMeter_first_name = 0x7f0a02e3;
+			public const int registerMeter_last_name = 0x7f0a02e4;
+			public const int registerMeter_meter = 0x7f0a02e5;
+			public const int registerMeter_register = 0x7f0a02e6;
+			public const int settings_list = 0x7f0a02e7;
+			public const int backupExport_button = 0x7f0a02e8;
+			public const int backupExport_instructions = 0x7f0a02e9;
+			public const int bgSmsText_add_recipient = 0x7f0a0f05;
+			public const int bgSmsText_demographics = 0x7f0a0f06;
+			public const int bgSmsText_enabled = 0x7f0a0f07;
+			public const int bgSmsText_new_recipient = 0x7f0a0f08;
+			public const int bgSmsText_recipients = 0x7f0a0f09;
+			public const int logbook_list_filter = 0x7f0a0f0a;
+			public const int logbook_list_days = 0x7f0a0f0b;
+			public const int picture_tagging_image = 0x7f0a0f0c;
+			public const int picture_tagging_tags = 0x7f0a0f0d;
+			public const int picture_details_image = 0x7f0a0f0e;
+			public const int picture_details_tag = 0x7f0a0f0f;
+			public const int photo_gallery_pictures = 0x7f0a0f10;
+			public const int photo_gallery_item_image = 0x7f0a0f11;
 		}
 
 		public static partial class Layout
 		{
+			public const int activity_app_intro = 0x7f0b0f00;
+			public const int activity_setup_screen = 0x7f0b0f01;
+			public const int activity_bg_target_hypo_dialog = 0x7f0b006a;
 			public const int activity_bg_target_range_dialog = 0x7f0b0000;
 			public const int activity_logbook_entry_popup = 0x7f0b0001;
 			public const int activity_reminders_list = 0x7f0b0002;
@@ -975,6 +1019,20 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int WeirdSquigglePattern = 0x7f0b0066;
 			public const int WeirdSquigglePattern2 = 0x7f0b0067;
 			public const int widget_meal = 0x7f0b0068;
+			public const int logbook_list_row = 0x7f0b0069;
+			public const int activity_units = 0x7f0b006b;
+			public const int activity_meter_registration_list = 0x7f0b006c;
+			public const int activity_register_meter = 0x7f0b006d;
+			public const int listitem_registered_meter = 0x7f0b006e;
+			public const int activity_settings = 0x7f0b006f;
+			public const int activity_version = 0x7f0b0070;
+			public const int activity_backup_export = 0x7f0b0071;
+			public const int activity_bg_sms_text = 0x7f0b0f01;
+			public const int logbook_list = 0x7f0b0f02;
+			public const int picture_tagging = 0x7f0b0f03;
+			public const int picture_details = 0x7f0b0f04;
+			public const int photo_gallery = 0x7f0b0f05;
+			public const int photo_gallery_item = 0x7f0b0f06;
 		}
 
 		public static partial class Menu
@@ -988,6 +1046,7 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int EulaFileName = 0x7f0f0000;
 			public const int instructions = 0x7f0f0001;
 			public const int license_agreement = 0x7f0f0002;
+			public const int privacy_policy = 0x7f0f0003;
 		}
 
 		public static partial class Style

@@ -56,7 +56,7 @@ namespace Telvimex.AccuChekConnect.Core
             return calendar.ZonedDateTime.ToString(DateFormats.TimeFormat, CultureInfo.CurrentCulture);
         }
 
-        public static string TimeToTimeString(Time time)
+        public static string TimeToTimeString(this Time time)
         {
             // Uses today's date so the time renders with current rules. The wall time is moved if
             // it falls in today's skipped hour.

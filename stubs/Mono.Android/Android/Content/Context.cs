@@ -107,6 +107,12 @@ namespace Android.Content
             return path;
         }
 
+        /// <summary>The app's private files folder (files/ in the data folder).</summary>
+        public Java.IO.File FilesDir
+        {
+            get { return new Java.IO.File(Folder("files")); }
+        }
+
         /// <summary>The app's folder on the "external" storage: a folder under the data folder.</summary>
         public Java.IO.File GetExternalFilesDir(string type)
         {
@@ -332,6 +338,12 @@ namespace Android.Content
             }
             service.OnStartCommand(intent, StartCommandFlags.None, service.NextStartId());
             return intent.Component;
+        }
+
+        /// <summary>As StartService: the host has no background limits to lift.</summary>
+        public virtual ComponentName StartForegroundService(Intent intent)
+        {
+            return StartService(intent);
         }
 
         public virtual bool StopService(Intent intent)

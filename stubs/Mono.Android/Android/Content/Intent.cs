@@ -14,9 +14,14 @@ namespace Android.Content
         public const string ActionTimezoneChanged = "android.intent.action.TIMEZONE_CHANGED";
         public const string ActionLocaleChanged = "android.intent.action.LOCALE_CHANGED";
         public const string ActionBootCompleted = "android.intent.action.BOOT_COMPLETED";
+        public const string ActionSend = "android.intent.action.SEND";
+        public const string ExtraSubject = "android.intent.extra.SUBJECT";
+        public const string ExtraText = "android.intent.extra.TEXT";
+        public const string ExtraStream = "android.intent.extra.STREAM";
         public const string CategoryDefault = "android.intent.category.DEFAULT";
         public const string CategoryLauncher = "android.intent.category.LAUNCHER";
         public const string CategoryOpenable = "android.intent.category.OPENABLE";
+        public const string CategoryAppEmail = "android.intent.category.APP_EMAIL";
 
         readonly List<string> categories = new List<string>();
         Bundle extras;

@@ -105,6 +105,11 @@ namespace Android.Webkit
         {
         }
 
+        protected WebView(System.IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer)
+            : base(javaReference, transfer)
+        {
+        }
+
         public WebView(Context context, IAttributeSet attrs)
             : base(context, attrs)
         {

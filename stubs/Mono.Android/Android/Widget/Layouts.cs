@@ -273,4 +273,18 @@ namespace Android.Widget
             return GetChildAt(i);
         }
     }
+
+    /// <summary>A tool bar (the window's action bar among them): a view group whose children are its title and actions.</summary>
+    public class Toolbar : ViewGroup
+    {
+        public Toolbar(Context context)
+            : base(context)
+        {
+        }
+
+        public Toolbar(Context context, IAttributeSet attrs)
+            : base(context, attrs)
+        {
+        }
+    }
 }

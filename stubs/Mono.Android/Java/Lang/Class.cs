@@ -35,7 +35,7 @@ namespace Java.Lang
             get
             {
                 string name = Name;
-                return name.Substring(Math.Max(name.LastIndexOf('.'), name.LastIndexOf('$')) + 1);
+                return name.Substring(System.Math.Max(name.LastIndexOf('.'), name.LastIndexOf('$')) + 1);
             }
         }
 

@@ -7,7 +7,7 @@ using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.BLELib.Gatt;
 using Telvimex.BLELib.Profile.Core;
-using Telvimex.BLELib.Profile.Core.CommsManager;
+using static Telvimex.BLELib.Profile.Core.CommsManager;
 using Telvimex.Logging;
 using ScanRecord = Telvimex.BLELib.Gatt.ScanRecord;
 

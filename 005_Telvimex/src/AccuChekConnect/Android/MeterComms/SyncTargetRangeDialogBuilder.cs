@@ -7,6 +7,7 @@ using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.AccuChekConnect.Localization.App;
 using PendingIntent = Android.App.PendingIntent;
+using Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
 
 namespace Telvimex.AccuChekConnect.Android.MeterComms
 {

@@ -6,7 +6,7 @@ using Android.Provider;
 using Telvimex.AccuChekConnect.Android.Presentation;
 using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
 using Telvimex.AccuChekConnect.Core;
-using Telvimex.AccuChekConnect.Core.DomainModel.Picture;
+using static Telvimex.AccuChekConnect.Core.DomainModel.Picture;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
 using File = Java.IO.File;
 using Environment = Android.OS.Environment;
@@ -103,7 +103,7 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
             StartActivity<PictureDetailsActivity>(data: image);
         }
 
-        public void TagPicture(string pictureUri, UriRefreshType uriRefreshType, DataEntryMode mode, IEnumerable<PictureType> pictureTypesInUse, Presentation.IActivity fromActivity)
+        public void TagPicture(string pictureUri, UriRefreshType uriRefreshType, DataEntryMode mode, IEnumerable<PictureType> pictureTypesInUse, IActivity fromActivity)
         {
             var intent = new Intent(Context, typeof(PictureTaggingActivity));
             intent.PutExtra("entry_picture_uri", pictureUri);

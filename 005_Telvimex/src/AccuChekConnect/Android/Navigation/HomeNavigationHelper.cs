@@ -1,6 +1,6 @@
 using System;
 using Telvimex.AccuChekConnect.Android.Presentation.Main;
-using Telvimex.AccuChekConnect.Android.Presentation.Settings.Reminders;
+using Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
 
 namespace Telvimex.AccuChekConnect.Android.Navigation
 {

@@ -96,5 +96,14 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
         {
             StartActivity(typeof(ConnectOnlineDiscontinuationActivity));
         }
+
+        /// <summary>
+        /// The paths are meal pictures; the gallery takes them as a fixed list of pictures.
+        /// </summary>
+        public void ShowPictureGallery(System.Collections.Generic.IEnumerable<string> picturePaths)
+        {
+            var pictures = System.Linq.Enumerable.ToList(System.Linq.Enumerable.Select(picturePaths, Picture.OfMeal));
+            StartActivity(typeof(Presentation.PhotoGallery.PhotoGalleryActivity), data: pictures);
+        }
     }
 }

@@ -1,6 +1,6 @@
 using Android.Content;
 using Telvimex.AccuChekConnect.Android.Presentation;
-using Telvimex.AccuChekConnect.Android.Presentation.Settings.Reminders;
+using Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Navigation;
 

@@ -6,6 +6,7 @@ using Intent = Android.Content.Intent;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests;
 using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
+using Telvimex.ObleVo.Android.Presentation.Reports;
 
 namespace Telvimex.AccuChekConnect.Android.Navigation
 {

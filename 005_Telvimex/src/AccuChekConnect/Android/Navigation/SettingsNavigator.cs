@@ -8,6 +8,8 @@ using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Core.Web;
 
 using AndroidContent = Android.Content;
+using Telvimex.ObleVo.Android.Presentation.Settings;
+using Telvimex.AccuChekConnect.Android.Presentation.AppIntro;
 
 namespace Telvimex.AccuChekConnect.Android.Navigation
 {

@@ -11,7 +11,7 @@ namespace Telvimex.AccuChekConnect.Android.Platform
     /// Counts resumes against pauses across all activities. The app is visible when more have
     /// resumed than paused.
     /// </summary>
-    public class ActivityLifecycleCallbacks : Object, Application.IActivityLifecycleCallbacks
+    public class ActivityLifecycleCallbacks : Object, global::Android.App.Application.IActivityLifecycleCallbacks
     {
         private uint _resumed;
         private uint _paused;

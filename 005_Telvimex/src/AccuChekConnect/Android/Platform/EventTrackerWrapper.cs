@@ -55,8 +55,8 @@ namespace Telvimex.AccuChekConnect.Android.Platform
 
             binder.OneWayBind(
                 userSettings,
-                bind: s => s.GoogleAnalyticsAndroid, 
-                to: trackerId => _tracker = GetTracker(context, trackerId));
+                propertyExpression: s => s.GoogleAnalyticsAndroid, 
+                callback: trackerId => _tracker = GetTracker(context, trackerId));
         }
 
         #endregion

@@ -6,7 +6,6 @@ using Android.Runtime;
 using Android.Views;
 using Autofac;
 using Telvimex.AccuChekConnect.Android.Extensions;
-using Telvimex.AccuChekConnect.Android.Presentation.Navigation;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.Utilities.Analytics;
 using Telvimex.AccuChekConnect.Presentation;
@@ -46,6 +45,22 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
 		public MenuViewModel MenuIrrelevant()
 		{
 			return null;
+		}
+
+		/// <summary>
+		/// The menu most screens show (the same items as the view models' default menu).
+		/// </summary>
+		public MenuViewModel DefaultMenu()
+		{
+			return ContainerScope.Resolve<IMenuViewModelFactory>().Create(MenuItem.PushToWeb, MenuItem.PullFromMeter, MenuItem.Settings, MenuItem.Instructions);
+		}
+
+		/// <summary>
+		/// The default menu of a screen from which the settings must not be reached.
+		/// </summary>
+		public MenuViewModel DefaultMenuWithoutSettings()
+		{
+			return ContainerScope.Resolve<IMenuViewModelFactory>().Create(MenuItem.PushToWeb, MenuItem.PullFromMeter, MenuItem.Instructions);
 		}
 
 		public bool OnOptionsItemSelected(IMenuItem item)

@@ -16,7 +16,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
         public static int TranslateBgRangeToColor(BgRange range)
         {
             var textColorID = 0;
-            if (range.Equals(BgRange.Normal) || range.Equals(BgRange.Unset))
+            if (range.Equals(BgRange.InRange) || range.Equals(BgRange.None))
             {
                 textColorID = Resource.Color.BgInRangeTextColor;
             }
@@ -38,12 +38,12 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
                 dot.Visibility = ViewStates.Visible;
                 dot.SetImageResource(Resource.Drawable.ic_bgHypoSmall);
             }
-            else if (range.Equals(BgRange.Normal))
+            else if (range.Equals(BgRange.InRange))
             {
                 dot.Visibility = ViewStates.Visible;
                 dot.SetImageResource(Resource.Drawable.ic_bgInRangeSmall);
             }
-            else if (range.Equals(BgRange.Unset))
+            else if (range.Equals(BgRange.None))
             {
                 dot.Visibility = ViewStates.Visible;
                 // Unset uses the high-reading image.

@@ -3,7 +3,6 @@ using Android.Content;
 using Android.Graphics;
 using Android.Text;
 using Android.Text.Style;
-using AccuChekConnect.Android;
 using Telvimex.AccuChekConnect.Localization.App;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation

@@ -7,9 +7,7 @@ using Android.Views;
 using Android.Widget;
 using Autofac;
 using AndroidX.Fragment.App;
-using Telvimex.AccuChekConnect.Presentation.Resources;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Telvimex.AccuChekConnect.Core.Exceptions;
 using Telvimex.AccuChekConnect.Core.Platform;
 using Android.Runtime;
 

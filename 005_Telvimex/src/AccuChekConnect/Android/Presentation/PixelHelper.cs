@@ -12,7 +12,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
         /// </summary>
         public static float PixelsFromDp(float dp)
         {
-            return dp * Application.Context.Resources.DisplayMetrics.Density;
+            return dp * global::Android.App.Application.Context.Resources.DisplayMetrics.Density;
         }
     }
 }

@@ -164,11 +164,11 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
             var latestStructuredTest = _testRepository.GetActiveStructuredTest();
             if (latestStructuredTest != null)
             {
-                if ((latestStructuredTest.Type == StructuredTestType.Tip))
+                if ((latestStructuredTest.Type == StructuredTestType.TipTest))
                 {
                     return !HadValidTipTimeRange(reminder, (TipTest)latestStructuredTest);
                 }
-                if (latestStructuredTest.Type == StructuredTestType.ThreeDayProfile)
+                if (latestStructuredTest.Type == StructuredTestType.ThreeDay)
                 {
                     return !HasValidThreeDayTimeRange(reminder, (ThreeDayTest)latestStructuredTest);
                 }

@@ -201,7 +201,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 weight.IfObjectFromBlueNile(w =>
                 {
                     // Stored weight is taken as kilograms.
-                    entry.Weight = new Core.DomainModel.Weight(w.ConvertDecimal(), WeightUnit.Kilograms);
+                    entry.Weight = new Core.DomainModel.Weight(w.ConvertDecimal(), WeightUnit.Kg);
                 });
 
                 // Exercise is built only when a title is present; duration and intensity alone are
@@ -238,8 +238,8 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     {
                         entry.BloodPressure = new BloodPressure
                         {
-                            Systolic = new Bp(systolic.ConvertDecimal(), BloodPressureUnit.MmHg),
-                            Diastolic = new Bp(diastolic.ConvertDecimal(), BloodPressureUnit.MmHg)
+                            Systolic = new Bp(systolic.ConvertDecimal(), BloodPressureUnit.Mmhg),
+                            Diastolic = new Bp(diastolic.ConvertDecimal(), BloodPressureUnit.Mmhg)
                         };
                     });
                 });

@@ -7,12 +7,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
     using Core;
     using Core.Configuration;
     using Core.DomainModel;
-    using Core.DomainModel.Exercise;
-    using Core.DomainModel.MeterReading;
-    using Core.DomainModel.Picture;
+    using static Core.DomainModel.Exercise;
+    using static Core.DomainModel.MeterReading;
+    using static Core.DomainModel.Picture;
     using Core.DomainModel.Reminders;
     using Core.DomainModel.Units;
-    using Core.DomainModel.WebRecord;
+    using static Core.DomainModel.WebRecord;
     using Core.Persistence;
     using Core.Persistence.Backup;
     using Core.Upgrade;
@@ -294,12 +294,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             // listed, including null, falls through to the analytics exception.
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.DayStatus.Active)
             {
-                return DayStatus.Active;
+                return DayStatus.ACTIVE;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.DayStatus.Invalid)
             {
-                return DayStatus.Invalid;
+                return DayStatus.INVALID;
             }
 
             throw new InfoForAnalyticException("dayStatusConversionUpgradeFailure", "Invalid DayStatus Conversion");
@@ -323,22 +323,22 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             // added here too, or the upgrade fails for it.
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.TrendDateRange.ThreeDay)
             {
-                return Core.DomainModel.TrendDateRange.ThreeDay;
+                return Core.DomainModel.TrendDateRange.ThreeDays;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.TrendDateRange.SevenDay)
             {
-                return Core.DomainModel.TrendDateRange.SevenDay;
+                return Core.DomainModel.TrendDateRange.SevenDays;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.TrendDateRange.ThirtyDay)
             {
-                return Core.DomainModel.TrendDateRange.ThirtyDay;
+                return Core.DomainModel.TrendDateRange.ThirtyDays;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.TrendDateRange.CustomRange)
             {
-                return Core.DomainModel.TrendDateRange.CustomRange;
+                return Core.DomainModel.TrendDateRange.CustomDateRange;
             }
 
             throw new InfoForAnalyticException("trendDateRangeConversionUpgradeFailure", "Invalid TrendDateRange Conversion");
@@ -394,7 +394,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestStatus.None)
             {
-                return Core.DomainModel.StructuredTestStatus.None;
+                return Core.DomainModel.StructuredTestStatus.NONE;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestStatus.Scheduled)
@@ -409,12 +409,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestStatus.Past)
             {
-                return Core.DomainModel.StructuredTestStatus.Past;
+                return Core.DomainModel.StructuredTestStatus.PAST;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestStatus.Incomplete)
             {
-                return Core.DomainModel.StructuredTestStatus.Incomplete;
+                return Core.DomainModel.StructuredTestStatus.INCOMPLETE;
             }
 
             throw new InfoForAnalyticException("structuredTestStatusConversionUpgradeFailure", "Invalid StructuredTestStatus Conversion");
@@ -478,12 +478,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestEventType.HighBg)
             {
-                return Core.DomainModel.StructuredTestEventType.HighBg;
+                return Core.DomainModel.StructuredTestEventType.HIGH_BG;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestEventType.LowBg)
             {
-                return Core.DomainModel.StructuredTestEventType.LowBg;
+                return Core.DomainModel.StructuredTestEventType.LOW_BG;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestEventType.Insulin)
@@ -493,7 +493,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.StructuredTestEventType.None)
             {
-                return Core.DomainModel.StructuredTestEventType.None;
+                return Core.DomainModel.StructuredTestEventType.NONE;
             }
 
             throw new InfoForAnalyticException("structuredTestEventTypeConversionUpgradeFailure", "Invalid StructuredTestEventType Conversion");
@@ -629,11 +629,11 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.ExercisePre)
             {
-                return Core.DomainModel.BgEvent.ExercisePre;
+                return Core.DomainModel.BgEvent.ExerciseBefore;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.ExercisePost)
             {
-                return Core.DomainModel.BgEvent.ExercisePost;
+                return Core.DomainModel.BgEvent.ExerciseAfter;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.HighBg)
             {
@@ -641,7 +641,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.HighBgPost)
             {
-                return Core.DomainModel.BgEvent.HighBgPost;
+                return Core.DomainModel.BgEvent.HighBgAfter;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.LowBg)
             {
@@ -649,15 +649,15 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.LowBgPost)
             {
-                return Core.DomainModel.BgEvent.LowBgPost;
+                return Core.DomainModel.BgEvent.LowBgAfter;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.InsulinPre)
             {
-                return Core.DomainModel.BgEvent.InsulinPre;
+                return Core.DomainModel.BgEvent.InsulinBefore;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.InsulinPost)
             {
-                return Core.DomainModel.BgEvent.InsulinPost;
+                return Core.DomainModel.BgEvent.InsulinAfter;
             }
             if (target == Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType.None)
             {
@@ -683,22 +683,22 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Intensity.None)
             {
-                return Core.DomainModel.Exercise.IntensityType.None;
+                return Core.DomainModel.Exercise.IntensityType.NONE;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Intensity.Low)
             {
-                return Core.DomainModel.Exercise.IntensityType.Low;
+                return Core.DomainModel.Exercise.IntensityType.LOW;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Intensity.Medium)
             {
-                return Core.DomainModel.Exercise.IntensityType.Medium;
+                return Core.DomainModel.Exercise.IntensityType.MEDIUM;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Intensity.High)
             {
-                return Core.DomainModel.Exercise.IntensityType.High;
+                return Core.DomainModel.Exercise.IntensityType.HIGH;
             }
 
             throw new InfoForAnalyticException("exerciseIntensityTypeConversionUpgradeFailure", "Invalid IntensityType Conversion");
@@ -725,7 +725,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Operation.Edit)
             {
-                return Core.DomainModel.WebRecord.OperationType.Edit;
+                return Core.DomainModel.WebRecord.OperationType.Update;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.Operation.Delete)
@@ -752,7 +752,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.EntryType.Lbe)
             {
-                return Core.DomainModel.WebRecord.EntryType.Lbe;
+                return Core.DomainModel.WebRecord.EntryType.LogBookEntry;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.EntryType.Threeday)
@@ -762,19 +762,19 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.EntryType.Tip)
             {
-                return Core.DomainModel.WebRecord.EntryType.Tip;
+                return Core.DomainModel.WebRecord.EntryType.TestinInPairs;
             }
 
             // Bs is the only entry type whose name changes, mapping to Logbook; the others keep
             // their names.
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.EntryType.Bs)
             {
-                return Core.DomainModel.WebRecord.EntryType.Logbook;
+                return Core.DomainModel.WebRecord.EntryType.BolusSettings;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.EntryType.Pics)
             {
-                return Core.DomainModel.WebRecord.EntryType.Pics;
+                return Core.DomainModel.WebRecord.EntryType.Pictures;
             }
 
             throw new InfoForAnalyticException("webRecordEntryTypeConversionUpgradeFailure", "Invalid EntryType Conversion");
@@ -852,12 +852,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             // codes the older app wrote.
             if (target == 0)
             {
-                return Core.DomainModel.Units.BloodPressureUnit.MillimetersOfMercury;
+                return Core.DomainModel.Units.BloodPressureUnit.Mmhg;
             }
 
             if (target == 1)
             {
-                return Core.DomainModel.Units.BloodPressureUnit.KiloPascals;
+                return Core.DomainModel.Units.BloodPressureUnit.Kpa;
             }
 
             throw new InfoForAnalyticException("bloodPressureUnitConversionUpgradeFailure", "Invalid BloodPressureUnit Conversion");
@@ -879,7 +879,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == 0)
             {
-                return Core.DomainModel.Units.BloodGlucoseUnit.Mmol;
+                return Core.DomainModel.Units.BloodGlucoseUnit.Mmoll;
             }
 
             if (target == 1)
@@ -997,12 +997,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == 0)
             {
-                return Core.DomainModel.Units.WeightUnit.Kilogram;
+                return Core.DomainModel.Units.WeightUnit.Kg;
             }
 
             if (target == 1)
             {
-                return Core.DomainModel.Units.WeightUnit.Pound;
+                return Core.DomainModel.Units.WeightUnit.Lbs;
             }
 
             throw new InfoForAnalyticException("weightUnitConversionUpgradeFailure", "Invalid Weight Unit Conversion");
@@ -1102,7 +1102,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target.EndsWith("entry_medication_gallery"))
             {
-                return PictureType.Medication;
+                return PictureType.Medications;
             }
 
             if (target.EndsWith("entry_exercise_gallery"))
@@ -1122,7 +1122,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target.EndsWith("entry_notes_gallery"))
             {
-                return PictureType.Note;
+                return PictureType.Notes;
             }
 
             throw new InfoForAnalyticException("pictureTypeConversionUpgradeFailure", "Invalid PictureType Conversion");
@@ -1155,13 +1155,13 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 case "Casual":
                     return ContextFlag.Casual;
                 case "corrupt_meter_reading":
-                    return ContextFlag.CorruptReading;
+                    return ContextFlag.CorruptMeterReading;
                 case "Fasting":
                     return ContextFlag.Fasting;
                 case "(none)":
                     return ContextFlag.None;
                 case "ReservedForFuture_use":
-                    return ContextFlag.Reserved;
+                    return ContextFlag.ReservedForFutureUse;
             }
 
             throw new InfoForAnalyticException("contextFlagConversionUpgradeFailure", "Invalid MeterReading Conversion");

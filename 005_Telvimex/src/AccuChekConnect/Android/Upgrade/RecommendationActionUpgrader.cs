@@ -223,15 +223,15 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             else if (Eat.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
-                return RecommendationAction.RecommendationType.Eat;
+                return RecommendationAction.RecommendationType.EAT;
             }
             else if (Inject.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
-                return RecommendationAction.RecommendationType.Inject;
+                return RecommendationAction.RecommendationType.INJECT;
             }
             else if (DoNothing.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
-                return RecommendationAction.RecommendationType.DoNothing;
+                return RecommendationAction.RecommendationType.DO_NOTHING;
             }
             else
             {
@@ -251,7 +251,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             else if (Combo.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
-                return HeEventType.Combo;
+                return HeEventType.Both;
             }
             else if (Exercise.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
@@ -259,7 +259,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
             else if (HealthState.Equals(input, StringComparison.OrdinalIgnoreCase))
             {
-                return HeEventType.HealthState;
+                return HeEventType.HealthEvent;
             }
             else
             {

@@ -177,12 +177,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             return new Core.DomainModel.Calc.TimeBlock(
                 Core.Time.FromMinutes(timeBlock.Time),
-                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.TargetRangeLower), Core.DomainModel.Units.BloodGlucoseUnit.MG_DL),
-                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.TargetRangeUpper), Core.DomainModel.Units.BloodGlucoseUnit.MG_DL),
+                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.TargetRangeLower), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl),
+                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.TargetRangeUpper), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl),
                 JavaUtil.ConvertDecimal(timeBlock.CarbRatioUnits),
-                new Core.DomainModel.Carb(JavaUtil.ConvertDecimal(timeBlock.CarbRatioBaseValue), Core.DomainModel.Units.CarbUnit.GRAM),
+                new Core.DomainModel.Carb(JavaUtil.ConvertDecimal(timeBlock.CarbRatioBaseValue), Core.DomainModel.Units.CarbUnit.Grams),
                 JavaUtil.ConvertDecimal(timeBlock.InsulinSensitivityUnits),
-                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.InsulinSensitivityBaseValue), Core.DomainModel.Units.BloodGlucoseUnit.MG_DL));
+                new Core.DomainModel.Bg(JavaUtil.ConvertDecimal(timeBlock.InsulinSensitivityBaseValue), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl));
         }
 
         /// <summary>
@@ -202,8 +202,8 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             Core.DomainModel.Bg lower = null;
             Core.DomainModel.Bg upper = null;
 
-            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.TargetRangeLowerDefault, value => lower = new Core.DomainModel.Bg((decimal)JavaUtil.Convert(value), Core.DomainModel.Units.BloodGlucoseUnit.MG_DL));
-            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.TargetRangeUpperDefault, value => upper= new Core.DomainModel.Bg((decimal)JavaUtil.Convert(value), Core.DomainModel.Units.BloodGlucoseUnit.MG_DL));
+            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.TargetRangeLowerDefault, value => lower = new Core.DomainModel.Bg((decimal)JavaUtil.Convert(value), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl));
+            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.TargetRangeUpperDefault, value => upper= new Core.DomainModel.Bg((decimal)JavaUtil.Convert(value), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl));
 
             // A target range cannot be built from one bound, so a missing bound fails the row
             // rather than being defaulted.

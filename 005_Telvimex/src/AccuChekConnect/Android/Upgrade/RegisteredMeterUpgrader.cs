@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Android.Database;
 using Android.Database.Sqlite;
 
-using Telvimex.AccuChekConnect.Core.Domain.Shared.DeviceModel;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Devices;
 using Telvimex.AccuChekConnect.Core.Presentation.Settings.Registration;

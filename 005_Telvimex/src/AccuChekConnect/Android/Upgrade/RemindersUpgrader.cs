@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
 using Android.Content;
+using Android.Database;
 using Android.Database.Sqlite;
-using Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry;
 using Com.Telvimex.Acconnect.Application.Reminders;
 using Com.Telvimex.Bluenileupgraderandroidcomponent;
 using Telvimex.AccuChekConnect.Core.DomainModel;
@@ -10,7 +10,7 @@ using Telvimex.AccuChekConnect.Core.DomainModel.Reminders;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Persistence.Model;
 using Telvimex.AccuChekConnect.Core.Reminders;
-using Telvimex.AccuChekConnect.Core.Reminders.ReminderScheduleHistory;
+using static Telvimex.AccuChekConnect.Core.Reminders.ReminderScheduleHistory;
 using Telvimex.AccuChekConnect.Core.Upgrade;
 using BEWM = Telvimex.AccuChekConnect.Core.DomainModel.Reminders.BgEventReminder;
 using BgEventType = Com.Telvimex.Acconnect.Application.Domainmodel.LogBookEntry.BgEventType;
@@ -76,7 +76,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     // converted reminder receives a new id.
                     var relatedLogs = reminderLogs
                         .Where(log => log.ReminderId == convertedReminder.GetId()).ToList();
-                    SetReminderType(relatedLogs, ReminderType.Weekly.ToString());
+                    SetReminderType(relatedLogs, ReminderScheduleHistory.ReminderType.Weekly.ToString());
                     // An id of 0 means the reminder never got an id; it is deferred so Save can
                     // assign one, and its logs are relinked afterwards.
                     var emptyId = convertedReminder.GetId() == 0;
@@ -99,7 +99,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     var convertedReminder = ConvertStructuredTestReminder(structuredTestReminder, structuredTestIdMapper);
                     var relatedLogs = reminderLogs
                         .Where(log => log.ReminderId == convertedReminder.GetId()).ToList();
-                    SetReminderType(relatedLogs, ReminderType.StructuredTest.ToString());
+                    SetReminderType(relatedLogs, ReminderScheduleHistory.ReminderType.StructuredTest.ToString());
                     var emptyId = convertedReminder.GetId() == 0;
                     if (!emptyId)
                     {

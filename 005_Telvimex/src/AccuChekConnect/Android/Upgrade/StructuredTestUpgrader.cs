@@ -8,7 +8,6 @@ using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Extensions;
-using Telvimex.AccuChekConnect.Core.Reflection;
 using Telvimex.AccuChekConnect.Core.Upgrade;
 using StructuredTestEventType = Telvimex.AccuChekConnect.Core.DomainModel.StructuredTestEventType;
 using StructuredTestStatus = Telvimex.AccuChekConnect.Core.DomainModel.StructuredTestStatus;
@@ -149,7 +148,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     // A missing threshold stays null; a present one is read as mmol/L, so 5.5
                     // becomes a Bg of 5.5 mmol/L.
                     Bg bgThreshold = null;
-                    bgThresholdJava.IfObjectFromBlueNile(threshold => bgThreshold = new Bg(threshold.ConvertDecimal(), BloodGlucoseUnit.MmolPerL));
+                    bgThresholdJava.IfObjectFromBlueNile(threshold => bgThreshold = new Bg(threshold.ConvertDecimal(), BloodGlucoseUnit.Mmoll));
 
                     // All three branches set the same shared fields; a field added to one branch
                     // has to be added to the other two as well.

@@ -8,11 +8,8 @@ using Com.Telvimex.Bluenileupgraderandroidcomponent;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
-using Telvimex.AccuChekConnect.Core.DomainModel.Notifications;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Extensions;
-using Telvimex.AccuChekConnect.Core.Reflection;
-using Telvimex.AccuChekConnect.Core.Storage;
 using Telvimex.AccuChekConnect.Core.Upgrade;
 
 namespace Telvimex.AccuChekConnect.Android.Upgrade
@@ -93,10 +90,10 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     Telvimex.AccuChekConnect.Core.Time.FromMinutes(timeObj.Convert()),
                     new Bg(
                         lowerTargetRangeObj.ConvertDecimal(),
-                        BloodGlucoseUnit.MmolPerL),
+                        BloodGlucoseUnit.Mmoll),
                     new Bg(
                         upperTargetRangeObj.ConvertDecimal(),
-                        BloodGlucoseUnit.MmolPerL),
+                        BloodGlucoseUnit.Mmoll),
                     carbRatioUnitsObj.ConvertDecimal(),
                     new Carb(
                         carbRatioValueObj.ConvertDecimal(),
@@ -104,7 +101,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     insulinSensitivityUnitsObj.ConvertDecimal(),
                     new Bg(
                         insulinSensitivityValueObj.ConvertDecimal(),
-                        BloodGlucoseUnit.MmolPerL)
+                        BloodGlucoseUnit.Mmoll)
                 );
                 // The old row id is kept so the sort and first-id check in Upgrade can use it.
                 timeBlock.Id = id.Value;

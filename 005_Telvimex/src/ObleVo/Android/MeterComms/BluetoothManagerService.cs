@@ -7,8 +7,8 @@ using Android.Content;
 using Android.Graphics;
 using Android.OS;
 using AndroidX.Core.Content;
-using Telvimex.ObleVo.Android.Extensions;
-using Telvimex.ObleVo.Android.JavaHelpers;
+using Telvimex.AccuChekConnect.Android.Extensions;
+using Telvimex.AccuChekConnect.Android.JavaHelpers;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.BLELib.Gatt;
@@ -19,7 +19,7 @@ using Telvimex.Logging;
 namespace Telvimex.ObleVo.Android.MeterComms
 {
     [Service]
-    public class BluetoothManagerService : Service
+    public class BluetoothManagerService : global::Android.App.Service
     {
         public static bool isServiceRunning;
 

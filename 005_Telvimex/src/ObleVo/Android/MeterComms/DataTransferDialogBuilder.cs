@@ -10,6 +10,9 @@ using Telvimex.AccuChekConnect.Core.Application;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.AccuChekConnect.Presentation.BolusAdvisor;
+using Telvimex.AccuChekConnect.Android.Presentation.Main;
+using Telvimex.AccuChekConnect.Android.Platform;
+using Telvimex.AccuChekConnect.Android.Presentation.Settings;
 
 namespace Telvimex.ObleVo.Android.MeterComms
 {
@@ -59,9 +62,9 @@ namespace Telvimex.ObleVo.Android.MeterComms
                 _context,
                 6328234,
                 contentText,
-                smallIconId: Resource.Drawable.ic_notification_blood_drop,
-                showTimestamp: true,
-                buildPendingIntent: BuildPendingIntent(intent));
+                smallIcon: Resource.Drawable.ic_notification_blood_drop,
+                when: DateTimeWrapper.Now,
+                pendingIntent: BuildPendingIntent(intent));
         }
 
         public void LaunchHiLoDialog(bool isHi)
@@ -92,9 +95,9 @@ namespace Telvimex.ObleVo.Android.MeterComms
                 _context,
                 6328234,
                 notificationMessage,
-                smallIconId: Resource.Drawable.ic_notification_blood_drop,
-                showTimestamp: true,
-                buildPendingIntent: BuildPendingIntent(intent));
+                smallIcon: Resource.Drawable.ic_notification_blood_drop,
+                when: DateTimeWrapper.Now,
+                pendingIntent: BuildPendingIntent(intent));
         }
 
         private PendingIntent BuildPendingIntent(Intent intent)

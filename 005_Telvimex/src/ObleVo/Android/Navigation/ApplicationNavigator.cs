@@ -1,9 +1,10 @@
 using Android.App;
 using Telvimex.ObleVo.Android.Presentation;
 using Telvimex.AccuChekConnect.Core.Navigation;
-using Telvimex.ObleVo.Android.Presentation.AddEntry;
+using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
 using Telvimex.ObleVo.Android.Presentation.StructuredTests;
 using Android.Content;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {
@@ -33,7 +34,7 @@ namespace Telvimex.ObleVo.Android.Navigation
             StartActivity(intent, null, false, null);
         }
 
-        public void ShowThreeDayExtendDialog(Core.DomainModel.Day expiredDay)
+        public void ShowThreeDayExtendDialog(AccuChekConnect.Core.DomainModel.Day expiredDay)
         {
             var intent = new Intent(Context, typeof(ThreeDayExtendActivity));
             intent.SetFlags(ActivityFlags.NewTask | ActivityFlags.SingleTop);

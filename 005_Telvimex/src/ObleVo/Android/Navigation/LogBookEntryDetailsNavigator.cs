@@ -1,11 +1,12 @@
 using System.Collections.Generic;
 using Telvimex.ObleVo.Android.Presentation;
-using Telvimex.ObleVo.Android.Presentation.AddEntry;
+using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
 using Telvimex.ObleVo.Android.Presentation.Logbook;
-using Telvimex.ObleVo.Android.Presentation.PhotoGallery;
+using Telvimex.AccuChekConnect.Android.Presentation.PhotoGallery;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {

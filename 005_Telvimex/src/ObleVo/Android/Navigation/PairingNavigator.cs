@@ -1,12 +1,13 @@
 using Android.Content;
 using Telvimex.ObleVo.Android.Presentation;
-using Telvimex.ObleVo.Android.Presentation.Settings.MeterRegistration;
+using Telvimex.AccuChekConnect.Android.Presentation.Settings.MeterRegistration;
 using Telvimex.ObleVo.Android.Presentation.Settings.Pairing;
 using Telvimex.AccuChekConnect.Core.DomainModel.Meter;
 using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Presentation.MeterPairing;
 using Telvimex.Logging;
+using Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {

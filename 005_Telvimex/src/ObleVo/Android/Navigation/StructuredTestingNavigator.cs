@@ -1,11 +1,14 @@
 using Telvimex.ObleVo.Android.Presentation;
-using Telvimex.ObleVo.Android.Presentation.AddEntry;
+using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
 using Telvimex.ObleVo.Android.Presentation.Logbook;
 using Telvimex.ObleVo.Android.Presentation.StructuredTests;
 using Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Navigation;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Navigation
 {

@@ -3,11 +3,11 @@ namespace Telvimex.ObleVo.Android.Platform
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using ObleVo.Core;
-    using ObleVo.Core.DomainModel;
+    using AccuChekConnect.Core;
+    using AccuChekConnect.Core.DomainModel;
     using Localization.App;
     using global::Android.Content;
-    using ObleVo.Android.Extensions;
+    using AccuChekConnect.Android.Extensions;
     using AndroidRingtoneManager = global::Android.Media.RingtoneManager;
 
     public class RingtoneResolver : IRingtoneResolver

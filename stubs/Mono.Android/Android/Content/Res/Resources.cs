@@ -22,6 +22,12 @@ namespace Android.Content.Res
     {
         /// <summary>The stand-in host's screen stands upright.</summary>
         public Orientation Orientation { get; set; } = Orientation.Portrait;
+
+        /// <summary>The phone's locale: the host's default one.</summary>
+        public Java.Util.Locale Locale
+        {
+            get { return Java.Util.Locale.Default; }
+        }
     }
 
     public class Resources : Java.Lang.Object

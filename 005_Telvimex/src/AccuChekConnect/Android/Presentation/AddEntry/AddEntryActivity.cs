@@ -29,7 +29,6 @@ using Telvimex.AccuChekConnect.Presentation.AddEntry;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.BloodPressure;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.Weight;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
-using Telvimex.AccuChekConnect.Presentation.Bindings;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.ViewModels;
 using TinyMessenger;
@@ -108,7 +107,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
                     // retained fragment. OnResume writes them back there each time, so they
                     // survive recreation.
                     ViewModel.LogBookEntryViewModel.Data = fragment.LogBook;
-                    ViewModel.Pictures.SetLogBookEntry(fragment.LogBook, DataEntryMode.Manual);
+                    ViewModel.Pictures.SetLogBookEntry(fragment.LogBook, DataEntryMode.Add);
                     ViewModel.IsNewEntry = fragment.IsNewEntry;
                 }
             });
@@ -146,7 +145,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
             _exerciseWidget.Initialize(this, ViewModel);
             _healthEventWidget.InitializeHealthEvent(this, ViewModel.HealthEvents,
                     AppResources.EntrySelectHealthState, AppResources.EntryAddHealthState,
-                    AppResources.ErrorAddEventEmptyTitle, ViewModel.LogBookEntryViewModel.AdvisorEnabled);
+                    AppResources.ErrorAddEventEmptyTitle, ViewModel.LogBookEntryViewModel.AdvisorEnabled, ViewModel.LogBookEntryViewModel.AdvisorEnabled);
             _energyLevelWidget.Initialize(ViewModel);
             _medicationWidget.InitializeMedication(this, ViewModel, ViewModel.Medications.Items, AppResources.EntrySelectMedication,
                     AppResources.EntryAddMedication, AppResources.ErrorAddMedicationEmptyTitle);
@@ -382,7 +381,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
         void SetUpSaveCancel()
         {
             _saveButton.Text = AppResources.AddMenuSave;
-            _saveButton.Click += (_, __) => ViewModel.SaveEntryCommand.Execute();
+            _saveButton.Click += (_, __) => ViewModel.SaveEntryCommand.Execute(null);
 
             _cancelButton.Text = AppResources.AddMenuCancel;
             _cancelButton.Click += (_, __) => ViewModel.GoBackCommand.Execute(null);
@@ -408,7 +407,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
                     // Only hours and minutes are replaced in the entry's time zone, and the date
                     // is kept.
                     ViewModel.LogBookEntryViewModel.Data.Timestamp = ViewModel.LogBookEntryViewModel.Data.Timestamp.ToTimeZone(ViewModel.LogBookEntryViewModel.Data.TimeZone)
-                            .Mutate(hours: selectedTime.Hours, minutes: selectedTime.Minutes);
+                            .Mutate(hour: selectedTime.Hours, minute: selectedTime.Minutes);
                 }).Show();
         }
 
@@ -477,7 +476,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
                     case LogBookEntryField.Exercise:
                         _mainLayout.AddView(_exerciseWidget);
                         break;
-                    case LogBookEntryField.HealthEvent:
+                    case LogBookEntryField.HealthState:
                         _mainLayout.AddView(_healthEventWidget);
                         break;
                     case LogBookEntryField.EnergyLevel:

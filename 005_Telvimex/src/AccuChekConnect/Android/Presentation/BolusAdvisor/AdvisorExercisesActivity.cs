@@ -5,11 +5,9 @@ using Android.Views;
 using Android.Widget;
 using Java.Interop;
 using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
-using Telvimex.AccuChekConnect.Infrastructure.Presentation;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.BolusAdvisor;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Telvimex.AccuChekConnect.Presentation.Workflows.AddEntry;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation.BolusAdvisor
 {

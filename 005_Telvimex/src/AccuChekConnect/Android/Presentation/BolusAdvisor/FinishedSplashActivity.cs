@@ -3,7 +3,6 @@ using Android.App;
 using Android.Content.PM;
 using Android.Views;
 using Telvimex.AccuChekConnect.Presentation.BolusAdvisor;
-using Telvimex.AccuChekConnect.Android.Presentation.Classes;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Localization.App;
 using System.ComponentModel;

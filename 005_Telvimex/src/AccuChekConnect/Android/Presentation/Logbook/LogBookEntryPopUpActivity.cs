@@ -11,8 +11,8 @@ using Android.Widget;
 using Autofac;
 using Java.Interop;
 using Telvimex.AccuChekConnect.Android.JavaHelpers;
+using Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls;
 using Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls;
-using Telvimex.AccuChekConnect.Android.Presentation.Logbook.Dialogs;
 using Telvimex.AccuChekConnect.Core.Collections;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
@@ -120,7 +120,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
             // With no timestamp, the date view keeps whatever text the layout gives it.
             if (logBookEntry.Timestamp != null)
             {
-                dateView.Text = logBookEntry.GetPopUpLongTimeDisplay();
+                dateView.Text = LogBookEntryDisplayHelper.GetPopUpLongTimeDisplay(logBookEntry);
             }
             if (logBookEntry.StructuredTestType != StructuredTestType.None)
             {
@@ -151,7 +151,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
             {
                 SetBgDisplay(bgTextView, bgDotView);
             }
-            SetPictures(bgImageRow.Row, Picture.PictureType.BgValueNote);
+            SetPictures(bgImageRow.Row, Picture.PictureType.Bg);
 
             Dictionary<LogBookEntryField, Action> displayActions = GetFieldsDictionary();
 
@@ -193,7 +193,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
                 { LogBookEntryField.Insulin, DisplayInsulin },
                 { LogBookEntryField.Exercise, DisplayExercise },
                 { LogBookEntryField.HealthState, DisplayHealthState },
-                { LogBookEntryField.EnergyLevelType, DisplayEnergyLevel },
+                { LogBookEntryField.EnergyLevel, DisplayEnergyLevel },
                 { LogBookEntryField.Medication, DisplayMedications },
                 { LogBookEntryField.BloodPressure, DisplayBloodPressure },
                 { LogBookEntryField.Weight, DisplayWeight },
@@ -212,7 +212,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
                     // other recommendation type is rendered on the insulin row instead (see
                     // DisplayInsulin). This way each recommendation appears on exactly one of the
                     // two rows.
-                    if (ViewModel.LogBookEntryViewModel.Data.RecommendationAction.RecType == RecommendationAction.RecommendationType.Full && !ViewModel.LogBookEntryViewModel.Data.RecommendationAction.WasRecommendationCanceled())
+                    if (ViewModel.LogBookEntryViewModel.Data.RecommendationAction.RecType == RecommendationAction.RecommendationType.EAT && !ViewModel.LogBookEntryViewModel.Data.RecommendationAction.WasRecommendationCanceled())
                     {
                         var row = (TableRow)View.Inflate(this, Resource.Layout.layout_logbook_entry, null);
                         var widget = new MealMetricWidgetControl(this, row, _userSettings);
@@ -242,7 +242,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
                 {
                     // This is the complement of the Full check in DisplayMealInfo.
                     if (ViewModel.LogBookEntryViewModel.Data.RecommendationAction.RecType !=
-                        RecommendationAction.RecommendationType.Full)
+                        RecommendationAction.RecommendationType.EAT)
                     {
                         var row = (TableRow)View.Inflate(this, Resource.Layout.layout_logbook_entry, null);
                         var widget = new InsulinWidgetControl(this, row);
@@ -269,7 +269,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
                 // bare "none" exercise shows no row.
                 if (!ViewModel.LogBookEntryViewModel.Data.Exercise.Type.Title.Equals(AppResources.Exercise_None) ||
                (ViewModel.LogBookEntryViewModel.Data.Exercise.Duration.HasValue ||
-                ViewModel.LogBookEntryViewModel.Data.Exercise.Intensity != Exercise.IntensityType.None ||
+                ViewModel.LogBookEntryViewModel.Data.Exercise.Intensity != Exercise.IntensityType.NONE ||
                 HasPictureOfType(Picture.PictureType.Exercise)))
                 {
                     DisplayWidget<ExerciseWidgetControl>(Picture.PictureType.Exercise);
@@ -296,9 +296,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
         private void DisplayMedications()
         {
             if (ViewModel.LogBookEntryViewModel.Data.Medications.Any() ||
-                HasPictureOfType(Picture.PictureType.Medication))
+                HasPictureOfType(Picture.PictureType.Medications))
             {
-                DisplayWidget<MedicationWidgetControl>(Picture.PictureType.Medication);
+                DisplayWidget<MedicationWidgetControl>(Picture.PictureType.Medications);
             }
         }
 
@@ -323,9 +323,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
         public void DisplayNotes()
         {
             if (ViewModel.LogBookEntryViewModel.Data.Notes.Any() ||
-                HasPictureOfType(Picture.PictureType.GeneralNote))
+                HasPictureOfType(Picture.PictureType.Notes))
             {
-                DisplayWidget<NotesWidgetControl>(Picture.PictureType.GeneralNote);
+                DisplayWidget<NotesWidgetControl>(Picture.PictureType.Notes);
             }
         }
 

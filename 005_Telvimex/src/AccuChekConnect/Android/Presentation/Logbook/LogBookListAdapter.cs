@@ -6,6 +6,7 @@ using Android.Content;
 using Android.Views;
 using Android.Widget;
 
+using Telvimex.AccuChekConnect.Android.JavaHelpers;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
@@ -88,6 +89,45 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 				var day = Days.SelectMany(d => d.Events).ElementAt(position);
 				return day;
 			}
+		}
+
+		/// <summary>
+		/// One row per day event: its headers, one detail cell per entry and the group's photo. A
+		/// recycled row keeps its <see cref="ViewHolder"/> in its tag.
+		/// </summary>
+		public override View GetView(int position, View convertView, ViewGroup parent)
+		{
+			var row = convertView ?? LayoutInflater.From(Context).Inflate(Resource.Layout.logbook_list_row, parent, false);
+			var holder = row.Tag.ToNetObject<ViewHolder>();
+			if (holder == null)
+			{
+				holder = new ViewHolder(row, Context, _getBolusAdvice);
+				row.Tag = holder.ToJavaObject();
+			}
+
+			var dayEvent = this[position];
+			var entries = dayEvent.Entries.ToList();
+			holder.SetReferenceEntry(entries.FirstOrDefault());
+			holder.CreateEntryCells(position, entries.Count);
+			var cells = row.FindViewById<LinearLayout>(Resource.Id.detailsContainer);
+			for (var i = 0; i < entries.Count; i++)
+			{
+				var cell = (LogBookRowDetailView)cells.GetChildAt(i);
+				cell.Initialize(entries[i]);
+				cell.RenderBgValue();
+			}
+
+			holder.HandlebGEventHeaders(dayEvent.BgEventGroup);
+			holder.HandleStructuredTestLabels(entries.Select(e => e.Data.StructuredTestType).FirstOrDefault(t => t != StructuredTestType.None));
+			holder.HideRecommendationFields();
+			holder.HideDayMetrics();
+			if (ViewIsForHomeScreen && entries.Any())
+			{
+				holder.SetHomeScreenHeaders(entries[0].Data.Timestamp, position);
+			}
+
+			holder.HandleGroupPhoto(ScrollState, GetPictureToDisplay(entries), Context);
+			return row;
 		}
 
 		public void SetScrollState(ScrollState scrollState)

@@ -146,7 +146,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
             bgText.TextFormatted = FormattingHelper.GetFormattedHILOString(meterFlagHI, meterFlagLO, Context);            
         }
 
-        public void SetMealEvent(string text, int? iconRes)
+        public void SetMealEvent(string text, int? iconRes = null)
         {
             Drawable icon = null;
             if (iconRes.HasValue)
@@ -159,7 +159,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
             mealEvent.SetCompoundDrawablesWithIntrinsicBounds(null, null, icon, null);
         }
 
-        public virtual void SetTimeStamp(string time, int? iconRes)
+        public virtual void SetTimeStamp(string time, int? iconRes = null)
         {
             Drawable icon = null;
             if (iconRes.HasValue)

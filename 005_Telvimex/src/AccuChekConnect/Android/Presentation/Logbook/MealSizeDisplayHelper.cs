@@ -14,14 +14,12 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 			{
 				case MealSize.Large:
 					return Resource.Drawable.ic_logbook_meal_size_4;
-				case MealSize.RegularMeal:
+				case MealSize.Medium:
 					return Resource.Drawable.ic_logbook_meal_size_3;
-				case MealSize.Snack:
-					return Resource.Drawable.ic_logbook_meal_size_2;
 				case MealSize.Small:
 					return Resource.Drawable.ic_logbook_meal_size_1;
-				case MealSize.NotSet:
-				// NotSet and any value without a case get the size-0 icon.
+				case MealSize.NotSpecified:
+				// NotSpecified and any value without a case get the size-0 icon.
 				default:
 					return Resource.Drawable.ic_logbook_meal_size_0;
 			}

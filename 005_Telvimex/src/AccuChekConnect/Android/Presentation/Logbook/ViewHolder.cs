@@ -8,7 +8,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 
-using ApesScreens;
 
 using Telvimex.AccuChekConnect.Android.Presentation.BolusAdvisor;
 using Telvimex.AccuChekConnect.Core;

@@ -5,7 +5,6 @@ using Android.Webkit;
 using Android.Widget;
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Telvimex.AccuChekConnect.Presentation.Modules;
 using Telvimex.AccuChekConnect.Presentation.ViewModels;
 using Telvimex.AccuChekConnect.Localization.App;
 

@@ -17,6 +17,7 @@ using Telvimex.AccuChekConnect.Android.Application;
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Android.JavaHelpers;
 using Telvimex.AccuChekConnect.Android.Navigation;
+using Telvimex.ObleVo.Android.Presentation.Main;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Web;
@@ -25,7 +26,6 @@ using Telvimex.AccuChekConnect.Presentation;
 using Telvimex.AccuChekConnect.Presentation.Graphing;
 using Telvimex.AccuChekConnect.Presentation.Main;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Bindings = Telvimex.AccuChekConnect.Android.Extensions.Bindings;
 using ResourcesHelper = Telvimex.AccuChekConnect.Android.JavaHelpers.ResourcesHelper;
 using Splat;
 using Context = Android.Content.Context;
@@ -138,12 +138,12 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
         {
             switch (type)
             {
-                case MenuItem.RebexBackdoor: return Resource.Drawable.menu_debug;
+                case MenuItem.Trend: return Resource.Drawable.menu_debug;
                 case MenuItem.Settings: return Resource.Drawable.menu_setting;
-                case MenuItem.Switch: return Resource.Drawable.menu_switch;
-                case MenuItem.Settings2: return Resource.Drawable.menu_account;
-                case MenuItem.Help: return Resource.Drawable.Help_icon_50dp;
-                case MenuItem.TermsConditions: return Resource.Drawable.menu_terms;
+                case MenuItem.PullFromMeter: return Resource.Drawable.menu_switch;
+                case MenuItem.PushToWeb: return Resource.Drawable.menu_account;
+                case MenuItem.Instructions: return Resource.Drawable.Help_icon_50dp;
+                case MenuItem.StructuredTests: return Resource.Drawable.menu_terms;
                 default: throw new ArgumentException("Invalid object type");
             }
         }

@@ -11,6 +11,7 @@ using Java.Interop;
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Android.JavaHelpers.Listeners;
 using Telvimex.AccuChekConnect.Android.Navigation;
+using Telvimex.ObleVo.Android.Presentation.Main;
 using Telvimex.AccuChekConnect.Android.Platform;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Extensions;
@@ -442,7 +443,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 					subHeader.Text = AppResources.LatestEntryDetails_WeightLabel;
 					row.DisplayIcon(drawable.ic_latestdetails_weight_new);
 					break;
-				case LogBookEntryField.Note:
+				case LogBookEntryField.Notes:
 					header.SetText(LogBookEntryDisplayHelper.GetNotesDisplay(_viewModel.Entry.Notes));
 					subHeader.Text = AppResources.LatestEntryDetails_NotesLabel;
 					row.DisplayIcon(drawable.ic_latestdetails_notes_new);
@@ -457,15 +458,15 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 		{
 			switch (energyLevel)
 			{
-				case EnergyLevelType.Poor:
+				case EnergyLevelType.One:
 					return drawable.ic_latestdetails_energylevel_newlevel0;
-				case EnergyLevelType.Weak:
+				case EnergyLevelType.Two:
 					return drawable.ic_latestdetails_energylevel_newlevel1;
-				case EnergyLevelType.Normal:
+				case EnergyLevelType.Three:
 					return drawable.ic_latestdetails_energylevel_newlevel2;
-				case EnergyLevelType.Good:
+				case EnergyLevelType.Four:
 					return drawable.ic_latestdetails_energylevel_newlevel3;
-				case EnergyLevelType.VeryGood:
+				case EnergyLevelType.Five:
 					return drawable.ic_latestdetails_energylevel_newlevel4;
 				default:
 					throw new ArgumentOutOfRangeException(
@@ -482,7 +483,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 					return drawable.bg_round_low;
 				case BgRange.High:
 					return drawable.bg_round_hi;
-				case BgRange.Extreme:
+				case BgRange.Hypo:
 					return drawable.bg_round_extreme;
 				default:
 					// Any range other than Low, High or Extreme, including normal, uses the normal
@@ -570,7 +571,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 				var scaleWidthDimenValue = (int)PixelHelper.PixelsFromDp(63);
 				var radiusDimenValue = PixelHelper.PixelsFromDp(31f);
 
-				var thumbnail = PictureHelper.GetThumbnail(scaleWidthDimenValue, mealPicture, context);
+				var thumbnail = PictureHelper.GetThumbnail(scaleWidthDimenValue, mealPicture, context, true, true);
 				var roundedThumbnail = new RoundedDrawable(thumbnail, radiusDimenValue, 0);
 				imageView.SetImageDrawable(roundedThumbnail);
 			}

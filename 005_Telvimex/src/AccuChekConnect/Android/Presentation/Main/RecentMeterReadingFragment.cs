@@ -150,7 +150,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
                     return bg_round_low;
                 case BgRange.High:
                     return bg_round_hi;
-                case BgRange.Extreme:
+                case BgRange.Hypo:
                     return bg_round_extreme;
                 default:
                     // The default uses the home-screen variant of the normal dot, unlike the

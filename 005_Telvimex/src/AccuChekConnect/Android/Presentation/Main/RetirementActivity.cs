@@ -4,7 +4,6 @@ using Android.Widget;
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Presentation.Main.Retirement;
 using Telvimex.AccuChekConnect.Presentation.Menu;
-using Telvimex.AccuChekConnect.Presentation.Modules;
 using Telvimex.AccuChekConnect.Android.Application;
 using System.ComponentModel;
 using Telvimex.AccuChekConnect.Localization.App;

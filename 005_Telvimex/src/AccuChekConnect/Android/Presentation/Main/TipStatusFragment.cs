@@ -166,7 +166,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 
         private void SetEmptyViewForEventEntry(EventEntryView eventEntryView)
         {
-            BgRangeDisplayHelper.SetSmallBgImage(eventEntryView.DotImageView, BgRange.Middle);
+            BgRangeDisplayHelper.SetSmallBgImage(eventEntryView.DotImageView, BgRange.InRange);
             eventEntryView.BgValueLabel.SetTextColor(Color.White);
             eventEntryView.BgValueLabel.Text = AppResources.EmptyField;
         }

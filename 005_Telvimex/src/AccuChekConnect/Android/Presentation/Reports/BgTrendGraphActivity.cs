@@ -3,6 +3,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
     using Telvimex.AccuChekConnect.Presentation.Graphing;
     using Telvimex.AccuChekConnect.Presentation.Menu;
     using Telvimex.AccuChekConnect.Presentation.Reports;
+    using TrendGraphViewModel = Telvimex.AccuChekConnect.Presentation.Reports.TrendGraphViewModel;
     using global::Android.App;
     using global::Android.OS;
     using global::Android.Views;

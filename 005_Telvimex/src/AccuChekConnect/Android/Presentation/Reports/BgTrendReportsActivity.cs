@@ -3,6 +3,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
     using Telvimex.AccuChekConnect.Core.DomainModel;
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.ComponentModel;
     using Telvimex.AccuChekConnect.Presentation.Menu;
     using Telvimex.AccuChekConnect.Presentation.Reports;
@@ -34,7 +35,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             TrendReportSection.Graph,
             TrendReportSection.Statistics,
             TrendReportSection.Table,
-            TrendReportSection.Sharing
+            TrendReportSection.Share
         };
         /// <summary>
         /// The first spinner callback comes from setting up the navigation list, not from a user
@@ -128,11 +129,40 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             return ViewModel.MenuViewModel;
         }
 
+        /// <summary>
+        /// The date ranges are offered as the action bar's list navigation; picking one goes to
+        /// OnDateSpinnerItemSelected.
+        /// </summary>
+        private void SetUpDateSpinner()
+        {
+            var titles = ViewModel.PickerDateList.Select(item => item.Title).ToList();
+            var adapter = new ArrayAdapter<string>(this, global::Android.Resource.Layout.SimpleSpinnerItem, titles);
+            adapter.SetDropDownViewResource(global::Android.Resource.Layout.SimpleSpinnerDropDownItem);
+
+            ActionBar.NavigationMode = ActionBarNavigationMode.List;
+            ActionBar.SetListNavigationCallbacks(adapter, new DateSpinnerListener(OnDateSpinnerItemSelected));
+        }
+
+        private sealed class DateSpinnerListener : Java.Lang.Object, ActionBar.IOnNavigationListener
+        {
+            private readonly Func<int, bool> _onItemSelected;
+
+            public DateSpinnerListener(Func<int, bool> onItemSelected)
+            {
+                _onItemSelected = onItemSelected;
+            }
+
+            public bool OnNavigationItemSelected(int itemPosition, long itemId)
+            {
+                return _onItemSelected(itemPosition);
+            }
+        }
+
         private bool OnDateSpinnerItemSelected(int selectedIndex)
         {
             var pickerReportDate = ViewModel.PickerDateList[selectedIndex];
             
-            var isCustomDate = pickerReportDate.TrendDateRange == TrendDateRange.Custom;
+            var isCustomDate = pickerReportDate.TrendDateRange == TrendDateRange.CustomDateRange;
 
             if (_isFirstSetup)
             {

@@ -1,6 +1,6 @@
 namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
 {
-    using Telvimex.AccuChekConnect.Android.Presentation.Helpers;
+    using Telvimex.ObleVo.Android.Presentation.Reports;
     using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
     using Telvimex.AccuChekConnect.Presentation.Reports;
     using global::Android.App;

@@ -205,7 +205,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             var text = cell.FindViewById<TextView>(Resource.Id.txt);
 
             var colorId = BgRangeDisplayHelper.TranslateBgRangeToColor(dataRowViewModel.BgRange);
-            text.SetTextColor(colorId.GetColor(Resources));
+            text.SetTextColor(JavaHelpers.ResourcesHelper.GetColor(colorId, Resources));
 
             // The text appearance style is applied after SetTextColor. If the style sets a colour,
             // it can override the range colour.
@@ -237,7 +237,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
 
             text.Text = flagText;
             text.SetTextSize(ComplexUnitType.Dip, 18);
-            text.SetTextColor(flagColorId.GetColor(Resources));
+            text.SetTextColor(JavaHelpers.ResourcesHelper.GetColor(flagColorId, Resources));
             // As in the glucose cell, this is applied after the explicit text size and colour.
             text.SetTextAppearance(this, Resource.Style.bg_text);
             return cell;
@@ -266,7 +266,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
 
             // Kcal and carb metrics show an amount with a smaller unit caption. Any other meal
             // info falls through to a meal-size image.
-            if (data.Meal.Info == MealInfo.Kcal)
+            if (data.Meal.Info == MealInfo.Calories)
             {
                 var amount = CalorieConverter.ConvertToDisplay(data.Meal.CalorieAmount, data.GetCalorieUnit());
                 var unit = CalorieUnitToStringConverter.Convert(data.GetCalorieUnit());
@@ -288,7 +288,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
         {
             // Unknown counts as no entry. Any other value is passed as the image level, which
             // selects how the energy icon is drawn.
-            if (data.EnergyLevelType == EnergyLevelType.Unknown)
+            if (data.EnergyLevelType == EnergyLevelType.None)
             {
                 return CreateTextCell(cellWidth, AppResources.EmptyField);
             }
@@ -336,7 +336,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             // Exercise type is compared by title against None, not by reference.
             var exerciseTypePresent = data.Exercise.Type.Title != ExerciseType.None.Title;
             var exerciseDurationPresent = data.Exercise.Duration.HasValue;
-            var exerciseIntensityPresent = data.Exercise.Intensity != ExerciseIntensity.Unknown;
+            var exerciseIntensityPresent = data.Exercise.Intensity != Exercise.IntensityType.NONE;
 
             if (!exerciseTypePresent &&
                 !exerciseDurationPresent &&
@@ -540,7 +540,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             public void EnergyLevel()
             {
                 // The header energy icon is drawn at the HighEnergy level as a fixed sample.
-                _entryRow.AddView(_activity.CreateImageCell(EnergyLevelCellWidth, Resource.Drawable.ic_formDataEnergyLevel, true, (int)EnergyLevelType.HighEnergy));
+                _entryRow.AddView(_activity.CreateImageCell(EnergyLevelCellWidth, Resource.Drawable.ic_formDataEnergyLevel, true, (int)EnergyLevelType.Five));
             }
 
             public void Weight()

@@ -10,6 +10,7 @@ using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.AddEntry;
+using BindingConverters = Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters;
 using Telvimex.AccuChekConnect.Presentation.Settings;
 using Menu = Telvimex.AccuChekConnect.Presentation.Menu;
 

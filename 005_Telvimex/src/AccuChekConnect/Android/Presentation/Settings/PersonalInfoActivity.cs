@@ -134,10 +134,10 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
                 // no birth date is stored yet, it opens on the view model's default date.
                 new AndroidDatePickerDialog(
                     context: this,
-                    minimum: ViewModel.MinimumDateOfBirth,
-                    maximum: ViewModel.MaximumDateOfBirth,
-                    defaultDate: ViewModel.IsDateOfBirthEmpty ? ViewModel.DefaultDateOfBirth : ViewModel.DateOfBirth,
-                    onDateSelected: selectedDate => ViewModel.DateOfBirth = selectedDate).Show();
+                    minimumDate: ViewModel.MinimumDateOfBirth,
+                    maximumDate: ViewModel.MaximumDateOfBirth,
+                    initialDate: ViewModel.IsDateOfBirthEmpty ? ViewModel.DefaultDateOfBirth : ViewModel.DateOfBirth,
+                    saveSetter: selectedDate => ViewModel.DateOfBirth = selectedDate).Show();
             };
 
             _emailItem.Click += (_, __) =>

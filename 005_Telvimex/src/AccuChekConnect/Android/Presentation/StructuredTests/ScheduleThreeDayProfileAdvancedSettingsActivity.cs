@@ -454,7 +454,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 						ViewModel.EventDuration);
 
 					break;
-				case StructuredTestEventType.HighBg:
+				case StructuredTestEventType.HighBloodGlucose:
 					_eventTimeContainer.Visibility = ViewStates.Gone;
 					_elapsedTimeContainer.Visibility = ViewStates.Visible;
 					_bgThresholdContainer.Visibility = ViewStates.Visible;
@@ -472,7 +472,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 						ViewModel.OnBgTimeSelected,
 						ViewModel.EventDuration);
 					break;
-				case StructuredTestEventType.LowBg:
+				case StructuredTestEventType.LowBloodGlucose:
 					_eventTimeContainer.Visibility = ViewStates.Gone;
 					_elapsedTimeContainer.Visibility = ViewStates.Visible;
 					_bgThresholdContainer.Visibility = ViewStates.Visible;

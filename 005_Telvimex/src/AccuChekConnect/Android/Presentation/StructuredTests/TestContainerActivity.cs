@@ -12,6 +12,7 @@ using Telvimex.AccuChekConnect.Android.Presentation.Reports;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests;
+using Telvimex.ObleVo.Android.Presentation.Reports;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 {
@@ -53,6 +54,13 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
         void IActivity.SetResult(Result resultCode)
         {
             this.SetResult(resultCode);
+        }
+
+        void IActivity.ResetCurrentData(object data)
+        {
+            // The container's own view model takes no navigation data; the tracker keeps it for
+            // the screen shown next.
+            AppContainer.Instance.Resolve<IActivityTracker>().Data = data;
         }
 
         public override bool OnCreateOptionsMenu(IMenu menu)

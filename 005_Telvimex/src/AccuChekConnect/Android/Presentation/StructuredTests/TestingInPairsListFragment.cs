@@ -8,8 +8,6 @@ using Autofac;
 
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Core.DomainModel;
-using Telvimex.AccuChekConnect.Core.Postbox.Notifications;
-using Telvimex.AccuChekConnect.Core.Services.Interface;
 using Telvimex.AccuChekConnect.Localization.App;
 using AndroidApp = Android.App;
 using Telvimex.AccuChekConnect.Presentation;
@@ -147,7 +145,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
             view.FindViewById<TextView>(Resource.Id.tipHisoricalTestItemStartDate).Text = historicalTest.GetStartDateText();
 
             var statusLabel = view.FindViewById<TextView>(Resource.Id.tipHistoricalTestItemStatus);
-            if (historicalTest.GetStatus() == StructuredTestStatus.Canceled)
+            if (historicalTest.GetStatus() == StructuredTestStatus.INCOMPLETE)
             {
                 statusLabel.Text = AppResources.Incomplete;
             }

@@ -172,7 +172,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 
             // The label is made Invisible rather than Gone so every row keeps the same layout
             // whether or not it is incomplete.
-            if (historicalTest.GetStatus() == StructuredTestStatus.NotCompleted)
+            if (historicalTest.GetStatus() == StructuredTestStatus.INCOMPLETE)
             {
                 incompleteLabel.Text = AppResources.Incomplete;
             }

@@ -133,7 +133,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                 // The end is made inclusive by moving it to the last millisecond of the chosen
                 // day. For example, 5 March becomes 5 March 23:59:59.999.
                 data.PutExtra("LogBookDateRangeEndExtra", _endPicker.DateTime.AddDays(1).AddMilliseconds(-1).ToBinary());
-                SetResult(result:Result.Ok, data:data);
+                SetResult(resultCode:Result.Ok, data:data);
                 Finish();
             };
         }

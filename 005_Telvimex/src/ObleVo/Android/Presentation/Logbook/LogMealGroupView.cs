@@ -15,6 +15,8 @@ using Telvimex.AccuChekConnect.Core.Presentation;
 using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Autofac;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook
 {
@@ -101,7 +103,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                 var bgEventGroup = model.Data.BgEventGroup;
                 // Alarm and Unknown entries have no meal label, so the time takes the meal slot
                 // and the separate timestamp is removed.
-                if (bgEventGroup == BgEventGroup.Alarm1 || bgEventGroup == BgEventGroup.Alarm2 || bgEventGroup == BgEventGroup.Unknown)
+                if (bgEventGroup == BgEventGroup.Other || bgEventGroup == BgEventGroup.Other || bgEventGroup == BgEventGroup.None)
                 {
                     // not in logbook groups
                     if (model.Data.FromMeter)
@@ -136,7 +138,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                 view.FindViewById(Resource.Id.logBookDetailLeft).Visibility = ViewStates.Visible;
                 view.FindViewById(Resource.Id.logBookDetailRight).Visibility = ViewStates.Visible;
 
-                if (filter == LogBookFilterType.DetailLog)
+                if (filter == LogBookFilterType.All)
                 {
                     // The field order must hold at least two items, or ElementAt throws.
                     var firstField = _userSettings.LogBookEntryFieldOrder.ElementAt(0);
@@ -214,7 +216,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                 case LogBookFilterType.BloodPressure:
                     logbookEntryWidget = new BloodPressureWidgetControl(Context, firstField, parent, _userSettings);
                     break;
-                case LogBookFilterType.Meal:
+                case LogBookFilterType.MealMetric:
                     logbookEntryWidget = new MealMetricWidgetControl(Context, firstField, parent, _userSettings);
                     break;
                 case LogBookFilterType.Exercise:
@@ -232,10 +234,10 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                 case LogBookFilterType.Medication:
                     logbookEntryWidget = new MedicationWidgetControl(Context, firstField, parent);
                     break;
-                case LogBookFilterType.Hba1C:
+                case LogBookFilterType.HealthState:
                     logbookEntryWidget = new HealthStateWidgetControl(Context, firstField, parent);
                     break;
-                case LogBookFilterType.Comment:
+                case LogBookFilterType.Note:
                     logbookEntryWidget = new NotesWidgetControl(Context, firstField, parent);
                     break;
                 case LogBookFilterType.Advisor:
@@ -314,7 +316,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
             // Otherwise any date left from a reused row is removed.
             if (entry != null && entry.Data.Timestamp != null && entry.Data.TimeZone != null && !entry.Data.TimeZone.IsLocal)
             {
-                var differentTimezoneString = UIDateTimeFormatter.DateTimeWrapperToLogbookDateWithDifferentTimezone(dateTime: entry.Data.Timestamp, dateTimeOffset: entry.Data.TimeZone);
+                var differentTimezoneString = UIDateTimeFormatter.DateTimeWrapperToLogbookDateWithDifferentTimezone(calendar: entry.Data.Timestamp, tz: entry.Data.TimeZone);
                 view.SetDate(differentTimezoneString);
             }
             else

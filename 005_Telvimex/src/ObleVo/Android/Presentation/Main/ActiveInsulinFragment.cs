@@ -4,7 +4,8 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using global::Android.Views;
     using Telvimex.AccuChekConnect.Presentation.Main;
     using Telvimex.ObleVo.Android;
-    using Telvimex.ObleVo.Android.Extensions;
+    using Telvimex.AccuChekConnect.Android.Extensions;
+    using Telvimex.AccuChekConnect.Android.Presentation.Main;
 
     /// <summary>
     /// Tile showing the active insulin text, without an icon.
@@ -14,7 +15,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
         private ActiveInsulinViewModel _viewModel;
 
         public ActiveInsulinFragment(ActiveInsulinViewModel viewModel)
-            : base(withIcon: false)
+            : base(hasChevron: false)
         {
             _viewModel = viewModel;
         }

@@ -6,8 +6,9 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using Telvimex.AccuChekConnect.Presentation.Main;
     using System.Windows.Input;
     using Telvimex.ObleVo.Android;
-    using Telvimex.ObleVo.Android.Extensions;
-    using Telvimex.ObleVo.Android.Presentation.BolusAdvisor;
+    using Telvimex.AccuChekConnect.Android.Extensions;
+    using Telvimex.AccuChekConnect.Android.Presentation.BolusAdvisor;
+    using Telvimex.AccuChekConnect.Android.Presentation.Main;
 
     /// <summary>
     /// Advice tile showing the time left on the latest dosing advice, with an icon. Tapping it runs
@@ -21,7 +22,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
         public LatestEntryBgAdviceTimeFragment(
             RecentLogBookEntryViewModel viewModel,
             ICommand advisorCommand)
-            : base(withIcon: true)
+            : base(hasChevron: true)
         {
             _viewModel = viewModel;
             _advisorCommand = advisorCommand;

@@ -9,8 +9,9 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using global::Android.Text;
     using global::Android.Text.Style;
     using global::Android.Util;
-    using Telvimex.ObleVo.Android.Extensions;
+    using Telvimex.AccuChekConnect.Android.Extensions;
     using Telvimex.AccuChekConnect.Core.DomainModel;
+    using Core = Telvimex.AccuChekConnect.Core;
     using Telvimex.AccuChekConnect.Core.Presentation.Converters;
     using Telvimex.AccuChekConnect.Presentation;
     using Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.Bg;
@@ -144,7 +145,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
 
             // Only plain readings get a dot. Hi and Lo meter flags are drawn as chevrons after the
             // connecting lines.
-            var bgPointsToConnect = bgPoints.Where(point => point.IsIndicatorType(IndicatorType.BgReading));
+            var bgPointsToConnect = bgPoints.Where(point => point.IsIndicatorType(IndicatorType.Dot));
 
             foreach (var bgPoint in bgPointsToConnect)
             {
@@ -213,7 +214,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
 
         private void DrawSpecialIndicators(Canvas canvas, IList<BgPointInfo> bgPoints)
         {
-            var indicatorsToConnect = bgPoints.Where(p => !p.IsIndicatorType(IndicatorType.BgReading));
+            var indicatorsToConnect = bgPoints.Where(p => !p.IsIndicatorType(IndicatorType.Dot));
             foreach (var bgPoint in indicatorsToConnect)
             {
                 DrawHiLowIndicator(canvas, bgPoint);
@@ -224,7 +225,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
         {
             // A HI mark opens downward (arms below the point, like ^) and a LO mark opens upward
             // (like v), drawn as two segments that meet at the point.
-            var offset = pointInfo.IsIndicatorType(IndicatorType.HiBgReading)
+            var offset = pointInfo.IsIndicatorType(IndicatorType.Hi)
                                ? _dotRadius
                                : -_dotRadius;
 
@@ -247,8 +248,8 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
         {
             if (_viewModel.HasDualRanges)
             {
-                var preEventRange = _viewModel.GetThreeDayBgTargetHigh(isPreEventRange: true);
-                var postEventRange = _viewModel.GetThreeDayBgTargetHigh(isPreEventRange: false);
+                var preEventRange = _viewModel.GetThreeDayBgTargetHigh(isPreEvent: true);
+                var postEventRange = _viewModel.GetThreeDayBgTargetHigh(isPreEvent: false);
                 // Identical pre- and post-event targets collapse to one labelled line, rather than
                 // a step pattern that would be flat.
                 if (preEventRange.Equals(postEventRange))
@@ -275,8 +276,8 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
 
             if (_viewModel.HasDualRanges)
             {
-                var preEventRange = _viewModel.GetThreeDayBgTargetLow(isPreEventRange: true);
-                var postEventRange = _viewModel.GetThreeDayBgTargetLow(isPreEventRange: false);
+                var preEventRange = _viewModel.GetThreeDayBgTargetLow(isPreEvent: true);
+                var postEventRange = _viewModel.GetThreeDayBgTargetLow(isPreEvent: false);
                 if (preEventRange.Equals(postEventRange))
                 {
                     this.DrawSingleRangeIndicator(canvas, AppColors.TargetBarYellow.ToNative(), preEventRange);

@@ -7,7 +7,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Main
     using global::Android.Views;
     using global::Android.Widget;
     using global::Android.App;
-    using Telvimex.ObleVo.Android.Extensions;
+    using Telvimex.AccuChekConnect.Android.Extensions;
     using Telvimex.AccuChekConnect.Presentation.Graphing;
     using Telvimex.AccuChekConnect.Presentation.Main;
     using System.Windows.Input;

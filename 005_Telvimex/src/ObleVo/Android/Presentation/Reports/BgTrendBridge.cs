@@ -2,7 +2,7 @@ using System;
 using Android.Content;
 using Android.Webkit;
 using Java.Interop;
-using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Presentation.Reports;
 

@@ -5,13 +5,14 @@ using global::Android.Content;
 using global::Android.Webkit;
 using Java.Interop;
 using Org.Json;
-using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
-using Telvimex.ObleVo.Android.UI.Graphing;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
+using TrendGraphViewModel = Telvimex.AccuChekConnect.Presentation.Reports.TrendGraphViewModel;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Presentation.Graphing;
 using Telvimex.AccuChekConnect.Presentation.Reports;
 using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.Reports
 {

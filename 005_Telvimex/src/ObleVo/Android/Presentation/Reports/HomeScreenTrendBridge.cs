@@ -4,8 +4,8 @@ using Android.Runtime;
 using Android.Webkit;
 using Java.Interop;
 using Org.Json;
-using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
-using Telvimex.ObleVo.Android.UI.Graphing;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
+using Telvimex.AccuChekConnect.Presentation.Graphing;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Presentation.Main;
@@ -119,7 +119,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
                 calculatedBgRange = _bgRangeCalculator.CalculateTargetRange(entry.BgValue.DomainValue);
             }
 
-            if (calculatedBgRange == BgRange.Below)
+            if (calculatedBgRange == BgRange.Hypo)
             {
                 // Blue if below range
                 return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_blue.png)' } })";
@@ -137,7 +137,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
                 return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_green.png)' } })";
             }
 
-            if (calculatedBgRange == BgRange.ThreeDaySlightlyLow)
+            if (calculatedBgRange == BgRange.Low)
             {
                 // Yellow if Three day slightly low
                 return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_yellow.png)' } })";
@@ -161,19 +161,19 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
             {
                 // The order matches the layout of a day in LoadThreeDayTrendGraph, from 0 up to 6,
                 // and must stay below 7.
-                case BgEvent.BREAKFAST_PRE:
+                case BgEvent.BreakfastBefore:
                     return 0;
-                case BgEvent.BREAKFAST_POST:
+                case BgEvent.BreakfastAfter:
                     return 1;
-                case BgEvent.LUNCH_PRE:
+                case BgEvent.LunchBefore:
                     return 2;
-                case BgEvent.LUNCH_POST:
+                case BgEvent.LunchAfter:
                     return 3;
-                case BgEvent.DINNER_PRE:
+                case BgEvent.DinnerBefore:
                     return 4;
-                case BgEvent.DINNER_POST:
+                case BgEvent.DinnerAfter:
                     return 5;
-                case BgEvent.BEDTIME:
+                case BgEvent.Bedtime:
                     return 6;
                 default:
                     throw new ArgumentException("Invalid value for arguement bgEvent");

@@ -5,9 +5,7 @@ using Android.Widget;
 
 using Autofac;
 
-using Telvimex.ObleVo.Android.Presentation.Menu;
 using Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
-using Telvimex.ObleVo.Android.Presentation.Structured_Tests;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Extensions;
 using Telvimex.AccuChekConnect.Presentation.Menu;
@@ -161,7 +159,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.OnceAlert;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.All;
                 }
             };
 
@@ -169,7 +167,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.AfterAlert;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.Post;
                 }
             };
 
@@ -177,7 +175,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.Off;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.None;
                 }
             };
         }

@@ -9,10 +9,8 @@ using Android.Widget;
 
 using Autofac;
 
-using Telvimex.ObleVo.Android.Extensions;
-using Telvimex.ObleVo.Android.Presentation.Menu;
+using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.ObleVo.Android.Presentation.Settings.Reminders;
-using Telvimex.ObleVo.Android.Presentation.Structured_Tests;
 using Telvimex.AccuChekConnect.Core.Extensions;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
@@ -69,7 +67,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
         private void SetUpReminderSnoozeItem()
         {
             _reminderSnoozeTitle.Text = Localization.App.AppResources.SettingsRemindersSnooze;
-            ViewModel.BindChecked(vm => vm.SnoozeEnabled, _reminderSnoozeCheckBox);
+            Bindings.BindChecked(ViewModel, vm => vm.SnoozeEnabled, _reminderSnoozeCheckBox);
         }
 
         /// <summary>

@@ -6,8 +6,6 @@ using Android.Widget;
 
 using Autofac;
 
-using Telvimex.ObleVo.Android.Presentation.Menu;
-using Telvimex.ObleVo.Android.Presentation.Structured_Tests;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Presentation.Menu;
@@ -219,13 +217,13 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
         {
             switch (ViewModel.TestReminderFrequency)
             {
-                case StructuredTestReminderType.OnceAlert:
+                case StructuredTestReminderType.All:
                     _reminderAllRadioButton.Checked = true;
                     break;
-                case StructuredTestReminderType.AfterAlert:
+                case StructuredTestReminderType.Post:
                     _reminderAfterOnlyRadioButton.Checked = true;
                     break;
-                case StructuredTestReminderType.Off:
+                case StructuredTestReminderType.None:
                     _reminderNoneRadioButton.Checked = true;
                     break;
                 default:
@@ -238,7 +236,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.OnceAlert;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.All;
                 }
             };
 
@@ -246,7 +244,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.AfterAlert;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.Post;
                 }
             };
 
@@ -254,7 +252,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             {
                 if (args.IsChecked)
                 {
-                    ViewModel.TestReminderFrequency = StructuredTestReminderType.Off;
+                    ViewModel.TestReminderFrequency = StructuredTestReminderType.None;
                 }
             };
         }

@@ -12,6 +12,7 @@ using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
 {
@@ -154,9 +155,9 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
             // Rows are cleared before rebuilding because this runs on every resume; without it
             // each return to the screen would append a second copy of every section.
             container.RemoveAllViews();
-            this.BuildMealSection(container, day, BgEvent.PreBreakfast, BgEvent.PostBreakfast);
-            this.BuildMealSection(container, day, BgEvent.PreLunch, BgEvent.PostLunch);
-            this.BuildMealSection(container, day, BgEvent.PreDinner, BgEvent.PostDinner);
+            this.BuildMealSection(container, day, BgEvent.BreakfastBefore, BgEvent.BreakfastAfter);
+            this.BuildMealSection(container, day, BgEvent.LunchBefore, BgEvent.LunchAfter);
+            this.BuildMealSection(container, day, BgEvent.DinnerBefore, BgEvent.DinnerAfter);
             this.BuildBedtimeSection(container, day, BgEvent.Bedtime);
         }
 
@@ -208,14 +209,14 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
                 case BgEvent.Bedtime:
                     icon.SetBackgroundResource(Resource.Drawable.logbook_3day_detail_bedtime);
                     break;
-                case BgEvent.PostBreakfast:
-                case BgEvent.PostDinner:
-                case BgEvent.PostLunch:
+                case BgEvent.BreakfastAfter:
+                case BgEvent.DinnerAfter:
+                case BgEvent.LunchAfter:
                     icon.SetBackgroundResource(Resource.Drawable.logbook_3day_detail_post);
                     break;
-                case BgEvent.PreBreakfast:
-                case BgEvent.PreDinner:
-                case BgEvent.PreLunch:
+                case BgEvent.BreakfastBefore:
+                case BgEvent.DinnerBefore:
+                case BgEvent.LunchBefore:
                     icon.SetBackgroundResource(Resource.Drawable.logbook_3day_detail_pre);
                     break;
             }
@@ -292,22 +293,22 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
         {
             switch (bgEvent)
             {
-                case BgEvent.PreBreakfast:
-                case BgEvent.PostBreakfast:
+                case BgEvent.BreakfastBefore:
+                case BgEvent.BreakfastAfter:
                     return new ThreeDayDetailsMeal
                     {
                         MealName = AppResources.Breakfast,
                         MealIconId = Resource.Drawable.logbook_detail_breakfast_icon
                     };
-                case BgEvent.PreLunch:
-                case BgEvent.PostLunch:
+                case BgEvent.LunchBefore:
+                case BgEvent.LunchAfter:
                     return new ThreeDayDetailsMeal
                     {
                         MealName = AppResources.Lunch,
                         MealIconId = Resource.Drawable.logbook_detail_lunch_icon
                     };
-                case BgEvent.PreDinner:
-                case BgEvent.PostDinner:
+                case BgEvent.DinnerBefore:
+                case BgEvent.DinnerAfter:
                     return new ThreeDayDetailsMeal
                     {
                         MealName = AppResources.Dinner,

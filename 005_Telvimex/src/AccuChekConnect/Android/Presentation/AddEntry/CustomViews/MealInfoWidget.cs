@@ -13,9 +13,8 @@ using Telvimex.AccuChekConnect.Android.Navigation;
 using Telvimex.AccuChekConnect.Android.Presentation;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
-using Telvimex.AccuChekConnect.Core.DomainModel.Picture;
+using static Telvimex.AccuChekConnect.Core.DomainModel.Picture;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
-using Telvimex.AccuChekConnect.Core.Services;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
 using Telvimex.AccuChekConnect.Presentation.ViewModels;
@@ -57,11 +56,11 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry.CustomViews
         /// </summary>
         private readonly Dictionary<MealSize, int?> _mealSizeImages = new Dictionary<MealSize, int?>
         {
-            {MealSize.Unknown, Resource.Drawable.img_meal_medium},
+            {MealSize.NotSpecified, Resource.Drawable.img_meal_medium},
             {MealSize.Small, Resource.Drawable.img_meal_medium},
             {MealSize.Medium, Resource.Drawable.img_meal_large},
             {MealSize.Large, Resource.Drawable.img_meal_huge},
-            {MealSize.Huge, Resource.Drawable.img_meal_huge},
+            {MealSize.None, Resource.Drawable.img_meal_huge},
         };
 
         private Activity _activity;
@@ -193,8 +192,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry.CustomViews
             // The size spinner doubles as the fixed-meal display. The unit label shows only when a
             // numeric field is visible.
             _sizeSpinner.Visibility = selectedMealMetric == MealInfo.NotSet || selectedMealMetric == MealInfo.FixedMeal ? ViewStates.Visible : ViewStates.Gone;
-            _carbsTextField.Visibility = selectedMealMetric == MealInfo.CarbGrams ? ViewStates.Visible : ViewStates.Gone;
-            _calorieTextField.Visibility = selectedMealMetric == MealInfo.Kcals ? ViewStates.Visible : ViewStates.Gone;
+            _carbsTextField.Visibility = selectedMealMetric == MealInfo.Carbs ? ViewStates.Visible : ViewStates.Gone;
+            _calorieTextField.Visibility = selectedMealMetric == MealInfo.Calories ? ViewStates.Visible : ViewStates.Gone;
             _unitText.Visibility = _sizeSpinner.Visibility == ViewStates.Visible ? ViewStates.Gone : ViewStates.Visible;
 
             _mealMetricSpinner.SetSelection(ViewModel.MealInfoValues.FindIndex(item => item.Value == selectedMealMetric));
@@ -203,14 +202,14 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry.CustomViews
                 _sizeSpinner.SetSelection(ViewModel.MealSizeValues.FindIndex(m => m.Value == ViewModel.Meal.Size));
             }
 
-            else if (selectedMealMetric == MealInfo.CarbGrams)
+            else if (selectedMealMetric == MealInfo.Carbs)
             {
                 // Setting Text raises AfterTextChanged, which writes the parsed value back into
                 // the meal.
                 _carbsTextField.Text = CarbConverter.ConvertToDisplay(ViewModel.Meal.CarbAmount, ViewModel.LogBookEntry.GetCarbUnit());
             }
 
-            else if (selectedMealMetric == MealInfo.Kcals)
+            else if (selectedMealMetric == MealInfo.Calories)
             {
                 _calorieTextField.Text = CalorieConverter.ConvertToDisplay(ViewModel.Meal.CalorieAmount, ViewModel.LogBookEntry.GetCalorieUnit());
             }

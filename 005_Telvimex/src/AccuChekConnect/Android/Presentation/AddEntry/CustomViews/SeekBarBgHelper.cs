@@ -5,7 +5,6 @@ using Android.App;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
-using Telvimex.AccuChekConnect.Core.Services;
 using Telvimex.AccuChekConnect.Presentation.ViewModels;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry.CustomViews
@@ -84,10 +83,10 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry.CustomViews
         {
             switch (unit)
             {
-                case BloodGlucoseUnit.MgDl:
+                case BloodGlucoseUnit.Mgdl:
                     return mgdl();
 
-                case BloodGlucoseUnit.MmolPerL:
+                case BloodGlucoseUnit.Mmoll:
                     return mmol();
 
                 default:

@@ -8,7 +8,6 @@ using Android.Graphics.Drawables;
 using Android.Content;
 using Java.Lang;
 using Telvimex.AccuChekConnect.Core.Persistence;
-using Telvimex.AccuChekConnect.Presentation.Workflows.Overview;
 using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Android.Util;
@@ -125,7 +124,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
                 // A carbs-only recommendation has no insulin part, so it does not count as an
                 // insulin recommendation.
                 return logBookEntry.RecommendationAction.RecType !=
-                       Core.DomainModel.Calc.RecommendationAction.RecommendationType.Carbohydrates;
+                       Core.DomainModel.Calc.RecommendationAction.RecommendationType.EAT;
             }
             return false;
         }
@@ -201,7 +200,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
                 if (logBookEntry.RecommendationAction.RecType.HasValue)
                 {
                     if (logBookEntry.RecommendationAction.RecType.Value ==
-                        Core.DomainModel.Calc.RecommendationAction.RecommendationType.Carbohydrates)
+                        Core.DomainModel.Calc.RecommendationAction.RecommendationType.EAT)
                     {
                         var recAgv = logBookEntry.RecommendationAction;
 
@@ -213,10 +212,10 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
                             if (recAgv.RecCarbEat.HasValue && (!recAgv.FollowedEatRecommendation))
                             {
                                 var consumedCarb = new Core.DomainModel.Carb((decimal)recAgv.ActualCarbs.Value,
-                                    Core.DomainModel.Units.CarbUnit.Gram);
+                                    Core.DomainModel.Units.CarbUnit.Grams);
 
                                 var recEatAmount = new Core.DomainModel.Carb((decimal)recAgv.RecCarbEat.Value,
-                                    Core.DomainModel.Units.CarbUnit.Gram);
+                                    Core.DomainModel.Units.CarbUnit.Grams);
 
                                 string recEatAmountString =
                                     CarbConverter.ConvertToDisplay(recEatAmount, _userSettings.CarbUnit);
@@ -235,7 +234,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
                         if (recAgv.RecCarbEat.HasValue)
                         {
                             var recEatAmount = new Core.DomainModel.Carb((decimal)recAgv.RecCarbEat.Value,
-                                Core.DomainModel.Units.CarbUnit.Gram);
+                                Core.DomainModel.Units.CarbUnit.Grams);
                             mContainer.FindViewById<TextView>(Resource.Id.advisorMealName).Text =
                                 CarbConverter.ConvertToDisplay(recEatAmount, _userSettings.CarbUnit) + " " +
                                 CarbDisplayUnitToStringConverter.Convert(_userSettings.CarbUnit);

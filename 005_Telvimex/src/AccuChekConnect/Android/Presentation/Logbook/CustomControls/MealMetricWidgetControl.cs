@@ -4,11 +4,9 @@ using Android.Graphics.Drawables;
 using Android.Content;
 using Android.Views;
 using Android.Widget;
-using Telvimex.AccuChekConnect.Infrastructure.Presentation;
 using Java.Lang;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
-using Telvimex.AccuChekConnect.Presentation.Workflows.Overview;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.AccuChekConnect.Core.Presentation;
 using Telvimex.AccuChekConnect.Core.DomainModel.Calc;
@@ -89,7 +87,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
             mContainer.FindViewById(Resource.Id.carbsAdvisorSection).Visibility = ViewStates.Visible;
             // RecCarbEat is read with .Value, so this method must only be called when a carb
             // recommendation is present.
-            var recEatAmount = new Carb((decimal)action.RecCarbEat.Value, CarbUnit.Gram);
+            var recEatAmount = new Carb((decimal)action.RecCarbEat.Value, CarbUnit.Grams);
             ((TextView)mContainer.FindViewById(Resource.Id.advisorMealName)).TextFormatted =
                 GetCarbsDisplayString(recEatAmount, _displayUnits);
             if (!action.FollowedEatRecommendation)
@@ -98,7 +96,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook.CustomControls
                 mContainer.FindViewById(Resource.Id.followcarbs).Visibility = ViewStates.Invisible;
                 // A not-followed recommendation shows the carbs actually eaten beside the
                 // recommended amount, and ActualCarbs must then have a value.
-                var consumedCarb = new Carb((decimal)action.ActualCarbs.Value, CarbUnit.Gram);
+                var consumedCarb = new Carb((decimal)action.ActualCarbs.Value, CarbUnit.Grams);
                 displayString = GetCarbsDisplayString(consumedCarb, _displayUnits);
             }
             else

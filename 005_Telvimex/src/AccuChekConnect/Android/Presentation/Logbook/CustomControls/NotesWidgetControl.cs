@@ -6,7 +6,6 @@ using Android.Content;
 using Android.Widget;
 using System.Collections.Generic;
 using System.Linq;
-using Telvimex.AccuChekConnect.Presentation.Workflows.Overview;
 using Telvimex.AccuChekConnect.Core.Presentation;
 using Android.Runtime;
 

@@ -1,11 +1,9 @@
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
-using Telvimex.AccuChekConnect.Presentation.Workflows;
 using Android.Graphics.Drawables;
 using Android.Content;
 using Android.Widget;
 using Java.Lang;
-using Telvimex.AccuChekConnect.Infrastructure.Presentation;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters.Weight;

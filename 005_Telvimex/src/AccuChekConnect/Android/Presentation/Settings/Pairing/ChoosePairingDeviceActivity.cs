@@ -208,8 +208,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing
         {
             // Starts only the MS domain service, not the BRI one, then the Bluetooth manager
             // service with a notification.
-            Application.OnBootBroadcastReceiver.StartDomainService(ApplicationContext, startBriDomainService: false, startMsDomainService: true);
-            Application.OnBootBroadcastReceiver.StartBTManagerService(ApplicationContext, withNotification: true);
+            Android.Application.OnBootBroadcastReceiver.StartDomainService(ApplicationContext, startBriDomainService: false, startMsDomainService: true);
+            Android.Application.OnBootBroadcastReceiver.StartBTManagerService(ApplicationContext, withNotification: true);
         }
     }
 }

@@ -12,6 +12,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
     using Telvimex.AccuChekConnect.Localization.App;
     using Telvimex.AccuChekConnect.Presentation.Reports;
     using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+    using Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports;
 
     [Activity]
     public class TestingInPairsSharingActivity : ShareReportBaseActivity, ITipTabActivity

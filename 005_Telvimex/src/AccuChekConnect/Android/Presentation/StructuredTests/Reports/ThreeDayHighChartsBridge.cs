@@ -1,8 +1,12 @@
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Webkit;
 using Java.Interop;
 using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Presentation.Graphing;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
@@ -136,6 +140,29 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
             }
 
             return highPoints;
+        }
+
+        /// <summary>
+        /// The script that plots the test's three days with the target band on the chart page. The
+        /// shared report always lays the days side by side.
+        /// </summary>
+        protected string GetThreeDayGraphJsCall(bool isHorizontal, bool isSharing)
+        {
+            var days = ViewModel.ThreeDayViewModel?.Test?.GetDays().ToList() ?? new List<Day>();
+            IEnumerable<LogBookEntry> EntriesOf(int day) =>
+                day < days.Count ? days[day].GetEntries().Where(entry => entry.BgValue.HasBgValue) : Enumerable.Empty<LogBookEntry>();
+            string DateOf(int day) => day < days.Count ? days[day].GetDate().DateTimeWrapperToDateString() : string.Empty;
+
+            var lowPoints = GetTargetRangeLowPoints(isHorizontal || isSharing);
+            var highPoints = GetTargetRangeHighPoints(lowPoints, isHorizontal || isSharing);
+
+            if (isSharing)
+            {
+                return JavascriptGraphHelper.BuildPlotThreeDaySharingJavascriptCall(ViewModel.GetRange, EntriesOf(0), EntriesOf(1), EntriesOf(2), lowPoints, highPoints);
+            }
+
+            return JavascriptGraphHelper.BuildPlotThreeDayTestJavascriptCall(ViewModel.GetRange, EntriesOf(0), EntriesOf(1), EntriesOf(2),
+                DateOf(0), DateOf(1), DateOf(2), lowPoints, highPoints, isHorizontal);
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
     using Localization.App;
     using Telvimex.AccuChekConnect.Presentation.Menu;
     using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+    using Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports;
     using Core.DomainModel;
 
     //Launch mode set to avoid shake screen showing a new menu

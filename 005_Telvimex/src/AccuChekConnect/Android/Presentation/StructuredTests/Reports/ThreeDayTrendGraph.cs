@@ -5,6 +5,7 @@ using Android.Util;
 
 using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+using Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
 {

@@ -7,6 +7,7 @@ using Telvimex.AccuChekConnect.Presentation.LogBook;
 using Android.Graphics.Drawables;
 using Telvimex.ObleVo.Android;
 using Telvimex.ObleVo.Localization.App;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {
@@ -29,7 +30,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
         {
             // Unknown hides the widget altogether, unlike the other widgets, which keep their icon
             // when empty.
-            if (entry.Data.EnergyLevelType == EnergyLevelType.Unknown)
+            if (entry.Data.EnergyLevelType == EnergyLevelType.None)
             {
                 RenderEmptyWidget();
                 return;

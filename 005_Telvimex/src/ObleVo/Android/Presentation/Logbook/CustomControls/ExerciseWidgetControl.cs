@@ -3,6 +3,7 @@ using Android.Content;
 using Android.Graphics.Drawables;
 using Android.Widget;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {

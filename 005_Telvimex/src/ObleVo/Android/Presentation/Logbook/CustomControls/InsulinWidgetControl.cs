@@ -6,6 +6,7 @@ using Android.Widget;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Presentation.Logbook.CustomControls
 {

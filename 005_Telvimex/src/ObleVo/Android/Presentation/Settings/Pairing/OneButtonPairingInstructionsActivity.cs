@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Graphics.Drawables;
 using Telvimex.AccuChekConnect.Presentation.MeterPairing;
+using Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing;
 
 namespace Telvimex.ObleVo.Android.Presentation.Settings.Pairing
 {

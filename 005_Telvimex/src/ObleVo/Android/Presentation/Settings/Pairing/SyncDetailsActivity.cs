@@ -39,7 +39,7 @@ public class SyncDetailsActivity : ActivityBase
         }
     }
 
-    protected override Telvimex.ObleVo.Presentation.Menu.MenuViewModel GetMenuItems()
+    protected override Telvimex.AccuChekConnect.Presentation.Menu.MenuViewModel GetMenuItems()
     {
         return MenuHelper.DefaultMenuWithoutSettings();
     }

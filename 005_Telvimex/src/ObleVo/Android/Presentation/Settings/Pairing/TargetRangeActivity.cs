@@ -64,7 +64,7 @@ public class TargetRangeActivity : ActivityBase
     /// <summary>
     /// No menu items on this screen.
     /// </summary>
-    protected override Telvimex.ObleVo.Presentation.Menu.MenuViewModel GetMenuItems()
+    protected override Telvimex.AccuChekConnect.Presentation.Menu.MenuViewModel GetMenuItems()
     {
         return null;
     }        

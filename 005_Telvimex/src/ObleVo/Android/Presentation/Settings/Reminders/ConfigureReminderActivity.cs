@@ -9,14 +9,11 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Views.InputMethods;
-using Telvimex.ObleVo.Android.Helpers;
-using Telvimex.ObleVo.Android.Resources.Tools;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.AccuChekConnect.Presentation;
 using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
 using Splat;
-using Android.Views.Animations;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
@@ -131,7 +128,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Settings.Reminders
             return ViewModel;
         }
 
-        protected override Telvimex.ObleVo.Presentation.Menu.MenuViewModel GetMenuItems()
+        protected override Telvimex.AccuChekConnect.Presentation.Menu.MenuViewModel GetMenuItems()
         {
             return ViewModel.MenuViewModel;
         }
@@ -178,7 +175,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Settings.Reminders
 
             // Only the date parts of Timestamp are replaced, so the time already picked is kept.
             _datePicker.Click += (_, __) =>
-                                 new AndroidDatePickerDialog(this, ViewModel.Timestamp, newDate => { ViewModel.Timestamp = ViewModel.Timestamp.Mutate(year: newDate.Year, month: newDate.Month, dayOfMonth: newDate.DayOfMonth); }).Show();
+                                 new AndroidDatePickerDialog(this, ViewModel.Timestamp, newDate => { ViewModel.Timestamp = ViewModel.Timestamp.Mutate(year: newDate.Year, month: newDate.Month, day: newDate.DayOfMonth); }).Show();
 
             // Only hour and minute are replaced, so the chosen date is kept.
             _timePicker.Click += (_, __) =>

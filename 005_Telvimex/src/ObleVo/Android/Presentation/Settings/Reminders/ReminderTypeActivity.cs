@@ -84,7 +84,7 @@ public class ReminderTypeActivity : ActivityBase
                     yield return CreateOption(AppResources.SettingsReminderTypeBloodpressure, () => GetRowWithoutSubType(ViewModel.BloodPressureSelectedCommand));
                     break;
 
-                case LogBookEntryField.Energy:
+                case LogBookEntryField.EnergyLevel:
                     yield return CreateOption(AppResources.SettingsReminderTypeEnergy, () => GetRowWithoutSubType(ViewModel.EnergySelectedCommand));
                     break;
 
@@ -96,7 +96,7 @@ public class ReminderTypeActivity : ActivityBase
                     yield return CreateOption(AppResources.SettingsReminderTypeInsulin, () => GetRowWithSubType(ViewModel.Insulins.ToList(), ViewModel.InsulinSelectedCommand));
                     break;
 
-                case LogBookEntryField.MealType:
+                case LogBookEntryField.MealInfo:
                     yield return CreateOption(AppResources.SettingsReminderTypeMeal, () => GetRowWithSubType(ViewModel.MealTypes.ToList(), ViewModel.MealSelectedCommand));
                     break;
 
@@ -104,7 +104,7 @@ public class ReminderTypeActivity : ActivityBase
                     yield return CreateOption(AppResources.SettingsReminderTypeMedicine, () => GetRowWithSubType(ViewModel.Medications.ToList(), ViewModel.MedicationSelectedCommand));
                     break;
 
-                case LogBookEntryField.Note:
+                case LogBookEntryField.Notes:
                     yield return CreateOption(AppResources.SettingsReminderTypeNotes, () => GetRowWithSubType(ViewModel.Notes.ToList(), ViewModel.NotesSelectedCommand));
                     break;
 

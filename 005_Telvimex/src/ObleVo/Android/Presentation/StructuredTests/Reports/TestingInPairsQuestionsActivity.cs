@@ -10,6 +10,7 @@ using Telvimex.ObleVo.Android.Presentation.Logbook;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {
@@ -114,7 +115,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
             this.ViewModel.SetData(test);
         }
 
-        protected override Telvimex.ObleVo.Presentation.Menu.MenuViewModel GetMenuItems()
+        protected override Telvimex.AccuChekConnect.Presentation.Menu.MenuViewModel GetMenuItems()
         {
             return MenuHelper.MenuIrrelevant();
         }

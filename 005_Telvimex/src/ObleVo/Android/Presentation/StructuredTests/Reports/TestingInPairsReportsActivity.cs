@@ -7,6 +7,7 @@ using Android.Widget;
 using Telvimex.ObleVo.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {

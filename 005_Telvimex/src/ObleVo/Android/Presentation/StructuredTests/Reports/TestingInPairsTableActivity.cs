@@ -15,20 +15,22 @@ using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.Converters;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
-using BgUnitToStringConverter = Telvimex.ObleVo.Core.Presentation.Converters.BloodGlucoseUnitToStringConverter;
-using LogBookEntry = Telvimex.ObleVo.Core.DomainModel.LogBookEntry;
-using TipTest = Telvimex.ObleVo.Core.DomainModel.TipTest;
+using BgUnitToStringConverter = Telvimex.AccuChekConnect.Core.Presentation.Converters.BloodGlucoseUnitToStringConverter;
+using LogBookEntry = Telvimex.AccuChekConnect.Core.DomainModel.LogBookEntry;
+using TipTest = Telvimex.AccuChekConnect.Core.DomainModel.TipTest;
 
-using Medication = Telvimex.ObleVo.Core.DomainModel.Medication;
-using HealthEvent = Telvimex.ObleVo.Core.DomainModel.HealthEvent;
-using BgRange = Telvimex.ObleVo.Core.DomainModel.BgRange;
-using Note = Telvimex.ObleVo.Core.DomainModel.Note;
-using ExerciseType = Telvimex.ObleVo.Core.DomainModel.ExerciseType;
-using ExerciseIntensity = Telvimex.ObleVo.Core.DomainModel.ExerciseIntensity;
-using EnergyLevelType = Telvimex.ObleVo.Core.DomainModel.EnergyLevelType;
-using BgValue = Telvimex.ObleVo.Core.DomainModel.BgValue;
-using MealInfo = Telvimex.ObleVo.Core.DomainModel.MealInfo;
+using Medication = Telvimex.AccuChekConnect.Core.DomainModel.Medication;
+using HealthEvent = Telvimex.AccuChekConnect.Core.DomainModel.HealthEvent;
+using BgRange = Telvimex.AccuChekConnect.Core.DomainModel.BgRange;
+using Note = Telvimex.AccuChekConnect.Core.DomainModel.Note;
+using ExerciseType = Telvimex.AccuChekConnect.Core.DomainModel.ExerciseType;
+using ExerciseIntensity = Telvimex.AccuChekConnect.Core.DomainModel.Exercise.IntensityType;
+using EnergyLevelType = Telvimex.AccuChekConnect.Core.DomainModel.EnergyLevelType;
+using BgValue = Telvimex.AccuChekConnect.Core.DomainModel.BgValue;
+using MealInfo = Telvimex.AccuChekConnect.Core.DomainModel.MealInfo;
 using Telvimex.ObleVo.Localization.App;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.Logbook;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {
@@ -197,7 +199,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                             }
 
                             break;
-                        case LogBookEntryField.HealthEvent:
+                        case LogBookEntryField.HealthState:
                             if (ViewModel.HasHealthEventsColumn)
                             {
                                 tableRow.AddView(RenderHealthEvents(i, ViewModel.TipEntryPairs[index]));
@@ -218,7 +220,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                             }
 
                             break;
-                        case LogBookEntryField.Note:
+                        case LogBookEntryField.Notes:
                             if (ViewModel.HasNotesColumn)
                             {
                                 tableRow.AddView(RenderNotes(i, ViewModel.TipEntryPairs[index]));
@@ -257,7 +259,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                 return cell;
             }
 
-            if (tipEntryPair.Meal.Info == MealInfo.CalorieAmount)
+            if (tipEntryPair.Meal.Info == MealInfo.Calories)
             {
                 string conversionAmount = CalorieConverter.ConvertToDisplay(tipEntryPair.Meal.CalorieAmount, ViewModel.CalorieUnit);
                 string calorieUnit = CalorieUnitToStringConverter.Convert(ViewModel.CalorieUnit);
@@ -265,7 +267,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                 return cell;
             }
 
-            if (tipEntryPair.Meal.Info == MealInfo.CarbAmount)
+            if (tipEntryPair.Meal.Info == MealInfo.Carbs)
             {
                 string convertedAmount = CarbConverter.ConvertToDisplay(tipEntryPair.Meal.CarbAmount, ViewModel.CarbUnit);
                 string carbUnit = CarbDisplayUnitToStringConverter.Convert(ViewModel.CarbUnit);
@@ -322,7 +324,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
             // The exercise type is compared by Title against the None type, not by reference.
             bool exerciseTypeSet = _tipEntryPair.Exercise.Type.Title != ExerciseType.None.Title;
             bool exerciseDurationSet = _tipEntryPair.Exercise.Duration != null;
-            bool exerciseIntensitySet = _tipEntryPair.Exercise.Intensity != ExerciseIntensity.None;
+            bool exerciseIntensitySet = _tipEntryPair.Exercise.Intensity != ExerciseIntensity.NONE;
 
             // Empty is shown only when type, duration and intensity are all unset.
             if (!exerciseTypeSet && !exerciseDurationSet && !exerciseIntensitySet)
@@ -659,7 +661,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                         }
 
                         break;
-                    case LogBookEntryField.HealthEvent:
+                    case LogBookEntryField.HealthState:
                         if (ViewModel.HasHealthEventsColumn)
                         {
                             LinearLayout healthEventInflater = InflateCellLayout(ColumnColor.Gray, 0);
@@ -686,7 +688,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                         }
 
                         break;
-                    case LogBookEntryField.Note:
+                    case LogBookEntryField.Notes:
                         if (ViewModel.HasNotesColumn)
                         {
                             LinearLayout notesHeaderInflater = InflateCellLayout(ColumnColor.Gray, 0);
@@ -769,7 +771,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                         }
 
                         break;
-                    case LogBookEntryField.HealthEvent:
+                    case LogBookEntryField.HealthState:
                         if (ViewModel.HasHealthEventsColumn)
                         {
                             LinearLayout healthEventTemplate = (LinearLayout)LayoutInflater.Inflate(Resource.Layout.RowHeaderBlank, null);
@@ -796,7 +798,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
                         }
 
                         break;
-                    case LogBookEntryField.Note:
+                    case LogBookEntryField.Notes:
                         if (ViewModel.HasNotesColumn)
                         {
                             LinearLayout notesTemplate = (LinearLayout)LayoutInflater.Inflate(Resource.Layout.RowHeaderBlank, null);

@@ -17,6 +17,7 @@ using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
 using System;
 using System.ComponentModel;
 using System.Globalization;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {
@@ -229,7 +230,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 
             var textColor = BgRangeDisplayHelper.TranslateBgRangeToColor(range);
 
-            if(range == Core.DomainModel.BgRange.InRange) {
+            if(range == BgRange.InRange) {
                 return FormattingHelper.GetFormattedBgInRangeString(formattedStr, unitString, textColor, Context);
             } else {
                 return FormattingHelper.GetFormattedBgNotInRangeString(formattedStr, unitString, textColor, Context);

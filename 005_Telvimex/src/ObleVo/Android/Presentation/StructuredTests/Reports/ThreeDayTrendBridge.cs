@@ -1,6 +1,7 @@
 using Android.Webkit;
-using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports;
 
 namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
 {

@@ -1,7 +1,7 @@
 using Android.Webkit;
-using Telvimex.ObleVo.Android.Presentation.Reports.Highcharts;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports.Highcharts;
 using Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports;
-using Telvimex.ObleVo.Android.Presentation.Reports;
+using Telvimex.AccuChekConnect.Android.Presentation.Reports;
 using Telvimex.Logging;
 using System;
 
