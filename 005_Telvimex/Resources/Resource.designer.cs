@@ -894,8 +894,8 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int settings_list = 0x7f0a02e7;
 			public const int backupExport_button = 0x7f0a02e8;
 			public const int backupExport_instructions = 0x7f0a02e9;
-			public const int bgSmsText_add_recipient = 0x7f0a0f05;
-			public const int bgSmsText_demographics = 0x7f0a0f06;
+			public const int bgSmsText_add_recipient = 0x7f0a0d00;
+			public const int bgSmsText_demographics = 0x7f0a0d01;
 			public const int bgSmsText_enabled = 0x7f0a0f07;
 			public const int bgSmsText_new_recipient = 0x7f0a0f08;
 			public const int bgSmsText_recipients = 0x7f0a0f09;
@@ -907,6 +907,39 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int picture_details_tag = 0x7f0a0f0f;
 			public const int photo_gallery_pictures = 0x7f0a0f10;
 			public const int photo_gallery_item_image = 0x7f0a0f11;
+			public const int advisor_recommendation_header = 0x7f0a0f12;
+			public const int advisor_recommendation_bg_insulin = 0x7f0a0f13;
+			public const int advisor_recommendation_meal_insulin = 0x7f0a0f14;
+			public const int advisor_recommendation_total_insulin = 0x7f0a0f15;
+			public const int advisor_recommendation_carbs = 0x7f0a0f16;
+			public const int advisor_recommendation_active_insulin = 0x7f0a0f17;
+			public const int advisor_recommendation_warning = 0x7f0a0f18;
+			public const int advisor_recommendation_actual_insulin = 0x7f0a0f19;
+			public const int advisor_recommendation_actual_carbs = 0x7f0a0f1a;
+			public const int advisor_recommendation_save = 0x7f0a0f1b;
+			public const int advisor_recommendation_cancel = 0x7f0a0f1c;
+			public const int recommendation_input_bg = 0x7f0a0f1d;
+			public const int recommendation_input_bg_event = 0x7f0a0f1e;
+			public const int recommendation_input_carbs = 0x7f0a0f1f;
+			public const int recommendation_input_back = 0x7f0a0f20;
+			public const int recommendation_input_next = 0x7f0a0f21;
+			public const int bolus_type_carb_counting = 0x7f0a0f22;
+			public const int bolus_type_fixed_meal = 0x7f0a0f23;
+			public const int bolus_type_next = 0x7f0a0f24;
+			public const int hcp_entry_code = 0x7f0a0f25;
+			public const int hcp_entry_back = 0x7f0a0f26;
+			public const int hcp_entry_submit = 0x7f0a0f27;
+			public const int fixed_meal_input_bg = 0x7f0a0f28;
+			public const int fixed_meal_input_bg_event = 0x7f0a0f29;
+			public const int fixed_meal_input_selected = 0x7f0a0f2a;
+			public const int fixed_meal_input_meals = 0x7f0a0f2b;
+			public const int fixed_meal_input_back = 0x7f0a0f2c;
+			public const int fixed_meal_input_next = 0x7f0a0f2d;
+			public const int bg_target_range_low = 0x7f0a0f2e;
+			public const int bg_target_range_high = 0x7f0a0f2f;
+			public const int bg_target_range_meal_rise = 0x7f0a0f30;
+			public const int bg_target_range_unit = 0x7f0a0f31;
+			public const int bg_target_range_next = 0x7f0a0f32;
 		}
 
 		public static partial class Layout
@@ -1027,12 +1060,18 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int activity_settings = 0x7f0b006f;
 			public const int activity_version = 0x7f0b0070;
 			public const int activity_backup_export = 0x7f0b0071;
-			public const int activity_bg_sms_text = 0x7f0b0f01;
+			public const int activity_bg_sms_text = 0x7f0b0d00;
 			public const int logbook_list = 0x7f0b0f02;
 			public const int picture_tagging = 0x7f0b0f03;
 			public const int picture_details = 0x7f0b0f04;
 			public const int photo_gallery = 0x7f0b0f05;
 			public const int photo_gallery_item = 0x7f0b0f06;
+			public const int advisor_recommendation = 0x7f0b0f07;
+			public const int recommendation_input = 0x7f0b0f08;
+			public const int bolus_type_selection = 0x7f0b0f09;
+			public const int hcp_entry = 0x7f0b0f0a;
+			public const int fixed_meal_advice_input = 0x7f0b0f0b;
+			public const int bg_target_range = 0x7f0b0f0c;
 		}
 
 		public static partial class Menu
@@ -1064,5 +1103,39 @@ namespace Telvimex.ObleVo.Android
 	/// </summary>
 	public class Resource : Telvimex.AccuChekConnect.Android.Resource
 	{
+	}
+}
+
+namespace Telvimex.AccuChekConnect.Android
+{
+	// The import, upgrade and online account screens.
+	public partial class Resource
+	{
+		public static partial class Id
+		{
+			public const int upgrader_message = 0x7f0a0e00;
+			public const int upgrader_progress = 0x7f0a0e01;
+			public const int account_type_logged_in = 0x7f0a0e02;
+			public const int account_type_select_online = 0x7f0a0e03;
+			public const int account_type_logout = 0x7f0a0e04;
+			public const int account_type_delete = 0x7f0a0e05;
+			public const int online_account_name = 0x7f0a0e06;
+			public const int online_account_username = 0x7f0a0e07;
+			public const int online_account_password = 0x7f0a0e08;
+			public const int online_account_login = 0x7f0a0e09;
+			public const int online_account_create = 0x7f0a0e0a;
+			public const int create_online_account_webview = 0x7f0a0e0b;
+			public const int delete_online_account_webview = 0x7f0a0e0c;
+		}
+
+		public static partial class Layout
+		{
+			public const int activity_import = 0x7f0b0e00;
+			public const int activity_upgrader = 0x7f0b0e01;
+			public const int activity_account_type_selection = 0x7f0b0e02;
+			public const int activity_online_account = 0x7f0b0e03;
+			public const int activity_create_online_account = 0x7f0b0e04;
+			public const int activity_delete_online_account = 0x7f0b0e05;
+		}
 	}
 }

@@ -316,7 +316,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                         if (item.BlueNileDayId != null)
                         {
                             // An entry gets a structured test type only when its old day was
-                            // mapped. Otherwise it is marked NoStructuredTest, and so is any entry
+                            // mapped. Otherwise it is marked None, and so is any entry
                             // with no day id.
                             if (dayIdMap.ContainsKey(item.BlueNileDayId.Value))
                             {
@@ -330,7 +330,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                                 continue;
                             }
                         }
-                        item.Entry.StructuredTestType = StructuredTestType.NoStructuredTest;
+                        item.Entry.StructuredTestType = Core.DomainModel.StructuredTestType.None;
                     }
                     _logBookEntryRepository.InsertAllForUpgrade(items.Select(e => e.Entry));
                     _progress.Report(UpgradeProgress.PartialProgress(workDone / work));

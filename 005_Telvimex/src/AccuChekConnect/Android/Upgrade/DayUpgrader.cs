@@ -68,10 +68,10 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 var day = new Day();
                 day.SetDate(javaCal.Convert());
                 // A status that fails to decrypt or was never stored comes back null and is
-                // treated as Pending.
+                // treated as NONE.
                 if (javaStatus == null)
                 {
-                    day.SetStatus(DayStatus.Pending);
+                    day.SetStatus(DayStatus.NONE);
                 }
                 else
                 {

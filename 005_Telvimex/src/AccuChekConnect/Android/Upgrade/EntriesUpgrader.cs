@@ -159,7 +159,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 Carb carbs = null;
                 carbsJava.IfObjectFromBlueNile(carbs2 =>
                 {
-                    carbs = new Carb((decimal)carbs2.Convert(), CarbUnit.Unknown);
+                    carbs = new Carb((decimal)carbs2.Convert(), CarbUnit.Grams);
                 });
                 Core.DomainModel.MealSize? mealSizeValue = null;
                 mealSize.IfObjectFromBlueNile(m =>
@@ -213,8 +213,8 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     {
                         duration2 = d.Convert();
                     });
-                    // Intensity falls back to Unknown instead of null when absent.
-                    var intensity2 = Core.DomainModel.Exercise.IntensityType.Unknown;
+                    // Intensity falls back to NONE instead of null when absent.
+                    var intensity2 = Core.DomainModel.Exercise.IntensityType.NONE;
                     intensity.IfObjectFromBlueNile(i =>
                     {
                         intensity2 = i.Convert();

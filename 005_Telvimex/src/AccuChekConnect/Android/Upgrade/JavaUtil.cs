@@ -528,12 +528,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (slotType == 2)
             {
-                return Core.DomainModel.InsulinSlotType.Preprandial;
+                return Core.DomainModel.InsulinSlotType.Bolus;
             }
 
             if (slotType == 3)
             {
-                return Core.DomainModel.InsulinSlotType.Corrective;
+                return Core.DomainModel.InsulinSlotType.Other;
             }
 
             throw new InfoForAnalyticException("insulinSlotTypeConversionUpgradeFailure", "Invalid InsulinSlotType Conversion");
@@ -555,12 +555,12 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         {
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.MealSize.Blank)
             {
-                return Core.DomainModel.MealSize.Blank;
+                return Core.DomainModel.MealSize.NotSpecified;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.MealSize.Fasting)
             {
-                return Core.DomainModel.MealSize.Fasting;
+                return Core.DomainModel.MealSize.None;
             }
 
             if (target == Com.Telvimex.Bluenileupgraderandroidcomponent.MealSize.Small)
@@ -800,35 +800,35 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             }
 
             // Energy levels are stored as the codes 0 to 5, from VeryLow to VeryHigh; any other
-            // code, including -1, is rejected.
+            // code, including -1, is rejected. The new scale has five levels, so Fair (2) and Good (3) both become Three.
             if (target.IntValue() == 0)
             {
-                return EnergyLevelType.VeryLow;
+                return EnergyLevelType.One;
             }
 
             if (target.IntValue() == 1)
             {
-                return EnergyLevelType.Low;
+                return EnergyLevelType.Two;
             }
 
             if (target.IntValue() == 2)
             {
-                return EnergyLevelType.Fair;
+                return EnergyLevelType.Three;
             }
 
             if (target.IntValue() == 3)
             {
-                return EnergyLevelType.Good;
+                return EnergyLevelType.Three;
             }
 
             if (target.IntValue() == 4)
             {
-                return EnergyLevelType.High;
+                return EnergyLevelType.Four;
             }
 
             if (target.IntValue() == 5)
             {
-                return EnergyLevelType.VeryHigh;
+                return EnergyLevelType.Five;
             }
 
             throw new InfoForAnalyticException("energyLevelConversionUpgradeFailure", "Invalid EnergyLevelType Conversion");
@@ -913,42 +913,42 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             if (target == 1)
             {
-                return Core.DomainModel.Units.CarbUnit.BreadUnits;
+                return Core.DomainModel.Units.CarbUnit.BE;
             }
 
             if (target == 2)
             {
-                return Core.DomainModel.Units.CarbUnit.CarbohydratePortions;
+                return Core.DomainModel.Units.CarbUnit.KE;
             }
 
             if (target == 3)
             {
-                return Core.DomainModel.Units.CarbUnit.Exchanges;
+                return Core.DomainModel.Units.CarbUnit.CE_115;
             }
 
             if (target == 4)
             {
-                return Core.DomainModel.Units.CarbUnit.BlocksChoImperial;
+                return Core.DomainModel.Units.CarbUnit.CB;
             }
 
             if (target == 5)
             {
-                return Core.DomainModel.Units.CarbUnit.ExchangesMetric;
+                return Core.DomainModel.Units.CarbUnit.CE_112;
             }
 
             if (target == 6)
             {
-                return Core.DomainModel.Units.CarbUnit.CarbohydrateServingMetric;
+                return Core.DomainModel.Units.CarbUnit.CE_120;
             }
 
             if (target == 7)
             {
-                return Core.DomainModel.Units.CarbUnit.Portions;
+                return Core.DomainModel.Units.CarbUnit.PTGL;
             }
 
             if (target == 8)
             {
-                return Core.DomainModel.Units.CarbUnit.BlocksChoMetric;
+                return Core.DomainModel.Units.CarbUnit.BW;
             }
 
             throw new InfoForAnalyticException("carbUnitConversionUpgradeFailure", "Invalid CarbUnit Conversion");
@@ -973,9 +973,10 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 return Core.DomainModel.Units.CalorieUnit.Calorie;
             }
 
+            // The new app has no kilojoule unit; kJ users get the metric kcal.
             if (target == 1)
             {
-                return Core.DomainModel.Units.CalorieUnit.Joule;
+                return Core.DomainModel.Units.CalorieUnit.Kcal;
             }
 
             throw new InfoForAnalyticException("calorieUnitConversionUpgradeFailure", "Invalid CalorieUnit Conversion");
@@ -1087,7 +1088,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             // NullReferenceException.
             if (target.EndsWith("entry_bg_gallery"))
             {
-                return PictureType.Blood;
+                return PictureType.Bg;
             }
 
             if (target.EndsWith("entry_meal_gallery"))

@@ -190,7 +190,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         /// carb ratio and insulin sensitivity are set only when both of their halves are present.
         /// Advanced settings are optional and only add to the result.
         /// </summary>
-        private static Core.DomainModel.Calc.BolusSettings ConvertBolusSettings(Com.Telvimex.Acconnect.Application.Domainmodel.Calc.BolusSettings javaBolusSettings, Com.Telvimex.Acconnect.Application.Domainmodel.Calc.BolusAdvancedSettings javaBolusAdvancedSettings)
+        internal static Core.DomainModel.Calc.BolusSettings ConvertBolusSettings(Com.Telvimex.Acconnect.Application.Domainmodel.Calc.BolusSettings javaBolusSettings, Com.Telvimex.Acconnect.Application.Domainmodel.Calc.BolusAdvancedSettings javaBolusAdvancedSettings)
         {
             if (javaBolusSettings == null)
             {
@@ -221,7 +221,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
             // Unlike the time-block conversion, no unit is passed to Carb here, so it gets the
             // constructor's default unit.
-            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.CarbRatioUnitDefault, carbUnitDef => carbRatioCarb = new Core.DomainModel.Carb((decimal)JavaUtil.Convert(carbUnitDef)));
+            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.CarbRatioUnitDefault, carbUnitDef => carbRatioCarb = new Core.DomainModel.Carb((decimal)JavaUtil.Convert(carbUnitDef), Core.DomainModel.Units.CarbUnit.Grams));
             JavaUtil.IfObjectFromBlueNile(javaBolusSettings.CarbRatioValueDefault, carbRatioValueDef => carbRatioInsulin = JavaUtil.Convert(carbRatioValueDef));
 
             // If either half of the ratio is missing, CarbRatio stays unset instead of holding a
@@ -237,7 +237,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             JavaUtil.IfObjectFromBlueNile(javaBolusSettings.InsulinSensitivityUnitsDefault, insulinSensUnitDef => insulinSensitivityInsulin = JavaUtil.Convert(insulinSensUnitDef));
             // No unit is passed here either, whereas the target range above is given mg/dL
             // explicitly.
-            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.InsulinSensitivityValueDefault, insulinSensValueDef => insulinSensitivityBg = new Core.DomainModel.Bg((decimal)JavaUtil.Convert(insulinSensValueDef)));
+            JavaUtil.IfObjectFromBlueNile(javaBolusSettings.InsulinSensitivityValueDefault, insulinSensValueDef => insulinSensitivityBg = new Core.DomainModel.Bg((decimal)JavaUtil.Convert(insulinSensValueDef), Core.DomainModel.Units.BloodGlucoseUnit.Mgdl));
 
             if (insulinSensitivityInsulin.HasValue && insulinSensitivityBg != null)
             {

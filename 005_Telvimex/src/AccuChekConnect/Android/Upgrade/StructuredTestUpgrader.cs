@@ -109,7 +109,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 // Each enum starts at a fallback and is overwritten only when the stored value
                 // deserializes to an object, so a missing or unreadable column keeps the fallback
                 // rather than failing the row.
-                StructuredTestEventType eventType = StructuredTestEventType.Invalid;
+                StructuredTestEventType eventType = StructuredTestEventType.NONE;
                 eventTypeObj.IfObjectFromBlueNile(et => eventType = et.Convert());
                 StructuredTestStatus status = StructuredTestStatus.Scheduled;
                 statusObj.IfObjectFromBlueNile(s => status = s.Convert());
@@ -117,7 +117,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 // which of the three branches below builds the test.
                 StructuredTestType type = default(StructuredTestType);
                 typeObj.IfObjectFromBlueNile(t => type = t.Convert());
-                StructuredTestReminderType reminderType = StructuredTestReminderType.OneDayBeforeTestDay;
+                StructuredTestReminderType reminderType = StructuredTestReminderType.None;
                 reminderTypeObj.IfObjectFromBlueNile(rt => reminderType = rt.Convert());
 
                 // The id check comes after all columns are deserialized, so a row without an id
@@ -128,9 +128,9 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     throw new InfoForAnalyticException("structuredTestUpgradeFailure", "Structured Test Upgrader missing required field (id).");
                 }
 
-                // Only Post tests read the event time, duration and threshold columns; the other
+                // Only Pair (tip) tests read the event time, duration and threshold columns; the other
                 // types leave these columns unread.
-                if (type == StructuredTestType.Post)
+                if (type == StructuredTestType.Pair)
                 {
                     long? eventTimeObj = cursor.GetLong(EventTime);
                     string eventDurationObj = cursor.GetString(EventDuration);
@@ -203,7 +203,7 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 }
                 else
                 {
-                    // Every type other than Post and ThreeDay, including the default left by an
+                    // Every type other than Pair and ThreeDay, including the default left by an
                     // unreadable type, becomes a plain StructuredTest.
                     var test = new StructuredTest();
                     test.SetReminderType(reminderType);

@@ -1,8 +1,12 @@
+using System;
+using System.Collections.Generic;
 using System.Runtime.CompilerServices;
+using Android.Content;
 using Android.Database;
 using Com.Telvimex.Bluenileupgraderandroidcomponent;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Java.Util;
 
@@ -10,8 +14,9 @@ using Java.Util;
 namespace Telvimex.AccuChekConnect.Android.Upgrade
 {
     /// <summary>
-    /// Resets the older app version's stored preferences to the new defaults. The key constants
-    /// below are the older version's preference names.
+    /// Carries the older app version's stored preferences over to the new settings, or resets
+    /// the new settings to their defaults. The key constants below are the older version's
+    /// preference names.
     /// </summary>
     public static class UserSettingsUpgrader
     {
@@ -111,6 +116,123 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
         private const string TipToneUri = "tip_tone_uri";
         
         /// <summary>
+        /// Copies the older app's preferences into the new settings. A key the older app never
+        /// wrote leaves the new setting as it is, except the glucose targets and thresholds, which
+        /// then take the new defaults. Unit settings are stored as their old int codes,
+        /// glucose values as floats in mg/dL, meal times as hour and minute ints, the date of birth
+        /// as milliseconds, and the personal text (names, data sharing recipients) encrypted.
+        /// </summary>
+        public static void UpgradeUserSettings(
+            ISharedPreferences previousSettings,
+            IUserSettings currentSettings,
+            IApplicationMetadata appMetadata,
+            Deserializer deserializer,
+            UserSettingsDefaults userSettingsDefaults)
+        {
+            IfInt(previousSettings, BgUnitOfMeasure, unit => currentSettings.BgUnit = unit.ConvertBloodGlucoseUnit());
+            IfInt(previousSettings, CarbUnitOfMeasure, unit => currentSettings.CarbUnit = unit.ConvertCarbUnit());
+            IfInt(previousSettings, CalorieUnitOfMeasure, unit => currentSettings.CalorieUnit = unit.ConvertCalorieUnit());
+            IfInt(previousSettings, WeightUnitOfMeasure, unit => currentSettings.WeightUnit = unit.ConvertWeightUnit());
+            IfInt(previousSettings, BloodPressureUnitOfMeasure, unit => currentSettings.BloodPressureUnit = unit.ConvertBloodPressureUnit());
+
+            currentSettings.BgTargetHigh = GetBg(previousSettings, BgTargetHigh, userSettingsDefaults.BgTargetHigh);
+            currentSettings.BgTargetLow = GetBg(previousSettings, BgTargetLow, userSettingsDefaults.BgTargetLow);
+            currentSettings.BgTargetHypo = GetBg(previousSettings, BgTargetHypo, userSettingsDefaults.BgTargetHypo);
+            currentSettings.BgTargetPreLow = GetBg(previousSettings, BgTargetPreLow, userSettingsDefaults.BgTargetPreLow);
+            currentSettings.BgTargetPreHigh = GetBg(previousSettings, BgTargetPreHigh, userSettingsDefaults.BgTargetPreHigh);
+            currentSettings.BgTargetPostLow = GetBg(previousSettings, BgTargetPostLow, userSettingsDefaults.BgTargetPostLow);
+            currentSettings.BgTargetPostHigh = GetBg(previousSettings, BgTargetPostHigh, userSettingsDefaults.BgTargetPostHigh);
+            currentSettings.LowBgTipBgThreshold = GetBg(previousSettings, LowBgTipBgThreshold, userSettingsDefaults.LowBgTipBgThreshold);
+            currentSettings.HighBgTipBgThreshold = GetBg(previousSettings, HighBgTipBgThreshold, userSettingsDefaults.HighBgTipBgThreshold);
+            IfBoolean(previousSettings, BgTargetThreeDayRange, enabled => currentSettings.ThreeDayRangesEnabled = enabled);
+
+            IfTime(previousSettings, BreakfastTimeHours, BreakfastTimeMins, time => currentSettings.BreakfastTime = time);
+            IfTime(previousSettings, LunchTimeHours, LunchTimeMins, time => currentSettings.LunchTime = time);
+            IfTime(previousSettings, DinnerTimeHours, DinnerTimeMins, time => currentSettings.DinnerTime = time);
+            IfTime(previousSettings, BedTimeHours, BedTimeMins, time => currentSettings.Bedtime = time);
+
+            IfInt(previousSettings, InsulinIdSlot1, id => currentSettings.InsulinSlot1 = JavaUtil.ConvertInsulinValue(id));
+            IfInt(previousSettings, InsulinIdSlot2, id => currentSettings.InsulinSlot2 = JavaUtil.ConvertInsulinValue(id));
+            IfInt(previousSettings, InsulinIdSlot3, id => currentSettings.InsulinSlot3 = JavaUtil.ConvertInsulinValue(id));
+            IfInt(previousSettings, ThreeDayGraphToastCount, count => currentSettings.ThreeDayToastCount = count);
+
+            IfBoolean(previousSettings, TipSnoozeEnabled, enabled => currentSettings.TipSnoozeEnabled = enabled);
+            IfBoolean(previousSettings, TipVibrateEnabled, enabled => currentSettings.TipVibrateEnabled = enabled);
+            IfBoolean(previousSettings, ThreeDaySnoozeEnabled, enabled => currentSettings.ThreeDaySnoozeEnabled = enabled);
+            IfBoolean(previousSettings, ThreeDayVibrateEnabled, enabled => currentSettings.ThreeDayVibrateEnabled = enabled);
+            IfBoolean(previousSettings, SmsDataSharingEnabled, enabled => currentSettings.SmsDataSharingEnabled = enabled);
+            IfBoolean(previousSettings, HcpCodeValidated, validated => currentSettings.HcpCodeValidated = validated);
+            IfBoolean(previousSettings, AdvisorEnabled, enabled => currentSettings.AdvisorEnabled = enabled);
+            IfBoolean(previousSettings, LogbookEntryAdded, added => currentSettings.HasAddedAnEntry = added);
+            IfBoolean(previousSettings, RegistrationReminder, sent => currentSettings.RegistrationNotificationSent = sent);
+            IfBoolean(previousSettings, AssociationStatus, associated => currentSettings.AssociationStatus = associated);
+            IfBoolean(previousSettings, ServicesSticky, sticky => currentSettings.ServicesSticky = sticky);
+
+            deserializer.DeserializeEncryptedString(previousSettings.GetString(FirstName, null)).IfStringFromBlueNile(name => currentSettings.FirstName = name);
+            deserializer.DeserializeEncryptedString(previousSettings.GetString(LastName, null)).IfStringFromBlueNile(name => currentSettings.LastName = name);
+            if (previousSettings.Contains(DateOfBirth))
+            {
+                currentSettings.DateOfBirth = deserializer.DeserializeCalendar(((long?)previousSettings.GetLong(DateOfBirth, 0)).ToJavaLong()).Convert();
+            }
+
+            // Recipients were kept one per numbered key; gaps are skipped.
+            var recipients = new List<string>();
+            for (int i = 0; i < DataSharingRecipientLimit; i++)
+            {
+                deserializer.DeserializeEncryptedString(previousSettings.GetString(DataSharingRecipientPrefix + i, null)).IfStringFromBlueNile(recipients.Add);
+            }
+            if (recipients.Count > 0)
+            {
+                currentSettings.DataSharingRecipients = recipients.ToArray();
+            }
+
+            // The field order was kept as the old field key at each numbered position.
+            var fieldOrder = new List<LogBookEntryField>();
+            for (int i = 0; i < LogBookEntryFieldLimit; i++)
+            {
+                previousSettings.GetString(ReorderPrefix + i, null).IfStringFromBlueNile(field => fieldOrder.Add(field.ConvertLogbookEntryField()));
+            }
+            if (fieldOrder.Count > 0)
+            {
+                currentSettings.LogBookEntryFieldOrder = fieldOrder;
+            }
+
+            previousSettings.GetString(AppInstallUniqueId, null).IfStringFromBlueNile(appMetadata.SetAppInstallUniqueId);
+            previousSettings.GetString(AppDeviceOid, null).IfStringFromBlueNile(appMetadata.SetDeviceOID);
+            previousSettings.GetString(UrlAc360Website, null).IfStringFromBlueNile(url => currentSettings.UrlAc360Website = url);
+            previousSettings.GetString(UrlForgotPassword, null).IfStringFromBlueNile(url => currentSettings.UrlForgetPassword = url);
+        }
+
+        private static void IfInt(ISharedPreferences preferences, string key, Action<int> action)
+        {
+            if (preferences.Contains(key))
+            {
+                action(preferences.GetInt(key, 0));
+            }
+        }
+
+        private static void IfBoolean(ISharedPreferences preferences, string key, Action<bool> action)
+        {
+            if (preferences.Contains(key))
+            {
+                action(preferences.GetBoolean(key, false));
+            }
+        }
+
+        private static void IfTime(ISharedPreferences preferences, string hoursKey, string minutesKey, Action<Time> action)
+        {
+            if (preferences.Contains(hoursKey) && preferences.Contains(minutesKey))
+            {
+                action(new Time(preferences.GetInt(hoursKey, 0), preferences.GetInt(minutesKey, 0)));
+            }
+        }
+
+        private static Bg GetBg(ISharedPreferences preferences, string key, decimal defaultMgdl)
+        {
+            return new Bg(preferences.Contains(key) ? (decimal)preferences.GetFloat(key, 0f) : defaultMgdl, BloodGlucoseUnit.Mgdl);
+        }
+
+        /// <summary>
         /// Only writes values and never reads the old ones, so running it again gives the same
         /// result. The caller must supply non-null settings, metadata, storage and defaults
         /// objects, because each is used without a check.
@@ -142,11 +264,11 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             currentSettings.TipEventType = userSettingsDefaults.TipEventType;
             currentSettings.TipEventSubtype = userSettingsDefaults.TipEventSubtype;
 
-            // All three meal slots get the same TipExerciseEventTime default, so each meal tip's
-            // last event time starts from one shared value.
-            currentSettings.SetLastTipEventTime(StructuredTestEventType.BREAKFAST, userSettingsDefaults.TipExerciseEventTime);
-            currentSettings.SetLastTipEventTime(StructuredTestEventType.LUNCH, userSettingsDefaults.TipExerciseEventTime);
-            currentSettings.SetLastTipEventTime(StructuredTestEventType.DINNER, userSettingsDefaults.TipExerciseEventTime);
+            // All three stored tip event times (exercise, insulin, meal) get the same
+            // TipExerciseEventTime default, so each tip's last event time starts from one shared value.
+            currentSettings.SetLastTipEventTime(Core.DomainModel.StructuredTestEventType.EXERCISE, userSettingsDefaults.TipExerciseEventTime);
+            currentSettings.SetLastTipEventTime(Core.DomainModel.StructuredTestEventType.INSULIN, userSettingsDefaults.TipExerciseEventTime);
+            currentSettings.SetLastTipEventTime(Core.DomainModel.StructuredTestEventType.MEAL, userSettingsDefaults.TipExerciseEventTime);
 
             currentSettings.TipSnoozeEnabled = userSettingsDefaults.TipSnoozeEnabled;
             currentSettings.TipVibrateEnabled = userSettingsDefaults.TipVibrateEnabled;
@@ -154,8 +276,8 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             currentSettings.TipEventReminderType = userSettingsDefaults.TipEventReminderType;
             // Thresholds and targets are stored as Bg values, so each raw default is wrapped in a
             // new Bg before it is assigned.
-            currentSettings.LowBgTipBgThreshold = new Bg(userSettingsDefaults.LowBgTipBgThreshold);
-            currentSettings.HighBgTipBgThreshold = new Bg(userSettingsDefaults.HighBgTipBgThreshold);
+            currentSettings.LowBgTipBgThreshold = new Bg(userSettingsDefaults.LowBgTipBgThreshold, BloodGlucoseUnit.Mgdl);
+            currentSettings.HighBgTipBgThreshold = new Bg(userSettingsDefaults.HighBgTipBgThreshold, BloodGlucoseUnit.Mgdl);
             currentSettings.ThreeDayVibrateEnabled = userSettingsDefaults.ThreeDayVibrateEnabled;
             currentSettings.ThreeDaySnoozeEnabled = userSettingsDefaults.ThreeDaySnoozeEnabled;
             currentSettings.ThreeDayReminderSetting = userSettingsDefaults.ThreeDayReminderSetting;
@@ -164,13 +286,13 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
             // null to it.
             currentStorage.SetString("congo_three_day_start_time", null);
             currentSettings.ThreeDayRangesEnabled = userSettingsDefaults.ThreeDayRangesEnabled;
-            currentSettings.BgTargetHigh = new Bg(userSettingsDefaults.BgTargetHigh);
-            currentSettings.BgTargetLow = new Bg(userSettingsDefaults.BgTargetLow);
-            currentSettings.BgTargetHypo = new Bg(userSettingsDefaults.BgTargetHypo);
-            currentSettings.BgTargetPreLow = new Bg(userSettingsDefaults.BgTargetPreLow);
-            currentSettings.BgTargetPostLow = new Bg(userSettingsDefaults.BgTargetPostLow);
-            currentSettings.BgTargetPreHigh = new Bg(userSettingsDefaults.BgTargetPreHigh);
-            currentSettings.BgTargetPostHigh = new Bg(userSettingsDefaults.BgTargetPostHigh);
+            currentSettings.BgTargetHigh = new Bg(userSettingsDefaults.BgTargetHigh, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetLow = new Bg(userSettingsDefaults.BgTargetLow, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetHypo = new Bg(userSettingsDefaults.BgTargetHypo, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetPreLow = new Bg(userSettingsDefaults.BgTargetPreLow, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetPostLow = new Bg(userSettingsDefaults.BgTargetPostLow, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetPreHigh = new Bg(userSettingsDefaults.BgTargetPreHigh, BloodGlucoseUnit.Mgdl);
+            currentSettings.BgTargetPostHigh = new Bg(userSettingsDefaults.BgTargetPostHigh, BloodGlucoseUnit.Mgdl);
             currentSettings.BreakfastTime = userSettingsDefaults.BreakfastTime;
             currentSettings.LunchTime = userSettingsDefaults.LunchTime;
             currentSettings.DinnerTime = userSettingsDefaults.DinnerTime;
