@@ -940,6 +940,41 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int bg_target_range_meal_rise = 0x7f0a0f30;
 			public const int bg_target_range_unit = 0x7f0a0f31;
 			public const int bg_target_range_next = 0x7f0a0f32;
+			public const int meal_rise_description = 0x7f0a0f33;
+			public const int meal_rise_field = 0x7f0a0f34;
+			public const int snack_size_description = 0x7f0a0f35;
+			public const int snack_size_field = 0x7f0a0f36;
+			public const int meal_rise_cancel = 0x7f0a0f37;
+			public const int meal_rise_save = 0x7f0a0f38;
+			public const int meal_dosage_container = 0x7f0a0f39;
+			public const int time_blocks_list = 0x7f0a0f3a;
+			public const int time_blocks_add = 0x7f0a0f3b;
+			public const int time_block_time = 0x7f0a0f3c;
+			public const int time_block_target_low = 0x7f0a0f3d;
+			public const int time_block_target_high = 0x7f0a0f3e;
+			public const int time_block_carb_ratio_insulin = 0x7f0a0f3f;
+			public const int time_block_carb_ratio_carb = 0x7f0a0f40;
+			public const int time_block_sensitivity_insulin = 0x7f0a0f41;
+			public const int time_block_sensitivity_bg = 0x7f0a0f42;
+			public const int time_block_delete = 0x7f0a0f43;
+			public const int time_block_cancel = 0x7f0a0f44;
+			public const int time_block_save = 0x7f0a0f45;
+			public const int insulin_details_insulin = 0x7f0a0f46;
+			public const int insulin_details_offset = 0x7f0a0f47;
+			public const int insulin_details_acting = 0x7f0a0f48;
+			public const int insulin_details_max_bolus = 0x7f0a0f49;
+			public const int insulin_details_full_increment = 0x7f0a0f4a;
+			public const int insulin_details_half_increment = 0x7f0a0f4b;
+			public const int insulin_details_cancel = 0x7f0a0f4c;
+			public const int insulin_details_save = 0x7f0a0f4d;
+			public const int fmdb_doses = 0x7f0a0f4e;
+			public const int fmdb_ratio_insulin = 0x7f0a0f4f;
+			public const int fmdb_ratio_bg = 0x7f0a0f50;
+			public const int fmdb_target_low = 0x7f0a0f51;
+			public const int fmdb_target_high = 0x7f0a0f52;
+			public const int fmdb_max_dose = 0x7f0a0f53;
+			public const int fmdb_confirm = 0x7f0a0f54;
+			public const int fmdb_finish = 0x7f0a0f55;
 		}
 
 		public static partial class Layout
@@ -1072,6 +1107,12 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int hcp_entry = 0x7f0b0f0a;
 			public const int fixed_meal_advice_input = 0x7f0b0f0b;
 			public const int bg_target_range = 0x7f0b0f0c;
+			public const int meal_rise_settings = 0x7f0b0f0d;
+			public const int meal_dosage_and_rise = 0x7f0b0f0e;
+			public const int time_block_settings = 0x7f0b0f0f;
+			public const int configure_time_block = 0x7f0b0f10;
+			public const int advisor_insulin_details = 0x7f0b0f11;
+			public const int fixed_meal_dose_bolus = 0x7f0b0f12;
 		}
 
 		public static partial class Menu

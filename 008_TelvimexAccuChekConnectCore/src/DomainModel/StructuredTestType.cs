@@ -9,6 +9,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         None,
         ThreeDay,
         Pair,
+        Unconfirmed,
         TipTest = Pair,
         TestingInPairs = Pair,
     }

@@ -57,9 +57,9 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
 
         public void ShowLogAdditionalDetails(LogBookEntry entry)
         {
-            // LogEvent mode, unlike Edit in CancelAdviceAndEditEntry, is used to add details to
-            // the entry just logged.
-            var editEntryData = new EditEntryData(DataEntryMode.LogEvent, entry);
+            // RecommendationAdditionalDetails mode, unlike Edit in CancelAdviceAndEditEntry, is used
+            // to add details to the entry just logged.
+            var editEntryData = new EditEntryData(DataEntryMode.RecommendationAdditionalDetails, entry);
             StartActivity(typeof(AddEntryActivity), finishCurrentActivity: true, data: editEntryData);
         }
 
