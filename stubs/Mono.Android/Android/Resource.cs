@@ -23,6 +23,8 @@ namespace Android
             public const int TabHost = 16908306;
             public const int Tabs = 16908307;
             public const int TabContent = 16908305;
+            // The window's action bar: not public in android.R (apps find it by name); any id no other view has.
+            public const int ActionBar = 16909000;
         }
 
         public sealed class Layout

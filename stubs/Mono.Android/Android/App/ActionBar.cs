@@ -52,6 +52,23 @@ namespace Android.App
             }
         }
 
+        Toolbar view;
+
+        /// <summary>The bar's own view (the framework's action_bar): a tool bar whose first child is the title.</summary>
+        internal Toolbar View
+        {
+            get
+            {
+                if (view == null)
+                {
+                    view = new Toolbar(activity);
+                    view.AddView(new TextView(activity));
+                }
+                ((TextView)view.GetChildAt(0)).Text = Title;
+                return view;
+            }
+        }
+
         public string Subtitle { get; set; }
 
         public ActionBarDisplayOptions DisplayOptions { get; set; } = ActionBarDisplayOptions.ShowHome | ActionBarDisplayOptions.ShowTitle;

@@ -186,12 +186,12 @@ namespace Android.App
 
         public View FindViewById(int id)
         {
-            return Window.DecorView.FindViewById(id);
+            return id == Android.Resource.Id.ActionBar ? ActionBar.View : Window.DecorView.FindViewById(id);
         }
 
         public T FindViewById<T>(int id) where T : View
         {
-            return (T)Window.DecorView.FindViewById(id);
+            return (T)FindViewById(id);
         }
 
         // ---- lifecycle (run by ActivityStack) ----
