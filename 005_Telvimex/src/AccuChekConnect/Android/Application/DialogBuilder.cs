@@ -37,6 +37,12 @@ namespace Telvimex.AccuChekConnect.Android.Application
             {
                 activity.RunOnUiThread(() => show(activity));
             }
+            else
+            {
+                // No screen yet (a start-up check can finish before the first one opens): try again
+                // once one is.
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).PostDelayed(() => OnUiThread(show), 100);
+            }
         }
 
         public void ShowAlert(string title, string message, string buttonText)
@@ -125,7 +131,7 @@ namespace Telvimex.AccuChekConnect.Android.Application
 
         public void ShowStartupIntegrityError(Action onUpdate, Action onExit)
         {
-            ShowOptionsAlert(string.Empty, AppResources.ConnectionIssueMessage, AppResources.OkButton, onUpdate, AppResources.Close, onExit);
+            ShowOptionsAlert(string.Empty, AppResources.StartupIntegrityErrorMessage, AppResources.UpdateButton, onUpdate, AppResources.Close, onExit);
         }
 
         public void ShowAdvisorHypoWarningLimit(string carbText)

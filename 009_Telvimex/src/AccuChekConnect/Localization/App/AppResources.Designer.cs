@@ -2552,6 +2552,18 @@ namespace Telvimex.AccuChekConnect.Localization.App {
             }
         }
         
+        public static string StartupIntegrityErrorMessage {
+            get {
+                return ResourceManager.GetString("StartupIntegrityErrorMessage", resourceCulture);
+            }
+        }
+        
+        public static string UpdateButton {
+            get {
+                return ResourceManager.GetString("UpdateButton", resourceCulture);
+            }
+        }
+        
         public static string OneHour {
             get {
                 return ResourceManager.GetString("OneHour", resourceCulture);
