@@ -219,6 +219,20 @@ namespace StandIn.Launcher
             Pump();
         }
 
+        /// <summary>
+        /// Opens one of the app's screens by its class name, as a developer's "am start" on the phone does: over what is
+        /// shown, without going through the screens before it (the screen's own checks still run).
+        /// </summary>
+        public Activity Open(string activityName)
+        {
+            var type = classesByName.Values.Distinct().SingleOrDefault(t => typeof(Activity).IsAssignableFrom(t) && (t.Name == activityName || t.FullName == activityName))
+                ?? throw new ArgumentException("The app has no screen " + activityName);
+            var intent = new Intent(Application.Context, type).AddFlags(ActivityFlags.NewTask);
+            ActivityStack.Start(Application.Context, intent, -1);
+            Pump();
+            return ActivityStack.Top;
+        }
+
         /// <summary>The app's process ends (its activities, receivers, alarms and notifications go) and the user starts it again; the data folder stays.</summary>
         public void Restart()
         {

@@ -29,6 +29,7 @@ namespace StandIn.Launcher
   meter send                    the meter sends its records
   meter refuse | meter accept   the meter refuses (accepts) bonding
   meter                         what the meter holds
+  open SCREEN                   open one of the app's screens by its class name (as ""am start"" does)
   restart                       the app's process ends and the user starts it again
   help | quit";
 
@@ -149,6 +150,9 @@ namespace StandIn.Launcher
                     return null;
                 case "meter":
                     return Meter(host, words);
+                case "open":
+                    host.Open(Arg(1));
+                    return null;
                 case "restart":
                     host.Restart();
                     return null;
