@@ -1,5 +1,8 @@
 using Android.App;
 using Android.Content;
+using Autofac;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.Utilities;
 using Telvimex.ObleVo.Android.MeterComms;
 
 namespace Telvimex.AccuChekConnect.Android.Application
@@ -15,7 +18,8 @@ namespace Telvimex.AccuChekConnect.Android.Application
 
         public override void OnReceive(Context context, Intent intent)
         {
-            if (intent?.Action != Intent.ActionBootCompleted)
+            // Once retired the app runs no background service, as Home decides too.
+            if (intent?.Action != Intent.ActionBootCompleted || AppContainer.Instance.Resolve<IRetirementManager>().HasRetired)
                 return;
 
             // The domain service learns it runs after a restart, so the time keeper starts afresh.
