@@ -1052,9 +1052,11 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int reports_bg_tabs = 0x7f0b0043;
 			public const int reports_bg_trend_graph = 0x7f0b0044;
 			public const int reports_bg_trend_point_dialog = 0x7f0b0045;
+			public const int reminder_type_page = 0x7f0b2000;
 			public const int RetirementView = 0x7f0b0046;
 			public const int RowHeaderBlank = 0x7f0b0047;
 			public const int schedule_test_settings = 0x7f0b0048;
+			public const int schedule_three_day_profile = 0x7f0b7000;
 			public const int ScheduleThreeDayProfileAdvancedSettings = 0x7f0b0049;
 			public const int SearchForDevicesActivity = 0x7f0b004a;
 			public const int SplashView = 0x7f0b004b;
@@ -1177,6 +1179,14 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int activity_online_account = 0x7f0b0e03;
 			public const int activity_create_online_account = 0x7f0b0e04;
 			public const int activity_delete_online_account = 0x7f0b0e05;
+		}
+
+		public static partial class Layout
+		{
+			public const int activity_blood_glucose_settings = 0x7f0b6000;
+			public const int activity_personal_info = 0x7f0b6001;
+			public const int activity_meal_times = 0x7f0b6002;
+			public const int activity_insulin_settings = 0x7f0b6003;
 		}
 	}
 }

@@ -105,6 +105,7 @@ namespace Telvimex.AccuChekConnect.Core
         /// Midnight of the same zoned day in the same zone. If that midnight falls in a
         /// clock-change gap, the constructor moves it.
         /// </summary>
+        [JsonIgnore]
         public DateTimeWrapper Date
         {
             get { return new DateTimeWrapper (ZonedDateTime.Date, TimeZone); }

@@ -307,9 +307,13 @@ namespace StandIn.Launcher
             return After(HostScreen.Type(View(idOrText), text));
         }
 
-        /// <summary>Picks a position of a list or spinner, a number, a date (2024-03-15), a time (07:30) or a seek bar's value.</summary>
+        /// <summary>Picks a position of a list or spinner, a number, a date (2024-03-15), a time (07:30) or a seek bar's value; "navigation" is the action bar's list.</summary>
         public bool Pick(string idOrText, string value)
         {
+            if (idOrText == "navigation" && int.TryParse(value, out var position))
+            {
+                return After(HostScreen.Navigate(position));
+            }
             return After(HostScreen.Pick(View(idOrText), value));
         }
 

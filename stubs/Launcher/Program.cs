@@ -17,6 +17,7 @@ namespace StandIn.Launcher
   tap VIEW | longtap VIEW       tap (or long-tap) a view
   type VIEW TEXT                type into a field (replacing its text)
   pick VIEW VALUE               a list/spinner position, a number, a date 2024-03-15, a time 07:30
+  pick navigation N             a position of the action bar's list (""navigation:"")
   back | up                     the back key | the action bar's up button
   menu ITEM                     an options menu item by id or title
   wait [SECONDS]                let the app work a while (default 2)

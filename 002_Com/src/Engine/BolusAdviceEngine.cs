@@ -133,9 +133,11 @@ namespace Com.Telvimex.Reusable.Application.Engine
 
             bool hasBg = current.Has(AdviceInputRecord.RecordContentsConcentration);
             bool hasCarbs = current.Has(AdviceInputRecord.RecordContentsCarbAmount);
-            if (carbSuggestion ? !hasBg : !hasBg && !hasCarbs)
+            // A total bolus for a record with neither bG nor carbs still answers the active insulin
+            // (the home screen asks so); only a carb suggestion needs a bG.
+            if (carbSuggestion && !hasBg)
             {
-                return carbSuggestion ? InvalidRecordTypeCarbSuggestion : InvalidRecordTypeTotalBolus;
+                return InvalidRecordTypeCarbSuggestion;
             }
 
             float sensitivityBg = current.GetInsulinSensitivitybG();

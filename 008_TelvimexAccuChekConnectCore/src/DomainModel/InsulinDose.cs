@@ -9,10 +9,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
     /// </summary>
     public class InsulinDose
     {
-        public static InsulinDose Empty
-        {
-            get { return new InsulinDose(InsulinType.None, null, null); }
-        }
+        /// <summary>One instance: callers tell "no insulin" by comparing with it.</summary>
+        public static InsulinDose Empty { get; } = new InsulinDose(InsulinType.None, null, null);
 
         /// <summary>
         /// A dose must lie within InsulinRanges, bounds included; no dose is valid.

@@ -130,6 +130,10 @@ namespace Telvimex.AccuChekConnect.Presentation.Main
         {
             // The reminder is checked before loading so the notification can appear even though
             // loading continues.
+            if (_connectOnlineDiscontinuationManager.PromptReminderRequired())
+            {
+                _homeNavigator.ShowConnectOnlineDiscontinuationNotification();
+            }
             if (_retirementManager.PromptReminderRequired())
             {
                 _homeNavigator.ShowRetirementNotification();

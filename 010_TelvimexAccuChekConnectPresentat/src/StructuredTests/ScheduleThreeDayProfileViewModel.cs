@@ -153,7 +153,7 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
             var dateString = UIDateTimeFormatter.DateTimeWrapperToDateString(StartDate);
             var threeDayTest = new ThreeDayTest(StartDate,
                 dateString,
-                BreakfastTime, LunchTime, DinnerTime, Bedtime, TestReminderFrequency,StructuredTestStatus.Active);
+                BreakfastTime, LunchTime, DinnerTime, Bedtime, TestReminderFrequency,StructuredTestStatus.Scheduled);
 
             _structuredTestRepository.SaveStructuredTest(threeDayTest);
 

@@ -19,7 +19,7 @@ namespace Telvimex.Tests.Upgrade
     /// </summary>
     public class UpgradeComponentTests
     {
-        private const string Seed = "old-app-seed-4711";
+        internal const string Seed = "old-app-seed-4711";
 
         /// <summary>
         /// An ArrayList of two TimeBlocks (0:00, 70-140, 1 U per 10 g, 1 U per 40; 6:30, 80-120.5,
@@ -47,7 +47,7 @@ namespace Telvimex.Tests.Upgrade
         }
 
         /// <summary>How the previous app stored an encrypted value (see the Encrypter peer).</summary>
-        private static string Encrypt(string seed, string text)
+        internal static string Encrypt(string seed, string text)
         {
             using (var aes = Aes.Create())
             {

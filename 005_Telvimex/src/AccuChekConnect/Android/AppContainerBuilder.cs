@@ -25,6 +25,8 @@ using Telvimex.ObleVo.Android.MeterComms;
 using Telvimex.ObleVo.Android.Platform;
 using Telvimex.AccuChekConnect.Android.Application;
 using Telvimex.AccuChekConnect.Android.Platform;
+using Telvimex.AccuChekConnect.Android.Upgrade;
+using Telvimex.AccuChekConnect.Core.Upgrade;
 using Telvimex.AccuChekConnect.Core.Utilities;
 
 namespace Telvimex.AccuChekConnect.Android
@@ -65,6 +67,8 @@ namespace Telvimex.AccuChekConnect.Android
             builder.RegisterType<BolusCalculatorCrcTester>().As<IBolusCalculatorCrcTester>();
             builder.RegisterType<WebClient>().As<IWebClient>();
             builder.RegisterType<TaskContinuer>().As<ITaskContinuer>();
+            // The previous app's data upgrade is an SQLiteOpenHelper over its old database: a Java peer the app itself creates.
+            builder.RegisterType<CongoUpgrader>().As<IUpgrader>();
         }
 
         protected override void RegisterNavigatorDependencies(ContainerBuilder builder)

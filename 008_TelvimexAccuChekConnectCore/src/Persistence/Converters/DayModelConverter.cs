@@ -20,7 +20,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Converters
             var dayDbItem = new DayDbItem
             {
                 Id = day.GetId(),
-                Date = day.GetDate().TimeInMillisSinceJan1970,
+                Date = day.GetDate()?.TimeInMillisSinceJan1970 ?? 0,
                 Number = day.GetDayNumber(),
                 Status = day.GetStatus() == null ? null : day.GetStatus().ToString(),
                 StructuredTestId = day.GetTestId()

@@ -51,6 +51,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Converters
                 EventSubtype = test.GetEventSubtype(),
                 EventTime = test.GetEventTime().TotalMinutes(),
                 StartDate = test.GetStartDate().TimeInMillisSinceJan1970,
+                StartDateText = test.GetStartDateText() ?? UIDateTimeFormatter.DateTimeWrapperToDateString(test.GetStartDate()),
                 Threshold = test.GetBgThreshold() == null ? null : (decimal?)test.GetBgThreshold().ValueInMgdl(),
                 Duration = (int)test.GetEventDuration().TotalMinutes,
 
@@ -130,6 +131,7 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Converters
             TipTest test = new TipTest();
 
             test.SetStartDate(new DateTimeWrapper(databaseItem.StartDate));
+            test.SetStartDateText(databaseItem.StartDateText);
             test.SetReminderType(EnumUtil.Parse<StructuredTestReminderType>(databaseItem.ReminderType));
             test.SetStatus(databaseItem.Status == null ? StructuredTestStatus.NONE : (StructuredTestStatus)Enum.Parse(typeof(StructuredTestStatus), databaseItem.Status));
 

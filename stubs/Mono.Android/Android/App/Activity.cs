@@ -355,9 +355,10 @@ namespace Android.App
             }
         }
 
-        /// <summary>The stand-in host grants every permission: the answer comes at once, all granted.</summary>
+        /// <summary>The user allows every permission asked for: the answer comes at once, all granted.</summary>
         public void RequestPermissions(string[] permissions, int requestCode)
         {
+            Android.Content.Context.Grant(permissions);
             var results = new Permission[permissions.Length];
             for (int i = 0; i < results.Length; i++)
             {

@@ -74,10 +74,11 @@ namespace Android.App
             return field == null ? null : "android:" + field.Name;
         }
 
-        /// <summary>The shown view with an id name (newest dialog first), or null.</summary>
+        /// <summary>The shown view with an id name (newest dialog first), else a shown edit field without an id by its class name ("EditText"), or null.</summary>
         public static View Find(string idName)
         {
-            return VisibleViews().Reverse().FirstOrDefault(v => IdName(v) == idName);
+            var views = VisibleViews().Reverse().ToList();
+            return views.FirstOrDefault(v => IdName(v) == idName) ?? views.FirstOrDefault(v => v is EditText && v.Id == 0 && v.GetType().Name == idName);
         }
 
         /// <summary>The shown view whose text is the given one (newest dialog first), or null.</summary>
@@ -88,7 +89,8 @@ namespace Android.App
 
         /// <summary>
         /// The screen as text: the top activity and its title, then one line per shown view that has an id or a
-        /// text (indented by depth; disabled views marked), then the dialogs and the options menu.
+        /// text, and per edit field (indented by depth; disabled views marked), then the dialogs, the action bar's
+        /// list navigation and the options menu.
         /// </summary>
         public static string Describe()
         {
@@ -109,6 +111,16 @@ namespace Android.App
             {
                 text.Append("dialog ").Append(dialog.GetType().Name).Append('\n');
                 Describe(dialog.Window.DecorView, 1, text);
+            }
+            var bar = top.ActionBar;
+            if (bar.IsShowing && bar.NavigationMode == ActionBarNavigationMode.List && bar.NavigationAdapter != null)
+            {
+                text.Append("navigation:");
+                for (int i = 0; i < bar.NavigationAdapter.Count; i++)
+                {
+                    text.Append(" [").Append(i).Append("] ").Append(bar.NavigationAdapter.GetItem(i)).Append(i == bar.SelectedNavigationIndex ? " (selected)" : "").Append(';');
+                }
+                text.Append('\n');
             }
             var menu = top.OptionsMenu;
             if (menu != null && menu.Size() > 0)
@@ -131,7 +143,7 @@ namespace Android.App
             }
             var id = IdName(view);
             var shown = view.HostText;
-            if (id != null || !string.IsNullOrEmpty(shown))
+            if (id != null || !string.IsNullOrEmpty(shown) || view is EditText)
             {
                 text.Append(' ', depth * 2).Append(view.GetType().Name);
                 if (id != null)
@@ -246,6 +258,18 @@ namespace Android.App
                 default:
                     return false;
             }
+        }
+
+        /// <summary>Picks a position of the top activity's action bar list navigation (shown as "navigation:").</summary>
+        public static bool Navigate(int position)
+        {
+            var bar = ActivityStack.Top?.ActionBar;
+            if (bar == null || bar.NavigationMode != ActionBarNavigationMode.List || bar.NavigationAdapter == null || position < 0 || position >= bar.NavigationAdapter.Count)
+            {
+                return false;
+            }
+            bar.SetSelectedNavigationItem(position);
+            return true;
         }
 
         /// <summary>Taps an options menu item of the top activity by id.</summary>

@@ -134,10 +134,36 @@ namespace Android.Content
 
         // ---- permissions ----
 
-        /// <summary>The stand-in host grants every permission.</summary>
+        /// <summary>The runtime ("dangerous") permissions among those the app names; the others are granted at install.</summary>
+        static readonly HashSet<string> RuntimePermissions = new HashSet<string>
+        {
+            Manifest.Permission.AccessFineLocation, Manifest.Permission.BluetoothConnect, Manifest.Permission.BluetoothScan,
+            Manifest.Permission.ReadPhoneState, Manifest.Permission.SendSms,
+        };
+
+        /// <summary>The runtime permissions granted, per install (data folder): none until the app asks for them.</summary>
+        static readonly Dictionary<string, HashSet<string>> grantedByInstall = new Dictionary<string, HashSet<string>>();
+
         public Android.Content.PM.Permission CheckSelfPermission(string permission)
         {
-            return Android.Content.PM.Permission.Granted;
+            lock (gate)
+            {
+                return !RuntimePermissions.Contains(permission) || grantedByInstall.TryGetValue(HostEnvironment.DataDirectory, out var granted) && granted.Contains(permission)
+                    ? Android.Content.PM.Permission.Granted : Android.Content.PM.Permission.Denied;
+            }
+        }
+
+        /// <summary>The user allows the permissions the app asks for.</summary>
+        internal static void Grant(IEnumerable<string> permissions)
+        {
+            lock (gate)
+            {
+                if (!grantedByInstall.TryGetValue(HostEnvironment.DataDirectory, out var granted))
+                {
+                    grantedByInstall[HostEnvironment.DataDirectory] = granted = new HashSet<string>();
+                }
+                granted.UnionWith(permissions);
+            }
         }
 
         // ---- system services ----
@@ -375,6 +401,11 @@ namespace Android.Content
 
         internal static void ResetState()
         {
+            // The process ends: its running services are destroyed first, so that the app's own record of them goes too.
+            foreach (var type in RunningServices.Select(s => s.GetType()))
+            {
+                StopService(type);
+            }
             lock (gate)
             {
                 registrations.Clear();

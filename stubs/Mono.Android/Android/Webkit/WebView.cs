@@ -3,7 +3,7 @@
 // from the app's assets) and the scripts evaluated; after a load it tells its client the page started and
 // finished. The page's script calls into a registered JavaScript interface (ns.method()) are made for the
 // parameterless [JavascriptInterface] methods the page text or an evaluated script names — for a script, also
-// those inside the page functions it calls — in the order they appear.
+// those inside the page functions it calls — in the order they appear, on a bridge thread apart from the UI thread.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -265,7 +265,10 @@ namespace Android.Webkit
                 : html;
         }
 
-        /// <summary>Calls, in order, the parameterless interface methods the text names as ns.method(…).</summary>
+        /// <summary>
+        /// Calls, in order, the parameterless interface methods the text names as ns.method(…), on the bridge thread
+        /// as Android does (not the UI thread), so a method may post to the UI thread and wait for it.
+        /// </summary>
         void RunInterfaceCalls(string text)
         {
             if (string.IsNullOrEmpty(text) || interfaces.Count == 0)
@@ -276,9 +279,32 @@ namespace Android.Webkit
             {
                 if (interfaces.TryGetValue(call.Groups[1].Value, out var target))
                 {
-                    CallInterface(target, call.Groups[2].Value);
+                    BridgeCalls.Add(() => CallInterface(target, call.Groups[2].Value));
                 }
             }
+        }
+
+        /// <summary>The JavaScript bridge thread: runs the page's interface calls one after another.</summary>
+        static readonly System.Collections.Concurrent.BlockingCollection<Action> BridgeCalls = StartBridgeThread();
+
+        static System.Collections.Concurrent.BlockingCollection<Action> StartBridgeThread()
+        {
+            var calls = new System.Collections.Concurrent.BlockingCollection<Action>();
+            new System.Threading.Thread(() =>
+            {
+                foreach (var call in calls.GetConsumingEnumerable())
+                {
+                    try
+                    {
+                        call();
+                    }
+                    catch (Exception e)
+                    {
+                        Console.Error.WriteLine("JavaBridge: " + e);
+                    }
+                }
+            }) { IsBackground = true, Name = "JavaBridge" }.Start();
+            return calls;
         }
 
         /// <summary>Host hook: calls a [JavascriptInterface] method of a registered interface by its JavaScript name, as the page's script would.</summary>

@@ -406,9 +406,27 @@ namespace Android.Widget
             return true;
         }
 
+        /// <summary>What the spinner shows: the text in its selected item's view (the item itself while it has no view).</summary>
         public override string HostText
         {
-            get { return SelectedItem?.ToString(); }
+            get { return SelectedView != null ? ShownText(SelectedView) : SelectedItem?.ToString(); }
+        }
+
+        static string ShownText(View view)
+        {
+            if (!string.IsNullOrEmpty(view.HostText))
+            {
+                return view.HostText;
+            }
+            for (int i = 0; view is ViewGroup group && i < group.ChildCount; i++)
+            {
+                var text = ShownText(group.GetChildAt(i));
+                if (text != null)
+                {
+                    return text;
+                }
+            }
+            return null;
         }
     }
 }

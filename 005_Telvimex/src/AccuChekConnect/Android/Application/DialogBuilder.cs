@@ -41,7 +41,7 @@ namespace Telvimex.AccuChekConnect.Android.Application
             {
                 // No screen yet (a start-up check can finish before the first one opens): try again
                 // once one is.
-                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).PostDelayed(() => OnUiThread(show), 100);
+                new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).PostDelayed(() => OnUiThread(show), 500);
             }
         }
 

@@ -127,7 +127,7 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
         {
             // Plain start, without the wizard request code used by
             // BolusNavigator.ShowAdvisorSettings, so no result returns here.
-            StartActivity(typeof(AdvisorHomeActivity));
+            StartActivity(typeof(AdvisorHomeActivity), data: new Core.Presentation.BolusAdvisor.AdvisorSettingsHomeData { NavigatedFromSettings = true });
         }
 
         public void ShowSetupScreen()

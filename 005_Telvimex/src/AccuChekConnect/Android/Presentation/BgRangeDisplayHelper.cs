@@ -11,7 +11,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
     public static class BgRangeDisplayHelper
     {
         /// <summary>
-        /// Unset is shown in the in-range colour; any other range returns 0.
+        /// Unset is shown in the in-range colour, hypo in the low colour.
         /// </summary>
         public static int TranslateBgRangeToColor(BgRange range)
         {
@@ -20,7 +20,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
             {
                 textColorID = Resource.Color.BgInRangeTextColor;
             }
-            else if (range.Equals(BgRange.Low))
+            else if (range.Equals(BgRange.Low) || range.Equals(BgRange.Hypo))
             {
                 textColorID = Resource.Color.BgLowTextColor;
             }

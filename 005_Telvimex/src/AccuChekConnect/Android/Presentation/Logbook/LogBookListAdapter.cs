@@ -7,6 +7,7 @@ using Android.Views;
 using Android.Widget;
 
 using Telvimex.AccuChekConnect.Android.JavaHelpers;
+using Telvimex.AccuChekConnect.Android.JavaHelpers.Listeners;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
@@ -114,6 +115,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 			{
 				var cell = (LogBookRowDetailView)cells.GetChildAt(i);
 				cell.Initialize(entries[i]);
+				// As in LogMealGroupView: a tap shows the entry, a long press offers to delete it unless it has a recommendation.
+				cell.SetOnClickListener(ClickListener.New(cell.LogbookRowDetailClick));
+				cell.SetOnLongClickListener(entries[i].Data.RecommendationAction == null ? LongClickListener.New(cell.LogBookRowDetailLongClick) : null);
 				cell.RenderBgValue();
 			}
 

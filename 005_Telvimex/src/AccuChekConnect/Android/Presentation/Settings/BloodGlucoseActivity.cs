@@ -1,5 +1,6 @@
 using System.ComponentModel;
 using Android.App;
+using Autofac;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -48,6 +49,19 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
         BgToStringConverter _bGToStringConverter;
 
         protected override INotifyPropertyChanged GetViewModel() => ViewModel;
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.activity_blood_glucose_settings);
+            _bgTargetLabel.Text = AppResources.SettingsTargetBgLabel;
+            _hypoTargetLabel.Text = AppResources.TrHypoLimit;
+            _resetDefaultsButton.Text = AppResources.SettingsTargetReset;
+            _resetDefaultsButton.Click += (_, __) => ViewModel.ResetDefaultsCommand.Execute(null);
+            _bGToStringConverter = ContainerScope.Resolve<BgToStringConverter>();
+            SetUpDialogItems();
+            ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+        }
 
         /// <summary>
         /// The subtitles are rebuilt on every resume so that values saved in the target and hypo

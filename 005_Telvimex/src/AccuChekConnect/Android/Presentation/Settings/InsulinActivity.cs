@@ -59,6 +59,17 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
 
         protected override INotifyPropertyChanged GetViewModel() => ViewModel;
 
+        protected override void OnCreate(global::Android.OS.Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.activity_insulin_settings);
+            SetupResources();
+            SetUpSubtitles();
+            SetUpBolusAdviceCondition();
+            SetUpDialogItems();
+            ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+        }
+
         /// <summary>
         /// When slot editing is turned off, only slots 1 and 3 are locked and greyed out. Slot 2
         /// stays selectable.

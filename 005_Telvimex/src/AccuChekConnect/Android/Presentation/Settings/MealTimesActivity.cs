@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using Android.App;
+using Autofac;
 using Android.Views;
 using Android.Widget;
 using Telvimex.AccuChekConnect.Core;
@@ -69,6 +70,16 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
         protected override INotifyPropertyChanged GetViewModel() => ViewModel;
 
         protected override Menu.MenuViewModel GetMenuItems() => MenuHelper.DefaultMenuWithoutSettings();
+
+        protected override void OnCreate(global::Android.OS.Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.activity_meal_times);
+            _dialogBuilder = ContainerScope.Resolve<IDialogBuilder>();
+            SetUpSubtitles();
+            SetUpPickerDialogs();
+            ViewModel.PropertyChanged += ViewModelOnPropertyChanged;
+        }
 
         /// <summary>
         /// Sets both the titles and the times, so each property change also resets the static

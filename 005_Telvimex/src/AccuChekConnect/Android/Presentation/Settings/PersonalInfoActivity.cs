@@ -83,6 +83,16 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
             return MenuHelper.DefaultMenuWithoutSettings();
         }
 
+        protected override void OnCreate(global::Android.OS.Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.activity_personal_info);
+            SetUpLocalization();
+            SetUpSubtitles();
+            SetUpDialogItems();
+            ViewModel.PropertyChanged += OnViewModelPropertyChanged;
+        }
+
         /// <summary>
         /// Labels come from AppResources rather than the layout, so the screen follows the app's
         /// localization instead of fixed layout text.

@@ -106,6 +106,19 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests
 
         protected override INotifyPropertyChanged GetViewModel() => ViewModel;
 
+        protected override void OnCreate(global::Android.OS.Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.schedule_three_day_profile);
+
+            SetUpStaticText();
+            SetUpBoundText();
+            SetUpPickers();
+            SetUpRadioButtonBindings();
+            SetUpButtons();
+            ViewModel.PropertyChanged += vm_PropertyChanged;
+        }
+
         protected override MenuViewModel GetMenuItems() => ViewModel.MenuViewModel;
 
         protected override bool HasActionBarBackButton => true;

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using Android.App;
 using Android.Content;
 using Android.Content.PM;
+using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Telvimex.ObleVo.Android.JavaHelpers.Listeners;
@@ -65,6 +66,26 @@ public class ReminderTypeActivity : ActivityBase
         {
             return AppResources.SettingsReminderPickType;
         }
+    }
+
+    /// <summary>
+    /// The rows are made once; the reminder handed in arrives on resume and then marks its row.
+    /// </summary>
+    protected override void OnCreate(Bundle savedInstanceState)
+    {
+        base.OnCreate(savedInstanceState);
+        SetContentView(Resource.Layout.reminder_type_page);
+
+        _reminderPickTypeLabel.Text = AppResources.SettingsReminderPickType;
+        _saveButton.Text = AppResources.SaveButton;
+        _backButton.Text = AppResources.BackButton;
+        _saveButton.Click += (_, __) => ViewModel.SaveCommand.Execute(null);
+        _backButton.Click += (_, __) => ViewModel.CancelCommand.Execute(null);
+
+        var rows = CreateOptions(ViewModel.FieldOrder).ToList();
+        rows.ForEach(row => _reminderOptions.AddView(row.View));
+        Bindings.OneWayBind(ViewModel, vm => vm.Type, (string _) => UpdateUI(rows));
+        Bindings.OneWayBind(ViewModel, vm => vm.SubType, (string _) => UpdateUI(rows));
     }
 
     /// <summary>

@@ -1,0 +1,95 @@
+using System;
+using System.Linq;
+using Android.App;
+using Autofac;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.Tests.Start;
+using Xunit;
+
+namespace Telvimex.Tests.Logbook
+{
+    /// <summary>
+    /// The logbook and add entry, opened behind the splash. Add entry sends a retired app home (to the retirement
+    /// notice) as it resumes, so the entries are put in through the app's own repository.
+    /// </summary>
+    [Collection(PhoneHostCollection.Name)]
+    public class LogbookTests
+    {
+        [Fact]
+        public void LogbookListsFiltersShowsAndDeletesEntriesAndEditStopsAtTheRetirementNotice()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var repository = AppContainer.Instance.Resolve<ILogBookEntryRepository>();
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            repository.Save(GlucoseCarbsAndInsulin(settings, 20));
+            var weighed = new LogBookEntry(settings) { Timestamp = DateTimeWrapper.Now.Subtract(TimeSpan.FromMinutes(10)), Weight = new Weight(72m, WeightUnit.Kg) };
+            weighed.SetNotes(new[] { "after a walk" });
+            repository.Save(weighed);
+
+            host.Open("LogBookListActivity");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal(new[] { "--", "135\nmg/dL" }, ShownGlucose());
+            host.Pick("logbook_list_filter", "1");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal(new[] { "135\nmg/dL" }, ShownGlucose());
+
+            host.Tap("135\nmg/dL");
+            var details = host.Screen();
+            Assert.StartsWith("LogBookEntryPopUpActivity", details);
+            Assert.Contains("\"40 g\"", details);
+            Assert.Contains("\"4 U, ", details);
+            host.Tap("pop_up_multi_button_delete_entry");
+            host.Tap("Yes");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.StartsWith("LogBookListActivity", host.Screen());
+            Assert.Empty(ShownGlucose());
+            Assert.Equal(72m, repository.GetAllEntries().Single().Weight.ValueInKg());
+
+            host.Pick("logbook_list_filter", "0");
+            host.Wait(TimeSpan.FromSeconds(1));
+            host.Tap("mealTime_bg_Text");
+            details = host.Screen();
+            Assert.Contains("\"72 kg\"", details);
+            Assert.Contains("\"after a walk\"", details);
+            host.Tap("pop_up_multi_button_edit_entry");
+            Assert.StartsWith("RetirementActivity", host.Screen());
+            Assert.DoesNotContain(ActivityStack.Activities, a => a.GetType().Name == "AddEntryActivity");
+        }
+
+        [Fact]
+        public void AddEntryGoesHomeToTheRetirementNoticeAsItResumesAndSavesNothing()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var repository = AppContainer.Instance.Resolve<ILogBookEntryRepository>();
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            repository.Save(GlucoseCarbsAndInsulin(settings, 5));
+
+            // Home builds its panels from this entry before the notice covers it (and drops them as it pauses).
+            host.Open("AddEntryActivity");
+            Assert.StartsWith("RetirementActivity", host.Screen());
+            host.Back();
+            Assert.StartsWith("RetirementActivity", host.Screen());
+            Assert.DoesNotContain(ActivityStack.Activities, a => a.GetType().Name == "AddEntryActivity");
+            Assert.Single(repository.GetAllEntries());
+        }
+
+        static LogBookEntry GlucoseCarbsAndInsulin(IUserSettings settings, int minutesAgo)
+        {
+            return new LogBookEntry(settings)
+            {
+                Timestamp = DateTimeWrapper.Now.Subtract(TimeSpan.FromMinutes(minutesAgo)),
+                BgValue = { DomainValue = new Bg(135m, BloodGlucoseUnit.Mgdl) },
+                Meal = Meal.WithCarbAmount(new Carb(40m, CarbUnit.Grams)),
+                Insulin = new InsulinDose(settings.InsulinSlot1, 4m, InsulinSlotType.Bolus),
+            };
+        }
+
+        static string[] ShownGlucose()
+        {
+            return HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == "mealTime_bg_Text").Select(v => v.HostText).ToArray();
+        }
+    }
+}

@@ -1,0 +1,100 @@
+using System;
+using System.Linq;
+using Android.App;
+using Android.Widget;
+using Autofac;
+using StandIn.Launcher;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.Tests.Start;
+using Xunit;
+
+namespace Telvimex.Tests.Reminders
+{
+    [Collection(PhoneHostCollection.Name)]
+    public class ReminderTests
+    {
+        /// <summary>
+        /// A one-time blood-glucose reminder and a weekly insulin reminder (its type chosen on the type screen) are set on
+        /// their screens and each gets its alarm. The app is retired, so the alarm receiver dumps every reminder before it
+        /// handles the alarm: no notification is shown and nothing is scheduled again.
+        /// </summary>
+        [Fact]
+        public void RemindersSetOnTheirScreensGetAlarmsWhichTheRetiredAppDropsWhenTheyFire()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var now = DateTime.Now;
+            var bgEventAt = Minute(now.AddMinutes(10));
+            var weeklyAt = Minute(now.AddMinutes(20));
+            host.Open("RemindersActivity");
+
+            host.Tap("activity_reminders_list_header_title");
+            SetTime(host, bgEventAt);
+            host.Tap("reminder_repeat");
+            host.Tap("save_button");
+
+            host.Tap("activity_reminders_list_header_title");
+            host.Tap("type_value");
+            host.Tap("Insulin");
+            host.Tap("Set");
+            host.Tap("Save_Button");
+            SetTime(host, weeklyAt);
+            if (weeklyAt.DayOfWeek != now.DayOfWeek)
+            {
+                host.Tap("repeat");
+                host.Tap(weeklyAt.DayOfWeek.ToString());
+                host.Tap("Save");
+            }
+            host.Tap("save_button");
+
+            var screen = host.Screen();
+            Assert.Contains("Blood glucose test - Before breakfast", screen);
+            Assert.Contains("Insulin - Insulin 1", screen);
+            Assert.Equal(new[] { Millis(bgEventAt), Millis(weeklyAt) }, host.ScheduledAlarms.Select(a => a.TriggerAtMillis));
+
+            Assert.Single(host.FireDueAlarms(bgEventAt - DateTime.Now + TimeSpan.FromMinutes(1)));
+            Assert.Empty(host.Notifications);
+            Assert.Empty(AppContainer.Instance.Resolve<IReminderRepository>().GetReminders());
+            Assert.Equal(new[] { Millis(weeklyAt) }, host.ScheduledAlarms.Select(a => a.TriggerAtMillis));
+
+            Assert.Single(host.FireDueAlarms(TimeSpan.FromMinutes(10)));
+            Assert.Empty(host.Notifications);
+            Assert.Empty(host.ScheduledAlarms);
+        }
+
+        /// <summary>A reminder that repeats on no day and whose time has passed is saved, but has no next time and gets no alarm.</summary>
+        [Fact]
+        public void AOneTimeReminderWhoseTimeHasPassedIsSavedWithoutAnAlarm()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("ConfigureReminderActivity");
+            SetTime(host, Minute(DateTime.Now.AddMinutes(-10)));
+            host.Tap("reminder_repeat");
+            host.Tap("save_button");
+
+            Assert.Single(AppContainer.Instance.Resolve<IReminderRepository>().GetReminders());
+            Assert.Empty(host.ScheduledAlarms);
+        }
+
+        static DateTime Minute(DateTime time)
+        {
+            return new DateTime(time.Year, time.Month, time.Day, time.Hour, time.Minute, 0, DateTimeKind.Local);
+        }
+
+        static long Millis(DateTime local)
+        {
+            return new DateTimeOffset(local).ToUnixTimeMilliseconds();
+        }
+
+        /// <summary>Sets the reminder's date and time through the screen's date and time pickers.</summary>
+        static void SetTime(PhoneHost host, DateTime at)
+        {
+            host.Tap("date_picker");
+            host.Pick(HostScreen.VisibleViews().OfType<DatePicker>().Last().HostText, at.ToString("yyyy-MM-dd"));
+            host.Tap("OK");
+            host.Tap("time_picker");
+            host.Pick(HostScreen.VisibleViews().OfType<TimePicker>().Last().HostText, at.ToString("HH:mm"));
+            host.Tap("OK");
+        }
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.IO;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Autofac;
+using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.DomainModel.Units;
+using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.Tests.Start;
+using Xunit;
+
+namespace Telvimex.Tests.StructuredTesting
+{
+    /// <summary>
+    /// Testing in pairs, its screens opened directly behind the splash; the pair's readings go in through the app's own
+    /// repository, as add entry sends a retired app home.
+    /// </summary>
+    [Collection(PhoneHostCollection.Name)]
+    public class TestingInPairsTests
+    {
+        [Fact]
+        public void APairBeforeAndAfterAMealShowsItsDifferenceInTheReportAndTheSharedReport()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("btn_tipStartNewTest");
+            host.Tap("done_button");
+            // it starts at once and the list shows it in progress since today
+            Assert.Contains("#tipActiveTestItemStartDate \"" + UIDateTimeFormatter.DateTimeWrapperToDateString(DateTimeWrapper.Now) + "\"", host.Screen());
+
+            var test = AppContainer.Instance.Resolve<IStructuredTestRepository>().GetActiveTestingInPairsTest();
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            var before = DateTimeWrapper.Now.Subtract(TimeSpan.FromHours(3));
+            foreach (var (time, mgdl, bgEvent) in new[] { (before, 110m, BgEvent.BreakfastBefore), (before.Add(TimeSpan.FromHours(2)), 185m, BgEvent.BreakfastAfter) })
+            {
+                AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(new LogBookEntry(settings)
+                {
+                    Timestamp = time,
+                    BgValue = { DomainValue = new Bg(mgdl, BloodGlucoseUnit.Mgdl) },
+                    BgEventValue = bgEvent,
+                    StructuredTestType = StructuredTestType.TestingInPairs,
+                    DayId = test.GetEventPairs().First().GetId(),
+                });
+            }
+            host.Back();
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("tipActiveTestItem");
+            var screen = host.Screen();
+            Assert.StartsWith("TestingInPairsReportsActivity", screen);
+            Assert.Contains("#txtViewLogbookDay \"110\"", screen);
+            Assert.Contains("#txtViewLogbookDay \"185\"\n", screen);
+            Assert.Contains("#txtViewLogbookDay \"75\"\n", screen);
+
+            settings.FirstName = "Ann";
+            settings.LastName = "Lee";
+            settings.DateOfBirth = DateTimeWrapper.Now.Date.AddMonths(-480);
+            host.Tap("Share");
+            host.Tap("tip_sharing_send_button");
+            // the report page tells the app when it is drawn, from the page's bridge thread
+            host.Wait(TimeSpan.FromSeconds(2));
+            var email = ActivityStack.ExternalIntents.Last();
+            var report = File.ReadAllText(((Android.Net.Uri)email.GetParcelableExtra(Intent.ExtraStream)).Path);
+            Assert.Contains("<td>110</td><td>185</td><td>75</td>", report);
+        }
+    }
+}
