@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using Autofac;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.MeterComms;
@@ -29,11 +30,11 @@ namespace Telvimex.Tests.MeterApp
             host.Tap("pair_instructions_ok");
             Assert.StartsWith("MultiButtonSearchingForDevicesActivity", host.Screen());
             host.MeterStartPairing();
-            host.Wait(TimeSpan.FromSeconds(3));
+            PhoneHostCollection.WaitFor(host, () => found.Contains(host.Meter.Address));
 
             Assert.Contains(host.Meter.Address, found);
             Assert.Equal(0, ((Android.Views.ViewGroup)host.View("found_devices")).ChildCount);
-            host.Wait(TimeSpan.FromSeconds(9));
+            PhoneHostCollection.WaitFor(host, () => host.Screen().Contains("Search again"));
             Assert.Contains("Search again", host.Screen());
         }
     }

@@ -99,7 +99,7 @@ namespace Telvimex.Tests.ReportsApp
 
             host.Tap("Share");
             host.Tap("buttonSend");
-            host.Wait(TimeSpan.FromSeconds(1));
+            PhoneHostCollection.WaitFor(host, () => ActivityStack.ExternalIntents.Any());
             var email = ActivityStack.ExternalIntents.Last();
             Assert.Equal(Intent.ActionSend, email.Action);
             var report = File.ReadAllText(((Android.Net.Uri)email.GetParcelableExtra(Intent.ExtraStream)).Path);

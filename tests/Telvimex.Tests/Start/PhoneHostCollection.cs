@@ -23,6 +23,16 @@ namespace Telvimex.Tests.Start
             return host;
         }
 
+        /// <summary>Lets the app work until the condition holds or the time is up (work off the UI thread: a page, a server, a meter).</summary>
+        public static void WaitFor(PhoneHost host, Func<bool> condition, int seconds = 30)
+        {
+            var end = DateTime.UtcNow.AddSeconds(seconds);
+            while (!condition() && DateTime.UtcNow < end)
+            {
+                host.Wait(TimeSpan.FromMilliseconds(200));
+            }
+        }
+
         public static string FreshFolder()
         {
             return Path.Combine(Path.GetTempPath(), "telvimex-host-" + Guid.NewGuid().ToString("N"));

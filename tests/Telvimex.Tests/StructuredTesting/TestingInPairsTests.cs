@@ -61,7 +61,7 @@ namespace Telvimex.Tests.StructuredTesting
             host.Tap("Share");
             host.Tap("tip_sharing_send_button");
             // the report page tells the app when it is drawn, from the page's bridge thread
-            host.Wait(TimeSpan.FromSeconds(2));
+            PhoneHostCollection.WaitFor(host, () => ActivityStack.ExternalIntents.Any());
             var email = ActivityStack.ExternalIntents.Last();
             var report = File.ReadAllText(((Android.Net.Uri)email.GetParcelableExtra(Intent.ExtraStream)).Path);
             Assert.Contains("<td>110</td><td>185</td><td>75</td>", report);

@@ -129,7 +129,7 @@ namespace Telvimex.Tests.StructuredTesting
             host.Tap("Share");
             host.Tap("threedaytestreport_sendbtn");
             // the report page tells the app when it is drawn, from the page's bridge thread
-            host.Wait(TimeSpan.FromSeconds(2));
+            PhoneHostCollection.WaitFor(host, () => ActivityStack.ExternalIntents.Any());
             var email = ActivityStack.ExternalIntents.Last();
             Assert.Equal(Intent.ActionSend, email.Action);
             var report = File.ReadAllText(((Android.Net.Uri)email.GetParcelableExtra(Intent.ExtraStream)).Path);
