@@ -40,7 +40,7 @@ namespace Telvimex.AccuChekConnect.Android.Application
             else
             {
                 // No screen yet (a start-up check can finish before the first one opens): try again
-                // once one is.
+                // every half second until one is, leaving the UI thread idle in between.
                 new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).PostDelayed(() => OnUiThread(show), 500);
             }
         }
