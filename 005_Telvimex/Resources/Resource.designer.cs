@@ -1066,6 +1066,7 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int TargetRangeActivity = 0x7f0b004f;
 			public const int test_container_activity = 0x7f0b0050;
 			public const int test_tip_select = 0x7f0b0051;
+			public const int TestingInPairsEventType = 0x7f0b2500;
 			public const int TestingInPairsEventTypeItem = 0x7f0b0052;
 			public const int TestingInPairsEventTypeSettings = 0x7f0b0053;
 			public const int TestingInPairsHelpLayout = 0x7f0b0054;

@@ -201,6 +201,7 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
             // type throws KeyNotFoundException.
             var dict = new Dictionary<StructuredTestEventType, string>
                        {
+                           { StructuredTestEventType.NONE, AppResources.BgEventNone },
                            { StructuredTestEventType.MealOrBedtime, AppResources.BgEventGroup_MealAndBedtime },
                            { StructuredTestEventType.Exercise, AppResources.BgEventGroup_Exercise },
                            { StructuredTestEventType.HighBloodGlucose, AppResources.BgEventGroup_HighBg },

@@ -28,6 +28,15 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
 		public ICommand EventSelectedCommand { get; private set; }
 		public ICommand BackCommand { get; private set; }
 
+		public TestingInPairsEventTypeViewModel(IMenuViewModelFactory menuViewModelFactory, IStructuredTestingNavigator structuredTestingNavigator)
+		{
+			_structuredTestingNavigator = structuredTestingNavigator;
+			_menuViewModel = menuViewModelFactory.Create(DefaultMenuItems);
+
+			EventSelectedCommand = new DelegateCommand<StructuredTestEventType>(SelectedEventType);
+			BackCommand = new DelegateCommand(() => _structuredTestingNavigator.GoBack(_currentTipTest));
+		}
+
 		private void SelectedEventType(StructuredTestEventType eventType)
 		{
 			// The event type is written into the shared test object before navigating, so the

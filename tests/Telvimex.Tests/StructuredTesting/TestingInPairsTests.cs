@@ -66,5 +66,29 @@ namespace Telvimex.Tests.StructuredTesting
             var report = File.ReadAllText(((Android.Net.Uri)email.GetParcelableExtra(Intent.ExtraStream)).Path);
             Assert.Contains("<td>110</td><td>185</td><td>75</td>", report);
         }
+
+        [Fact]
+        public void AnEventTypeChosenFromTheScheduleIsShownThereAndInTheStartedTest()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("btn_tipStartNewTest");
+            host.Tap("tipEventContainer");
+            // the test's own event type is checked, and back leaves the screen
+            Assert.Matches(@"^TestingInPairsEventTypeActivity — Event\n(.|\n)*""Meal and bedtime""\s+RadioButton #option_radio_button ""\[x\] """, host.Screen());
+            host.Back();
+            Assert.StartsWith("TestContainerActivity", host.Screen());
+
+            host.Tap("btn_tipStartNewTest");
+            host.Tap("tipEventContainer");
+            host.Tap("Exercise");
+            host.Tap("testing_in_pairs_event_type_set_button");
+            var screen = host.Screen();
+            Assert.StartsWith("ScheduleTestingInPairsActivity", screen);
+            Assert.Contains("#schedule_tipEventTitle \"Exercise\"", screen);
+            host.Tap("done_button");
+            Assert.Equal(StructuredTestEventType.Exercise, AppContainer.Instance.Resolve<IStructuredTestRepository>().GetActiveTestingInPairsTest().GetEventType());
+        }
     }
 }

@@ -177,6 +177,23 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 			get { return true; }
 		}
 
+		protected override void OnCreate(Bundle bundle)
+		{
+			base.OnCreate(bundle);
+			SetContentView(Resource.Layout.TestingInPairsEventType);
+
+			// One row for each event type a testing-in-pairs schedule offers.
+			var rows = new[] {
+				StructuredTestEventType.MealOrBedtime, StructuredTestEventType.Exercise, StructuredTestEventType.HighBloodGlucose,
+				StructuredTestEventType.LowBloodGlucose, StructuredTestEventType.Insulin
+			}.Select(t => CreateTypeView(ScheduleTestingInPairsViewModel.EventTypeToString(t), t)).ToList();
+			rows.ForEach(r => _eventTypeOptions.AddView(r.View));
+
+			// The test in progress reaches the view model on resume; from then on the rows follow its
+			// event type.
+			ViewModel.PropertyChanged += delegate { UpdateRows(rows); };
+		}
+
 		/// <summary>
 		/// Back goes through the view model's command instead of the default finish, so it decides
 		/// where to navigate.
