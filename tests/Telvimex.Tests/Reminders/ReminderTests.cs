@@ -6,6 +6,7 @@ using Autofac;
 using StandIn.Launcher;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Reminders;
 using Telvimex.Tests.Start;
 using Xunit;
 
@@ -74,6 +75,63 @@ namespace Telvimex.Tests.Reminders
 
             Assert.Single(AppContainer.Instance.Resolve<IReminderRepository>().GetReminders());
             Assert.Empty(host.ScheduledAlarms);
+        }
+
+        /// <summary>
+        /// Behind the alarm receiver's retirement dump, a daily reminder with snooze, set on its screens, is handled as
+        /// the receiver handles it when it fires: a notification with its title, and its snooze ten minutes on.
+        /// Dismissing the notification uses up the snoozes and sets the reminder's next daily time instead.
+        /// </summary>
+        [Fact]
+        public void ADailyReminderThatFiresIsNotifiedAndSnoozedAndDismissingItSetsItsNextDay()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var at = Minute(DateTime.Now.AddMinutes(-1));
+            host.Open("ConfigureReminderActivity");
+            SetTime(host, at);
+            host.Tap("snooze_repeat");
+            host.Tap("repeat");
+            foreach (var day in Enum.GetValues<DayOfWeek>().Where(d => d != DateTime.Now.DayOfWeek))
+            {
+                host.Tap(day.ToString());
+            }
+            host.Tap("Save");
+            host.Tap("save_button");
+            var nextDay = Millis(at.AddDays(1));
+            Assert.Equal(new[] { nextDay }, host.ScheduledAlarms.Select(a => a.TriggerAtMillis));
+
+            var scheduler = AppContainer.Instance.Resolve<IReminderScheduler>();
+            var repository = AppContainer.Instance.Resolve<IReminderRepository>();
+            var reminder = repository.GetReminders().Single();
+            var firedAt = Minute(DateTime.Now);
+            scheduler.NotifyUserForReminder(reminder);
+            scheduler.UpdateScheduleForReminder(reminder);
+
+            var shown = Assert.Single(host.Notifications);
+            Assert.Equal("Before breakfast", shown.Notification.ContentTitle);
+            Assert.InRange(host.ScheduledAlarms.Single().TriggerAtMillis, Millis(firedAt.AddMinutes(10)), Millis(Minute(DateTime.Now).AddMinutes(10)));
+
+            Assert.True(host.Notification(1, true));
+            Assert.Empty(host.Notifications);
+            Assert.Equal(new[] { nextDay }, host.ScheduledAlarms.Select(a => a.TriggerAtMillis));
+        }
+
+        /// <summary>A reminder of a three-day profile scheduled on its screens gets its notification the same way.</summary>
+        [Fact]
+        public void AStructuredTestReminderThatFiresIsNotified()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("TestContainerActivity");
+            host.Tap("three_day_schedule_test_button");
+            host.Tap("done_button");
+
+            var scheduler = AppContainer.Instance.Resolve<IReminderScheduler>();
+            var reminder = AppContainer.Instance.Resolve<IStructuredTestReminderRepository>().GetStructuredTestReminders().Single();
+            scheduler.NotifyUserForTestReminder(reminder);
+            scheduler.UpdateScheduleForTestReminder(reminder);
+
+            var shown = Assert.Single(host.Notifications);
+            Assert.Equal("Before breakfast", shown.Notification.ContentTitle);
         }
 
         static DateTime Minute(DateTime time)
