@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using Android.App;
 using Autofac;
@@ -6,6 +7,7 @@ using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.PclSupport;
 using Telvimex.Tests.Start;
 using Xunit;
 
@@ -60,6 +62,35 @@ namespace Telvimex.Tests.Logbook
         }
 
         [Fact]
+        public void RowsShowMealEventTimeDateAndTheFieldsOfTheUsersOrderOrOfTheChosenFilter()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var repository = AppContainer.Instance.Resolve<ILogBookEntryRepository>();
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            var lunch = GlucoseCarbsAndInsulin(settings, 30);
+            lunch.BgEventValue = BgEvent.LunchAfter;
+            lunch.TimeZone = new TimeZoneId("Asia/Tokyo");
+            lunch.SetNotes(new[] { "pasta" });
+            repository.Save(lunch);
+            settings.LogBookEntryFieldOrder = new[] { LogBookEntryField.MealInfo, LogBookEntryField.Notes };
+            var tokyo = TimeZoneInfo.ConvertTime(DateTimeOffset.FromUnixTimeMilliseconds(lunch.Timestamp.TimeInMillisSinceJan1970), TimeZoneInfo.FindSystemTimeZoneById("Asia/Tokyo"));
+
+            host.Open("LogBookListActivity");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal(new[] { "After meal" }, Shown("overview_mealevent_tv"));
+            Assert.StartsWith(tokyo.ToString("HH:mm", CultureInfo.InvariantCulture) + " ", Shown("overview_time_tv").Single());
+            Assert.StartsWith("(" + tokyo.ToString("M/d/yyyy", CultureInfo.InvariantCulture) + " - ", Shown("overview_date_tv").Single());
+            Assert.Equal(new[] { "40 g" }, Shown("detailsRowOverview_left_value_text"));
+            Assert.Equal(new[] { "pasta" }, Shown("detailsRowOverview_right_value_text"));
+
+            host.Pick("logbook_list_filter", "5");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal("Insulin", host.View("logbook_list_filter").HostText);
+            Assert.StartsWith("4 U, ", Shown("detailsRowOverview_left_value_text").Single());
+            Assert.Empty(Shown("detailsRowOverview_right_value_text"));
+        }
+
+        [Fact]
         public void AddEntryGoesHomeToTheRetirementNoticeAsItResumesAndSavesNothing()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
@@ -89,7 +120,12 @@ namespace Telvimex.Tests.Logbook
 
         static string[] ShownGlucose()
         {
-            return HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == "mealTime_bg_Text").Select(v => v.HostText).ToArray();
+            return Shown("mealTime_bg_Text");
+        }
+
+        static string[] Shown(string id)
+        {
+            return HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == id).Select(v => v.HostText).ToArray();
         }
     }
 }

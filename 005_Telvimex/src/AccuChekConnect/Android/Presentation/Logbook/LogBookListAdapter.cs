@@ -7,11 +7,11 @@ using Android.Views;
 using Android.Widget;
 
 using Telvimex.AccuChekConnect.Android.JavaHelpers;
-using Telvimex.AccuChekConnect.Android.JavaHelpers.Listeners;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Presentation.LogBook;
 using Telvimex.AccuChekConnect.Presentation.LogBook;
+using Telvimex.ObleVo.Android.Presentation.Logbook;
 
 using AndroidLogBookEntryViewModel = Telvimex.AccuChekConnect.Presentation.LogBook.LogBookEntryViewModel;
 using AndroidLogBookDayViewModel = Telvimex.AccuChekConnect.Presentation.LogBook.LogBookDayViewModel;
@@ -36,7 +36,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 		private IDisplayUnits DisplayUnits { get; set; }
 		private IUserSettings UserSettings { get; set; }
 		private IRecommendationStatusHelper RecommendationStatusHelper { get; set; }
-		private LogBookFilterType Filter { get; set; }
+		public LogBookFilterType Filter { get; set; }
 		public bool ViewIsForHomeScreen { get; set; }
 
 		public LogBookListAdapter(Context context, IEnumerable<AndroidLogBookDayViewModel> days, IUserSettings userSettings, IRecommendationStatusHelper recommendationStatusHelper, Action getBolusAdvice, LogBookFilterType filter)
@@ -110,16 +110,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 			var entries = dayEvent.Entries.ToList();
 			holder.SetReferenceEntry(entries.FirstOrDefault());
 			holder.CreateEntryCells(position, entries.Count);
-			var cells = row.FindViewById<LinearLayout>(Resource.Id.detailsContainer);
-			for (var i = 0; i < entries.Count; i++)
-			{
-				var cell = (LogBookRowDetailView)cells.GetChildAt(i);
-				cell.Initialize(entries[i]);
-				// As in LogMealGroupView: a tap shows the entry, a long press offers to delete it unless it has a recommendation.
-				cell.SetOnClickListener(ClickListener.New(cell.LogbookRowDetailClick));
-				cell.SetOnLongClickListener(entries[i].Data.RecommendationAction == null ? LongClickListener.New(cell.LogBookRowDetailLongClick) : null);
-				cell.RenderBgValue();
-			}
+			((LogMealGroupView)row).AddLogbookListEntries(entries, Filter);
 
 			holder.HandlebGEventHeaders(dayEvent.BgEventGroup);
 			holder.HandleStructuredTestLabels(entries.Select(e => e.Data.StructuredTestType).FirstOrDefault(t => t != StructuredTestType.None));

@@ -63,7 +63,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 			_photoGutter = rowView.FindViewById<LinearLayout> (Resource.Id.mealPhotoGutter);
 			_mealPhoto = rowView.FindViewById<ImageView> (Resource.Id.mealPhoto);
 
-			_detailsContainer = rowView.FindViewById<LinearLayout> (Resource.Id.detailsContainer);
+			_detailsContainer = rowView.FindViewById<LinearLayout> (Resource.Id.LogMealGroupViewContainer);
 
 			_advisorSection = rowView.FindViewById<LinearLayout>(Resource.Id.advisorContainer);
 			_notVerifiedSection = rowView.FindViewById<LinearLayout>(Resource.Id.notVerifiedContainer);
