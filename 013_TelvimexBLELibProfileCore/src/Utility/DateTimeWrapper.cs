@@ -12,6 +12,11 @@ namespace Telvimex.BLELib.Utility.Core
     {
         [DataMember] private DateTime mDateTime;
 
+        // Default constructor for deserialization (a response crosses from the Bluetooth service as JSON)
+        public DateTimeWrapper()
+        {
+        }
+
         public DateTimeWrapper(int year, int month, int day, int hour, int minute, int second)
         {
             mDateTime = new DateTime (year, month, day, hour, minute, second, DateTimeKind.Unspecified);

@@ -26,6 +26,7 @@ namespace Telvimex.Tests.Meter
         readonly ConcurrentQueue<DiscoveredDeviceArgs> found = new ConcurrentQueue<DiscoveredDeviceArgs>();
         readonly ConcurrentQueue<PairStatusArgs> pairStatus = new ConcurrentQueue<PairStatusArgs>();
         readonly ConcurrentQueue<Tuple<string, ResponseDataArgs>> data = new ConcurrentQueue<Tuple<string, ResponseDataArgs>>();
+        readonly List<SimulatedGlucoseMeter> meters = new List<SimulatedGlucoseMeter>();
 
         sealed class Configuration : ConfigurationManager
         {
@@ -73,11 +74,13 @@ namespace Telvimex.Tests.Meter
         /// <summary>A meter that knows the app's signing key, as a genuine meter knows the app's.</summary>
         public SimulatedGlucoseMeter NewMeter(string address)
         {
-            return new SimulatedGlucoseMeter(address, "meter", 0x21D7)
+            var meter = new SimulatedGlucoseMeter(address, "meter", 0x21D7)
             {
                 VerifySignature = (challenge, signature) => key.VerifyData(challenge, signature, HashAlgorithmName.SHA256, RSASignaturePadding.Pkcs1),
                 SerialNumber = "SN" + address.Replace(":", ""),
             };
+            meters.Add(meter);
+            return meter;
         }
 
         /// <summary>Scans in pairing mode until the meter is found, then pairs with it.</summary>
@@ -113,8 +116,10 @@ namespace Telvimex.Tests.Meter
             }
         }
 
+        /// <summary>The meters go quiet, so that a bonded one does not reach the phone in the app's tests that follow.</summary>
         public void Dispose()
         {
+            meters.ForEach(m => m.Sleep());
             Comms.UnInit();
         }
     }

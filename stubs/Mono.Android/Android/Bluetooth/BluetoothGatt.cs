@@ -13,6 +13,8 @@ namespace Android.Bluetooth
         const GattStatus RemoteTerminated = (GattStatus)19;
         const int ConnectMillis = 50;
         const int UnreachableMillis = 300;
+        /// <summary>A write request is answered one connection interval later, as on the air (not at once).</summary>
+        const int WriteResponseMillis = 15;
 
         readonly object gate = new object();
         readonly GattQueue queue = new GattQueue();
@@ -130,7 +132,7 @@ namespace Android.Bluetooth
             {
                 var status = target.Write(characteristic.Service.Uuid, characteristic.Uuid, value);
                 Call(c => c.OnCharacteristicWrite(this, characteristic, status));
-            });
+            }, WriteResponseMillis);
             return true;
         }
 

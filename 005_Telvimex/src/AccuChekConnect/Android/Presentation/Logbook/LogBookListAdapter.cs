@@ -118,7 +118,11 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 				// As in LogMealGroupView: a tap shows the entry, a long press offers to delete it unless it has a recommendation.
 				cell.SetOnClickListener(ClickListener.New(cell.LogbookRowDetailClick));
 				cell.SetOnLongClickListener(entries[i].Data.RecommendationAction == null ? LongClickListener.New(cell.LogBookRowDetailLongClick) : null);
-				cell.RenderBgValue();
+				// As there too, a meter's HI or LO flag stands in place of the value.
+				if (entries[i].Data.FromMeter && entries[i].Data.MeterReading.HasHiOrLoFlag)
+					cell.RenderHiLoMeterReading(entries[i].Data.MeterReading.MeterFlagHI, entries[i].Data.MeterReading.MeterFlagLO);
+				else
+					cell.RenderBgValue();
 			}
 
 			holder.HandlebGEventHeaders(dayEvent.BgEventGroup);
