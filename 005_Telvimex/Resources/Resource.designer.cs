@@ -306,7 +306,6 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int decrease_option = 0x7f0a009b;
 			public const int delete_historical_test_button = 0x7f0a009c;
 			public const int details_graph_container = 0x7f0a009d;
-			public const int detailsContainer = 0x7f0a009e;
 			public const int detailsRowOverview_left_row = 0x7f0a009f;
 			public const int detailsRowOverview_left_title_text = 0x7f0a00a0;
 			public const int detailsRowOverview_left_value_PictureIcon = 0x7f0a00a1;
