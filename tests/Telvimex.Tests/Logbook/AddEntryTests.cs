@@ -34,7 +34,7 @@ namespace Telvimex.Tests.Logbook
 
             host.Open("LogBookListActivity");
             host.Wait(TimeSpan.FromSeconds(1));
-            Assert.Equal(new[] { "--", "180\nmg/dL" }, ShownGlucose());
+            Assert.Equal(new[] { "--", "180\nmg/dL" }, LogbookTests.ShownGlucose());
             host.Tap("180\nmg/dL");
             var details = host.Screen();
             Assert.Contains("\"45 g\"", details);
@@ -66,7 +66,7 @@ namespace Telvimex.Tests.Logbook
 
             host.Open("LogBookListActivity");
             host.Wait(TimeSpan.FromSeconds(1));
-            Assert.Equal(new[] { "--", "180\nmg/dL" }, ShownGlucose());
+            Assert.Equal(new[] { "--", "180\nmg/dL" }, LogbookTests.ShownGlucose());
             host.Tap("180\nmg/dL");
             Assert.Contains("\"50 g\"", host.Screen());
         }
@@ -123,11 +123,6 @@ namespace Telvimex.Tests.Logbook
                 fill(add);
                 await add.SaveEntryCommand.ExecuteAsync();
             }
-        }
-
-        static string[] ShownGlucose()
-        {
-            return HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == "mealTime_bg_Text").Select(v => v.HostText).ToArray();
         }
     }
 }

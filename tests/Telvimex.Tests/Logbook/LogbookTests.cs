@@ -118,7 +118,8 @@ namespace Telvimex.Tests.Logbook
             };
         }
 
-        static string[] ShownGlucose()
+        /// <summary>The blood-glucose values the shown logbook rows hold, top to bottom.</summary>
+        internal static string[] ShownGlucose()
         {
             return Shown("mealTime_bg_Text");
         }

@@ -3,7 +3,6 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
-using Android.App;
 using Autofac;
 using StandIn.Devices;
 using StandIn.Launcher;
@@ -14,6 +13,7 @@ using Telvimex.AccuChekConnect.Core.MeterComms;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.BLELib.Gatt;
 using Telvimex.BLELib.Profile.Core;
+using Telvimex.Tests.Logbook;
 using Telvimex.Tests.Start;
 using Xunit;
 
@@ -61,7 +61,7 @@ namespace Telvimex.Tests.MeterApp
             Assert.Equal(new[] { false, false, true }, entries.Select(e => e.MeterReading.MeterFlagHI));
             host.Open("LogBookListActivity");
             host.Wait(TimeSpan.FromSeconds(1));
-            Assert.Equal(new[] { "HI", "187\nmg/dL", "104\nmg/dL" }, ShownGlucose());
+            Assert.Equal(new[] { "HI", "187\nmg/dL", "104\nmg/dL" }, LogbookTests.ShownGlucose());
 
             meter.AddReading(new SimulatedReading { Time = DateTime.Now.AddMinutes(-5), MgPerDl = 131 });
             meter.SendRecords();
@@ -127,11 +127,6 @@ namespace Telvimex.Tests.MeterApp
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
             typeof(DeviceManager).GetMethod("RegisterBTReceiver", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(DeviceManager.Instance, null);
             return host;
-        }
-
-        static string[] ShownGlucose()
-        {
-            return HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == "mealTime_bg_Text").Select(v => v.HostText).ToArray();
         }
 
         static LogBookEntry[] Entries()
