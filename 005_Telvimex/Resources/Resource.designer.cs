@@ -900,6 +900,7 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int bgSmsText_recipients = 0x7f0a0f09;
 			public const int logbook_list_filter = 0x7f0a0f0a;
 			public const int logbook_list_days = 0x7f0a0f0b;
+			public const int logbook_list_range = 0x7f0a0f56;
 			public const int picture_tagging_image = 0x7f0a0f0c;
 			public const int picture_tagging_tags = 0x7f0a0f0d;
 			public const int picture_details_image = 0x7f0a0f0e;
