@@ -2,7 +2,9 @@ using System;
 using System.Globalization;
 using System.Linq;
 using Android.App;
+using Android.Widget;
 using Autofac;
+using StandIn.Launcher;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
@@ -105,6 +107,65 @@ namespace Telvimex.Tests.Logbook
             Assert.StartsWith("RetirementActivity", host.Screen());
             Assert.DoesNotContain(ActivityStack.Activities, a => a.GetType().Name == "AddEntryActivity");
             Assert.Single(repository.GetAllEntries());
+        }
+
+        [Fact]
+        public void RangePickerListsTheLast30Or7DaysOrACustomRangeSetOnTheRangeScreen()
+        {
+            var host = OpenOnReadingsOf2And10And45DaysAgo();
+            Assert.Equal("30 days", host.View("logbook_list_range").HostText);
+            Assert.Equal(new[] { "102\nmg/dL", "110\nmg/dL" }, ShownGlucose());
+
+            host.Pick("logbook_list_range", "1");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal(new[] { "102\nmg/dL" }, ShownGlucose());
+
+            host.Pick("logbook_list_range", "3");
+            Assert.StartsWith("LogBookCustomDatePicker", host.Screen());
+            host.Pick("logBookCustomDatePickerStartPicker", DateTime.Today.AddDays(-60).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            host.Tap("logBookCustomDatePickerButton");
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.Equal("Custom", host.View("logbook_list_range").HostText);
+            Assert.Equal(new[] { "102\nmg/dL", "110\nmg/dL", "145\nmg/dL" }, ShownGlucose());
+        }
+
+        [Fact]
+        public void JumpToDateSelectsThePickedDayAndAGraphPointOpensTheLogbookOnItsEntrysPopup()
+        {
+            var host = OpenOnReadingsOf2And10And45DaysAgo();
+            host.Menu("Jump to date");
+            host.Pick(HostScreen.VisibleViews().OfType<DatePicker>().Last().HostText, DateTime.Today.AddDays(-10).ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
+            host.Tap("android:Button1");
+            Assert.Equal(1, ((ListView)host.View("logbook_list_days")).SelectedItemPosition);
+
+            // A health event's heart on the trend graph opens its dialog, whose button opens the logbook with the entry's id.
+            var entry = AppContainer.Instance.Resolve<ILogBookEntryRepository>().GetAllEntries().Single(e => e.BgValue.DomainValue.ValueInMgdl() == 110m);
+            host.Open("BgTrendReportsActivity");
+            ((Android.Webkit.WebView)host.View("bg_trend_graph")).CallJavascriptInterface("Android", "onHealthEventSelected", entry.Id);
+            host.Pump();
+            host.Tap("button_logbook");
+            host.Wait(TimeSpan.FromSeconds(1));
+            var popup = host.Screen();
+            Assert.StartsWith("LogBookEntryPopUpActivity", popup);
+            Assert.Contains("#pop_up_bg_text_view \"110\\nmg/dL\"", popup);
+            host.Back();
+            host.Wait(TimeSpan.FromSeconds(1));
+            Assert.StartsWith("LogBookListActivity", host.Screen());
+        }
+
+        /// <summary>Opens the logbook on readings of 102, 110 and 145 mg/dL, taken 2, 10 and 45 days ago.</summary>
+        static PhoneHost OpenOnReadingsOf2And10And45DaysAgo()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var repository = AppContainer.Instance.Resolve<ILogBookEntryRepository>();
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            foreach (var daysAgo in new[] { 2, 10, 45 })
+            {
+                repository.Save(new LogBookEntry(settings) { Timestamp = DateTimeWrapper.Now.AddDays(-daysAgo), BgValue = { DomainValue = new Bg(100m + daysAgo, BloodGlucoseUnit.Mgdl) } });
+            }
+            host.Open("LogBookListActivity");
+            host.Wait(TimeSpan.FromSeconds(1));
+            return host;
         }
 
         static LogBookEntry GlucoseCarbsAndInsulin(IUserSettings settings, int minutesAgo)
