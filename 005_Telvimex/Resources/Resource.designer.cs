@@ -917,6 +917,7 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int advisor_recommendation_actual_carbs = 0x7f0a0f1a;
 			public const int advisor_recommendation_save = 0x7f0a0f1b;
 			public const int advisor_recommendation_cancel = 0x7f0a0f1c;
+			public const int advisor_recommendation_save_with_details = 0x7f0a0f57;
 			public const int recommendation_input_bg = 0x7f0a0f1d;
 			public const int recommendation_input_bg_event = 0x7f0a0f1e;
 			public const int recommendation_input_carbs = 0x7f0a0f1f;
