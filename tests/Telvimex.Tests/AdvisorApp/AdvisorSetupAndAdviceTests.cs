@@ -1,16 +1,24 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading.Tasks;
+using Android.App;
+using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Autofac;
 using StandIn.Launcher;
+using Telvimex.AccuChekConnect.Android.Extensions;
+using Telvimex.AccuChekConnect.Android.Presentation.AddEntry;
+using Telvimex.AccuChekConnect.Android.Presentation.Main;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Time;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Utilities.Time;
+using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
+using Telvimex.AccuChekConnect.Presentation.ViewModels;
 using Telvimex.PclSupport;
 using Telvimex.Tests.Start;
 using Xunit;
@@ -128,6 +136,55 @@ namespace Telvimex.Tests.AdvisorApp
             Assert.Equal("Active insulin: 2.0 U", Text(host, "advisor_recommendation_active_insulin"));
         }
 
+        [Fact]
+        public async Task AddAdditionalDetailsSavesTheAdviceOpensAddEntryForItsDetailsAndTheirSaveGoesHome()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            RunWizard(host, "80", "140");
+            MeterSetsTheTime();
+            AddMeterReading(200, TimeSpan.FromMinutes(2));
+            host.Open("RecommendationInputActivity");
+            host.Type("recommendation_input_carbs", "60");
+            host.Tap("recommendation_input_next");
+            var addEntry = new AddEntryWatch();
+            var application = (Application)Application.Context;
+            application.RegisterActivityLifecycleCallbacks(addEntry);
+
+            // 30 U is above the wizard's maximum bolus of 25 U: the dialog asks first, and saves once confirmed.
+            host.Type("advisor_recommendation_actual_insulin", "30");
+            host.Tap("Add additional details");
+            Assert.Contains("Your maximum bolus is set to 25 units.", host.Screen());
+            Assert.Empty(Resolve<IRecommendationActionRepository>().GetAll());
+            host.Tap("android:Button1");
+            application.UnregisterActivityLifecycleCallbacks(addEntry);
+            var advised = Resolve<ILogBookEntryRepository>().GetAllEntries().Single();
+            Assert.Equal(30m, advised.Insulin.Dose);
+            Assert.Equal(30f, Resolve<IRecommendationActionRepository>().GetAll().Single().ActualInsulin);
+
+            // Add entry resumed with the advised entry in its details mode, and the retirement check sent the user home.
+            Assert.Equal(DataEntryMode.RecommendationAdditionalDetails, addEntry.ViewModel.DataEntryMode);
+            Assert.True(addEntry.ViewModel.IsAdditionalRecommendationDetails);
+            Assert.Equal(advised.Uuid, addEntry.ViewModel.LogBookEntryViewModel.Data.Uuid);
+            Assert.StartsWith("RetirementActivity", host.Screen());
+
+            // Behind the check: the screen's view model, from the start's container, takes the entry handed on, a note and Save.
+            var before = ActivityStack.Activities;
+            using (var scope = AppContainer.Instance.BeginLifetimeScope())
+            {
+                var add = scope.Resolve<AddEntryViewModel>();
+                add.SetDataOnViewModel(new EditEntryData(DataEntryMode.RecommendationAdditionalDetails, addEntry.ViewModel.LogBookEntryViewModel.Data));
+                add.AddNoteCommand.Execute("after the advice");
+                await add.SaveEntryCommand.ExecuteAsync();
+            }
+            host.Pump();
+            var saved = Resolve<ILogBookEntryRepository>().GetAllEntries().Single();
+            Assert.Equal(30m, saved.Insulin.Dose);
+            Assert.True(saved.HasRecommendation);
+            Assert.Equal("after the advice", saved.Notes.Single().Text);
+            Assert.Contains(ActivityStack.Activities, a => a is HomeActivity);
+            Assert.Empty(ActivityStack.Activities.Intersect(before));
+        }
+
         /// <summary>The wizard from its first screen: the targets, carb ratio 1 U/10 g, sensitivity 1 U/40 mg/dL, confirmed.</summary>
         static void RunWizard(PhoneHost host, string lowTarget, string highTarget)
         {
@@ -202,6 +259,24 @@ namespace Telvimex.Tests.AdvisorApp
                 }
             }
             return found;
+        }
+
+        /// <summary>Keeps the view model of the add-entry screen as it resumes, before its retirement check moves on.</summary>
+        sealed class AddEntryWatch : Java.Lang.Object, Application.IActivityLifecycleCallbacks
+        {
+            public AddEntryViewModel ViewModel { get; private set; }
+
+            public void OnActivityResumed(Activity activity)
+            {
+                ViewModel = (activity as AddEntryActivity)?.ViewModel ?? ViewModel;
+            }
+
+            public void OnActivityCreated(Activity activity, Bundle savedInstanceState) { }
+            public void OnActivityStarted(Activity activity) { }
+            public void OnActivityPaused(Activity activity) { }
+            public void OnActivityStopped(Activity activity) { }
+            public void OnActivitySaveInstanceState(Activity activity, Bundle outState) { }
+            public void OnActivityDestroyed(Activity activity) { }
         }
     }
 }
