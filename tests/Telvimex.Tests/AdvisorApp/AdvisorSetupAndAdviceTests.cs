@@ -112,15 +112,9 @@ namespace Telvimex.Tests.AdvisorApp
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
             host.Open("AddEntryActivity");
             Assert.StartsWith("RetirementActivity", host.Screen());
-            RunWizard(host, "80", "140");
-            MeterSetsTheTime();
-
             // Target 110 (the middle of 80–140): correction (200 − 110) / 40 = 2.25 U, meal 60 g / 10 g = 6 U, both
             // rounded down to the whole-unit increment: 2, and 8 in all.
-            AddMeterReading(200, TimeSpan.FromMinutes(2));
-            host.Open("RecommendationInputActivity");
-            host.Type("recommendation_input_carbs", "60");
-            host.Tap("recommendation_input_next");
+            ShowAdviceFor200MgdlAnd60g(host);
             Assert.Equal("2.0", Text(host, "advisor_recommendation_bg_insulin"));
             Assert.Equal("6.0", Text(host, "advisor_recommendation_meal_insulin"));
             Assert.Equal("8.0", Text(host, "advisor_recommendation_total_insulin"));
@@ -140,12 +134,7 @@ namespace Telvimex.Tests.AdvisorApp
         public async Task AddAdditionalDetailsSavesTheAdviceOpensAddEntryForItsDetailsAndTheirSaveGoesHome()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
-            RunWizard(host, "80", "140");
-            MeterSetsTheTime();
-            AddMeterReading(200, TimeSpan.FromMinutes(2));
-            host.Open("RecommendationInputActivity");
-            host.Type("recommendation_input_carbs", "60");
-            host.Tap("recommendation_input_next");
+            ShowAdviceFor200MgdlAnd60g(host);
             var addEntry = new AddEntryWatch();
             var application = (Application)Application.Context;
             application.RegisterActivityLifecycleCallbacks(addEntry);
@@ -183,6 +172,17 @@ namespace Telvimex.Tests.AdvisorApp
             Assert.Equal("after the advice", saved.Notes.Single().Text);
             Assert.Contains(ActivityStack.Activities, a => a is HomeActivity);
             Assert.Empty(ActivityStack.Activities.Intersect(before));
+        }
+
+        /// <summary>The advice for a reading of 200 mg/dL and a 60 g meal, with the advisor set up for 80–140 mg/dL and the meter's time given.</summary>
+        static void ShowAdviceFor200MgdlAnd60g(PhoneHost host)
+        {
+            RunWizard(host, "80", "140");
+            MeterSetsTheTime();
+            AddMeterReading(200, TimeSpan.FromMinutes(2));
+            host.Open("RecommendationInputActivity");
+            host.Type("recommendation_input_carbs", "60");
+            host.Tap("recommendation_input_next");
         }
 
         /// <summary>The wizard from its first screen: the targets, carb ratio 1 U/10 g, sensitivity 1 U/40 mg/dL, confirmed.</summary>
