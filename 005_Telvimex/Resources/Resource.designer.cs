@@ -1169,6 +1169,8 @@ namespace Telvimex.AccuChekConnect.Android
 			public const int online_account_password = 0x7f0a0e08;
 			public const int online_account_login = 0x7f0a0e09;
 			public const int online_account_create = 0x7f0a0e0a;
+			public const int online_account_picture_upload = 0x7f0a0f58;
+			public const int online_account_online_site = 0x7f0a0f59;
 			public const int create_online_account_webview = 0x7f0a0e0b;
 			public const int delete_online_account_webview = 0x7f0a0e0c;
 		}

@@ -5,6 +5,7 @@ using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using Android.App;
+using Android.Content;
 using Autofac;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
@@ -75,6 +76,24 @@ namespace Telvimex.Tests.WebApp
             _host.Open("HomeActivity");
             _host.Wait(TimeSpan.FromSeconds(2));
             Assert.False(association.HasAssociation);
+        }
+
+        /// <summary>
+        /// Signed in, unchecking the screen's picture-upload box lets pictures go up over cellular data too, which holds
+        /// after a restart; the online-site button opens the login page in the phone's browser.
+        /// </summary>
+        [Fact]
+        public void AccountScreenSetsThePictureUploadAndOpensTheOnlineSite()
+        {
+            SignIn(_account.Password);
+            _host.Tap("online_account_picture_upload");
+            _host.Tap("online_account_online_site");
+
+            var browser = ActivityStack.ExternalIntents.Last();
+            Assert.Equal(Intent.ActionView, browser.Action);
+            Assert.Equal(AppContainer.Instance.Resolve<IWebAssociationManager>().LoginUrl, browser.DataString);
+            _host.Restart();
+            Assert.Equal(PictureUploadSettings.UploadOnWifiOrCellular, AppContainer.Instance.Resolve<IUserSettings>().PictureUploadMethod);
         }
 
         /// <summary>A sign-in the server refuses ends with the app's incorrect-login message and no association.</summary>

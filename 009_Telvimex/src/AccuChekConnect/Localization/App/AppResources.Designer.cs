@@ -3848,6 +3848,18 @@ namespace Telvimex.AccuChekConnect.Localization.App {
             }
         }
         
+        public static string SettingsWebAccountOnlineSite {
+            get {
+                return ResourceManager.GetString("SettingsWebAccountOnlineSite", resourceCulture);
+            }
+        }
+        
+        public static string SettingsWebAccountPictureUploadWifiOnly {
+            get {
+                return ResourceManager.GetString("SettingsWebAccountPictureUploadWifiOnly", resourceCulture);
+            }
+        }
+        
         public static string SetupYourPhoneMsg {
             get {
                 return ResourceManager.GetString("SetupYourPhoneMsg", resourceCulture);

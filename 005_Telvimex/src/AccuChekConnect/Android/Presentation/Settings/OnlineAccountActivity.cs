@@ -3,6 +3,7 @@ using Android.App;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
+using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Localization.App;
 using Telvimex.AccuChekConnect.Presentation.Menu;
 using Telvimex.AccuChekConnect.Presentation.Settings;
@@ -31,6 +32,12 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
         [InjectView(Resource.Id.online_account_name)]
         private TextView _accountName;
 
+        [InjectView(Resource.Id.online_account_picture_upload)]
+        private CheckBox _pictureUploadCheckBox;
+
+        [InjectView(Resource.Id.online_account_online_site)]
+        private Button _onlineSiteButton;
+
         private OnlineAccountViewModel _viewModel;
 
         public OnlineAccountViewModel ViewModel => _viewModel ?? (_viewModel = CreateViewModel<OnlineAccountViewModel>());
@@ -53,6 +60,11 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings
             Bindings.BindText(ViewModel, vm => vm.AssociationFriendlyName, _accountName);
             Bindings.BindCommand(ViewModel.LoginCommand, _loginButton);
             Bindings.BindCommand(ViewModel.CreateAccountCommand, _createButton);
+            _pictureUploadCheckBox.Text = AppResources.SettingsWebAccountPictureUploadWifiOnly;
+            _onlineSiteButton.Text = AppResources.SettingsWebAccountOnlineSite;
+            Bindings.OneWayBind(ViewModel, vm => vm.PictureUploadMethod, method => _pictureUploadCheckBox.Checked = method == PictureUploadSettings.UploadOnWifiOnly);
+            Bindings.BindCommand(ViewModel.TogglePictureUploadMethodCommand, _pictureUploadCheckBox);
+            Bindings.BindCommand(ViewModel.NavigateToOnlineSiteCommand, _onlineSiteButton);
             Bindings.OneWayBind(ViewModel, vm => vm.IsAssociated, vm => vm.HasRequiredLoginData, UpdateView);
         }
 
