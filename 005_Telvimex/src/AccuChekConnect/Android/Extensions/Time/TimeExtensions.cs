@@ -164,9 +164,10 @@ namespace Telvimex.AccuChekConnect.Android.Extensions.Time
                 for (int i = 0; i < children.Length(); i++)
                 {
                     JSONObject child = children.GetJSONObject(i);
-                    // Every child is built as T. A child that fails comes back null, and SetParent
-                    // on it then throws an exception that none of the catches handle.
+                    // Every child is built as T. A child that fails comes back null, and then the
+                    // whole subtree is null too.
                     Node childNode = ConvertJSONToNode<T>(child);
+                    if (childNode == null) return null;
                     // Children are linked only through SetParent, so the parent's child list
                     // depends on SetParent updating it.
                     childNode.SetParent(node);
