@@ -8,7 +8,7 @@ namespace Telvimex.AccuChekConnect.Android.Extensions
         public static AndroidUri ToAndroid(this SystemUri target)
         {
             // Converts through the string form, so the URI is parsed again on the other side.
-            return AndroidUri.Parse(target.ToString());
+            return AndroidUri.Parse(target.OriginalString);
         }
 
         public static SystemUri ToSystem(this AndroidUri target)
