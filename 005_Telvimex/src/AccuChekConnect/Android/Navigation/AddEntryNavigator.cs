@@ -73,7 +73,7 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
             // creating a file directly.
             if ((int)Build.VERSION.SdkInt >= 29)
             {
-                var path = MediaStore.Audio.Media.GetContentUri("external_primary");
+                var path = MediaStore.Images.Media.GetContentUri("external_primary");
                 ContentValues values = new ContentValues();
                 values.Put(MediaStore.Images.ImageColumns.BucketDisplayName, name);
                 // Insert can return null, and that is returned to the caller unchecked.
