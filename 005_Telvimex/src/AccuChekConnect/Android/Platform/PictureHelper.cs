@@ -62,7 +62,8 @@ namespace Telvimex.AccuChekConnect.Android.Platform
                 var bfo = new BitmapFactory.Options { InJustDecodeBounds = true };
                 // The stream is opened a second time below, because the first decode reads through
                 // it only to get the dimensions.
-                using (BitmapFactory.DecodeStream(resolver.OpenInputStream(uri), null, bfo))
+                using (var boundsStream = resolver.OpenInputStream(uri))
+                using (BitmapFactory.DecodeStream(boundsStream, null, bfo))
                 {
                     // Calculate inSampleSize
                     const int maxSize = 500;
@@ -74,7 +75,10 @@ namespace Telvimex.AccuChekConnect.Android.Platform
                     bfo.InJustDecodeBounds = false;
 
                     // fetch, decode, and return the modified bitmap
-                    return BitmapFactory.DecodeStream(resolver.OpenInputStream(uri), null, bfo);
+                    using (var pictureStream = resolver.OpenInputStream(uri))
+                    {
+                        return BitmapFactory.DecodeStream(pictureStream, null, bfo);
+                    }
                 }
             }
             catch (Exception e)
@@ -102,7 +106,14 @@ namespace Telvimex.AccuChekConnect.Android.Platform
 
             if (picture.PicturePathRefreshType == Picture.UriRefreshType.PersistablePermission)
             {
-                context.ContentResolver.TakePersistableUriPermission(Uri.Parse(picture.PicturePath), ActivityFlags.GrantReadUriPermission);
+                try
+                {
+                    context.ContentResolver.TakePersistableUriPermission(Uri.Parse(picture.PicturePath), ActivityFlags.GrantReadUriPermission);
+                }
+                catch (Exception e)
+                {
+                    Logger.Log<PictureHelper>("Failure while taking permission for image: " + picture.PicturePath, e);
+                }
             }
 
             // An unreadable path gives an empty extension, so the output falls back to JPEG.
