@@ -157,6 +157,7 @@ namespace Android.Content
         public Intent PutExtra(string name, bool value) { Store.Put(name, value); return this; }
         public Intent PutExtra(string name, byte[] value) { Store.Put(name, value); return this; }
         public Intent PutExtra(string name, IParcelable value) { Store.Put(name, value); return this; }
+        public void RemoveExtra(string name) { extras?.Remove(name); }
 
         public Intent PutStringArrayListExtra(string name, IList<string> value)
         {

@@ -37,6 +37,11 @@ namespace Android.OS
             values[key] = value;
         }
 
+        public void Remove(string key)
+        {
+            values.Remove(key);
+        }
+
         T Read<T>(string key, T defaultValue)
         {
             object value;

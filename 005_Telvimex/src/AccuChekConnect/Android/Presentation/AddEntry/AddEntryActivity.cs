@@ -68,6 +68,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
         UriRefreshType? _uriRefreshType;
         string _imageUrl;
         Picture pictureToAddOnResume;
+        TinyMessageSubscriptionToken _localeChangedSubscription;
 
         protected override bool HasActionBarBackButton { get { return true; } }
         protected override string LabelTitle { get { return AppResources.AddNewEntry; } }
@@ -136,7 +137,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
             var messenger = ContainerScope.Resolve<ITinyMessengerHub>();
             // Finishing the screen on a locale change avoids showing strings that were set once at
             // creation in the old language.
-            messenger.Subscribe<LocaleChangedMessage>(_ => Finish());
+            _localeChangedSubscription = messenger.Subscribe<LocaleChangedMessage>(_ => Finish());
 
             _bgInputFieldCell.Initialize(ViewModel, settings, ContainerScope.Resolve<IMainDispatcher>());
             _bgEventField.Initialize(this, ViewModel.BgEventViewModel);
@@ -187,6 +188,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
             _weightWidget.SafeDispose();
             _notesWidget.SafeDispose();
             _pictureWidget.SafeDispose();
+            _localeChangedSubscription?.Dispose();
             base.OnDestroy();
         }
 
@@ -338,8 +340,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
         {
             base.OnResume();
 
-            // The reminder data below is applied on every resume while the intent still carries
-            // the extras, not only on the first one.
+            // The reminder data below is applied once; its extras are then removed from the
+            // intent so later resumes do not apply it again.
             ViewModel.CheckForRetirement();
 
             if (Intent.HasExtra("reminderId"))
@@ -347,6 +349,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
                 var reminder = ContainerScope.Resolve<IReminderRepository>()
                                              .LoadReminder(Intent.GetIntExtra("reminderId", -1));
                 ViewModel.SetData(reminder);
+                Intent.RemoveExtra("reminderId");
             }
 
             if (Intent.HasExtra("structuredTestReminderId") && Intent.HasExtra("reminderSubType"))
@@ -354,6 +357,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
                 var reminder = ContainerScope.Resolve<IStructuredTestReminderRepository>()
                                              .LoadReminder(Intent.GetIntExtra("structuredTestReminderId", -1));
                 ViewModel.SetData(Tuple.Create(reminder, Intent.GetStringExtra("reminderSubType")));
+                Intent.RemoveExtra("structuredTestReminderId");
+                Intent.RemoveExtra("reminderSubType");
             }
 
             // The bindings are registered again on each resume. Each binding sets the button text
@@ -639,10 +644,11 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.AddEntry
             {
                 ContentResolver contentResolver = Context.ContentResolver;
                 global::Android.Net.Uri fileUri = global::Android.Net.Uri.Parse(_imageUrl);
-                // The output stream is not disposed if Compress throws. Any failure, including a
-                // missing "data" extra, is only logged.
-                Stream outStream = contentResolver.OpenOutputStream(fileUri);
+                // Without a "data" extra the file is left as the camera wrote it. The output
+                // stream is not disposed if Compress throws. Any failure is only logged.
                 Bitmap imageBitmap = data.Extras.GetParcelable("data") as Bitmap;
+                if (imageBitmap == null) return;
+                Stream outStream = contentResolver.OpenOutputStream(fileUri);
                 imageBitmap.Compress(Bitmap.CompressFormat.Png, 100, outStream);
                 outStream.Flush();
                 outStream.Close();
