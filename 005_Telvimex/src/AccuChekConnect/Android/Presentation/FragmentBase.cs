@@ -54,8 +54,17 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
 
             // Bindings are released before the scope that created their objects is disposed.
             Bindings.Dispose();
+            _bindings = new AndroidBinder();
+        }
 
-            ContainerScope.Dispose();
+        public override void OnDestroy()
+        {
+            base.OnDestroy();
+
+            if (ContainerScope != null)
+            {
+                ContainerScope.Dispose();
+            }
             // Set to null so CreateContainerScope makes a new scope if OnCreate runs again.
             ContainerScope = null;
         }
