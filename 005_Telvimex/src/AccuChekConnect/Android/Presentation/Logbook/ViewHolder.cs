@@ -201,7 +201,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 
 		public virtual void HideVerifier()
 		{
-			_notVerifiedSection.Visibility = ViewStates.Visible;
+			_notVerifiedSection.Visibility = ViewStates.Gone;
 			_verifyButton.Visibility = ViewStates.Gone;
 		}
 
