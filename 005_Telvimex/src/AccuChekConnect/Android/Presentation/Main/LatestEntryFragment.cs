@@ -262,8 +262,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 		{
 			_bgInfoContainer.Visibility = ViewStates.Visible;
 			_bgEventLabel.Visibility = ViewStates.Gone;
-			// This sub-header is never restored by ResetBgRow, so after an "Other" entry it keeps
-			// that text for later entries.
+			// ResetBgRow restores this sub-header, so the "Other" text lasts only for this entry.
 			_bgResultSubHeader.Text = AppResources.Other;
 			_bgDotLayout.Background = ResourcesHelper.GetDrawable(drawable.ic_other, Resources);
 		}
@@ -286,8 +285,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Main
 
 		private void ResetBgRow()
 		{
-			// The event label and sub-header are not touched here; the display methods set them as
-			// needed.
+			// The event label is not touched here; the display methods set it as needed.
+			_bgResultSubHeader.Text = AppResources.LatestEntryDetails_BgLabel;
 			_bgInfoContainer.Visibility = ViewStates.Gone;
 			_bgValue.Visibility = ViewStates.Gone;
 			_bgUnit.Visibility = ViewStates.Gone;
