@@ -53,7 +53,10 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
             base.OnSaveInstanceState(outState);
 
             // The entry id is saved so the same reading can be loaded again after recreation.
-            outState.PutInt(LogBookEntryIdKey, ViewModel.LogBookEntry.Data.Id);
+            if (ViewModel.LogBookEntry != null)
+            {
+                outState.PutInt(LogBookEntryIdKey, ViewModel.LogBookEntry.Data.Id);
+            }
         }
 
         private void UpdateView()
