@@ -103,9 +103,28 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Reports
         protected override void OnResume()
         {
             base.OnResume();
+            _activityManager.DispatchResume();
             
             SetTrendViewModel();
             ShowRotationToast();
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            _activityManager.DispatchPause(IsFinishing);
+        }
+
+        protected override void OnStop()
+        {
+            base.OnStop();
+            _activityManager.DispatchStop();
+        }
+
+        protected override void OnDestroy()
+        {
+            base.OnDestroy();
+            _activityManager.DispatchDestroy(IsFinishing);
         }
 
         /// <summary>
