@@ -97,10 +97,26 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
         {
             base.OnResume();
 
+            _activityManager.DispatchResume();
+
             // Republishes the test as fragment data so a recreated activity can pick it up again.
             SetFragmentData(ViewModel.Test);
             SetThreeDayTestViewModel();
             ShowRotationToast();
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+
+            _activityManager.DispatchPause(IsFinishing);
+        }
+
+        protected override void OnDestroy()
+        {
+            _activityManager.DispatchDestroy(IsFinishing);
+
+            base.OnDestroy();
         }
 
         /// <summary>
