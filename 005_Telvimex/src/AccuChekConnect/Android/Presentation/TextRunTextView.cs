@@ -101,9 +101,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
                     // The x position is the width of all the text before the strike range.
                     float strikethroughStart = Paint.MeasureText(TextFormatted, 0, strikethrough.Start);
                     float strikethroughEnd = Paint.MeasureText(TextFormatted, strikethrough.Start, strikethrough.End);
-                    // The end x is the width of the range itself scaled by TextScaleX, not a start
-                    // plus a width.
-                    canvas.DrawLine(strikethroughStart, lineOffset, strikethroughEnd * Paint.TextScaleX, lineOffset, new Paint
+                    // The end x is the start plus the width of the range itself scaled by
+                    // TextScaleX.
+                    canvas.DrawLine(strikethroughStart, lineOffset, strikethroughStart + strikethroughEnd * Paint.TextScaleX, lineOffset, new Paint
                     {
                         Color = SplatColorExtensions.ToNative(strikethrough.Color),
                         StrokeWidth = strokeWidthPx,
