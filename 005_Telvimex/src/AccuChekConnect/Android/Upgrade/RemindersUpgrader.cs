@@ -61,10 +61,11 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 return;
             }
             
-            // Only one reminder with id 0 is remembered; if several appear, each later one
-            // replaces the earlier, and only the last is saved and scheduled.
+            // Only one reminder with id 0 per kind is remembered; if several appear, the earlier
+            // one is saved and scheduled when a later one replaces it.
             WM unsavedWeeklyReminder = null;
             STR unsavedStructuredReminder = null;
+            var weeklyDeferredLast = false;
             List<ReminderScheduleHistoryDbItem> unsavedReminderLogs = null;
             foreach (var reminderResolver in remindersInfo)
             {
@@ -89,8 +90,14 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     }
                     else
                     {
+                        if (unsavedWeeklyReminder != null)
+                        {
+                            reminderRepository.Save(unsavedWeeklyReminder);
+                            reminderScheduler.ScheduleNotificationFor(unsavedWeeklyReminder);
+                        }
                         unsavedWeeklyReminder = convertedReminder;
                         unsavedReminderLogs = relatedLogs;
+                        weeklyDeferredLast = true;
                     }
                 }
                 else if (reminderResolver.IsStructuredTestReminder)
@@ -108,8 +115,14 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                     }
                     else
                     {
+                        if (unsavedStructuredReminder != null)
+                        {
+                            structuredTestReminderRepository.SaveForTest(unsavedStructuredReminder);
+                            reminderScheduler.ScheduleNotificationForTest(unsavedStructuredReminder);
+                        }
                         unsavedStructuredReminder = convertedReminder;
                         unsavedReminderLogs = relatedLogs;
+                        weeklyDeferredLast = false;
                     }
                 }
                 else if (reminderResolver.IsBgEventReminder)
@@ -124,25 +137,30 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
                 }
             }
             
-            // Weekly takes precedence: if both a weekly and a structured reminder were deferred,
-            // only the weekly one is saved, and unsavedReminderLogs holds whichever logs were
-            // deferred last.
+            // If both a weekly and a structured reminder were deferred, both are saved, and
+            // unsavedReminderLogs, holding whichever logs were deferred last, goes to that kind.
             if (unsavedWeeklyReminder != null)
             {
                 // Save assigns the new id read on the next line; the logs must be relinked before
                 // being saved.
                 reminderRepository.Save(unsavedWeeklyReminder);
-                SetReminderId(unsavedReminderLogs, unsavedWeeklyReminder.GetId());
-                SaveReminderLogs(unsavedReminderLogs, reminderHistoryRepository);
+                if (weeklyDeferredLast)
+                {
+                    SetReminderId(unsavedReminderLogs, unsavedWeeklyReminder.GetId());
+                    SaveReminderLogs(unsavedReminderLogs, reminderHistoryRepository);
+                }
                 // Only the deferred reminder is scheduled here; reminders inserted with an
                 // existing id are not scheduled in this method.
                 reminderScheduler.ScheduleNotificationFor(unsavedWeeklyReminder);
             }
-            else if (unsavedStructuredReminder != null)
+            if (unsavedStructuredReminder != null)
             {
                 structuredTestReminderRepository.SaveForTest(unsavedStructuredReminder);
-                SetReminderId(unsavedReminderLogs, unsavedStructuredReminder.GetId());
-                SaveReminderLogs(unsavedReminderLogs, reminderHistoryRepository);
+                if (!weeklyDeferredLast)
+                {
+                    SetReminderId(unsavedReminderLogs, unsavedStructuredReminder.GetId());
+                    SaveReminderLogs(unsavedReminderLogs, reminderHistoryRepository);
+                }
                 reminderScheduler.ScheduleNotificationForTest(unsavedStructuredReminder);
             }
         }
