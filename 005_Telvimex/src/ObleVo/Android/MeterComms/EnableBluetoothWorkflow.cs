@@ -187,8 +187,13 @@ namespace Telvimex.ObleVo.Android.MeterComms
                 var action = intent.Action;
                 if(_enclosing._waitingOnStateChange && action.Equals(BluetoothAdapter.ActionStateChanged))
                 {
-                    var state = intent.Extras.GetInt(BluetoothAdapter.ExtraState, -1);
-                    _enclosing._completionSource.SetResult((State)state);
+                    var state = (State)intent.Extras.GetInt(BluetoothAdapter.ExtraState, -1);
+                    // Only On or Off ends the wait, so an end state that follows a turning state
+                    // before the loop awaits again is not lost.
+                    if (state == State.On || state == State.Off)
+                    {
+                        _enclosing._completionSource.TrySetResult(state);
+                    }
                 }
                 else
                 {
