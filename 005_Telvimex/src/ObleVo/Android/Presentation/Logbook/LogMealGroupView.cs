@@ -169,19 +169,19 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
                     view.FindViewById(Resource.Id.logBookDetailRight).Visibility = ViewStates.Gone;
                 }
 
-                // These lookups search the whole group rather than the row, so each loop pass sets
-                // the same views, and the last entry's access rights decide the result.
-                var logbookRowAdvisorActionsView = this.FindViewById(Resource.Id.logbookRowAdvisorButtonsContainer);
+                // These lookups search within the row, so each entry's access rights decide its
+                // own views.
+                var logbookRowAdvisorActionsView = view.FindViewById(Resource.Id.logbookRowAdvisorButtonsContainer);
                 if (model.AccessRights.CanVerify(model.Data))
                 {
-                    this.FindViewById(Resource.Id.logBookDateContainer).Visibility = ViewStates.Gone;
-                    this.FindViewById(Resource.Id.logbookDateButtons).Visibility = ViewStates.Gone;
+                    view.FindViewById(Resource.Id.logBookDateContainer).Visibility = ViewStates.Gone;
+                    view.FindViewById(Resource.Id.logbookDateButtons).Visibility = ViewStates.Gone;
                     logbookRowAdvisorActionsView.Visibility = ViewStates.Visible;
                 }
                 else
                 {
-                    this.FindViewById(Resource.Id.logBookDateContainer).Visibility = ViewStates.Visible;
-                    this.FindViewById(Resource.Id.logbookDateButtons).Visibility = ViewStates.Gone;
+                    view.FindViewById(Resource.Id.logBookDateContainer).Visibility = ViewStates.Visible;
+                    view.FindViewById(Resource.Id.logbookDateButtons).Visibility = ViewStates.Gone;
                     logbookRowAdvisorActionsView.Visibility = ViewStates.Gone;
                 }
             }
