@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Android.Content;
 using Android.Runtime;
 using Android.Webkit;
@@ -86,8 +87,8 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
 
                 // The two averages arrays are always sent empty.
                 var javascript = "javascript:plotThreeDayData(" + bloodGlucosePoints + "," + calculatedAverages + "," + manualAverages + ")";
-                // Called directly, not posted, so this expects to run on the WebView's thread.
-                _container.LoadUrl(javascript);
+                // Posted so that it runs on the WebView's thread.
+                _container.Post(() => _container.LoadUrl(javascript));
            }
         }
 
@@ -103,7 +104,7 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
             // carries the real value, so 412 gives y 300 and bg 412.
             if (valueMgdl > 300.0M)
             {
-                return "({ y: " + 300.0M + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/carrot.png)' } })";
+                return "({ y: " + 300.0M.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/carrot.png)' } })";
             }
             
             BgRange calculatedBgRange;
@@ -122,30 +123,30 @@ namespace Telvimex.ObleVo.Android.Presentation.Reports
             if (calculatedBgRange == BgRange.Hypo)
             {
                 // Blue if below range
-                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_blue.png)' } })";
+                return "({ y: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_blue.png)' } })";
             }
             
             if (calculatedBgRange == BgRange.High)
             {
                 // Red if high
-                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_red.png)' } })";
+                return "({ y: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_red.png)' } })";
             }
             
             if (calculatedBgRange == BgRange.InRange)
             {
                 // Green if in range
-                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_green.png)' } })";
+                return "({ y: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_green.png)' } })";
             }
 
             if (calculatedBgRange == BgRange.Low)
             {
                 // Yellow if Three day slightly low
-                return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_yellow.png)' } })";
+                return "({ y: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/graphdot_yellow.png)' } })";
             }
 
             // Any range not matched above, including other BgRange values, gets the white cross
             // marker.
-            return "({ y: " + valueMgdl + ", x: " + xValue + ", bg: " + valueMgdl + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/x_white.png)' } })";           
+            return "({ y: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", x: " + xValue + ", bg: " + valueMgdl.ToString(CultureInfo.InvariantCulture) + ", entryId: " + entry.Id + ", marker: { symbol: 'url(markers/x_white.png)' } })";           
         }
 
         [Export("areThreeDayRangesEnabled")]
