@@ -65,7 +65,26 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
         protected override void OnResume()
         {
             base.OnResume();
+            _activityManager.DispatchResume();
             this.RefreshCurrentTab();
+        }
+
+        protected override void OnPause()
+        {
+            _activityManager.DispatchPause(IsFinishing);
+            base.OnPause();
+        }
+
+        protected override void OnStop()
+        {
+            _activityManager.DispatchStop();
+            base.OnStop();
+        }
+
+        protected override void OnDestroy()
+        {
+            _activityManager.DispatchDestroy(IsFinishing);
+            base.OnDestroy();
         }
 
         private void SetUpTabs()
