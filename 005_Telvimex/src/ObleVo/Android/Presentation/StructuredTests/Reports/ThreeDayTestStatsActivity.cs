@@ -296,9 +296,12 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
             bucketContainer.FindViewById<TextView>(Resource.Id.bucketInrangeLabel).Text = AppResources.InRange;
             bucketContainer.FindViewById<TextView>(Resource.Id.bucketAboveLabel).Text = AppResources.Above;
 
-            // With zero tests, the count and percent views keep their layout defaults, so
+            // With zero tests, the count and percent views show the empty-field text, so
             // percentages based on zero tests are never shown.
             if(totalNumberOfTests == 0) {
+                foreach (var id in new[] { Resource.Id.bucketHypoCount, Resource.Id.bucketHypoPercent, Resource.Id.bucketBelowCount, Resource.Id.bucketBelowPercent, Resource.Id.bucketInrangeCount, Resource.Id.bucketInrangePercent, Resource.Id.bucketAboveCount, Resource.Id.bucketAbovePercent }) {
+                    bucketContainer.FindViewById<TextView>(id).Text = AppResources.EmptyField;
+                }
                 return;
             }
 
