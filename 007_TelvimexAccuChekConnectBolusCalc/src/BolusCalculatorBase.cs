@@ -133,7 +133,11 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
                 throw new BolusCalculatorGeneralException("ComputeCarbohydrateSuggestion either returned an error or its output did not validate");
             }
 
-            ApplyOutputRules(outputData, CurrentRecord);
+            if (!ApplyOutputRules(outputData, CurrentRecord))
+            {
+                OnErrorMessage(BolusCalculatorError.I_ERROR_CODE_RETURNED);
+                throw new BolusCalculatorGeneralException("ComputeCarbohydrateSuggestion output could not be converted to the user's units");
+            }
 
             Logger.Log<BolusCalculatorBase>("Output (After): " + outputData.ToString());
         }
@@ -159,7 +163,11 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
                 throw new BolusCalculatorGeneralException("ComputeRecommendedTotalBolus either returned an error or its output did not validate");
             }
 
-            ApplyOutputRules(outputData, CurrentRecord);
+            if (!ApplyOutputRules(outputData, CurrentRecord))
+            {
+                OnErrorMessage(BolusCalculatorError.I_ERROR_CODE_RETURNED);
+                throw new BolusCalculatorGeneralException("ComputeRecommendedTotalBolus output could not be converted to the user's units");
+            }
 
             Logger.Log<BolusCalculatorBase>("Output (After): " + outputData.ToString());
 
@@ -521,7 +529,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             // time, converted to the user's units. Any failed unit shift rejects the record.
             if (AreAnyInputValuesZero(input_data))
             {
-                var timestamp = new DateTimeWrapper((int)input_data.StartYear, (int)input_data.StartMonth, (int)input_data.StartDay,
+                var timestamp = new DateTimeWrapper((int)input_data.StartYear + 2000, (int)input_data.StartMonth, (int)input_data.StartDay,
                     (int)input_data.StartHours, (int)input_data.StartMinutes, 0);
 
                 // CarbRatioInsulin
