@@ -211,9 +211,9 @@ namespace Telvimex.AccuChekConnect.Core
         /// </summary>
         public bool GetAnalyticsDefaultStatus()
         {
-            // This comparison is case-sensitive, with no upper-casing as in DefaultUnits, so "de"
-            // returns true while "DE" returns false. A null code gives true.
-            switch(_metadata.CountryCode)
+            // The code is upper-cased as in DefaultUnits, so "de" and "DE" both return false.
+            // A null code gives true.
+            switch(_metadata.CountryCode?.ToUpperInvariant())
             {
                 case "AT": 
                 case "AU":
