@@ -28,7 +28,7 @@ namespace Telvimex.AccuChekConnect.Core.Collections
         bool _performingBatchOperation;
 
         /// <summary>
-        /// The Clear event is suppressed, so observers see no Reset. Old items keep their
+        /// The Clear event is replaced by a single Reset. Old items lose their
         /// PropertyChanged subscriptions. Then a single Add event follows.
         /// </summary>
         public void Replace( IEnumerable<T> items )
@@ -36,7 +36,14 @@ namespace Telvimex.AccuChekConnect.Core.Collections
             _performingBatchOperation = true;
             Clear();
             _performingBatchOperation = false;
+            OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Reset));
             AddRange(items);
+        }
+
+        protected override void ClearItems()
+        {
+            UnsubscribeFromItems( this );
+            base.ClearItems();
         }
 
         public void AddRange(IEnumerable<T> items)
@@ -86,7 +93,7 @@ namespace Telvimex.AccuChekConnect.Core.Collections
                     break;
                 case NotifyCollectionChangedAction.Reset:
                     // ObservableCollection's Reset after Clear carries no OldItems, so cleared
-                    // items are not unsubscribed.
+                    // items are unsubscribed in ClearItems.
                     if( e.OldItems != null )
                     {
                         UnsubscribeFromItems( e.OldItems.Cast<T>() );
