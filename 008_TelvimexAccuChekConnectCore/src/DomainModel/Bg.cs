@@ -258,7 +258,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
 
         public override int GetHashCode()
         {
-            return this._value.GetHashCode()*397 ^ (int) this._unit;
+            return this.ValueInMgdl().GetHashCode();
         }
         #endregion
 
