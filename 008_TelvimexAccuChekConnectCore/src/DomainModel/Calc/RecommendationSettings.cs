@@ -59,11 +59,11 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Calc
             TimeStamp = other.TimeStamp;
             RecType = other.RecType;
             // The bolus settings and lists are copied, but the list items are shared, and a null
-            // source list or null bolus settings throws.
-            BolusSettings = new BolusSettings(other.BolusSettings);
-            TimeBlocks = new List<TimeBlock>(other.TimeBlocks);
-            Exercises = new List<ExerciseType>(other.Exercises);
-            HealthStates = new List<HealthEvent>(other.HealthStates);
+            // source list or null bolus settings stays null.
+            BolusSettings = other.BolusSettings == null ? null : new BolusSettings(other.BolusSettings);
+            TimeBlocks = other.TimeBlocks == null ? null : new List<TimeBlock>(other.TimeBlocks);
+            Exercises = other.Exercises == null ? null : new List<ExerciseType>(other.Exercises);
+            HealthStates = other.HealthStates == null ? null : new List<HealthEvent>(other.HealthStates);
         }
 
         public int DescribeContents()
