@@ -65,9 +65,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         {
             unchecked
             {
-                // Hashes the name as well as the id, so equal instances with different names can
-                // hash differently.
-                return (_name.GetHashCode() * 397) ^ _id;
+                // Hashes the id only, consistent with Equals.
+                return _id;
             }
         }
     }
