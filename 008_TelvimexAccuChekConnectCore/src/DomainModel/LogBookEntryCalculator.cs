@@ -18,8 +18,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 averageBgValue += entry.BgValue.DomainValue.ValueInMgdl();
                 count++;
             }
-            // With no readings count is 0 and decimal division throws DivideByZeroException.
-            return averageBgValue / count;
+            // With no readings count is 0, so the initial 0 is returned.
+            return count == 0 ? averageBgValue : averageBgValue / count;
         }
     }
 }
