@@ -77,7 +77,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Reminders
             }
 
             DateTimeWrapper candidate = FindNextReminder(now);
-            if (IsInvalid(candidate))
+            if (candidate == null || IsInvalid(candidate))
             {
                 return null;
             }
