@@ -21,7 +21,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         /// <summary>
         /// Pounds per kilogram; 100 kg reads as 220 lbs after rounding.
         /// </summary>
-        private static readonly decimal ConversionFactor = 2.2022M;
+        private static readonly decimal ConversionFactor = 2.20462262M;
         private readonly decimal _value;
         private readonly WeightUnit _unit;
 
@@ -33,7 +33,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
 
         public decimal ValueInKg()
         {
-            // Rounded to 0.1 kg; for example 70 lbs gives 31.787 kg, read as 31.8.
+            // Rounded to 0.1 kg; for example 70 lbs gives 31.751 kg, read as 31.8.
             return DisplayRound(ConvertToKg(_value, _unit), WeightUnit.Kg);
         }
 
