@@ -103,7 +103,7 @@ namespace Telvimex.AccuChekConnect.Core.Messaging
                 _eventTracker.TrackEvent("metrics", "metrics", "logbookEntrySavedWithEnergyLevel", 1);
 
             // Log entry saved with Exercise
-            if (message.Content.Exercise.Duration.HasValue || (message.Content.Exercise != null && !message.Content.Exercise.Type.Title.Equals(
+            if (message.Content.Exercise != null && (message.Content.Exercise.Duration.HasValue || !message.Content.Exercise.Type.Title.Equals(
                     AppResources.EntryExerciseEmpty,
                     StringComparison.CurrentCultureIgnoreCase)))
                 _eventTracker.TrackEvent("metrics", "metrics", "logbookEntrySavedWithExercise", 1);
