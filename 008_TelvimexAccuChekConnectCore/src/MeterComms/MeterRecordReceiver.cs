@@ -685,7 +685,9 @@ namespace Telvimex.AccuChekConnect.Core.MeterComms
                 // an empty context; such readings are dropped unless they are control solution
                 // tests.
                 if (bgFlag.HasValue && bgFlag == MeterReading.ContextFlag.ReservedForFutureUse) { // The "empty" context flag
-                    Logger.Log<MeterRecordReceiver> ("Invalid entry, bg Value " + newEntry.BgValue.DomainValue.ValueInMgdl ());
+                    Logger.Log<MeterRecordReceiver> ("Invalid entry, bg Value " + (newEntry.BgValue.HasBgValue ?
+                        newEntry.BgValue.DomainValue.ValueInMgdl().ToString(CultureInfo.InvariantCulture) :
+                        "-"));
                     // Do not save this reading, because it's invalid
                     return null;
                 }
