@@ -131,7 +131,9 @@ namespace Telvimex.AccuChekConnect.Core.MeterComms
 						// subscribed before setup starts.
 						Final();
 					}
-				});
+				}).ContinueWith(
+					t => _initialSetupComplete.TrySetException(t.Exception.InnerExceptions),
+					TaskContinuationOptions.OnlyOnFaulted);
 			
 			return _initialSetupComplete.Task;
 		}
