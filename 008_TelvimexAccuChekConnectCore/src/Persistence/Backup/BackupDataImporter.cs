@@ -578,7 +578,11 @@ namespace  Telvimex.AccuChekConnect.Core.Persistence.Backup
 			foreach (var med in medications)
 			{
 				Logger.Log<BackupDataImporter>("Medication for " + med.Key);
-				data.GetEntry(med.Key.ToString()).SetMedications(med.Select(m => m.Value).ToList());
+				var medEntry = data.GetEntry(med.Key.ToString());
+				if (medEntry != null)
+				{
+					medEntry.SetMedications(med.Select(m => m.Value).ToList());
+				}
 			}
 
 			var healthstates = from ef in data.EntryFields
@@ -588,7 +592,11 @@ namespace  Telvimex.AccuChekConnect.Core.Persistence.Backup
 			foreach (var hs in healthstates)
 			{
 				Logger.Log<BackupDataImporter>("HealthState for " + hs.Key);
-				data.GetEntry(hs.Key.ToString()).SetHealthEvents(hs.Select(s => new HealthEvent {Title = s.Value, Created = s.TimeStamp}).ToList());
+				var hsEntry = data.GetEntry(hs.Key.ToString());
+				if (hsEntry != null)
+				{
+					hsEntry.SetHealthEvents(hs.Select(s => new HealthEvent {Title = s.Value, Created = s.TimeStamp}).ToList());
+				}
 			}
 		}
 
@@ -615,7 +623,7 @@ namespace  Telvimex.AccuChekConnect.Core.Persistence.Backup
 			while (dayCount < dayCapacity) {
 				dayCount++;
 				var newDate = test.GetStartDate().AddDays(0);
-				var day = new Day (data.Days.Count + 1, test.GetId (), dayCount, newDate);
+				var day = new Day (data.Days.Select(d => d.GetId()).DefaultIfEmpty(0).Max() + 1, test.GetId (), dayCount, newDate);
 				data.Days.Add (day);
 			}
         }
