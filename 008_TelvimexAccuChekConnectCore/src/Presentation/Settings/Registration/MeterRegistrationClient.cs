@@ -55,6 +55,7 @@ namespace Telvimex.AccuChekConnect.Core.Presentation.Settings.Registration
 
             var content = Soap(user, product, registerDate, registerTarget, registerSource, registerVersion, auth, emailsOptIn);
             request.Content = new StringContent(content);
+            request.Content.Headers.Remove("Content-Type");
             // If the content type cannot be set, the request is not sent and the call reports
             // failure.
             if (!request.Content.Headers.TryAddWithoutValidation("Content-Type", "text/xml; charset=utf-8"))
