@@ -235,6 +235,7 @@ namespace Telvimex.AccuChekConnect.Core.StructuredTesting
                 var targetDay = firstDay;
                 UnlinkEntriesFrom(targetDay);
                 CopyThreeDayEntries(secondDay, targetDay);
+                CopyThreeDayEntries(thirdDay, secondDay);
                 ExtendAndSaveDays(firstDay, secondDay, thirdDay);
             }
             else if (dayNumber == 2)
