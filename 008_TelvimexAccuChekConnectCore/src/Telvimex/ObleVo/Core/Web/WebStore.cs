@@ -50,7 +50,14 @@ namespace Telvimex.AccuChekConnect.Core.Web
             {
                 // Cancellation is seen only after a retry delay ends, so the first attempt and any
                 // call already running are not stopped by this token.
-                source.Cancel();
+                try
+                {
+                    source.Cancel();
+                }
+                catch (ObjectDisposedException)
+                {
+                    // The request finished after the copy was taken; nothing remains to cancel.
+                }
             }
             // The client's own requests are cancelled as well, which covers calls that are
             // running.
