@@ -35,8 +35,8 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
 
             double ratio = units / value;
             // Bounds are inverted, so min is the upper limit of the ratio; units 10, value 5, min
-            // 1, max 4 gives 2, which is not at most 1/max of 0.25, so false.
-            return ratio.CompareTo(1d / min) >= 0 && ratio.CompareTo(1d / max) <= 0;
+            // 1, max 4 gives 2, which is above 1/min of 1, so false.
+            return ratio.CompareTo(1d / min) <= 0 && ratio.CompareTo(1d / max) >= 0;
         }
 
         public static bool IsDoubleNullNanOrZero(double? dbl)
