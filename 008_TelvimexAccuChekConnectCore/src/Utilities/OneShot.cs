@@ -24,16 +24,28 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
             // An upgradeable read lock lets only one caller at a time reach the check-then-write
             // step, so the action cannot run twice.
             _executedLock.EnterUpgradeableReadLock();
-            if (!_executed)
+            try
             {
-                _executedLock.EnterWriteLock();
-                // If the action throws, _executed stays false and the write lock is never
-                // released.
-                _toExecute.Invoke();
-                _executed = true;
-                _executedLock.ExitWriteLock();
+                if (!_executed)
+                {
+                    _executedLock.EnterWriteLock();
+                    try
+                    {
+                        // If the action throws, _executed stays false and both locks are
+                        // still released.
+                        _toExecute.Invoke();
+                        _executed = true;
+                    }
+                    finally
+                    {
+                        _executedLock.ExitWriteLock();
+                    }
+                }
             }
-            _executedLock.ExitUpgradeableReadLock();
+            finally
+            {
+                _executedLock.ExitUpgradeableReadLock();
+            }
         }
 
         /// <summary>
