@@ -60,9 +60,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities.Time
             int prime = 31;
             int result = 1;
             result = prime * result + ((mDelta == null) ? 0 : mDelta.GetHashCode());
-            // Id feeds the hash but not Equals, so instances that are equal yet have different ids
-            // hash differently.
-            result = prime * result + mId;
+            // Id is left out of the hash, matching Equals, so equal instances hash alike.
             result = prime * result + ((mKey == null) ? 0 : mKey.GetHashCode());
             return result;
         }
@@ -71,9 +69,9 @@ namespace Telvimex.AccuChekConnect.Core.Utilities.Time
             if (o is TimeDelta) {
                 TimeDelta other = (TimeDelta)o;
 
-                // Equality uses key and delta only. A null key throws here. Two null deltas
+                // Equality uses key and delta only. Two null keys compare equal. Two null deltas
                 // compare equal because Nullable.Equals treats null as equal to null.
-                return mKey.Equals(other.mKey) && mDelta.Equals(other.mDelta);
+                return string.Equals(mKey, other.mKey) && mDelta.Equals(other.mDelta);
             }
             return false;
         }
