@@ -75,9 +75,12 @@ namespace Telvimex.AccuChekConnect.Core.Utilities.Time
 			Logger.Log<TimeKeeper>("Initialize: onBoot => " + onBoot);
 			// Order matters: the time source is settled first, then the forest is loaded, and only
 			// then is the now time published from both.
-			EnsureSafeTimeSource(onBoot);
-			GetDeltaForest();
-            SetNowTime(GetNow());
+			lock (TimeKeeperLock)
+			{
+				EnsureSafeTimeSource(onBoot);
+				GetDeltaForest();
+				SetNowTime(GetNow());
+			}
 		}
 
 		public virtual void Dispose()
