@@ -28,8 +28,13 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
                 }, Tuple.Create(onTickCallback, state), CancellationToken.None, TaskContinuationOptions.OnlyOnRanToCompletion | TaskContinuationOptions.ExecuteSynchronously, TaskScheduler.Default);
         }
 
+        private bool _disposed;
+
         protected override void Dispose(bool disposing)
         {
+            if (_disposed)
+                return;
+            _disposed = true;
             Cancel();
             base.Dispose(disposing);
         }
