@@ -167,8 +167,8 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
 
             attachClickHandler(controlClickHandler);
             
-            // The initial enabled state is checked with null, not with commandData().
-            setControlEnabledState(command.CanExecute(null));
+            // The initial enabled state is checked with the current command data.
+            setControlEnabledState(command.CanExecute(commandData()));
 
             return AddSubscription(() =>
             {
