@@ -300,11 +300,12 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
                 IList<t_PatientEvent> topPatientEvents = GetTopPatientEvents(logBookValue, change, updateFlag);
                 if (topPatientEvents != null && topPatientEvents.Count != 0)
                 {
-                    // This replaces the collected events rather than appending to them. If several
-                    // entries carry medications, only the last entry with a non-empty list reaches
-                    // the patient element. Entries with no medications leave the earlier value in
-                    // place.
-                    patientEvents = topPatientEvents;
+                    // The events of every entry that carries medications are appended to the
+                    // patient element.
+                    foreach (t_PatientEvent topPatientEvent in topPatientEvents)
+                    {
+                        patientEvents.Add(topPatientEvent);
+                    }
                 }
 
             }
@@ -795,10 +796,10 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
             string guid;
             // A known health state uses its fixed GUID. An unknown one gets a deterministic,
             // case-insensitive GUID from its text, so the same text always maps to the same ID.
-            // The map here is untrimmed, unlike the check above it.
+            // The lookup uses the trimmed text, like the check above it.
             if (_healthStateMap.ContainsKey(healthState.Trim()))
             {
-                guid = _healthStateMap[healthState];
+                guid = _healthStateMap[healthState.Trim()];
             }
             else
             {
@@ -1598,10 +1599,10 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
             string guid;
             // A known exercise type uses its fixed GUID. Any other title gets a deterministic,
             // case-insensitive GUID from its text, cached in the instance map across requests. The
-            // lookup uses the untrimmed title even though the check trims it.
+            // lookup uses the trimmed title, like the check.
             if (_exerciseTypeMap.ContainsKey(exerciseString.Trim()))
             {
-                guid = _exerciseTypeMap[exerciseString];
+                guid = _exerciseTypeMap[exerciseString.Trim()];
             }
             else
             {
