@@ -117,7 +117,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 		public static readonly EDeviceParamterType ExerciseEventCustom17 = new EDeviceParamterType("cdf.dprm.exercise.event.custom.17");			
 		public static readonly EDeviceParamterType ExerciseEventCustom18 = new EDeviceParamterType("cdf.dprm.exercise.event.custom.18");			
 		public static readonly EDeviceParamterType ExerciseEventCustom19 = new EDeviceParamterType("cdf.dprm.exercise.event.custom.19");			
-		public static readonly EDeviceParamterType ExerciseEventCustom20 = new EDeviceParamterType("cdf.dprm.exercise.event.custom.21");			
+		public static readonly EDeviceParamterType ExerciseEventCustom20 = new EDeviceParamterType("cdf.dprm.exercise.event.custom.20");			
 		/// <summary>
 		/// Each time-block list that follows has eight numbered slots, 1 to 8: start, end, bg low,
 		/// bg high, both sensitivity lists and both carb-ratio lists. Code that builds or reads
