@@ -7,6 +7,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 	/// </summary>
 	[DataContract]
 	public sealed class PictureType {
+		[DataMember]
 		private readonly string _value;
 		
 		/// <summary>
