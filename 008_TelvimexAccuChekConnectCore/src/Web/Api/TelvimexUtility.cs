@@ -192,8 +192,8 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 		}
 
 		/// <summary>
-		/// Only non-negative offsets get a "+" sign added; for negative ones the hours and minutes
-		/// each carry their own minus sign.
+		/// Non-negative offsets get a "+" sign and negative ones a single "-" sign; the hours and
+		/// minutes are written without a sign.
 		/// </summary>
 		public static string FormatTimeZoneToString(TimeSpan offset)
 		{
@@ -202,11 +202,15 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 			{
 				stringBuilder.Append("+");
 			}
+			else
+			{
+				stringBuilder.Append("-");
+			}
 			// Example: an offset of -3:30 gives Hours -3 and Minutes -30, which produces
-			// "-03:-30".
-			stringBuilder.Append(offset.Hours.ToString("00"));
+			// "-03:30".
+			stringBuilder.Append(System.Math.Abs(offset.Hours).ToString("00"));
 			stringBuilder.Append(":");
-			stringBuilder.Append(offset.Minutes.ToString("00"));
+			stringBuilder.Append(System.Math.Abs(offset.Minutes).ToString("00"));
 			return stringBuilder.ToString();
 		}
 
