@@ -17,6 +17,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
         private readonly object _clientLockObj = new object();
         private readonly Action _setBaseAddress;
         private HttpClient _httpClient;
+        private readonly HttpMessageHandler _handler;
 
         internal HttpClientProxy(
             IWebClientConfiguration clientConfiguration,
@@ -28,7 +29,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
             // configured timeout; used both at construction and when the base address changes.
             Action createHttpClient = () =>
                 {
-                    _httpClient = new HttpClient(handler);
+                    _httpClient = new HttpClient(handler, false);
 
                     _httpClient.DefaultRequestHeaders.Accept.Clear();
                     foreach (var contentType in contentTypes)
@@ -64,6 +65,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
                 };
 
             // The base address is left unset here and applied lazily by the first send.
+            _handler = handler;
             createHttpClient();
         }
 
@@ -87,6 +89,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
         public void Dispose()
         {
             _httpClient.Dispose();
+            _handler.Dispose();
         }
     }
 }
