@@ -76,11 +76,15 @@ namespace Telvimex.AccuChekConnect.Core.Web
 
         private static string GetErrorDetail(HttpResponseMessage responseMessage)
         {
-            // GetValues throws when the header is absent, and First throws on an empty list. The
-            // lookup therefore expects the server to always send this header on these statuses.
-            var errorDetailHeader = responseMessage.Headers.GetValues(ErrorDetailHeader);
+            // An absent header or an empty value list yields an empty string, which no mapping
+            // matches, so the lookup falls back to UnknownError.
+            IEnumerable<string> errorDetailHeader;
+            if (!responseMessage.Headers.TryGetValues(ErrorDetailHeader, out errorDetailHeader))
+            {
+                return string.Empty;
+            }
 
-            return errorDetailHeader.First();
+            return errorDetailHeader.FirstOrDefault() ?? string.Empty;
         }
 
         private readonly Dictionary<string, ResponseId> _errorDetailCodeMappings;
