@@ -56,7 +56,7 @@ namespace Telvimex.AccuChekConnect.Core.Web
             else
             {
                 if (responseMessage.StatusCode == System.Net.HttpStatusCode.ServiceUnavailable)
-                    return RequestResult<T>.UnavailableWithRetry(responseMessage.Headers.RetryAfter.Delta.Value);
+                    return RequestResult<T>.UnavailableWithRetry(GetRetryDelay(responseMessage));
 
                 return RequestResult<T>.Error(translateErrorFunc(responseMessage));
             }
@@ -72,9 +72,22 @@ namespace Telvimex.AccuChekConnect.Core.Web
                 return RequestResult.Success();
 
             if (responseMessage.StatusCode == System.Net.HttpStatusCode.ServiceUnavailable)
-                return RequestResult.UnavailableWithRetry(responseMessage.Headers.RetryAfter.Delta.Value);
+                return RequestResult.UnavailableWithRetry(GetRetryDelay(responseMessage));
 
             return RequestResult.Error(translateErrorFunc(responseMessage));
+        }
+
+        private static TimeSpan GetRetryDelay(HttpResponseMessage responseMessage)
+        {
+            var retryAfter = responseMessage.Headers.RetryAfter;
+            if (retryAfter != null && retryAfter.Delta.HasValue)
+                return retryAfter.Delta.Value;
+            if (retryAfter != null && retryAfter.Date.HasValue)
+            {
+                var wait = retryAfter.Date.Value - DateTimeOffset.UtcNow;
+                return wait > TimeSpan.Zero ? wait : TimeSpan.Zero;
+            }
+            return TimeSpan.Zero;
         }
     }
 }
