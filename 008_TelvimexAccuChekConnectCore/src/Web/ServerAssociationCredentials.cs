@@ -35,8 +35,8 @@ namespace Telvimex.AccuChekConnect.Core.Web
 
     public override string ToString()
     {
-      return string.Format( CultureInfo.InvariantCulture , "Id:[{0}] User:[{1}] Secret:[{2}]",
-                            AssociationId, UserName, Secret );
+      return string.Format( CultureInfo.InvariantCulture , "Id:[{0}] User:[{1}] Secret:[***]",
+                            AssociationId, UserName );
     }
 
     public bool Equals( ServerAssociationCredentials other )
