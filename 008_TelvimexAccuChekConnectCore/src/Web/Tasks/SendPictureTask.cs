@@ -38,18 +38,23 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
 
             try
             {
-                // A true push counts as success even when the stored request result reports
-                // failure.
-                if (await PushToWebAsync(picture).ConfigureAwait(false) || GetResponseSuccess())
+                // A true push counts as success only when the stored request result also reports
+                // success; a result that may clear later leaves the picture queued to try again.
+                if (await PushToWebAsync(picture).ConfigureAwait(false) && GetResponseSuccess())
                 {
                     response.Response = SendDataToWebResponse.WebResponse.Success;
+                }
+                else if (GetSendPictureResponse() != null &&
+                         WebUtilities.GetWebReponse(GetSendPictureResponse()) == WebUtilities.WebResponse.TryAgain)
+                {
+                    response.Response = SendDataToWebResponse.WebResponse.TryAgain;
                 }
                 else
                 {
                     response.Response = SendDataToWebResponse.WebResponse.Failure;
                 }
             }
-            catch (AggregateException ex)
+            catch (Exception ex)
             {
                 //swallow this for now because the web site poll for the data anyway
                 Logger.Log<SendPictureTask>("Failed to send picture", ex);
