@@ -294,7 +294,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         public void SetActualInsulinInjectedAmount(string insulinInput)
         {
             // Blank input means zero units; unparsable text becomes NaN. NaN is rejected for
-            // INJECT in ValidateRecommendationAction, but it passes the maximum-bolus check.
+            // INJECT and ZERO in ValidateRecommendationAction, but it passes the maximum-bolus check.
             if (string.IsNullOrWhiteSpace(insulinInput))
             {
                 ActualInsulinInjected = 0f;
@@ -917,7 +917,15 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                     {
                         // Only an exact zero actual dose marks the entry as advisor eligible. A
                         // user who injects anyway does not change the flag here.
-                        if (ActualInsulinInjected.IsZero())
+                        if (float.IsNaN(ActualInsulinInjected))
+                        {
+                            valResult = false;
+                            _dialogBuilder.ShowErrors(new[]
+                            {
+                                string.Format(ErrorResources.ErrorInsulinDoseNotInRange, MinFullIns, MaxHalfIns)
+                            });
+                        }
+                        else if (ActualInsulinInjected.IsZero())
                         {
                             _inputs.LogBookEntry.AdvisorEligible = true;
                         }
