@@ -113,6 +113,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                     var minute = value.Hour * 60 + value.Minute;
                     _timeBlock.DesiredTime = Time.FromMinutes(minute);
                     RaiseAndSetIfChanged(ref _startTime, value);
+                    this.RaisePropertyChanged("StartTimeDisplay");
                     IsDirty = true;
                 }
             }
