@@ -168,9 +168,9 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                     return -1;
                 }
 
-                // Result is one more than the zero-based position of the selected block, unlike
+                // Result is the zero-based position of the selected block, matching
                 // the setter, which takes a zero-based index.
-                return _timeBlocks.TakeWhile (tb => !tb.IsActiveSelection).Count () + 1;
+                return _timeBlocks.TakeWhile (tb => !tb.IsActiveSelection).Count ();
             }
 
             set
