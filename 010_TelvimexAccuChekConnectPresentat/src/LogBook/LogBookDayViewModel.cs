@@ -89,13 +89,13 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
         }
 
         /// <summary>
-        /// The current totals are used as seeds while the sums run over all held events. A second
-        /// AddEvents call therefore counts the earlier events again.
+        /// The totals are recomputed from zero while the sums run over all held events, so a
+        /// second AddEvents call counts each event once.
         /// </summary>
         private void UpdateCalculatedValues(IEnumerable<DayEventViewModel> events)
         {
-            TotalCarbs = CalculateTotalCarbs(events, TotalCarbs);
-            TotalCalories = CalculateTotalCalories(events, TotalCalories);
+            TotalCarbs = CalculateTotalCarbs(events, decimal.Zero);
+            TotalCalories = CalculateTotalCalories(events, decimal.Zero);
         }
 
         private decimal CalculateTotalCarbs(IEnumerable<DayEventViewModel> events, decimal seed)
