@@ -138,10 +138,17 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                 return false;
             }
 
-            // decimal.Parse uses the current culture and throws on text that is not a number. The
-            // value is read in the user's current unit.
-            var newBgTargetHigh = new Bg(decimal.Parse(newBgTargetHighString), _userSettings.BgUnit);
-            var newBgTargetLow = new Bg(decimal.Parse(newBgTargetLowString), _userSettings.BgUnit);
+            // decimal.TryParse uses the current culture; text that is not a number shows the range
+            // message. The value is read in the user's current unit.
+            decimal highValue, lowValue;
+            if (!decimal.TryParse(newBgTargetHighString, out highValue) || !decimal.TryParse(newBgTargetLowString, out lowValue))
+            {
+                errors.Add(CreateBgNotInRangeErrorMessage());
+                _dialogBuilder.ShowErrors(errors);
+                return false;
+            }
+            var newBgTargetHigh = new Bg(highValue, _userSettings.BgUnit);
+            var newBgTargetLow = new Bg(lowValue, _userSettings.BgUnit);
 
             // Equal values also fail: low must be strictly below high.
             if (newBgTargetLow >= newBgTargetHigh)
@@ -218,7 +225,14 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
                 return false;
             }
 
-            var newHypo = new Bg(decimal.Parse(newBgTargetHypoString), _userSettings.BgUnit);
+            decimal hypoValue;
+            if (!decimal.TryParse(newBgTargetHypoString, out hypoValue))
+            {
+                errors.Add(CreateBgNotInRangeErrorMessage());
+                _dialogBuilder.ShowErrors(errors);
+                return false;
+            }
+            var newHypo = new Bg(hypoValue, _userSettings.BgUnit);
 
             if (IsHypoGreaterThanBgLowRange(newHypo))
             {
