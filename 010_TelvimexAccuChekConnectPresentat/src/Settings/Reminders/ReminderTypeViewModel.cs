@@ -217,14 +217,13 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
         }
 
         /// <summary>
-        /// First with a predicate throws if a non-empty list has nothing selected; this relies on
-        /// SelectFirst and UpdateSelectable keeping at least one item selected.
+        /// If a non-empty list has nothing selected, its first item is used as the subtype.
         /// </summary>
         private void TypeSelected(string type, IEnumerable<SubTypeSelectable> subTypes)
         {
             Type = type;
             SubType = subTypes.Any()
-                ? subTypes.First(e => e.Selected).Name
+                ? (subTypes.FirstOrDefault(e => e.Selected) ?? subTypes.First()).Name
                 : AppResources.EmptyField;
         }
 
