@@ -57,7 +57,7 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
             {
                 tone.Selected = false;
             }
-            Tone.Selected = true;
+            AvailableTones.Single(a => a.ToneUrl == Tone.ToneUrl).Selected = true;
         }
     }
 }
