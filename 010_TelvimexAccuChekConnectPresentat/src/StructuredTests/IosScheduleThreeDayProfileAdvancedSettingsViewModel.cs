@@ -46,7 +46,8 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
             }
 
             // ensure only one is selected
-            _availableTones.Single(a => a.ToneUrl == Tone.ToneUrl).Selected = true;
+            Tone = _availableTones.Single(a => a.ToneUrl == Tone.ToneUrl);
+            Tone.Selected = true;
 
             ToneSelectedCommand = new DelegateCommand(ToneSelected);
             ToneCancelledCommand = new DelegateCommand(ToneCancelled);
