@@ -65,8 +65,8 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports
                 return;
             }
 
-            // A post entry is present here, and a null PreEntry throws in the merge below whenever
-            // a post field is empty.
+            // A post entry is present here. With no pre entry, the merge below keeps the post
+            // entry's own fields.
             SetFieldsToPreFieldIfNoPostField();
         }
 
@@ -103,17 +103,18 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports
         /// </summary>
         private void SetFieldsToPreFieldIfNoPostField()
         {
-            Meal = PostEntry.Meal.HasValue() ? PostEntry.Meal : PreEntry.Meal;
-            EnergyLevel = PostEntry.EnergyLevelType != EnergyLevelType.NotSet ? PostEntry.EnergyLevelType : PreEntry.EnergyLevelType;
-            Exercise = PostEntry.Exercise.HasValue ? PostEntry.Exercise : PreEntry.Exercise;
+            var pre = PreEntry ?? PostEntry;
+            Meal = PostEntry.Meal.HasValue() ? PostEntry.Meal : pre.Meal;
+            EnergyLevel = PostEntry.EnergyLevelType != EnergyLevelType.NotSet ? PostEntry.EnergyLevelType : pre.EnergyLevelType;
+            Exercise = PostEntry.Exercise.HasValue ? PostEntry.Exercise : pre.Exercise;
             // Insulin counts as set only when a SlotId is present. A dose without a slot falls
             // back to the pre entry.
-            Insulin = PostEntry.Insulin.SlotId.HasValue ? PostEntry.Insulin : PreEntry.Insulin;
-            Medications = PostEntry.Medications.Any() ? PostEntry.Medications : PreEntry.Medications;
-            HealthEvents = PostEntry.HealthEvents.Any() ? PostEntry.HealthEvents : PreEntry.HealthEvents;
-            BloodPressure = PostEntry.BloodPressure.HasValue ? PostEntry.BloodPressure : PreEntry.BloodPressure;
-            Weight = PostEntry.Weight ?? PreEntry.Weight;
-            Notes = PostEntry.Notes.Any() ? PostEntry.Notes : PreEntry.Notes;
+            Insulin = PostEntry.Insulin.SlotId.HasValue ? PostEntry.Insulin : pre.Insulin;
+            Medications = PostEntry.Medications.Any() ? PostEntry.Medications : pre.Medications;
+            HealthEvents = PostEntry.HealthEvents.Any() ? PostEntry.HealthEvents : pre.HealthEvents;
+            BloodPressure = PostEntry.BloodPressure.HasValue ? PostEntry.BloodPressure : pre.BloodPressure;
+            Weight = PostEntry.Weight ?? pre.Weight;
+            Notes = PostEntry.Notes.Any() ? PostEntry.Notes : pre.Notes;
         }
     }
 
