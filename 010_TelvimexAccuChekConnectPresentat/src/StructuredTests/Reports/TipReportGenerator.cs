@@ -423,9 +423,9 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests.Reports
             Replace("@@TIP-QUESTION-2", AppResources.TipQuestion2);
             Replace("@@TIP-QUESTION-3", AppResources.TipQuestion3);
             
-            Replace("@@TIP-ANSWER-1", test.GetResponse1());
-            Replace("@@TIP-ANSWER-2", test.GetResponse2());
-            Replace("@@TIP-ANSWER-3", test.GetResponse3());
+            Replace("@@TIP-ANSWER-1", WebUtility.HtmlEncode(test.GetResponse1()));
+            Replace("@@TIP-ANSWER-2", WebUtility.HtmlEncode(test.GetResponse2()));
+            Replace("@@TIP-ANSWER-3", WebUtility.HtmlEncode(test.GetResponse3()));
         }
 
         private void RenderAverageRows(TipTest test)
