@@ -120,14 +120,14 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
             }
 
             // The entry's own insulin is added when no configured slot has its id, e.g. after the
-            // slot setup changed, unless it is a slot-3 dose while the advisor is on.
+            // slot setup changed, unless it is a slot-3 dose while the advisor is on or has no slot id.
             var isEntryInsulinTypeNotSlot = insulinTypes.None(slot => slot.Id == LogBookEntry.Insulin.Type.Id) && !LogBookEntry.Insulin.Type.IsNone;
             
             var isEntryInsulinTypeEqualsSlot3 = _userSettings.AdvisorEnabled && LogBookEntry.Insulin.SlotId == InsulinSlotType.Other;
 
-            if (isEntryInsulinTypeNotSlot && !isEntryInsulinTypeEqualsSlot3)
+            if (isEntryInsulinTypeNotSlot && !isEntryInsulinTypeEqualsSlot3 && LogBookEntry.Insulin.SlotId.HasValue)
             {
-                // This assumes SlotId has a value; .Value throws otherwise.
+                // SlotId has a value here, so .Value is safe.
                 var slotIndex = InsulinSlotTypeConverter.ConvertSlotTypeToInt(LogBookEntry.Insulin.SlotId);
                 insulinTypes.Add(new InsulinTypeViewModel
                 {
