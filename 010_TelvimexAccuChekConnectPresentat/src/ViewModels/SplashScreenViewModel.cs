@@ -121,9 +121,9 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
             {
                 if (_startupState.ImportAttempted)
                 {
-                    // No return here: after import is shown, setup or home is still navigated to
-                    // as well.
+                    // When import is shown, setup or home is not navigated to as well.
                     _navigator.ShowImport();
+                    return;
                 }
                 if (_userSettings.ShowSetupScreen())
                 {
