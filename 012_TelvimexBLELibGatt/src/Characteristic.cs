@@ -234,7 +234,8 @@ namespace Telvimex.BLELib.Gatt
 					};
 
 					(ParentDevice as Device).WroteDescriptorValue -= OnDescriptorWrite;
-					IsNotifiying = (args.ErrorCode == GattStatus.Success);
+					IsNotifiying = (args.ErrorCode == GattStatus.Success)
+						&& !BluetoothGattDescriptor.DisableNotificationValue.SequenceEqual(args.Descriptor.NativeDescriptor.GetValue() ?? new byte[0]);
 					riseNotificationStateChangedEvent(this, eventargs);
 				}
 
