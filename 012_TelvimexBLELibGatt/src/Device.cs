@@ -294,6 +294,10 @@ namespace Telvimex.BLELib.Gatt
 		private void handleCharacteristicChanged(BluetoothGattCharacteristic characteristic)
 		{
 			var characteristics = getCharacteristics(characteristic);
+			if (characteristics == null)
+			{
+				return;
+			}
 			var service = characteristics.Service;
 			var args = new CharacteristicEventArgs
 			{
@@ -306,6 +310,10 @@ namespace Telvimex.BLELib.Gatt
 		private void handleCharacteristicRead(BluetoothGattCharacteristic characteristic, GattStatus status)
 		{
 			var characteristics = getCharacteristics(characteristic);
+			if (characteristics == null)
+			{
+				return;
+			}
 			var service = characteristics.Service;
 			var args = new CharacteristicEventArgs
 			{
@@ -453,13 +461,14 @@ namespace Telvimex.BLELib.Gatt
 		}
 
 		/// <summary>
-		/// Only one timeout is tracked: a second call replaces the token source, so the earlier
-		/// delay can no longer be cancelled.
+		/// Only one timeout is tracked: a second call cancels the earlier delay before replacing
+		/// the token source.
 		/// </summary>
 		public async void StartTimeoutHandler(TimeSpan timeout, Action action)
 		{
 			try
 			{
+				CancelTimeOutHandler();
 				cancellationTokenSource = new CancellationTokenSource();
 				await Task.Delay(timeout, cancellationTokenSource.Token);
 				action();
