@@ -63,7 +63,7 @@ namespace Telvimex.BLELib.Gatt
         // exactly that, and clearing it here would empty the list about to be scanned for.
         if (serviceUuids != null && !ReferenceEquals (serviceUuids, this.serviceUuids)) {
           this.serviceUuids.Clear ();
-          this.serviceUuids = serviceUuids;
+          this.serviceUuids = new List<Guid> (serviceUuids);
         }
       }
       return CurrentScanner.StartScan (serviceUuids);
