@@ -121,14 +121,17 @@ namespace Telvimex.BLELib.Gatt
 					}
 
 					object o;
-					if (dict.TryGetValue (key, out o)) {
-						// Parses the text form of the stored object, so an entry written as a
-						// string such as "42" is also read as 42. Text that is not a number throws
-						// while the reader lock is still held.
-						returnValue = int.Parse (o.ToString ());
-						status = true;
+					try {
+						if (dict.TryGetValue (key, out o)) {
+							// Parses the text form of the stored object, so an entry written as a
+							// string such as "42" is also read as 42. Text that is not a number
+							// throws; the reader lock is still released.
+							returnValue = int.Parse (o.ToString ());
+							status = true;
+						}
+					} finally {
+						rwl.ReleaseReaderLock ();
 					}
-				rwl.ReleaseReaderLock ();
 				return status;
 			}
 
@@ -181,9 +184,12 @@ namespace Telvimex.BLELib.Gatt
 				ISharedPreferencesEditor editor = sharedPreferences.Edit ();
 
 				editor.Clear ();
-				// The snapshot is not reset here, so later reads through it still see entries
-				// cleared from disk until the next successful Set or Delete.
-				return editor.Commit ();
+				// The snapshot is refreshed after a successful commit, as in Delete.
+				bool ret = editor.Commit ();
+				if (ret) {
+					Devices = sharedPreferences.All;
+				}
+				return ret;
 			}
 		}
 }
