@@ -40,6 +40,7 @@ namespace Telvimex.BLELib.Gatt
       if (Adapter.State == State.On) {
         if (uuids == null || uuids.Count == 0) {
           Log.Debug("LE Scan for new options");
+          IsScanning = true;
           Adapter.BluetoothLeScanner.StartScan (this);
         } else {
           Log.Debug("Scanning for known services");
@@ -48,7 +49,7 @@ namespace Telvimex.BLELib.Gatt
           foreach (var uuid in uuids)
           {
             using (var builder = new ScanFilter.Builder())
-              builder.SetServiceUuid(new Android.OS.ParcelUuid(Java.Util.UUID.FromString(uuid.ToString()))).Build();
+              serviceFilters.Add(builder.SetServiceUuid(new Android.OS.ParcelUuid(Java.Util.UUID.FromString(uuid.ToString()))).Build());
           }
 
           //sytem locks at this point because of
