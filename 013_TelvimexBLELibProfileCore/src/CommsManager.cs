@@ -327,10 +327,14 @@ namespace Telvimex.BLELib.Profile.Core
 				ResponseList = responselist
 			});
 
-			// Runs on a task thread and changes the map without lockObject.
-			if (requestManagerMap.ContainsKey(profile.GattDevice.Identifier))
+			// Runs on a task thread and changes the map under lockObject.
+			lock (lockObject)
 			{
-				requestManagerMap.Remove(profile.GattDevice.Identifier);
+				RequestManager current;
+				if (requestManagerMap.TryGetValue(profile.GattDevice.Identifier, out current) && current == manager)
+				{
+					requestManagerMap.Remove(profile.GattDevice.Identifier);
+				}
 			}
 		}
 
