@@ -84,8 +84,8 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
         }
 
         /// <summary>
-        /// Runs only after DACP indications succeed. ValueUpdated is added without a prior removal,
-        /// so each retry attaches another copy of the handler.
+        /// Runs only after DACP indications succeed. ValueUpdated is removed before it is added,
+        /// so a retry does not attach another copy of the handler.
         /// </summary>
         private void EnableErrorRecordNotification()
        {
@@ -96,6 +96,7 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
                RetryNotificationCounter = RetryNotificationCounter + 1;
                charac.NotificationStateChanged -= HandleErrorRecordNotificationStateChanged;
                charac.NotificationStateChanged += HandleErrorRecordNotificationStateChanged;
+               charac.ValueUpdated -= HandleErrorRecordValueUpdated;
                charac.ValueUpdated += HandleErrorRecordValueUpdated;
                charac.SetNotify(true);
            }
@@ -199,7 +200,7 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
             charac = stateMgr.RPCService.GetCharacteristics(BleUuid.RPC.Characteristic.StoredErrorData);
             if (charac != null)
             {
-                charac.ValueUpdated += HandleErrorRecordValueUpdated;
+                charac.ValueUpdated -= HandleErrorRecordValueUpdated;
             }
 
             // Resets the counter so a new connected state instance is not required for the count
