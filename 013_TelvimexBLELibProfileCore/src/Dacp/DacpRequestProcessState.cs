@@ -57,7 +57,12 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
                 charac1.ValueUpdated -= CharValueUpdated;
                 charac1.ValueUpdated += CharValueUpdated;
             }
-            // charac is dereferenced here even when the control point lookup returned null.
+            // Without the control point the request cannot be sent, so the request state ends here.
+            if (charac == null)
+            {
+                stateMgr.OnRequestResponseReceived();
+                return;
+            }
             charac.Write(buffer);
         }
 
