@@ -62,6 +62,8 @@ namespace Telvimex.BLELib.Profile.Core
             // Returns null for a null or empty buffer.
             if (buffer != null && buffer.Length > 0) {
                 Int16 vendorIdSource = buffer[0];
+                byte skipped;
+                reader.GetByte (out skipped);
                 Int16 vendorId;
                 reader.ToInt16 (out vendorId);
                 Int16 productId;
@@ -91,10 +93,13 @@ namespace Telvimex.BLELib.Profile.Core
                 reader.ToInt16 (out length);
                 Int16 authorizationBody = buffer[4];
                 Int16 authorizationBodyStructureType = buffer[5];
+                Int16 skipped;
+                reader.ToInt16 (out skipped);
                 Int16 authorizationBodyStructureLength;
                 reader.ToInt16 (out authorizationBodyStructureLength);
                 Int16 majorIGVersion = buffer[8];
                 Int16 minorIGVersion = buffer[9];
+                reader.ToInt16 (out skipped);
                 Int16 countCdcl;
                 reader.ToInt16 (out countCdcl);
                 Int16 lengthCdcl;
