@@ -38,14 +38,17 @@ namespace Telvimex.BLELib.Profile.Core
                 CurrentState.execute();
             }
 
-            SignalTaskCompletionSource();
+            if (testSource != null)
+            {
+                testSource.TrySetResult(true);
+            }
         }
 
         private void SignalTaskCompletionSource()
         {
             if (testSource != null)
             {
-                // TrySetResult always sets false, even on success, and ignores a task that has
+                // TrySetResult sets false and ignores a task that has
                 // already completed.
                 testSource.TrySetResult(false);
             }
