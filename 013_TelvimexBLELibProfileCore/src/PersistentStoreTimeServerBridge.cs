@@ -135,7 +135,7 @@ namespace Telvimex.BLELib.Profile.Core
                     if (!ConfigurationManager.Instance.PersistStore.Contains (key)) {
                         var serializedString = Utility.Core.JSerializer.SerializeObject<Telvimex.BLELib.Gatt.ScanRecord> (value);
                         if (serializedString != null) {
-                            ConfigurationManager.Instance.PersistStore.Set (key, serializedString);
+                            status = ConfigurationManager.Instance.PersistStore.Set (key, serializedString);
                             ScanRecordMapValueChanged (this, new ScanRecordChangeEventArgs {
                                 IsAdded = true,
                                 Identifier = key,
@@ -146,8 +146,7 @@ namespace Telvimex.BLELib.Profile.Core
                 }
             }
 
-            // status is never set to true, so the result is always false even when the record was
-            // stored.
+            // status is true only when a new record was stored.
             return status;
         }
 
