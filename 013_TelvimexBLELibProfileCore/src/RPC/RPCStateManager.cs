@@ -66,7 +66,7 @@ namespace Telvimex.BLELib.Profile.Core.RPC
                 cmdError = RPCRequestStatusCodes.NotConnected;
             }
             // check for busy state, since previous authentication not done
-            else if (CurrentState.GetType() == typeof(AuthenticatingState) ||
+            else if (CurrentState is AuthenticatingState ||
                 CurrentState.GetType() == typeof(RequestProcessState))
             {
                 cmdError = RPCRequestStatusCodes.BusyWithOtherComamnd;
