@@ -25,9 +25,9 @@ namespace Telvimex.BLELib.Profile.Core
                 IList<RPCArgument> argList = rpcResponse.ArgumentList;
                 if (argList != null) {
                     RPCArgument rpcArgument = argList.ElementAt (0);
-                    // The reply is rejected only when both the type is wrong and the value is
-                    // missing; otherwise ChallengeBytes may be null.
-                    if (rpcArgument.ArgType != 0x0011 && rpcArgument.ArgsValue == null) {
+                    // The reply is rejected when the type is wrong or the value is
+                    // missing.
+                    if (rpcArgument.ArgType != 0x0011 || rpcArgument.ArgsValue == null) {
                         // either wrong argument type, length or value
                         return challengeBytesData;
                     } 
