@@ -29,9 +29,9 @@ namespace Telvimex.BLELib.Profile.Core
                 IList<RPCArgument> argList = response.ArgumentList;
                 if (argList != null && argList.Count == 1) {
                     RPCArgument rpcArgument = argList.ElementAt (0);
-                    // The conditions are joined with OR, so almost any argument is accepted; the
-                    // length test further down is what guards the index.
-                    if (rpcArgument.ArgType == 0x0010 || rpcArgument.ArgLength == 2  || rpcArgument.ArgsValue != null || rpcArgument.ArgsValue.Length == 2) {
+                    // The conditions are joined with AND, so the argument must match type, length
+                    // and value.
+                    if (rpcArgument.ArgType == 0x0010 && rpcArgument.ArgLength == 2  && rpcArgument.ArgsValue != null && rpcArgument.ArgsValue.Length == 2) {
                         valueBuf = rpcArgument.ArgsValue;
                     } else {
                         // either wrong argument type, length or value
@@ -39,7 +39,7 @@ namespace Telvimex.BLELib.Profile.Core
                     }
                 }
 
-                // A value buffer of any length other than 2 still gives a setting, set to false.
+                // A reply without its one argument still gives a setting, set to false.
                 if(valueBuf != null && valueBuf.Length ==  2) {
                     //index 0 is unused. Actual value start from index 1
                     timesyncValue = valueBuf [1] == 0x01 ? true : false;
