@@ -124,7 +124,7 @@ namespace Telvimex.BLELib.Profile.Core
 		/// </summary>
 		public void HandleDisconnect()
 		{
-			if(this.request.Count > 0)
+			if(this.request != null && this.request.Count > 0)
 			{
 				if(currentProcessor!=null)
 					currentProcessor.HandleDisconnect();
@@ -146,7 +146,8 @@ namespace Telvimex.BLELib.Profile.Core
 		{
 			IsProcessing=false;
 			currentProcessor=null;
-			request.Clear();
+			if (request != null)
+				request.Clear();
 		}
 
 		private void SignalRequestComplete()
