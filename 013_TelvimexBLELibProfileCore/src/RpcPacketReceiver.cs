@@ -46,7 +46,9 @@ namespace Telvimex.BLELib.Profile.Core
                 int total = curPDUSecond;
                 if (_expected != cur) {
                     InvokeCallback (null, false);
-                    return;
+                    if (cur != StartPdu) {
+                        return;
+                    }
                 }
                 _expected = _expected + 1;
                 //the cur is current packaket numbe which is the first transfered byte.
