@@ -671,8 +671,11 @@ namespace Telvimex.BLELib.Profile.Core
                 CurrentState.execute();
             }
             // The pending Initialized task is completed whether or not the state moved to ready.
-            // The result set here is false.
-            SignalTaskCompletionSource();
+            // The result set here is true.
+            if (testSource != null)
+            {
+                testSource.TrySetResult(true);
+            }
         }
 
         public void OnInitilizationFailed()
