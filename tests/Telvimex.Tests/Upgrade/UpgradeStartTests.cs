@@ -1,13 +1,17 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Database.Sqlite;
 using Autofac;
+using Com.Telvimex.Bluenileupgraderandroidcomponent;
+using Telvimex.AccuChekConnect.Android.Upgrade;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Core.Reminders;
 using Telvimex.Tests.Start;
 using Xunit;
 using static Telvimex.Tests.Upgrade.UpgradeComponentTests;
@@ -146,6 +150,28 @@ namespace Telvimex.Tests.Upgrade
 
             host.Restart();
             Assert.StartsWith("AppIntroActivity", AcceptLicence(host));
+        }
+
+        [Fact]
+        public void RemindersStoredWithoutAnIdAreAllMigrated()
+        {
+            // Home's retirement notice dumps migrated reminders, so the reminders' upgrader is called here as the
+            // upgrade calls it, with the app's own repositories and scheduler.
+            PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var context = Application.Context;
+            var preferences = context.GetSharedPreferences("Amazon_Settings", FileCreationMode.MultiProcess);
+            preferences.Edit().PutString("Reminders", "<reminders>"
+                + "<weeklyReminder id='0' name='Morning check' type='bG' configuredTime='" + Morning + "' chosenDays='false,true,true,true,true,true,false' isEnabled='true'/>"
+                + "<weeklyReminder id='0' name='Evening check' type='bG' configuredTime='" + (Morning + 43200000) + "' chosenDays='true,true,true,true,true,true,true' isEnabled='true'/>"
+                + "</reminders>").Commit();
+            var db = SQLiteDatabase.OpenDatabase(context.GetDatabasePath("logbook.db").Path, null, DatabaseOpenFlags.CreateIfNecessary);
+            db.ExecSQL("CREATE TABLE " + OldTables[4]);
+
+            RemindersUpgrader.Upgrade(preferences, new Deserializer(Encrypter.GenerateEncrypter(context)), db, Resolve<IReminderScheduler>(),
+                Resolve<IReminderRepository>(), Resolve<IStructuredTestReminderRepository>(), Resolve<IReminderHistoryRepository>(), new Dictionary<int, int>());
+            db.Close();
+
+            Assert.Equal(new[] { "Evening check", "Morning check" }, Resolve<IReminderRepository>().GetReminders().Select(r => r.GetName()).OrderBy(n => n));
         }
     }
 }
