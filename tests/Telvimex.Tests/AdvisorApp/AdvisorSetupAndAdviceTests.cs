@@ -131,6 +131,23 @@ namespace Telvimex.Tests.AdvisorApp
         }
 
         [Fact]
+        public void AMistypedDoseWhenNoBolusIsDueIsRefusedAndNoAdviceIsSaved()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            RunWizard(host, "80", "140");
+            MeterSetsTheTime();
+            AddMeterReading(110, TimeSpan.FromMinutes(2));
+            host.Open("RecommendationInputActivity");
+            host.Tap("recommendation_input_next");
+            Assert.Equal("0.0", Text(host, "advisor_recommendation_total_insulin"));
+
+            host.Type("advisor_recommendation_actual_insulin", "2..5");
+            host.Tap("advisor_recommendation_save");
+            Assert.Contains("The insulin dose must be between 0 and 99.5.", host.Screen());
+            Assert.Empty(Resolve<IRecommendationActionRepository>().GetAll());
+        }
+
+        [Fact]
         public async Task AddAdditionalDetailsSavesTheAdviceOpensAddEntryForItsDetailsAndTheirSaveGoesHome()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
