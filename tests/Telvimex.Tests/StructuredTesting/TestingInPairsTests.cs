@@ -68,6 +68,33 @@ namespace Telvimex.Tests.StructuredTesting
         }
 
         [Fact]
+        public void APairWithOnlyItsReadingAfterTheMealShowsThatReadingInTheReport()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("btn_tipStartNewTest");
+            host.Tap("done_button");
+
+            var test = AppContainer.Instance.Resolve<IStructuredTestRepository>().GetActiveTestingInPairsTest();
+            AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(new LogBookEntry(AppContainer.Instance.Resolve<IUserSettings>())
+            {
+                Timestamp = DateTimeWrapper.Now.Subtract(TimeSpan.FromHours(1)),
+                BgValue = { DomainValue = new Bg(185m, BloodGlucoseUnit.Mgdl) },
+                BgEventValue = BgEvent.BreakfastAfter,
+                StructuredTestType = StructuredTestType.TestingInPairs,
+                DayId = test.GetEventPairs().First().GetId(),
+            });
+            host.Back();
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("tipActiveTestItem");
+            var screen = host.Screen();
+            Assert.StartsWith("TestingInPairsReportsActivity", screen);
+            Assert.Contains("#txtViewLogbookDay \"185\"\n", screen);
+        }
+
+        [Fact]
         public void AnEventTypeChosenFromTheScheduleIsShownThereAndInTheStartedTest()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
