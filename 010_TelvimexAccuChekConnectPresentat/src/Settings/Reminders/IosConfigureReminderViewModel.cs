@@ -44,7 +44,8 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
                 new[] { defaultTone }.Concat(toneProvider.GetRingtones().Select(x => new ToneViewModel { Selected = false, Name = x.Name, ToneUrl = x.ToneUri }))
             );
 
-            defaultTone.Selected = true;
+            Tone = defaultTone;
+            Tone.Selected = true;
 
             this.ToneSelectedCommand = new DelegateCommand(ToneSelected);
             this.ToneCancelledCommand = new DelegateCommand(ToneCancelled);
