@@ -142,7 +142,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities.Time
                     return false;
                 }
             }
-            else if (other.GetData() == null || !GetKey().Equals(((DeltaNode)other).GetKey()))
+            else if (other.GetData() == null || !string.Equals(GetKey(), ((DeltaNode)other).GetKey()))
             {
                 return false;
             }
