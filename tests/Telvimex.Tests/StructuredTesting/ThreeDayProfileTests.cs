@@ -196,5 +196,20 @@ namespace Telvimex.Tests.StructuredTesting
             Assert.Equal(test.GetDay(3).GetDate(), extended.GetDay(2).GetDate());
             Assert.False(extended.GetDay(1).IsLocked());
         }
+
+        [Fact]
+        public void ExtendingAMissedFirstDayMovesTheThirdDaysReadingsToTheSecondDay()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var test = StartTest(host, DateTimeWrapper.Now.Subtract(TimeSpan.FromHours(23)));
+            AddReadings(test.GetDay(3), 120);
+            App<ActiveStructuredTestExecutor>().Execute();
+            host.Pump();
+            host.Tap("btn_threedayExtendDialogYes");
+
+            var extended = App<IStructuredTestRepository>().GetActiveThreeDayTest();
+            Assert.Single(extended.GetDay(2).GetEntries());
+            Assert.Empty(extended.GetDay(3).GetEntries());
+        }
     }
 }
