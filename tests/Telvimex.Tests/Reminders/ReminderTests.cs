@@ -5,6 +5,7 @@ using Android.Widget;
 using Autofac;
 using StandIn.Launcher;
 using Telvimex.AccuChekConnect.Core;
+using Telvimex.AccuChekConnect.Core.DomainModel.Reminders;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Reminders;
 using Telvimex.Tests.Start;
@@ -132,6 +133,18 @@ namespace Telvimex.Tests.Reminders
 
             var shown = Assert.Single(host.Notifications);
             Assert.Equal("Before breakfast", shown.Notification.ContentTitle);
+        }
+
+        /// <summary>A one-time reminder with an end date (as the previous app's data may give it) has no next time once its time has passed.</summary>
+        [Fact]
+        public void AOneTimeReminderWithAnEndDateWhoseTimeHasPassedHasNoNextTime()
+        {
+            var noon = DateTimeWrapper.Now.Date.Add(new Time(12, 0));
+            var reminder = new WeeklyReminder();
+            reminder.SetTimestamp(noon.Subtract(TimeSpan.FromHours(4)));
+            reminder.SetEndDate(noon.AddDays(7));
+
+            Assert.Null(reminder.NextReminder(noon));
         }
 
         static DateTime Minute(DateTime time)
