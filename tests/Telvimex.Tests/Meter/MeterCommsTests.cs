@@ -36,5 +36,20 @@ namespace Telvimex.Tests.Meter
                 Assert.Equal(new ushort[] { 70, 160 }, new[] { meter.TargetLow, meter.TargetHigh });
             }
         }
+
+        /// <summary>The PnP id is read field by field after its one-byte vendor id source.</summary>
+        [Fact]
+        public void PnpIdGivesTheMetersVendorProductAndVersion()
+        {
+            using (var link = new MeterLink())
+            {
+                var meter = link.NewMeter("00:60:19:0A:00:05");
+                link.Pair(meter);
+
+                var pnpId = (PnpID)Response(link.Request(meter.Address, requests.GetPnpId()), BleRequest.Type.GetPnpId).Data;
+
+                Assert.Equal(new[] { 0x01, 0x0170, 0x21D7, 0x0100 }, new[] { pnpId.VendorIdSource, pnpId.VendorId, pnpId.ProductId, pnpId.ProdVersion });
+            }
+        }
     }
 }
