@@ -51,5 +51,23 @@ namespace Telvimex.Tests.Meter
                 Assert.Equal(new[] { 0x01, 0x0170, 0x21D7, 0x0100 }, new[] { pnpId.VendorIdSource, pnpId.VendorId, pnpId.ProductId, pnpId.ProdVersion });
             }
         }
+
+        /// <summary>A meter that goes quiet is reported disconnected, also after a request list with nothing in it.</summary>
+        [Fact]
+        public void MeterGoingQuietAfterAnEmptyRequestListIsReportedDisconnected()
+        {
+            using (var link = new MeterLink())
+            {
+                var meter = link.NewMeter("00:60:19:0A:00:06");
+                link.Pair(meter);
+                var disconnected = false;
+                link.Comms.ConnectionStateChanged += (id, e) => disconnected |= id == meter.Address && e.State == DeviceState.Disconnected;
+
+                Assert.False(link.Comms.GetData(new List<BleRequest>(), meter.Address));
+                meter.Sleep();
+
+                MeterLink.WaitFor(() => disconnected);
+            }
+        }
     }
 }
