@@ -49,7 +49,10 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
             {
                 ChangeState(new DacpReadyToProcessState(this));
             }
-            SignalTaskCompletionSource();
+            if (testSource != null)
+            {
+                testSource.TrySetResult(true);
+            }
         }
 
         public void OnInitilizationFailed()
@@ -58,8 +61,8 @@ namespace Telvimex.BLELib.Profile.Core.Dacp
         }
 
         /// <summary>
-        /// Both success and failure complete the task with false, and TrySetResult ignores a task
-        /// that is already completed.
+        /// Failure completes the task with false, and TrySetResult ignores a task that is already
+        /// completed.
         /// </summary>
         void SignalTaskCompletionSource()
         {
