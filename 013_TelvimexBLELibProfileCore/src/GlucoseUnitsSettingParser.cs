@@ -30,9 +30,7 @@ namespace Telvimex.BLELib.Profile.Core
                 IList<RPCArgument> argList = rpcResponse.ArgumentList;
                 if (argList != null) {
                     RPCArgument rpcArgument = argList.ElementAt (0);
-                    // The conditions are joined with AND, so the reply is rejected only when all
-                    // three checks fail; the length test below is the real guard.
-                    if (rpcArgument.ArgType != 0x0003 && rpcArgument.ArgLength != 2 && rpcArgument.ArgsValue == null) {
+                    if (rpcArgument.ArgType != 0x0003 || rpcArgument.ArgLength != 2 || rpcArgument.ArgsValue == null) {
                         // either wrong argument type, length or value
                         return glucoseUnitSettings;
                     } else {
