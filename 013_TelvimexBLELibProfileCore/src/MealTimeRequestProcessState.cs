@@ -45,6 +45,11 @@ namespace Telvimex.BLELib.Profile.Core
                 rpcObjectDataChar.ValueUpdated += CharValueUpdated;
             }
 
+            if (racpChar == null)
+            {
+                stateMgr.OnRequestResponseReceived();
+                return;
+            }
             // Handlers are attached before the write so early notifications are not missed.
             racpChar.Write(buffer);
         }
