@@ -59,6 +59,10 @@ namespace Telvimex.BLELib.Profile.Core
                 gcChar.ValueUpdated +=CharValueUpdated;
             }
 
+            if ( racpChar == null ) {
+                stateMgr.OnRequestResponseReceived ();
+                return;
+            }
             //send request
             racpChar.Write (buffer);
         }
@@ -156,7 +160,9 @@ namespace Telvimex.BLELib.Profile.Core
         public override void cleanUp() 
         {
             IGattCharacteristic racpChar = stateMgr.GlucoseService.GetCharacteristics (BleUuid.Glucose.Characteristic.Racp);
-            racpChar.WroteCharacteristicValues -= WroteCharForRacpEventHandler;
+            if ( racpChar != null ) {
+                racpChar.WroteCharacteristicValues -= WroteCharForRacpEventHandler;
+            }
 
             this.UnregisterEvent (BleUuid.Glucose.Characteristic.Racp);
             this.UnregisterEvent (BleUuid.Glucose.Characteristic.GlucoseMeasurement);
