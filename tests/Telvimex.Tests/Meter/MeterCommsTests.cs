@@ -69,5 +69,23 @@ namespace Telvimex.Tests.Meter
                 MeterLink.WaitFor(() => disconnected);
             }
         }
+
+        /// <summary>
+        /// A reply that lost its last PDU fails, and the next reply, from its PDU 1 on (index, count, data), still
+        /// arrives whole.
+        /// </summary>
+        [Fact]
+        public void AReplyThatLostItsLastPduLeavesTheNextReplyWhole()
+        {
+            var replies = new List<byte[]>();
+            var receiver = new RpcPacketReceiver();
+            receiver.SetResponseListener((buffer, status) => replies.Add(status ? buffer : null));
+
+            receiver.UpdateResponsePacket(new byte[] { 1, 2, 0xAA, 0xBB });
+            receiver.UpdateResponsePacket(new byte[] { 1, 2, 0x01, 0x02 });
+            receiver.UpdateResponsePacket(new byte[] { 2, 2, 0x03 });
+
+            Assert.Equal(new[] { null, new byte[] { 1, 2, 3 } }, replies);
+        }
     }
 }
