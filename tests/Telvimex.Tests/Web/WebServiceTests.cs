@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Http;
@@ -123,6 +124,34 @@ namespace Telvimex.Tests.Web
             var held = Get(_server.BaseAddress + "devicedataservice/v1/accounts/this/patient/data", manager.Association.ServerCredentials);
             Assert.Equal(HttpStatusCode.OK, held.StatusCode);
             Assert.Contains(entry.Uuid, held.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void QueuedPictureIsUploadedAndOneTheServiceCannotTakeStaysQueued()
+        {
+            var manager = _container.Resolve<IWebAssociationManager>();
+            Assert.Equal(CreateAssociationResult.Success, manager.CreateAssociationAsync(_account.UserName, _account.Password, AccountActivationCode.None).Result);
+            ((SettingsDouble) (object) _container.Resolve<IPictureHelper>()).Values["GetPictureInBytes"] = new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 };
+            var pictures = new[] { Picture.OfMeal("meal-1.jpg"), Picture.OfMeal("meal-2.jpg") };
+            var entry = new LogBookEntry(_container.Resolve<IDisplayUnits>()) { BgValue = { DomainValue = new Bg(6.1m, BloodGlucoseUnit.Mmoll) } };
+            entry.SetPictures(pictures);
+            _container.Resolve<ILogBookEntryRepository>().Save(entry);
+            var queue = _container.Resolve<WebRecordRepository>();
+            var agent = _container.Resolve<BrideZaWebUploadAgent>();
+
+            queue.Save(new WebRecord(WebRecord.EntryType.Pictures, pictures[0].Id.ToString(CultureInfo.InvariantCulture), WebRecord.OperationType.New));
+            agent.ManageWebRecordQueue();
+
+            Assert.True(queue.IsEmpty());
+            Assert.Equal(HttpStatusCode.OK, Get(_server.BaseAddress + "devicedataservice/v1/" + Route.SendPicture("1.2.3", entry.Uuid, ESelector.MealSize.Value(), "1"),
+                manager.Association.ServerCredentials).StatusCode);
+
+            // The service cannot be reached: the second picture waits in the queue for a later run.
+            _server.Dispose();
+            queue.Save(new WebRecord(WebRecord.EntryType.Pictures, pictures[1].Id.ToString(CultureInfo.InvariantCulture), WebRecord.OperationType.New));
+            agent.ManageWebRecordQueue();
+
+            Assert.False(queue.IsEmpty());
         }
 
         [Fact]
