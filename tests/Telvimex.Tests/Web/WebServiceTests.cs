@@ -127,6 +127,23 @@ namespace Telvimex.Tests.Web
         }
 
         [Fact]
+        public void AQueuedEntryStillGoesUpAfterTheServiceAddressChanges()
+        {
+            var manager = _container.Resolve<IWebAssociationManager>();
+            Assert.Equal(CreateAssociationResult.Success, manager.CreateAssociationAsync(_account.UserName, _account.Password, AccountActivationCode.None).Result);
+            // The same service, now named by its host name.
+            ((SettingsDouble) (object) _container.Resolve<IUserSettings>()).Values["WebUrl"] = _server.BaseAddress.Replace("127.0.0.1", "localhost");
+            var entry = new LogBookEntry(_container.Resolve<IDisplayUnits>()) { BgValue = { DomainValue = new Bg(6.8m, BloodGlucoseUnit.Mmoll) } };
+            _container.Resolve<ILogBookEntryRepository>().Save(entry);
+            var queue = _container.Resolve<WebRecordRepository>();
+            queue.Save(new WebRecord(WebRecord.EntryType.LogBookEntry, entry.Uuid, WebRecord.OperationType.New));
+
+            _container.Resolve<BrideZaWebUploadAgent>().ManageWebRecordQueue();
+
+            Assert.True(queue.IsEmpty());
+        }
+
+        [Fact]
         public void QueuedPictureIsUploadedAndOneTheServiceCannotTakeStaysQueued()
         {
             var manager = _container.Resolve<IWebAssociationManager>();
