@@ -22,6 +22,7 @@ using Telvimex.AccuChekConnect.Core.Utilities.Analytics;
 using Telvimex.AccuChekConnect.Core.Web;
 using Telvimex.AccuChekConnect.Core.Web.Api;
 using Telvimex.AccuChekConnect.Core.Web.Model;
+using Telvimex.PclSupport;
 using Telvimex.Stubs.WebServer;
 using Telvimex.Tests.Core;
 using TinyMessenger;
@@ -124,6 +125,28 @@ namespace Telvimex.Tests.Web
             var held = Get(_server.BaseAddress + "devicedataservice/v1/accounts/this/patient/data", manager.Association.ServerCredentials);
             Assert.Equal(HttpStatusCode.OK, held.StatusCode);
             Assert.Contains(entry.Uuid, held.Content.ReadAsStringAsync().Result);
+        }
+
+        [Fact]
+        public void AnEntryFromAZoneHalfHoursBehindUtcGoesUpWithItsOffset()
+        {
+            var manager = _container.Resolve<IWebAssociationManager>();
+            Assert.Equal(CreateAssociationResult.Success, manager.CreateAssociationAsync(_account.UserName, _account.Password, AccountActivationCode.None).Result);
+            var newfoundland = new TimeZoneId("America/St_Johns");
+            var entry = new LogBookEntry(_container.Resolve<IDisplayUnits>())
+            {
+                BgValue = { DomainValue = new Bg(7.1m, BloodGlucoseUnit.Mmoll) },
+                Timestamp = new DateTimeWrapper(2022, 1, 10, 8, 15, 0, 0, newfoundland),
+                TimeZone = newfoundland
+            };
+            _container.Resolve<ILogBookEntryRepository>().Save(entry);
+            var queue = _container.Resolve<WebRecordRepository>();
+            queue.Save(new WebRecord(WebRecord.EntryType.LogBookEntry, entry.Uuid, WebRecord.OperationType.New));
+
+            _container.Resolve<BrideZaWebUploadAgent>().ManageWebRecordQueue();
+
+            var held = Get(_server.BaseAddress + "devicedataservice/v1/accounts/this/patient/data", manager.Association.ServerCredentials);
+            Assert.Contains("2022-01-10T08:15:00-03:30", held.Content.ReadAsStringAsync().Result);
         }
 
         [Fact]
