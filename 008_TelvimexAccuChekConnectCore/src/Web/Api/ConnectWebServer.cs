@@ -704,12 +704,10 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
         private rt_ResultQualifier GetEmotionalStateQualifier(string emotionalState)
         {
             string guid = null;
-            // The presence check uses the trimmed key, but the lookup uses the untrimmed one. A
-            // value with surrounding spaces whose trimmed form is in the map throws
-            // KeyNotFoundException.
+            // The presence check and the lookup both use the trimmed key.
             if (_emotionalStateMap.ContainsKey(emotionalState.Trim()))
             {
-                guid = _emotionalStateMap[emotionalState];
+                guid = _emotionalStateMap[emotionalState.Trim()];
             }
 
             // Each emotional state is defined once per document, keyed by its trimmed text. If the
