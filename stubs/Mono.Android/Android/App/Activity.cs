@@ -43,7 +43,6 @@ namespace Android.App
         internal Result ResultCode = Result.Canceled;
         internal Intent ResultData;
         internal readonly List<Action> PendingResults = new List<Action>();
-        internal LocalActivityManager ChildManager;
         internal bool MenuInvalid = true;
         internal bool CalledBase;
 

@@ -350,7 +350,6 @@ namespace Android.App
             activity.PerformResume();
             activity.LifecycleState = Activity.State.Resumed;
             Application.DispatchActivityResumed(activity);
-            activity.ChildManager?.DispatchResume();
             if (activity.MenuInvalid && activity.Parent == null)
             {
                 BuildMenu(activity);
@@ -370,7 +369,6 @@ namespace Android.App
             {
                 return;
             }
-            activity.ChildManager?.DispatchPause(activity.Finishing);
             activity.PerformPause();
             activity.LifecycleState = Activity.State.Paused;
             Application.DispatchActivityPaused(activity);
@@ -389,7 +387,6 @@ namespace Android.App
                 activity.PerformSaveInstanceState(state);
                 Application.DispatchActivitySaveInstanceState(activity, state);
             }
-            activity.ChildManager?.DispatchStop();
             activity.PerformStop();
             activity.LifecycleState = Activity.State.Stopped;
             Application.DispatchActivityStopped(activity);
@@ -402,7 +399,6 @@ namespace Android.App
                 return;
             }
             Stop(activity);
-            activity.ChildManager?.DispatchDestroy(true);
             foreach (var dialog in Dialog.ShowingDialogs.Where(d => d.Owner == activity).ToList())
             {
                 dialog.Dismiss();

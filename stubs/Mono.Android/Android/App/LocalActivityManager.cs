@@ -1,5 +1,6 @@
 // Stand-in for android.app.LocalActivityManager: runs child activities embedded in a parent (the tabs of a
-// TabHost): each is created once by tag, follows the parent's lifecycle, and is not on the back stack.
+// TabHost): each is created once by tag, follows the lifecycle that the parent dispatches to it, and is not
+// on the back stack.
 using System.Collections.Generic;
 using Android.Content;
 using Android.OS;
@@ -17,7 +18,6 @@ namespace Android.App
         public LocalActivityManager(Activity parent, bool singleMode)
         {
             this.parent = parent;
-            parent.ChildManager = this;
         }
 
         public void DispatchCreate(Bundle state)
