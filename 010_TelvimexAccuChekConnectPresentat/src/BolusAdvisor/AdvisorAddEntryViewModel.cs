@@ -433,8 +433,8 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
             {
                 // Performing a structured test, find out what structured test day this is.
                 var day = structuredTest.Type == StructuredTestType.ThreeDay
-                    ? (Day)_threeDayTestLogic.GetDayForThreeDayEvent(entry,(ThreeDayTest) structuredTest)
-                    : (Day)_tipTestLogic.GetDayForTipEvent(entry, (TipTest) structuredTest);
+                    ? _threeDayTestLogic.GetDayForThreeDayEvent(entry,(ThreeDayTest) structuredTest)
+                    : _tipTestLogic.GetDayForTipEvent(entry, (TipTest) structuredTest);
 
                 // When no matching day is found, the entry keeps its requested type but gets no
                 // DayId.

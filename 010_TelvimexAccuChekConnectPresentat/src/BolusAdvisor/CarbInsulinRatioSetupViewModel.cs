@@ -177,7 +177,7 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
                 // has side effects: reading it can change ValidationMessage.
                 return IsValidInsulinRatio(InsulinRatioInsulin, InsulinRatioBg) &&
                        IsValidCarbRatio(CarbRatioInsulin, CarbRatioCarb) &&
-                       (MaxInsulinDose.HasValue ? IsValidMaxBolus(Convert.ToDecimal(MaxInsulinDose)) : IsValidMaxBolus((string)null)) &&
+                       (MaxInsulinDose.HasValue ? IsValidMaxBolus(Convert.ToDecimal(MaxInsulinDose)) : IsValidMaxBolus(null)) &&
                        HasConfirmedSettings();
             }
         }

@@ -42,12 +42,11 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
 
         /// <summary>
         /// A new entry is an empty LogBookEntry that takes its units from the user settings. It
-        /// goes through the existing-entry path so both are built identically. The user settings
-        /// object must also implement IDisplayUnits, or the cast throws InvalidCastException.
+        /// goes through the existing-entry path so both are built identically.
         /// </summary>
         public LogBookEntryViewModel CreateForNewEntry()
         {
-            return CreateForExistingEntry(new LogBookEntry((IDisplayUnits)_userSettings));
+            return CreateForExistingEntry(new LogBookEntry(_userSettings));
         }
 
         /// <summary>

@@ -7,7 +7,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Menu
     {
         public static MenuViewModel Create(this IMenuViewModelFactory factory, params MenuItem[] menuItems)
         {
-            return factory.Create((System.Collections.Generic.IEnumerable<MenuItem>)menuItems);
+            return factory.Create(menuItems);
         }
     }
 }

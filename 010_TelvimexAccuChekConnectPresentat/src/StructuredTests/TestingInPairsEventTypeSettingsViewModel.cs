@@ -249,7 +249,7 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
 			_currentTipTest = currentTipTest;
 			// The test reaching this screen must already carry an event type; a missing one makes
 			// Value throw here.
-			EventType = ((StructuredTest)_currentTipTest).GetEventType().Value;
+			EventType = _currentTipTest.GetEventType().Value;
 			// Subtype must be set before the event time, because the default time is looked up by
 			// event type and subtype together.
 			SetSubtypeBasedOnEventType();

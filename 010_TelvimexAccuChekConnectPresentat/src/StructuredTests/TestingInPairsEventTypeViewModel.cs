@@ -50,7 +50,7 @@ namespace Telvimex.AccuChekConnect.Presentation.StructuredTests
 			_currentTipTest = currentTipTest;
 			// Shows the event type already held by the test, for example when returning from the
 			// settings screen.
-			EventType = ((StructuredTest) _currentTipTest).GetEventType().Value;
+			EventType = _currentTipTest.GetEventType().Value;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters
     {
         public static int? ToInt(string source)
         {
-            return string.IsNullOrEmpty(source) ? null : (int?)System.Convert.ToInt32(source);
+            return string.IsNullOrEmpty(source) ? null : System.Convert.ToInt32(source);
         }
 
         public static decimal? ToDecimal(string source)
@@ -17,7 +17,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.BindingConverters
             var dc = ".,٫";
             // A lone decimal separator, typed before any digit, counts as no value rather than
             // failing to parse.
-            return string.IsNullOrEmpty(source)|| dc.Contains(source)?null:(decimal?)System.Convert.ToDecimal(source);
+            return string.IsNullOrEmpty(source)|| dc.Contains(source)?null:System.Convert.ToDecimal(source);
         }
     }
 }
