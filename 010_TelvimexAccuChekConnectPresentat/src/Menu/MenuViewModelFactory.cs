@@ -45,29 +45,21 @@ namespace Telvimex.AccuChekConnect.Presentation.Menu
             switch (menuItem)
             {
                 case MenuItem.Instructions:
-                    var settingsMenuItemViewModel = _lifetimeScope.Resolve<HelpMenuItemViewModel>();
-                    return settingsMenuItemViewModel;
+                    return _lifetimeScope.Resolve<HelpMenuItemViewModel>();
                 case MenuItem.PullFromMeter:
-                    var pullFromMeterMenuItemViewModel = _lifetimeScope.Resolve<PullFromMeterMenuItemViewModel>();
-                    return pullFromMeterMenuItemViewModel;
+                    return _lifetimeScope.Resolve<PullFromMeterMenuItemViewModel>();
                 case MenuItem.PushToWeb:
-                    var receiveFromMeterMenuItemViewModel = _lifetimeScope.Resolve<PushRecordsMenuItemViewModel>();
-                    return receiveFromMeterMenuItemViewModel;
+                    return _lifetimeScope.Resolve<PushRecordsMenuItemViewModel>();
                 case MenuItem.Settings:
-                    var appSettingsMenuItemViewModel = _lifetimeScope.Resolve<SettingsMenuItemViewModel>();
-                    return appSettingsMenuItemViewModel;
+                    return _lifetimeScope.Resolve<SettingsMenuItemViewModel>();
                 case MenuItem.JumpToDate:
-                    var logBookJumpToDateMenuItemViewModel = _lifetimeScope.Resolve<LogBookJumpToDateMenuItemViewModel>();
-                    return logBookJumpToDateMenuItemViewModel;
+                    return _lifetimeScope.Resolve<LogBookJumpToDateMenuItemViewModel>();
                 case MenuItem.Trend:
-                    var trendMenuItemViewModel = _lifetimeScope.Resolve<TrendMenuItemViewModel>();
-                    return trendMenuItemViewModel;
+                    return _lifetimeScope.Resolve<TrendMenuItemViewModel>();
                 case MenuItem.StructuredTests:
-                    var structuredTestsMenuItemViewModel = _lifetimeScope.Resolve<StructuredTestsMenuItemViewModel>();
-                    return structuredTestsMenuItemViewModel;
+                    return _lifetimeScope.Resolve<StructuredTestsMenuItemViewModel>();
                 case MenuItem.Diary:
-                    var diaryMenuItemViewModel = _lifetimeScope.Resolve<DiaryMenuItemViewModel>();
-                    return diaryMenuItemViewModel;
+                    return _lifetimeScope.Resolve<DiaryMenuItemViewModel>();
                 default:
                     // Adding a MenuItem value without a case here makes Create throw when the menu
                     // is built.

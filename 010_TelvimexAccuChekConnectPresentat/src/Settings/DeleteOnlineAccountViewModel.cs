@@ -74,8 +74,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
         /// </summary>
         public string TapDeleteButtonJavascript()
         {
-            string tapDeleteButtonJs = "javascript: { document.getElementById('patient-info:showCloseAcountDialog').click()};";
-            return tapDeleteButtonJs;
+            return "javascript: { document.getElementById('patient-info:showCloseAcountDialog').click()};";
         }
 
         public void DisplayPageLoadFailedError()

@@ -895,8 +895,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
                     return null;
                 }
 
-                var structuredTest = _structuredTestRepository.GetStructuredTestFromDayId(dayId.Value);
-                return structuredTest;
+                return _structuredTestRepository.GetStructuredTestFromDayId(dayId.Value);
             }
             else
             {

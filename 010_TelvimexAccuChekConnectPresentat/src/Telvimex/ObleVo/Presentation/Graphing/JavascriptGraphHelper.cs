@@ -314,8 +314,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Graphing
         {
             // JavaScript months run from 0, so March (3) becomes 2.
             var javascriptMonth = timestamp.Month - 1;
-            var utcDate = string.Format("Date.UTC({0},{1},{2},{3},{4})", timestamp.Year, javascriptMonth, timestamp.DayOfMonth, timestamp.HourOfDay, timestamp.Minute);
-            return utcDate;
+            return string.Format("Date.UTC({0},{1},{2},{3},{4})", timestamp.Year, javascriptMonth, timestamp.DayOfMonth, timestamp.HourOfDay, timestamp.Minute);
         }
 
         /// <summary>
