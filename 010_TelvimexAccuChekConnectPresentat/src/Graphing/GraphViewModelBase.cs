@@ -66,7 +66,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Graphing
         /// <summary>
         /// Always 300 mg/dL, matching the MaxBgValue axis top used by the graph helper.
         /// </summary>
-        public Bg MaxDisplayBg => new Bg(300m, BloodGlucoseUnit.Mgdl);
+        public Bg MaxDisplayBg => new Bg(JavascriptGraphHelper.GraphingConstants.MaxBgValue, BloodGlucoseUnit.Mgdl);
 
         /// <summary>
         /// Decimal places to show: 0 for mg/dL, 1 for the other unit.
