@@ -299,8 +299,8 @@ namespace Telvimex.AccuChekConnect.Core.MeterComms
 
         private bool TargetRangeDoesNotMatchApp(TargetRangeData meterTargetRange)
         {
-            // Compares the raw meter values with the app values converted to mg/dL. This must be
-            // an exact match, so a fractional mg/dL app value always counts as a mismatch.
+            // Compares the raw meter values with the app values converted to mg/dL and rounded to
+            // whole mg/dL by ValueInMgdl(), so an mmol/L app value matches when it rounds to them.
             return meterTargetRange.TargetLow != _userSettings.BgTargetLow.ValueInMgdl() ||
                    meterTargetRange.TargetHigh != _userSettings.BgTargetHigh.ValueInMgdl();
         }
