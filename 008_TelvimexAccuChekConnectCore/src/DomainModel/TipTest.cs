@@ -125,9 +125,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             // SingleOrDefault throws if two pairs share a day number, so day numbers must be
             // unique within a test.
             EventPair eventPair = this._pairs.SingleOrDefault((EventPair p) => p.GetDayNumber() == dayNumber);
-            bool flag = eventPair == null;
             LogBookEntry result;
-            if (flag)
+            if (eventPair == null)
             {
                 result = null;
             }
@@ -141,9 +140,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         public virtual LogBookEntry GetPostEventEntryForDay(int dayNumber)
         {
             EventPair eventPair = this._pairs.SingleOrDefault((EventPair p) => p.GetDayNumber() == dayNumber);
-            bool flag = eventPair == null;
             LogBookEntry result;
-            if (flag)
+            if (eventPair == null)
             {
                 result = null;
             }
@@ -177,16 +175,14 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 }
                 result++;
             }
-            bool flag = result == 0;
             int result2;
-            if (flag)
+            if (result == 0)
             {
                 result2 = result;
             }
             else
             {
-                bool flag2 = this._pairs[result - 1].IsLocked();
-                if (flag2)
+                if (this._pairs[result - 1].IsLocked())
                 {
                     result2 = result;
                 }
@@ -221,8 +217,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             EventPair result = null;
             foreach (EventPair current in this._pairs)
             {
-                bool flag = current.IsLocked() && this.IsBeforePair(result, current);
-                if (flag)
+                if (current.IsLocked() && this.IsBeforePair(result, current))
                 {
                     result = current;
                 }
@@ -232,9 +227,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
 
         private bool IsBeforePair(EventPair pair1, EventPair pair2)
         {
-            bool flag = pair1 == null;
             bool result;
-            if (flag)
+            if (pair1 == null)
             {
                 result = true;
             }
@@ -242,8 +236,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             {
                 // Assumes both pairs are locked and that locking means the pre and post entries
                 // exist; a missing entry throws here.
-                bool flag2 = pair1.GetPostEventEntry().Timestamp.Before(pair2.GetPreEventEntry().Timestamp);
-                result = flag2;
+                result = pair1.GetPostEventEntry().Timestamp.Before(pair2.GetPreEventEntry().Timestamp);
             }
             return result;
         }
@@ -257,14 +250,12 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             foreach (EventPair current in this._pairs)
             {
                 EventPair result;
-                bool flag = current.GetPreEventEntry() != null && current.GetPreEventEntry().Id == pairId;
-                if (flag)
+                if (current.GetPreEventEntry() != null && current.GetPreEventEntry().Id == pairId)
                 {
                     result = current;
                     return result;
                 }
-                bool flag2 = current.GetPostEventEntry() != null && current.GetPostEventEntry().Id == pairId;
-                if (flag2)
+                if (current.GetPostEventEntry() != null && current.GetPostEventEntry().Id == pairId)
                 {
                     result = current;
                     return result;

@@ -93,32 +93,27 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         public override List<string> ValidateEntryGivenOtherEntries(LogBookEntry entry)
         {
             List<string> result = new List<string>();
-            bool flag = this.DoesTipEntryOverlap(entry);
-            if (flag)
+            if (this.DoesTipEntryOverlap(entry))
             {
                 result.Add(ErrorResources.ErrorEntryTipPairsOrder);
             }
-            bool flag2 = this.IsTipAddingPostAndLeavingAnEmptyPre(entry);
-            if (flag2)
+            if (this.IsTipAddingPostAndLeavingAnEmptyPre(entry))
             {
                 result.Add(ErrorResources.ErrorTipPostWithNoPre);
             }
-            bool flag3 = this.IsTipInvalidType(entry);
-            if (flag3)
+            if (this.IsTipInvalidType(entry))
             {
                 result.Add(ErrorResources.ErrorEntryTipOnePairLimit);
             }
             // Only an edited pre-event entry can move its pair's post entry out of its window; new
             // entries have no post partner yet.
-            bool flag4 = base.IsEditing && entry.IsTiPPreEvent() && this.DoesTipPrePushPost(entry);
-            if (flag4)
+            if (base.IsEditing && entry.IsTiPPreEvent() && this.DoesTipPrePushPost(entry))
             {
                 result.Add(ErrorResources.ErrorEntryChangeInvalidPostWindow);
             }
             // A new entry is refused once the seventh pair's post entry exists, even if earlier
             // pairs are incomplete.
-            bool flag5 = !IsEditing && GetFinalEntry() != null;
-            if (flag5)
+            if (!IsEditing && GetFinalEntry() != null)
             {
                 result.Add(ErrorResources.ErrorEntryTipFull);
             }
@@ -242,9 +237,8 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
 
         public override IEnumerable<string> ValidateEvent(LogBookEntry entry)
         {
-            bool flag = !this.ValidEventTypes.Contains(entry.BgEventValue);
             IEnumerable<string> result;
-            if (flag)
+            if (!this.ValidEventTypes.Contains(entry.BgEventValue))
             {
                 List<string> errors = new List<string>
                 {
@@ -438,13 +432,11 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 // Recomputes the post entry's window using the edited pre entry as its reference,
                 // to see whether the new pre time leaves the existing post out of range.
                 this.GetTipTimeRanges(postEntry, result2, true, entry);
-                bool flag = result2[0] != null && result2[0].After(postEntry.Timestamp);
-                if (flag)
+                if (result2[0] != null && result2[0].After(postEntry.Timestamp))
                 {
                     result = true;
                 }
-                flag = result2[1] != null && result2[1].Before(postEntry.Timestamp);
-                if (flag)
+                if (result2[1] != null && result2[1].Before(postEntry.Timestamp))
                 {
                     result = true;
                 }
@@ -459,8 +451,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             LogBookEntry previousEntry = EventPair.GetPreviousOrLastEntry(pairs, entry.Id);
             // Flags a pre/post neighbour pair in reversed time order; two pres or two posts are
             // left to the other checks.
-            bool flag = previousEntry != null && this.IsPreAndPost(previousEntry, entry) && previousEntry.Timestamp.After(entry.Timestamp);
-            if (flag)
+            if (previousEntry != null && this.IsPreAndPost(previousEntry, entry) && previousEntry.Timestamp.After(entry.Timestamp))
             {
                 result = true;
             }
@@ -485,13 +476,11 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             {
                 List<EventPair> pairs = _tipTest.GetEventPairs().ToList();
                 LogBookEntry previousEntry = EventPair.GetPreviousOrLastEntry(pairs, entry.Id);
-                bool flag = entry.IsTiPPostEvent();
-                if (flag)
+                if (entry.IsTiPPostEvent())
                 {
                     // A post entry with no previous entry, or following another post, would have
                     // no matching pre in its pair.
-                    bool flag2 = previousEntry == null || previousEntry.IsTiPPostEvent();
-                    if (flag2)
+                    if (previousEntry == null || previousEntry.IsTiPPostEvent())
                     {
                         result = true;
                     }
@@ -514,8 +503,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             if (base.IsEditing)
             {
                 LogBookEntry originalEntry = this._logBookEntryRepository.GetEntry(entry.Id);
-                bool notNull = originalEntry != null;
-                if (notNull)
+                if (originalEntry != null)
                 {
                     // During an edit any change of event type is refused, even within the same
                     // pair; if the stored entry cannot be found no check is made.
@@ -533,8 +521,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 LogBookEntry previousEntry = EventPair.GetPreviousOrLastEntry(pairs, entry.Id);
                 // A new pre entry right after another pre would leave the earlier pair without its
                 // post.
-                bool flag3 = entry.IsTiPPreEvent() && previousEntry != null && previousEntry.IsTiPPreEvent();
-                if (flag3)
+                if (entry.IsTiPPreEvent() && previousEntry != null && previousEntry.IsTiPPreEvent())
                 {
                     result = true;
                 }
