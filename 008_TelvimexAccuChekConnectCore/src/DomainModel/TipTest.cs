@@ -175,23 +175,23 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
                 }
                 result++;
             }
-            int result2;
+            int lockedPairCount;
             if (result == 0)
             {
-                result2 = result;
+                lockedPairCount = result;
             }
             else
             {
                 if (this._pairs[result - 1].IsLocked())
                 {
-                    result2 = result;
+                    lockedPairCount = result;
                 }
                 else
                 {
-                    result2 = result - 1;
+                    lockedPairCount = result - 1;
                 }
             }
-            return result2;
+            return lockedPairCount;
         }
 
         public virtual bool IsCompleted()

@@ -428,15 +428,15 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
             if (pair != null && pair.GetPostEventEntry() != null && pair.GetPostEventEntry().Id != entry.Id)
             {
                 LogBookEntry postEntry = pair.GetPostEventEntry();
-                DateTimeWrapper[] result2 = { null, null };
+                DateTimeWrapper[] postTimeRange = { null, null };
                 // Recomputes the post entry's window using the edited pre entry as its reference,
                 // to see whether the new pre time leaves the existing post out of range.
-                this.GetTipTimeRanges(postEntry, result2, true, entry);
-                if (result2[0] != null && result2[0].After(postEntry.Timestamp))
+                this.GetTipTimeRanges(postEntry, postTimeRange, true, entry);
+                if (postTimeRange[0] != null && postTimeRange[0].After(postEntry.Timestamp))
                 {
                     result = true;
                 }
-                if (result2[1] != null && result2[1].Before(postEntry.Timestamp))
+                if (postTimeRange[1] != null && postTimeRange[1].Before(postEntry.Timestamp))
                 {
                     result = true;
                 }
