@@ -198,8 +198,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         {
             int completedPairCount = this.GetCompletedPairCount();
             Logger.Log<TipTest>("completed tip count: " + completedPairCount);
-            // Uses the literal 7 rather than NumberOfPairs; both must stay equal.
-            return completedPairCount >= 7;
+            return completedPairCount >= NumberOfPairs;
         }
 
         public virtual EventPair GetCurrentPair()
