@@ -17,8 +17,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 	public class TelvimexUtility
 	{
 		/// <summary>
-		/// Placeholder entries always carry this many medication slots in total;
-		/// GenerateDummyLogbookForUpdate also uses the literal 20.
+		/// Placeholder entries always carry this many medication slots in total.
 		/// </summary>
 		public const int MaxNumberOfMedicationsAllowed = 20;
 
@@ -356,7 +355,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 				int count = logbook.GetMedicationDetails().Count;
 				// Example: an entry with 3 medications gets 17 placeholders, padding the total to
 				// 20; more than 20 medications gives an empty list.
-				medications = GenerateMedicationsForDeletion(20 - count);
+				medications = GenerateMedicationsForDeletion(MaxNumberOfMedicationsAllowed - count);
 			}
 			if (logbook.GetWeight() == null)
 			{
