@@ -322,7 +322,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             advIn.StartMonth = (byte)cal.Month;
             // The year is stored as an offset from 2000 in one byte, e.g. 2024 becomes 24. Years
             // outside 2000 to 2255 wrap.
-            advIn.StartYear = (byte)(cal.Year - 2000);
+            advIn.StartYear = (byte)(cal.Year - BolusCalculatorAdviceInput.StartYearRelativeStart);
         }
 
         protected virtual bool ApplyCurrentAdvInRules(BolusCalculatorAdviceInput advIn)
@@ -529,7 +529,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             // time, converted to the user's units. Any failed unit shift rejects the record.
             if (AreAnyInputValuesZero(input_data))
             {
-                var timestamp = new DateTimeWrapper((int)input_data.StartYear + 2000, (int)input_data.StartMonth, (int)input_data.StartDay,
+                var timestamp = new DateTimeWrapper((int)input_data.StartYear + BolusCalculatorAdviceInput.StartYearRelativeStart, (int)input_data.StartMonth, (int)input_data.StartDay,
                     (int)input_data.StartHours, (int)input_data.StartMinutes, 0);
 
                 // CarbRatioInsulin
