@@ -419,7 +419,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             else
             {
                 // check if test is in hypo, and if so, add the hypo flag
-                if (entry.BgValue.HasBgValue && (decimal) entry.BgValue.DomainValue.ValueInMgdl() < Hypo)
+                if (entry.BgValue.HasBgValue && entry.BgValue.DomainValue.ValueInMgdl() < Hypo)
                 {
                     advIn.TestFlags |= (byte)TestFlags.TestInHypo;
                 }
@@ -533,7 +533,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
                     (int)input_data.StartHours, (int)input_data.StartMinutes, 0);
 
                 // CarbRatioInsulin
-                input_data.CarbRatioInsulin = (float)BolusSettingsHelper.GetCarbRatioUnit(timestamp, mBolusSettings, mTimeBlocks);
+                input_data.CarbRatioInsulin = BolusSettingsHelper.GetCarbRatioUnit(timestamp, mBolusSettings, mTimeBlocks);
 
                 // CarbRatioCarb
                 float carbRatioCarb = BolusSettingsHelper.GetCarbRatioValue(timestamp, mBolusSettings, mTimeBlocks);
@@ -544,7 +544,7 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
                 }
 
                 // InsulinSensitivityInsulin
-                input_data.InsulinSensitivityInsulin = (float)BolusSettingsHelper.GetInsulinSensitivityUnit(timestamp, mBolusSettings, mTimeBlocks);
+                input_data.InsulinSensitivityInsulin = BolusSettingsHelper.GetInsulinSensitivityUnit(timestamp, mBolusSettings, mTimeBlocks);
 
                 // InsulinSensitivityBG
                 float insulinSensitivityBG = BolusSettingsHelper.GetInsulinSensitivityValue(timestamp, mBolusSettings, mTimeBlocks);

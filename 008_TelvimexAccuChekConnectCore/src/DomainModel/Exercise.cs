@@ -69,7 +69,7 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         {
             get { return new[]
             {
-                new ValidatorPair<Exercise> (DurationRangeValid, () => string.Format(ErrorResources.ErrorExerciseDurationNotInRange, (int)MinExerciseDuration, (int)MaxExerciseDuration)),
+                new ValidatorPair<Exercise> (DurationRangeValid, () => string.Format(ErrorResources.ErrorExerciseDurationNotInRange, MinExerciseDuration, MaxExerciseDuration)),
                 new ValidatorPair<Exercise> (ExerciseTypeSelected, () => ErrorResources.ErrorEntryNoExerciseType)
             }; }
         }
