@@ -19,19 +19,19 @@ namespace Telvimex.PclSupport
         
         public static DateTime ConvertTimeToUtc(DateTime dateTime, TimeZoneId sourceTimeZone)
         {
-            var sourceTimeZone2 = DateTimeZoneProviders.Tzdb.GetZoneOrNull(sourceTimeZone.Id);
+            var sourceZone = DateTimeZoneProviders.Tzdb.GetZoneOrNull(sourceTimeZone.Id);
             // Lenient mapping: a time in a spring-forward gap is shifted forward, and an ambiguous
             // autumn time takes the earlier offset.
-            var localDateTime = LocalDateTime.FromDateTime(dateTime).InZoneLeniently(sourceTimeZone2);
+            var localDateTime = LocalDateTime.FromDateTime(dateTime).InZoneLeniently(sourceZone);
             return localDateTime.ToDateTimeUtc();
         }
 
-        public static DateTime ConvertTimeFromUtc(DateTime utcDateTime, TimeZoneId sourceTimeZone)
+        public static DateTime ConvertTimeFromUtc(DateTime utcDateTime, TimeZoneId destinationTimeZone)
         {
             var instantUtc = Instant.FromDateTimeUtc(utcDateTime);
             // The indexer throws for an id unknown to the tz database instead of returning null.
-            var sourceTimeZone2 = DateTimeZoneProviders.Tzdb[sourceTimeZone.Id];
-            var localDateTime = instantUtc.InZone(sourceTimeZone2);
+            var destinationZone = DateTimeZoneProviders.Tzdb[destinationTimeZone.Id];
+            var localDateTime = instantUtc.InZone(destinationZone);
             // The result has Kind Unspecified because it is local to the destination zone, not the
             // device.
             return localDateTime.ToDateTimeUnspecified();
