@@ -329,7 +329,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
             // the meal times lets 7:30 be compared with 8:00 whatever the date.
             var entryDateTimezoned = entryTime.ToTimeZone(TimeZoneId.Local);
 
-            long entryTime1 =
+            long entryTimeInMillis =
                 DateTimeWrapper.LocalEpoch.Mutate(
                     hour: entryDateTimezoned.HourOfDay, minute: entryDateTimezoned.Minute,
                     second: entryDateTimezoned.Second).TimeInMillisSinceJan1970;
@@ -341,9 +341,9 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
             if (beforeMeal)
             {
                 // Find the closest
-                var breakDiff = System.Math.Abs(entryTime1 - breakfastTimeInMillis);
-                var lunchDiff = System.Math.Abs(entryTime1 - lunchTimeInMillis);
-                var dinnerDiff = System.Math.Abs(entryTime1 - dinnerTimeInMillis);
+                var breakDiff = System.Math.Abs(entryTimeInMillis - breakfastTimeInMillis);
+                var lunchDiff = System.Math.Abs(entryTimeInMillis - lunchTimeInMillis);
+                var dinnerDiff = System.Math.Abs(entryTimeInMillis - dinnerTimeInMillis);
 
                 var maxValue = breakDiff;
                 bgEventFlag = BgEvent.BreakfastBefore;
@@ -367,8 +367,8 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
                 // A reading earlier than every meal time is attributed to the latest meal, read as
                 // the previous evening's meal. Example: meals at 8:00, 12:00 and 18:00, reading at
                 // 6:00, gives DinnerAfter.
-                if (entryTime1 < breakfastTimeInMillis && entryTime1 < lunchTimeInMillis
-                    && entryTime1 < dinnerTimeInMillis)
+                if (entryTimeInMillis < breakfastTimeInMillis && entryTimeInMillis < lunchTimeInMillis
+                    && entryTimeInMillis < dinnerTimeInMillis)
                 {
                     long max = System.Math.Max(
                         breakfastTimeInMillis, System.Math.Max(lunchTimeInMillis, dinnerTimeInMillis));
@@ -391,15 +391,15 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
                     // BreakfastAfter stays the default when no later rule replaces it.
                     long minSoFar = 0L;
 
-                    if (entryTime1 > breakfastTimeInMillis)
+                    if (entryTimeInMillis > breakfastTimeInMillis)
                     {
                         bgEventFlag = BgEvent.BreakfastAfter;
-                        minSoFar = entryTime1 - breakfastTimeInMillis;
+                        minSoFar = entryTimeInMillis - breakfastTimeInMillis;
                     }
 
-                    if (entryTime1 > lunchTimeInMillis)
+                    if (entryTimeInMillis > lunchTimeInMillis)
                     {
-                        long otberBreakDiff = entryTime1 - lunchTimeInMillis;
+                        long otberBreakDiff = entryTimeInMillis - lunchTimeInMillis;
 
                         if (otberBreakDiff < minSoFar)
                         {
@@ -408,7 +408,7 @@ namespace Telvimex.AccuChekConnect.Core.Utilities
                         }
                     }
 
-                    if (entryTime1 > dinnerTimeInMillis && entryTime1 - dinnerTimeInMillis < minSoFar)
+                    if (entryTimeInMillis > dinnerTimeInMillis && entryTimeInMillis - dinnerTimeInMillis < minSoFar)
                     {
                         bgEventFlag = BgEvent.DinnerAfter;
                     }

@@ -118,10 +118,10 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Reminders
 
             // Otherwise the switch happens only within five minutes (300000 ms) of the earliest
             // choice; with no calendar the threshold is 0, so it always switches.
-            long nowTime2 = now.TimeInMillisSinceJan1970;
+            long nowInMillis = now.TimeInMillisSinceJan1970;
             var firstChoiceTime = PickCalendar(firstChoice);
             long millisBeforeFirstChoice = firstChoiceTime != null ? firstChoiceTime.TimeInMillisSinceJan1970 - 300000L : 0;
-            if (nowTime2 >= millisBeforeFirstChoice)
+            if (nowInMillis >= millisBeforeFirstChoice)
             {
                 activeReminder = firstChoice.Reminder;
             }

@@ -1215,11 +1215,11 @@ namespace Telvimex.AccuChekConnect.Core.Persistence.Backup
             }
             else if ("BloodPressure".Equals(attrs["Type"]))
             {
-                var data3 = attrs["Value"].Split('|');
+                var bloodPressureValues = attrs["Value"].Split('|');
                 entry.BloodPressure = new BloodPressure
                 {
-                    Systolic = new Bp(decimal.Parse(data3[0], CultureInfo.InvariantCulture), BloodPressureUnit.Kpa),
-                    Diastolic = new Bp(decimal.Parse(data3[1], CultureInfo.InvariantCulture), BloodPressureUnit.Kpa)
+                    Systolic = new Bp(decimal.Parse(bloodPressureValues[0], CultureInfo.InvariantCulture), BloodPressureUnit.Kpa),
+                    Diastolic = new Bp(decimal.Parse(bloodPressureValues[1], CultureInfo.InvariantCulture), BloodPressureUnit.Kpa)
                 };
             }
             else if ("QEL".Equals(attrs["Type"]))
