@@ -241,20 +241,19 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel
         }
 
         /// <summary>
-        /// Despite the parameter name, the value is matched against entry ids, not pair ids;
-        /// returns the pair holding that entry in either slot, or null.
+        /// Returns the pair holding the entry with this id in either slot, or null.
         /// </summary>
-        public virtual EventPair GetPairForEntry(int pairId)
+        public virtual EventPair GetPairForEntry(int entryId)
         {
             foreach (EventPair current in this._pairs)
             {
                 EventPair result;
-                if (current.GetPreEventEntry() != null && current.GetPreEventEntry().Id == pairId)
+                if (current.GetPreEventEntry() != null && current.GetPreEventEntry().Id == entryId)
                 {
                     result = current;
                     return result;
                 }
-                if (current.GetPostEventEntry() != null && current.GetPostEventEntry().Id == pairId)
+                if (current.GetPostEventEntry() != null && current.GetPostEventEntry().Id == entryId)
                 {
                     result = current;
                     return result;
