@@ -48,10 +48,9 @@ namespace Telvimex.AccuChekConnect.Core.Persistence
         IEnumerable<MeterReading> GetPastMeterReadings(int mTotalDays);
 
         /// <summary>
-        /// Despite the first parameter's name, it is the start date of the window and customEnd is
-        /// its end.
+        /// The window runs from startDate to endDate.
         /// </summary>
-        IEnumerable<MeterReading> GetPastMeterReadings(DateTimeWrapper mTotalDays, DateTimeWrapper customEnd);
+        IEnumerable<MeterReading> GetPastMeterReadings(DateTimeWrapper startDate, DateTimeWrapper endDate);
 
         IEnumerable<MeterReading> GetAllMeterReadings();
 
