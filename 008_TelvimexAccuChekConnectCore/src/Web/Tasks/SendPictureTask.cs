@@ -110,16 +110,16 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
                     // Convert.ToInt32 throws FormatException on a non-numeric slot, and only
                     // TelvimexWebException is caught here.
                     var slot = Convert.ToInt32(pictureSlot);
-                    // Despite its name this holds the file path; it is used only to choose the
-                    // picture format, while the bytes come from PictureInBytes.
-                    var fileInBytes = picture.FilePath;
+                    // The file path is used only to choose the picture format, while the bytes come
+                    // from PictureInBytes.
+                    var filePath = picture.FilePath;
 
-                    if (fileInBytes == null)
+                    if (filePath == null)
                     {
                         return false;
                     }
 
-                    var pictureFileType = GetFileExtension(fileInBytes);
+                    var pictureFileType = GetFileExtension(filePath);
                     var webPicturetype = Api.PictureType.Jpeg; // most of the picture are jpeg (only pluse and bg are png)
                     if (pictureFileType != null && WebUtilities.IsPNG(pictureFileType))
                     {
