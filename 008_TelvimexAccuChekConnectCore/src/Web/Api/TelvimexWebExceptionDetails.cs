@@ -16,15 +16,15 @@ namespace Telvimex.AccuChekConnect.Core.Web.Api
 		{
 			switch (exceptionID)
 			{
-				case 1:
+				case AppNotAssociated:
 					return "Application not associated.";
-				case 2:
+				case XmlParsingFailed:
 					return "XML parsing failed.";
-				case 3:
+				case Error:
 					return "Error in connection.";
-				case 4:
+				case NullParam:
 					return "null parameter";
-				case 5:
+				case XmlReadFailed:
 					return "XML read failed";
 				default:
 					return "Unknown";
