@@ -175,7 +175,7 @@ namespace Telvimex.AccuChekConnect.Core.Web.Tasks
             // CheckSendPictureParameters returns true when any parameter is null.
             if (CheckSendPictureParameters(credentials, fileInBytes, logBookEntryUuid, selector, pictureType))
             {
-                throw TelvimexUtility.GetTelvimexWebException(3, "Null parameter");
+                throw TelvimexUtility.GetTelvimexWebException(TelvimexWebError.InvalidRequestInformation, "Null parameter");
             }
 
             //in profablet we need to create a different uuid so we don't update the original logbook item with the 
