@@ -302,7 +302,7 @@ namespace Telvimex.BLELib.Profile.Core
                     // cleared and the handlers are detached. The subscriptions below are then
                     // never added twice.
                     UnInitConnectionManager();
-                    ConneciontModeHelper = new ConnectionManagerDataTrasferMode(GattDeviceManager, HandleProfileConnected1);
+                    ConneciontModeHelper = new ConnectionManagerDataTrasferMode(GattDeviceManager, HandleProfileConnected);
                     GattDeviceManager.DeviceConnected += OnDeviceConnected;
                     GattDeviceManager.DeviceDisconnected += OnDeviceDisconnected;
                     GattDeviceManager.DeviceFailedToConnect += OnDeviceFailedToConnect;
@@ -551,7 +551,7 @@ namespace Telvimex.BLELib.Profile.Core
             return profileInfo;
         }
 
-        private void HandleProfileConnected1(IGattDevice device)
+        private void HandleProfileConnected(IGattDevice device)
         {
             Tuple<IProfile, DeviceType> profileInfo = UpdateProfileObject(device);
             // The callback fires when either the profile or a known type is present. A profile may
