@@ -97,7 +97,7 @@ namespace Telvimex.BLELib.Profile.Core
             return retVal;
         }
 
-        public static IList<Guid> GetDSeriscoverSeviceList()
+        public static IList<Guid> GetDiscoverServiceList()
         {
             IList<Guid> supportedServices = new List<Guid> ();
             supportedServices.Add (BleUuid.Glucose.Service);

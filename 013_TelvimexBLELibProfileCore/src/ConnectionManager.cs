@@ -407,7 +407,7 @@ namespace Telvimex.BLELib.Profile.Core
             {
                 lock (lockObject)
                 {
-                    GattDeviceManager.StartScanningForServices(ConfigurationManager.GetDSeriscoverSeviceList());
+                    GattDeviceManager.StartScanningForServices(ConfigurationManager.GetDiscoverServiceList());
                 }
             });
         }
