@@ -204,15 +204,14 @@ namespace Telvimex.BLELib.Profile.Core
 		/// Picks a processor by request group. Returns null when the needed service or
 		/// characteristic is missing.
 		/// </summary>
-		private static AbstractRequestProcessor GetRequestProcessor(BleRequest pRequest, IProfile profilej)
+		private static AbstractRequestProcessor GetRequestProcessor(BleRequest pRequest, IProfile profile)
 		{
 			AbstractRequestProcessor processor = null;
-			if (pRequest != null && profilej != null)
+			if (pRequest != null && profile != null)
 			{
-				var icollection = profilej;
 				if (pRequest.GetGroupType() == RequestTypeGroup.DIS)
 				{
-					var service = icollection.GetService(BleUuid.DIS.Service);
+					var service = profile.GetService(BleUuid.DIS.Service);
 					if (service != null)
 					{
 						processor = new DisRequestProcessor(pRequest, service);
@@ -220,7 +219,7 @@ namespace Telvimex.BLELib.Profile.Core
 				}
 				else if(pRequest.GetGroupType() == RequestTypeGroup.RPC)
 				{
-					var service = icollection.GetService(BleUuid.RPC.Service);
+					var service = profile.GetService(BleUuid.RPC.Service);
 					if (service != null)
 					{
 						processor = new RpcRequestProcessor(pRequest, service);
@@ -228,7 +227,7 @@ namespace Telvimex.BLELib.Profile.Core
 				}
 				else if (pRequest.GetGroupType() == RequestTypeGroup.RACP)
 				{
-					var service = icollection.GetService(BleUuid.Glucose.Service);
+					var service = profile.GetService(BleUuid.Glucose.Service);
 					if (service!=null)
 					{
 						if(pRequest.GetRequestType()==BleRequest.Type.GetAllRecords)
@@ -239,7 +238,7 @@ namespace Telvimex.BLELib.Profile.Core
 				}
 				else if(pRequest.GetGroupType()==RequestTypeGroup.DACP)
 				{
-					var service = icollection.GetService(BleUuid.RPC.Service);
+					var service = profile.GetService(BleUuid.RPC.Service);
 					if (service!=null)
 					{
 						// DACP requests need both the analysis control point and the stored error
@@ -251,7 +250,7 @@ namespace Telvimex.BLELib.Profile.Core
 				}
 				else if(pRequest.GetGroupType()==RequestTypeGroup.BATTERY_STATUS)
 				{
-					var service = icollection.GetService(BleUuid.RPC.Service);
+					var service = profile.GetService(BleUuid.RPC.Service);
 					if(service != null && service.GetCharacteristics(BleUuid.RPC.Characteristic.BatteryStatus) != null)
 						processor = new BatteryStatusRequestProcessor(pRequest,service);
 				}
