@@ -185,8 +185,7 @@ namespace Telvimex.BLELib.Gatt
 							}
 							cntretr++;
 							Log.Debug("Retry to write desriptor - after 0 .2s" + ID.ToString());
-							var tempvar = Task.Delay(200);
-                            tempvar.Wait();
+							Task.Delay(200).Wait();
 						} while (cntretr < 2);
                         
                         
