@@ -305,8 +305,7 @@ namespace Telvimex.BLELib.Gatt
     private static BluetoothAdapter GetAdapter ()
     {
       var manager = Application.Context.GetSystemService ("bluetooth") as BluetoothManager;
-      BluetoothAdapter mAdapter = manager.Adapter;
-      return mAdapter;
+      return manager.Adapter;
     }
 
     protected internal void riseDeviceManagerStateChanged (DeviceManagerStateChangedEventArgs args)
