@@ -304,7 +304,7 @@ namespace Telvimex.BLELib.Gatt
 
     private static BluetoothAdapter GetAdapter ()
     {
-      var manager = Application.Context.GetSystemService ("bluetooth") as BluetoothManager;
+      var manager = Application.Context.GetSystemService (Context.BluetoothService) as BluetoothManager;
       return manager.Adapter;
     }
 
