@@ -50,7 +50,6 @@ namespace Telvimex.BLELib.Gatt
 
 		void InitGatt()
 		{
-			var tempvar = gattobject;
 		}
 
 		protected Android.Content.Context GetContext()
