@@ -121,7 +121,7 @@ namespace Telvimex.BLELib.Profile.Core
             int retStatus = ExecuterResponseEventArgs.Failure;
             // ErrorCode is compared with the Success constant 0, so only an error code of zero
             // counts as success.
-            if (e.ErrorCode == (int) ExecuterResponseEventArgs.Success)
+            if (e.ErrorCode == ExecuterResponseEventArgs.Success)
             {
                 retStatus = ExecuterResponseEventArgs.Success;
             }

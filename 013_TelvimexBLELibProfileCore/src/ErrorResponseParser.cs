@@ -28,7 +28,7 @@ namespace  Telvimex.BLELib.Profile.Core
                 if (errorCode != null && errorCode.Length == 2) {
                     // Read big-endian, unlike the little-endian frame header. For example, bytes
                     // 0x01 0x02 give 0x0102.
-                    errCode = ((int)errorCode [0] & 0x00FF) << 8 | (errorCode [1]) & 0x00FF;
+                    errCode = (errorCode [0] & 0x00FF) << 8 | (errorCode [1]) & 0x00FF;
                 }
 
                 errorResponse = new ErrorResponse ();

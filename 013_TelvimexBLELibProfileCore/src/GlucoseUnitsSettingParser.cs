@@ -39,7 +39,7 @@ namespace Telvimex.BLELib.Profile.Core
                 }
 
                 if (glucoseUnitsBytes != null && UINT_16_SIZE == glucoseUnitsBytes.Length) {
-                    glucoseUnitsVal = ((int)glucoseUnitsBytes [0] & 0xFF) << 8 | (int)glucoseUnitsBytes [1] & 0xFF;
+                    glucoseUnitsVal = (glucoseUnitsBytes [0] & 0xFF) << 8 | glucoseUnitsBytes [1] & 0xFF;
                 }
 
                 // A bad or missing value still gives a settings object, with Units.NA.

@@ -64,7 +64,7 @@ namespace Telvimex.BLELib.Profile.Core
                 }
                 if (_responseStream != null) {
                     byte[] argsValue;
-                    bytesBuffer.GetBytes ((int)bytesBuffer.BytesRemaining (), out argsValue);
+                    bytesBuffer.GetBytes (bytesBuffer.BytesRemaining (), out argsValue);
                     Writer.Write (argsValue);
                 }
 
