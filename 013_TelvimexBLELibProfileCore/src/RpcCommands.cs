@@ -13,7 +13,7 @@ namespace Telvimex.BLELib.Profile.Core
         public GetTimeDateFormat()
         {
             Code = 0x535a;
-            RPCArgument arg = new RPCArgument(1, new byte[2]);
+            RPCArgument arg = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             List<RPCArgument> argList = new List<RPCArgument>();
             argList.Add(arg);
             ArgumentList = argList;
@@ -29,7 +29,7 @@ namespace Telvimex.BLELib.Profile.Core
             // big-endian on a little-endian host. For example 0x0102 is sent as 01 02.
             var tmpData = ByteUtility.SwapEndianness((ushort)format);
             var arg1 = BitConverter.GetBytes(tmpData);
-            var datetimeFormat = new RPCArgument(3, arg1);
+            var datetimeFormat = new RPCArgument(RpcConstants.ArgType.RpcArgTypeUinit16, arg1);
             List<RPCArgument> argList = new List<RPCArgument>();
             argList.Add(datetimeFormat);
             ArgumentList = argList;
@@ -40,8 +40,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public AutoSendReadCmd()
         {
-            Code = 0x538d;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadAutoSend;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -51,10 +51,10 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public AutoSendSetCmd(bool enable)
         {
-            Code = 0x0c8d;
+            Code = RpcConstants.RpcCmdSetAutoSend;
             // Two-byte flag with the high byte first: enable gives 00 01, disable gives 00 00.
             byte[] arg = new byte[] { 0x00, (byte)(enable ? 0x01 : 0x00) };
-            RPCArgument arg1 = new RPCArgument(16, arg);
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeOperationalState, arg);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -64,8 +64,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public AutoSyncReadCmd()
         {
-            Code = 0x538e;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadAutoSync;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -75,9 +75,9 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public AutoSyncSetCmd(bool enable)
         {
-            Code = 0x0c8e;
+            Code = RpcConstants.RpcCmdSetAutoSync;
             byte[] arg = new byte[] { 0x00, (byte)(enable ? 0x01 : 0x00) };
-            RPCArgument arg1 = new RPCArgument(16, arg);
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeOperationalState, arg);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -87,8 +87,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public GlucoseUnitReadCmd()
         {
-            Code = 0x5333;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadGmUnits;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -98,10 +98,10 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public PatternDetectionDisableCmd()
         {
-            Code = 0x0c8f;
+            Code = RpcConstants.RpcCmdChangePatternDetectionStatus;
             // Disabling sends a type-16 argument of two zero bytes, the same shape as a disabled
             // auto-send flag.
-            var arg1 = new RPCArgument(16, new byte[2]);
+            var arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeOperationalState, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -111,8 +111,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public PatternDetectionReadCmd()
         {
-            Code = 0x538f;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadPatternDetectionStatus;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -122,8 +122,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public ReadManagedBaseOffsetTimeCmd()
         {
-            Code = 0x8891;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadManagedBaseOffsetTime;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -133,7 +133,7 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public SignedResponseChallengeCmd(byte[] signedBuffer)
         {
-            Init(0x8302, 0x0011, signedBuffer);
+            Init(RpcConstants.RpcCmdAuthSignedChallenge, RpcConstants.ArgType.RpcArgTypeUint8Array, signedBuffer);
         }
 
         /// <summary>
@@ -152,8 +152,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public TargetRangeSettingsReadCmd()
         {
-            Code = 0x5390;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadTargetRangeSettings;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -163,8 +163,8 @@ namespace Telvimex.BLELib.Profile.Core
     {
         public TimeOffsetReadCmd()
         {
-            Code = 0x888f;
-            RPCArgument arg1 = new RPCArgument(1, new byte[2]);
+            Code = RpcConstants.RpcCmdReadTimeOffset;
+            RPCArgument arg1 = new RPCArgument(RpcConstants.ArgType.RpcArgTypeEmpty, new byte[2]);
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(arg1);
         }
@@ -178,12 +178,12 @@ namespace Telvimex.BLELib.Profile.Core
         {
             // Argument order is status, then the single range, then the before-meal range, then
             // the after-meal range.
-            Code = 0x0c90;
+            Code = RpcConstants.RpcCmdSetTargetRangeSettings;
             List<RPCArgument> argList = new List<RPCArgument>();
-            argList.Add(new RPCArgument(3, GetTargetRangeStatusBytes(status)));
-            argList.Add(new RPCArgument(14, GetTargetRangeBytes(singleRange)));
-            argList.Add(new RPCArgument(14, GetTargetRangeBytes(beforeMealRange)));
-            argList.Add(new RPCArgument(14, GetTargetRangeBytes(afterMealRange)));
+            argList.Add(new RPCArgument(RpcConstants.ArgType.RpcArgTypeUinit16, GetTargetRangeStatusBytes(status)));
+            argList.Add(new RPCArgument(RpcConstants.ArgType.RpcArgTypeTargetRange, GetTargetRangeBytes(singleRange)));
+            argList.Add(new RPCArgument(RpcConstants.ArgType.RpcArgTypeTargetRange, GetTargetRangeBytes(beforeMealRange)));
+            argList.Add(new RPCArgument(RpcConstants.ArgType.RpcArgTypeTargetRange, GetTargetRangeBytes(afterMealRange)));
             ArgumentList = argList;
         }
 
@@ -205,13 +205,13 @@ namespace Telvimex.BLELib.Profile.Core
             switch (status)
             {
                 case TargetRangeStatus.Off:
-                    rpcStatus = 0;
+                    rpcStatus = RpcConstants.TargetRangeStatus.RpcTargetRangeStatusOff;
                     break;
                 case TargetRangeStatus.Single:
-                    rpcStatus = 1;
+                    rpcStatus = RpcConstants.TargetRangeStatus.RpcTargetRangeStatusSingleRange;
                     break;
                 case TargetRangeStatus.BeforeAfterMeal:
-                    rpcStatus = 2;
+                    rpcStatus = RpcConstants.TargetRangeStatus.RpcTargetRangeStatusBeforeAfterMealRanges;
                     break;
                 default:
                     throw new ArgumentException("Unknown target range status: " + status);
