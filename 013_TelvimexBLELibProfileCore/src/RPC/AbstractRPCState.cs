@@ -157,7 +157,7 @@ namespace Telvimex.BLELib.Profile.Core.RPC
             uint errorOpCode;
 
             // look for error opcode
-            if (reader.ToUInt32(out errorOpCode) && errorOpCode == 0xF004)
+            if (reader.ToUInt32(out errorOpCode) && errorOpCode == RpcConstants.RpcErrorResponse)
             {
                 // The reader is left unclosed on this path, while the false path closes it.
                 return true;

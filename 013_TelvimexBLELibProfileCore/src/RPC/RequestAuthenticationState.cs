@@ -114,9 +114,9 @@ namespace Telvimex.BLELib.Profile.Core.RPC
         {
             // Authentication request command: opcode 0x8301 with one argument of type 3 holding
             // bytes 00 03.
-            Code = 0x8301;
+            Code = RpcConstants.RpcCmdAuthReq;
 
-            var argument = new RPCArgument(3, new byte[] { 0x00, 0x03 });
+            var argument = new RPCArgument(RpcConstants.ArgType.RpcArgTypeUinit16, new byte[] { 0x00, 0x03 });
 
             ArgumentList = new List<RPCArgument>();
             ArgumentList.Add(argument);
