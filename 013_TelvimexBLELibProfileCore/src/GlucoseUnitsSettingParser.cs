@@ -30,7 +30,7 @@ namespace Telvimex.BLELib.Profile.Core
                 IList<RPCArgument> argList = rpcResponse.ArgumentList;
                 if (argList != null) {
                     RPCArgument rpcArgument = argList.ElementAt (0);
-                    if (rpcArgument.ArgType != 0x0003 || rpcArgument.ArgLength != 2 || rpcArgument.ArgsValue == null) {
+                    if (rpcArgument.ArgType != RpcConstants.ArgType.RpcArgTypeUinit16 || rpcArgument.ArgLength != 2 || rpcArgument.ArgsValue == null) {
                         // either wrong argument type, length or value
                         return glucoseUnitSettings;
                     } else {

@@ -31,7 +31,7 @@ namespace Telvimex.BLELib.Profile.Core
 			  
 				// Requires this code, exactly four arguments and a total length of 32; any other
 				// response returns null.
-				if (rpcData.Code == 61443u &&
+				if (rpcData.Code == RpcConstants.RpcCommandResponse &&
 			    	rpcData.TotalArgCount == 4 &&
 			    	rpcData.TotalLength == 32)
 			  	{
@@ -44,11 +44,11 @@ namespace Telvimex.BLELib.Profile.Core
 						// Argument order is fixed: base offset (type 2448, 8 bytes), customer
 						// offset (28, 4), status (26, 2), time source (3, 2). A mismatch in any
 						// one returns null.
-						if (!IsValidArg (managedBastOffsetTimeArgument, 2448, 8))
+						if (!IsValidArg (managedBastOffsetTimeArgument, RpcConstants.ArgType.MdcAttrTimeStampAbs, 8))
 							return null;
 						
 						customerOffsetTimeArgument= argList.ElementAt(1);
-						if (!IsValidArg (customerOffsetTimeArgument, 28, 4))
+						if (!IsValidArg (customerOffsetTimeArgument, RpcConstants.ArgType.RpcArgTypeInt32, 4))
 							return null;
 						 
 						statusArgument = argList.ElementAt (2);
@@ -56,7 +56,7 @@ namespace Telvimex.BLELib.Profile.Core
 							return null;
 						
 						timeSourceArgument = argList.ElementAt(3);
-						if (!IsValidArg (timeSourceArgument, 3, 2))
+						if (!IsValidArg (timeSourceArgument, RpcConstants.ArgType.RpcArgTypeUinit16, 2))
 							return null;
 					  }
 					// If the argument list is null, the arguments stay null and the getters return

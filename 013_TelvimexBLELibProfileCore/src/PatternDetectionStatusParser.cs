@@ -20,7 +20,7 @@ namespace Telvimex.BLELib.Profile.Core
 
             // Only this code, one argument and a total length of 6 are accepted; otherwise the
             // result is null.
-            if (result != null && result.Code == 61443u &&
+            if (result != null && result.Code == RpcConstants.RpcCommandResponse &&
                 result.TotalArgCount == 1 && result.TotalLength == 6)
             {
                 var list = result.ArgumentList;
@@ -29,7 +29,7 @@ namespace Telvimex.BLELib.Profile.Core
                     var status = list.ElementAt(0);
                     // The argument must be type 0x10 and exactly two bytes, both as declared and
                     // as actually present.
-                    if (status == null || status.ArgType != 0x10 || status.ArgLength != 2 || status.ArgsValue == null ||
+                    if (status == null || status.ArgType != RpcConstants.ArgType.RpcArgTypeOperationalState || status.ArgLength != 2 || status.ArgsValue == null ||
                         status.ArgsValue.Length != 2)
                     {
                         return null;

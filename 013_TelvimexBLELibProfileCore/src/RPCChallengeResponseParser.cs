@@ -27,7 +27,7 @@ namespace Telvimex.BLELib.Profile.Core
                     RPCArgument rpcArgument = argList.ElementAt (0);
                     // The reply is rejected when the type is wrong or the value is
                     // missing.
-                    if (rpcArgument.ArgType != 0x0011 || rpcArgument.ArgsValue == null) {
+                    if (rpcArgument.ArgType != RpcConstants.ArgType.RpcArgTypeUint8Array || rpcArgument.ArgsValue == null) {
                         // either wrong argument type, length or value
                         return challengeBytesData;
                     } 

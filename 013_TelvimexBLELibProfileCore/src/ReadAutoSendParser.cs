@@ -31,7 +31,7 @@ namespace Telvimex.BLELib.Profile.Core
                     RPCArgument rpcArgument = argList.ElementAt (0);
                     // The conditions are joined with AND, so only a matching argument is accepted; the
                     // length test further down also guards the index.
-                    if (rpcArgument.ArgType == 0x0010 && rpcArgument.ArgLength == 2  && rpcArgument.ArgsValue != null && rpcArgument.ArgsValue.Length == 2) {
+                    if (rpcArgument.ArgType == RpcConstants.ArgType.RpcArgTypeOperationalState && rpcArgument.ArgLength == 2  && rpcArgument.ArgsValue != null && rpcArgument.ArgsValue.Length == 2) {
                         valueBuf = rpcArgument.ArgsValue;
                     } else {
                         // either wrong argument type, length or value

@@ -24,7 +24,7 @@ namespace Telvimex.BLELib.Profile.Core
             TargetRangeData aftertargetRangeValue = null;
             // Only a response with this code, exactly four arguments and a total length of 30 is
             // decoded; any other buffer yields null.
-            if (result != null && result.Code == 61443u &&
+            if (result != null && result.Code == RpcConstants.RpcCommandResponse &&
                 result.TotalArgCount == ExpectedNumberOfArgs &&
                 result.TotalLength == 30)
             {
@@ -32,12 +32,12 @@ namespace Telvimex.BLELib.Profile.Core
                 if (list != null)
                 {
                     var rangeStatus = list.ElementAt(0);
-                    if (!IsValidArg(rangeStatus, 3, 2)) return null;
+                    if (!IsValidArg(rangeStatus, RpcConstants.ArgType.RpcArgTypeUinit16, 2)) return null;
                     rangeStatusValue = ParseTargetRangeStatusValue(rangeStatus);
                     var singleRange = list.ElementAt(1);
                     // Each range argument must be type 14 and four bytes long: a low and a high
                     // 16-bit value.
-                    if (!IsValidArg(singleRange, 14, 4)) return null;
+                    if (!IsValidArg(singleRange, RpcConstants.ArgType.RpcArgTypeTargetRange, 4)) return null;
 
                     // Each value is read with BitConverter and then byte-swapped. On a
                     // little-endian host, bytes 0x00 0x46 give 0x0046, which is 70.
@@ -46,14 +46,14 @@ namespace Telvimex.BLELib.Profile.Core
                     targetRangeValue = new TargetRangeData { TargetLow = low, TargetHigh = high };
 
                     var beforerange = list.ElementAt(2);
-                    if (!IsValidArg(beforerange, 14, 4)) return null;
+                    if (!IsValidArg(beforerange, RpcConstants.ArgType.RpcArgTypeTargetRange, 4)) return null;
                     low = Endian.SwapUInt16(BitConverter.ToUInt16(beforerange.ArgsValue, 0));
                     high = Endian.SwapUInt16(BitConverter.ToUInt16(beforerange.ArgsValue, 2));
                     beforetargetRangeValue = new TargetRangeData { TargetLow = low, TargetHigh = high };
 
 
                     var afterrange = list.ElementAt(3);
-                    if (!IsValidArg(afterrange, 14, 4)) return null;
+                    if (!IsValidArg(afterrange, RpcConstants.ArgType.RpcArgTypeTargetRange, 4)) return null;
                     low = Endian.SwapUInt16(BitConverter.ToUInt16(afterrange.ArgsValue, 0));
                     high = Endian.SwapUInt16(BitConverter.ToUInt16(afterrange.ArgsValue, 2));
                     aftertargetRangeValue = new TargetRangeData { TargetLow = low, TargetHigh = high };

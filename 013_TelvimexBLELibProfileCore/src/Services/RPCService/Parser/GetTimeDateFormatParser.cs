@@ -28,7 +28,7 @@ namespace Telvimex.BLELib.Profile.Core.Services.RPCService.Parser
             }
 
             // verify the Success Response Opcode(0xF003/61443), TotalArgs=1 and Total Length=6
-            if (0xF003 != rpcResponse.Code || rpcResponse.TotalArgCount != 1 || rpcResponse.TotalLength != 6)
+            if (RpcConstants.RpcCommandResponse != rpcResponse.Code || rpcResponse.TotalArgCount != 1 || rpcResponse.TotalLength != 6)
             {
                 return null;
             }
@@ -45,7 +45,7 @@ namespace Telvimex.BLELib.Profile.Core.Services.RPCService.Parser
             var argument = args[0];
 
             // verify argument type
-            if (argument.ArgType != 16 || argument.ArgLength != 2
+            if (argument.ArgType != RpcConstants.ArgType.RpcArgTypeOperationalState || argument.ArgLength != 2
                 || argument.ArgsValue == null || argument.ArgsValue.Length != 2)
             {
                 return null;
