@@ -105,7 +105,7 @@ namespace Telvimex.BLELib.Gatt
 		}
 
 		/// <summary>
-		/// Removes only entries that have no GATT connection and are Initialised. The timer stops
+		/// Removes only entries that have no GATT connection and are Disconnected. The timer stops
 		/// once the map is empty and restarts on the next GetDevice call.
 		/// </summary>
 		private void CleanUpHandler(object state) {

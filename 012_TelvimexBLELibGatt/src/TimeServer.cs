@@ -24,7 +24,7 @@ namespace Telvimex.BLELib.Gatt
 		public event EventHandler<TimeServerConnectionEventArgs> DeviceConnectedToTimeServer = delegate { }; 
 
 		/// <summary>
-		/// Identifiers of devices that asked for auto-connect while not Initialised. They are
+		/// Identifiers of devices that asked for auto-connect while not Disconnected. They are
 		/// connected on their next disconnect from the server.
 		/// </summary>
 		private HashSet<string> PendingConnectionList = new HashSet<string>();
@@ -380,7 +380,7 @@ namespace Telvimex.BLELib.Gatt
 		public void OnConnectionStateChange (BluetoothDevice device, ProfileState newState)
 		{
 			// Connection events are raised only on Lollipop and later. On a disconnect the device
-			// is reported as Initialised.
+			// is reported as Disconnected.
 			if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.Lollipop) 
 			{
 				TimeServerConnectionEventArgs connectEvent = new TimeServerConnectionEventArgs();
