@@ -116,34 +116,34 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             AdvRec_Or_HistoryRec_IN jniIn = new AdvRec_Or_HistoryRec_IN()
             {
                 ActingTime = (short)dotNetIn.ActingTime,
-                CarbAmount = (float)dotNetIn.CarbAmount,
-                CarbRatioCarb = (float)dotNetIn.CarbRatioCarb,
-                CarbRatioInsulin = (float)dotNetIn.CarbRatioInsulin,
-                Concentration = (float)dotNetIn.Concentration,
-                ConfirmedCorrectionBolus = (float)dotNetIn.ConfirmedCorrectionBolus,
-                ConfirmedMealBolus = (float)dotNetIn.ConfirmedMealBolus,
+                CarbAmount = dotNetIn.CarbAmount,
+                CarbRatioCarb = dotNetIn.CarbRatioCarb,
+                CarbRatioInsulin = dotNetIn.CarbRatioInsulin,
+                Concentration = dotNetIn.Concentration,
+                ConfirmedCorrectionBolus = dotNetIn.ConfirmedCorrectionBolus,
+                ConfirmedMealBolus = dotNetIn.ConfirmedMealBolus,
                 Crc = (short)dotNetIn.Crc,
-                CurrentlyAllowedbG = (float)dotNetIn.CurrentlyAllowedBG,
-                HealthPercentage = (float)dotNetIn.HealthPercentage,
-                InsulinSensitivitybG = (float)dotNetIn.InsulinSensitivityBG,
-                InsulinSensitivityInsulin = (float)dotNetIn.InsulinSensitivityInsulin,
-                MealRise = (float)dotNetIn.MealRise,
+                CurrentlyAllowedbG = dotNetIn.CurrentlyAllowedBG,
+                HealthPercentage = dotNetIn.HealthPercentage,
+                InsulinSensitivitybG = dotNetIn.InsulinSensitivityBG,
+                InsulinSensitivityInsulin = dotNetIn.InsulinSensitivityInsulin,
+                MealRise = dotNetIn.MealRise,
                 OffsetTime = (short)dotNetIn.OffsetTime,
                 RecordContents = (short)dotNetIn.RecordContents,
-                SnackLimit = (float)dotNetIn.SnackLimit,
+                SnackLimit = dotNetIn.SnackLimit,
                 StartDay = (sbyte)dotNetIn.StartDay,
                 StartHours = (sbyte)dotNetIn.StartHours,
                 StartMinutes = (sbyte)dotNetIn.StartMinutes,
                 StartMonth = (sbyte)dotNetIn.StartMonth,
                 StartYear = (sbyte)dotNetIn.StartYear,
                 TestFlags = (sbyte)dotNetIn.TestFlags,
-                UserSelectedCorrectionBolus = (float)dotNetIn.UserSelectedCorrectionBolus,
-                UserSelectedMealBolus = (float)dotNetIn.UserSelectedMealBolus
+                UserSelectedCorrectionBolus = dotNetIn.UserSelectedCorrectionBolus,
+                UserSelectedMealBolus = dotNetIn.UserSelectedMealBolus
             };
             // The blood-glucose targets have no initializer properties and go through their
             // setters after construction.
-            jniIn.SetbGLowerTarget((float)dotNetIn.BGLowerTarget);
-            jniIn.SetbGUpperTarget((float)dotNetIn.BGUpperTarget);
+            jniIn.SetbGLowerTarget(dotNetIn.BGLowerTarget);
+            jniIn.SetbGUpperTarget(dotNetIn.BGUpperTarget);
 
             return jniIn;
         }
@@ -154,16 +154,16 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
             {
                 Crc = (short)dotNetOut.Crc
             };
-            jniOut.SetCarb_suggestion((float)dotNetOut.CarbSuggestion);
-            jniOut.SetCorrection_delta_bG((float)dotNetOut.CorrectionDeltaBG);
-            jniOut.SetCorrection_meal_increase((float)dotNetOut.CorrectionMealIncrease);
-            jniOut.SetCurrently_allowed_bG((float)dotNetOut.CurrentlyAllowedBG);
-            jniOut.SetCurrent_delta_bG((float)dotNetOut.CurrentDeltaBG);
-            jniOut.SetCurrent_target((float)dotNetOut.CurrentTarget);
-            jniOut.SetMax_allowed_bG((float)dotNetOut.MaxAllowedBG);
-            jniOut.SetRecommended_correction_bolus((float)dotNetOut.RecommendedCorrectionBolus);
-            jniOut.SetRecommended_meal_bolus((float)dotNetOut.RecommendedMealBolus);
-            jniOut.SetRecommended_total_bolus((float)dotNetOut.RecommendedTotalBolus);
+            jniOut.SetCarb_suggestion(dotNetOut.CarbSuggestion);
+            jniOut.SetCorrection_delta_bG(dotNetOut.CorrectionDeltaBG);
+            jniOut.SetCorrection_meal_increase(dotNetOut.CorrectionMealIncrease);
+            jniOut.SetCurrently_allowed_bG(dotNetOut.CurrentlyAllowedBG);
+            jniOut.SetCurrent_delta_bG(dotNetOut.CurrentDeltaBG);
+            jniOut.SetCurrent_target(dotNetOut.CurrentTarget);
+            jniOut.SetMax_allowed_bG(dotNetOut.MaxAllowedBG);
+            jniOut.SetRecommended_correction_bolus(dotNetOut.RecommendedCorrectionBolus);
+            jniOut.SetRecommended_meal_bolus(dotNetOut.RecommendedMealBolus);
+            jniOut.SetRecommended_total_bolus(dotNetOut.RecommendedTotalBolus);
             jniOut.SetRecord_contents((short)dotNetOut.RecordContents);
             return jniOut;
         }
@@ -174,17 +174,17 @@ namespace Telvimex.AccuChekConnect.BolusCalculator
         /// </summary>
         internal static void CopyFromJNI(this BolusCalculatorAdviceOutput target, AdvRec_OUT jniSource)
         {
-            target.CarbSuggestion = (float)jniSource.CarbSuggestion;
-            target.CorrectionDeltaBG = (float)jniSource.CorrectionDeltabG;
-            target.CorrectionMealIncrease = (float)jniSource.CorrectionMealIncrease;
+            target.CarbSuggestion = jniSource.CarbSuggestion;
+            target.CorrectionDeltaBG = jniSource.CorrectionDeltabG;
+            target.CorrectionMealIncrease = jniSource.CorrectionMealIncrease;
             target.Crc = (ushort)jniSource.Crc;
-            target.CurrentDeltaBG = (float)jniSource.CurrentDeltabG;
-            target.CurrentlyAllowedBG = (float)jniSource.CurrentlyAllowedbG;
-            target.CurrentTarget = (float)jniSource.CurrentTarget;
-            target.MaxAllowedBG = (float)jniSource.MaxAllowedbG;
-            target.RecommendedCorrectionBolus = (float)jniSource.RecommendedCorrectionBolus;
-            target.RecommendedMealBolus = (float)jniSource.RecommendedMealBolus;
-            target.RecommendedTotalBolus = (float)jniSource.RecommendedTotalBolus;
+            target.CurrentDeltaBG = jniSource.CurrentDeltabG;
+            target.CurrentlyAllowedBG = jniSource.CurrentlyAllowedbG;
+            target.CurrentTarget = jniSource.CurrentTarget;
+            target.MaxAllowedBG = jniSource.MaxAllowedbG;
+            target.RecommendedCorrectionBolus = jniSource.RecommendedCorrectionBolus;
+            target.RecommendedMealBolus = jniSource.RecommendedMealBolus;
+            target.RecommendedTotalBolus = jniSource.RecommendedTotalBolus;
             target.RecordContents = (ushort)jniSource.RecordContents;
         }
     }
