@@ -67,7 +67,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
             base.OnResume();
             // The hosting activity must be a TestContainerActivity that implements IActivity; any
             // other host makes this cast throw.
-            _tracker.CurrentActivity = (IActivity)(TestContainerActivity)Activity;
+            _tracker.CurrentActivity = (TestContainerActivity)Activity;
             // Data is reloaded on every resume so tests started, stopped or deleted on other
             // screens show up when returning here.
             ViewModel.LoadData();
@@ -168,7 +168,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
             var dpToPx = Resources.DisplayMetrics.Density;
             // 8 dp converted to pixels and truncated; for example, at density 1.5 this gives 12 px
             // and at density 2.75 it gives 22 px.
-            var spaceBelowInPx = (int)((int)8 * dpToPx);
+            var spaceBelowInPx = (int)(8 * dpToPx);
             layoutParameters.SetMargins(0, 0, 0, spaceBelowInPx);
             view.LayoutParameters = layoutParameters;
             view.RequestLayout();

@@ -158,7 +158,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing
             {
                 // Only the first result is checked, because the 1002 group holds just fine
                 // location.
-                if (grantResults.Length == 0 || (int)grantResults[0] != (int)Permission.Granted)
+                if (grantResults.Length == 0 || grantResults[0] != Permission.Granted)
                 {
                     var c = new AlertDialog.Builder(Context)
                         .SetTitle(AppResources.PermissionsRequestTitle)

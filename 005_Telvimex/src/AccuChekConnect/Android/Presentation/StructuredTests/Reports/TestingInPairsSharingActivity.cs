@@ -84,13 +84,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
             _test = test;
         }
 
-        /// <summary>
-        /// The cast assumes the view model's generator is a ReportGenerator; any other
-        /// implementation throws InvalidCastException here.
-        /// </summary>
         protected override void LoadHtml(string htmlContents)
         {
-            ((ReportGenerator)ViewModel.ReportGenerator).LoadHtml(htmlContents);
+            ViewModel.ReportGenerator.LoadHtml(htmlContents);
         }
 
         /// <summary>
@@ -122,7 +118,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
 
         protected override void ShowWriteFailureErrorDialog(string error)
         {
-            ((ReportSharingViewModel)ViewModel).ShowWriteFailureErrorDialog(error);
+            ViewModel.ShowWriteFailureErrorDialog(error);
         }
     }
 }
