@@ -260,9 +260,9 @@ namespace Telvimex.AccuChekConnect.Android.Upgrade
 
                 // Tests have to be saved before days and reminders, because both of them change
                 // old test ids into new ones through this map.
-                var stuff = StructuredTestUpgrader.Upgrade(deserializer, db);
+                var tests = StructuredTestUpgrader.Upgrade(deserializer, db);
                 var structuredTestIdMap = new Dictionary<int, int>();
-                foreach (var test in stuff)
+                foreach (var test in tests)
                 {
                     // Anything that isn't a TipTest is cast to ThreeDayTest. A test of any other
                     // type would throw here and fail the whole upgrade.
