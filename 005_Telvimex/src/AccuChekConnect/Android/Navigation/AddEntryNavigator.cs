@@ -77,8 +77,7 @@ namespace Telvimex.AccuChekConnect.Android.Navigation
                 ContentValues values = new ContentValues();
                 values.Put(MediaStore.Images.ImageColumns.BucketDisplayName, name);
                 // Insert can return null, and that is returned to the caller unchecked.
-                var imageUri = _activityTracker.CurrentActivity.Context.ContentResolver.Insert(path, values);
-                return imageUri;
+                return _activityTracker.CurrentActivity.Context.ContentResolver.Insert(path, values);
             }
             else
             {

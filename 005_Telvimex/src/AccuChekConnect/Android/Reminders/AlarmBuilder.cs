@@ -128,8 +128,7 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
 
             const string key = AlarmReceiver.KeyForStructuredTestReminderId;
             var action = BuildAlarmIntent(key, id);
-            var pIntent = BuildPendingIntent(action, requestCode);
-            return pIntent;
+            return BuildPendingIntent(action, requestCode);
         }
         private PendingIntent BuildPendingIntentForReminder(IReminder reminder = null)
         {
@@ -144,8 +143,7 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
 
             const string key = AlarmReceiver.KeyForReminderId;
             var action = BuildAlarmIntent(key, id);
-            var pIntent = BuildPendingIntent(action, requestCode);
-            return pIntent;
+            return BuildPendingIntent(action, requestCode);
         }
 
         private PendingIntent BuildPendingIntent(Intent alarmIntent, int requestCode)

@@ -87,8 +87,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Logbook
 			get
 			{
 				// Out-of-range positions throw from ElementAt.
-				var day = Days.SelectMany(d => d.Events).ElementAt(position);
-				return day;
+				return Days.SelectMany(d => d.Events).ElementAt(position);
 			}
 		}
 
