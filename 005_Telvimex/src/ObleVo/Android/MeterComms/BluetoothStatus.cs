@@ -15,7 +15,7 @@ namespace Telvimex.ObleVo.Android.MeterComms
             get
             {
                 var packageManager = _context.PackageManager;
-                if ((int)global::Android.OS.Build.VERSION.SdkInt < 31)
+                if (global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.S)
                 {
                     var locationGranted = packageManager.CheckPermission(Manifest.Permission.Bluetooth, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
                     var bluetoothAdminGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothAdmin, _context.PackageName) == global::Android.Content.PM.Permission.Granted;

@@ -115,9 +115,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing
         {
             // Request codes 1005 and 1002 must match the branches in OnRequestPermissionsResult.
             // Below API 23, permissions are granted at install, so nothing is requested.
-            if ((int)Build.VERSION.SdkInt >= 31)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.S)
                 GetPermissions(BluetoothV31Permissions, 1005);
-            else if ((int)Build.VERSION.SdkInt >= 23)
+            else if (Build.VERSION.SdkInt >= BuildVersionCodes.M)
                 GetPermissions(FineLocationPermissionGroup, 1002);
         }
 
