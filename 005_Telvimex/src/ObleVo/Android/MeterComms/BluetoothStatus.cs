@@ -17,19 +17,19 @@ namespace Telvimex.ObleVo.Android.MeterComms
                 var packageManager = _context.PackageManager;
                 if (global::Android.OS.Build.VERSION.SdkInt < global::Android.OS.BuildVersionCodes.S)
                 {
-                    var locationGranted = packageManager.CheckPermission(Manifest.Permission.Bluetooth, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var bluetoothGranted = packageManager.CheckPermission(Manifest.Permission.Bluetooth, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
                     var bluetoothAdminGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothAdmin, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
-                    var coarseLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var fineLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
 
-                    return locationGranted && bluetoothAdminGranted && coarseLocationGranted;
+                    return bluetoothGranted && bluetoothAdminGranted && fineLocationGranted;
                 }
                 else
                 {
-                    var bluetoothConnectGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothScan, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
-                    var bluetoothScanGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothConnect, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
-                    var coarseLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var bluetoothScanGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothScan, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var bluetoothConnectGranted = packageManager.CheckPermission(Manifest.Permission.BluetoothConnect, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
+                    var fineLocationGranted = packageManager.CheckPermission(Manifest.Permission.AccessFineLocation, _context.PackageName) == global::Android.Content.PM.Permission.Granted;
 
-                    return bluetoothConnectGranted && bluetoothScanGranted && coarseLocationGranted;
+                    return bluetoothConnectGranted && bluetoothScanGranted && fineLocationGranted;
                 }
             }
         }
