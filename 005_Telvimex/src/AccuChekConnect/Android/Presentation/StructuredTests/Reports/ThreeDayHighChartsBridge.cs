@@ -75,8 +75,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
 
             var lowPoints = new List<double>(PointsPerDay * numberOfDays);
 
-            var lowGoodRange = ViewModel.GetLowRangeBg(true);
-            var highGoodRange = ViewModel.GetLowRangeBg(false);
+            var preEventLow = ViewModel.GetLowRangeBg(true);
+            var postEventLow = ViewModel.GetLowRangeBg(false);
 
             for (var i = 0; i < numberOfDays; i++)
             {
@@ -87,16 +87,16 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
                 {
                     if (j % 2 == 0)
                     {
-                        lowPoints.Add(lowGoodRange);
+                        lowPoints.Add(preEventLow);
                         continue;
                     }
 
-                    lowPoints.Add(highGoodRange);
+                    lowPoints.Add(postEventLow);
                 }
 
                 // The seventh point of each day repeats the false value, so a day reads true,
                 // false, true, false, true, false, false.
-                lowPoints.Add(highGoodRange);
+                lowPoints.Add(postEventLow);
             }
 
             return lowPoints;
@@ -113,8 +113,8 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
 
             var highPoints = new List<double>(PointsPerDay * numberOfDays);
 
-            var highGoodRange = ViewModel.GetHighRangeBg(true);
-            var lowGoodRange = ViewModel.GetHighRangeBg(false);
+            var preEventHigh = ViewModel.GetHighRangeBg(true);
+            var postEventHigh = ViewModel.GetHighRangeBg(false);
 
             for (var i = 0; i < numberOfDays; i++)
             {
@@ -126,17 +126,17 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests.Reports
                     {
                         // With a high of 10.0 and a low point of 3.9 this adds 6.1, so low plus
                         // height lands on the high value.
-                        highPoints.Add(highGoodRange - lowPoint);
+                        highPoints.Add(preEventHigh - lowPoint);
                         continue;
                     }
 
-                    highPoints.Add(lowGoodRange - lowPoint);
+                    highPoints.Add(postEventHigh - lowPoint);
                 }
 
                 // Index i * 7 + 6 is the seventh point of day i; it pairs with the
                 // GetHighRangeBg(false) value, matching the low series.
                 var lastLowPoint = lowPoints[(i * PointsPerDay) + (PointsPerDay - 1)];
-                highPoints.Add(lowGoodRange - lastLowPoint);
+                highPoints.Add(postEventHigh - lastLowPoint);
             }
 
             return highPoints;
