@@ -77,14 +77,13 @@ namespace Telvimex.ObleVo.Android.Presentation.Logbook
             // before the start.
             _startPicker.Init(startTime.Year, (startTime.Month - 1), startTime.DayOfMonth, DatePickerListener.New(dt => _endPicker.MinDate = dt.TimeInMillisSinceJan1970));
 
-            // The extra keys are crossed: the "latest" entry lands in minTime and the "oldest" in
-            // maxTime, and lines 85-86 swap them back. Reading 0 is the value used when the extra
-            // is missing.
-            var minTime = Intent.GetLongExtra("LogBookLatestEntryExtra", 0);
-            var maxTime = Intent.GetLongExtra("LogBookOldestEntryExtra", 0);
+            // The latest entry bounds the pickers from above and the oldest from below. Reading 0
+            // is the value used when the extra is missing.
+            var latestTime = Intent.GetLongExtra("LogBookLatestEntryExtra", 0);
+            var oldestTime = Intent.GetLongExtra("LogBookOldestEntryExtra", 0);
 
-            var maxTimeSingleDay = minTime;
-            var minTimeSingleDay = maxTime;
+            var maxTimeSingleDay = latestTime;
+            var minTimeSingleDay = oldestTime;
 
             // When the oldest and latest entries match, both bounds come from that one instant and
             // cover its whole calendar day.
