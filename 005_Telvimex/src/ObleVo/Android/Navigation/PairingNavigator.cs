@@ -35,19 +35,19 @@ namespace Telvimex.ObleVo.Android.Navigation
 
         public void ShowOneButtonPairingInstructions(PairingOptions data)
         {
-            // Every wizard step passes the same value 99 as its last argument; new steps should
-            // keep to it.
-            StartActivityWithResult(typeof(OneButtonPairingInstructionsActivity), false, data, 99);
+            // Every wizard step passes FinishedPairFlow as its request code; new steps should keep
+            // to it.
+            StartActivityWithResult(typeof(OneButtonPairingInstructionsActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         public void ShowMultiButtonPairingInstructions(PairingOptions data)
         {
-            StartActivityWithResult(typeof(MultiButtonPairingInstructionsActivity), false, data, 99);
+            StartActivityWithResult(typeof(MultiButtonPairingInstructionsActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         public void ShowUsMeterPairingInstructions(PairingOptions data)
         {
-            StartActivityWithResult(typeof(UsMeterPairingInstructionsActivity), false, data, 99);
+            StartActivityWithResult(typeof(UsMeterPairingInstructionsActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         #endregion
@@ -56,17 +56,17 @@ namespace Telvimex.ObleVo.Android.Navigation
 
         public void ShowOneButtonSearchingForDevices(PairingOptions data)
         {
-            StartActivityWithResult(typeof(OneButtonSearchingForDevicesActivity), false, data, 99);
+            StartActivityWithResult(typeof(OneButtonSearchingForDevicesActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         public void ShowMultiButtonSearchingForDevices(PairingOptions data)
         {
-            StartActivityWithResult(typeof(MultiButtonSearchingForDevicesActivity), false, data, 99);
+            StartActivityWithResult(typeof(MultiButtonSearchingForDevicesActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         public void ShowUsMeterSearchingForDevices(PairingOptions data)
         {
-            StartActivityWithResult(typeof(UsMeterSearchForDevicesActivity), false, data, 99);
+            StartActivityWithResult(typeof(UsMeterSearchForDevicesActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         #endregion
@@ -76,7 +76,7 @@ namespace Telvimex.ObleVo.Android.Navigation
         public void ShowPairingFailure()
         {
             // The failure screen is the only wizard step that gets no payload.
-            StartActivityWithResult(typeof(PairingFailedActivity), false, null, 99);
+            StartActivityWithResult(typeof(PairingFailedActivity), false, null, PairingActivityBase.FinishedPairFlow);
         }
 
         #endregion
@@ -87,7 +87,7 @@ namespace Telvimex.ObleVo.Android.Navigation
         {
             // The options are logged before the completion screen opens.
             Logger.Log(data.ToString());
-            StartActivityWithResult(typeof(PairingCompleteActivity), false, data, 99);
+            StartActivityWithResult(typeof(PairingCompleteActivity), false, data, PairingActivityBase.FinishedPairFlow);
         }
 
         public void ShowRegisterMeter(MacAddress meterMacAddress)
