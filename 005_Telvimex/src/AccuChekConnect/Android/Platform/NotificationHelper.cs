@@ -74,7 +74,7 @@ namespace Telvimex.AccuChekConnect.Android.Platform
                 // On Android 8 and later the sound given here is set on the notification. On older
                 // versions the system default notification sound is used instead, and the given
                 // sound is only a fallback when looking up the default throws.
-                if ((int) Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+                if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
                 {
                     builder.SetSound(sound.ToAndroid());
                 }
@@ -153,7 +153,7 @@ namespace Telvimex.AccuChekConnect.Android.Platform
         /// </summary>
         public static void CreateNotificationChannels(Context context)
         {
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 _notificationChannel = new NotificationChannel(
                     NotificationChannelId,

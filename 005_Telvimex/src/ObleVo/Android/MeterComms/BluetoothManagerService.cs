@@ -40,7 +40,7 @@ namespace Telvimex.ObleVo.Android.MeterComms
             Logger.Log<BluetoothManagerService>("onCreate");
 
             //create foreground service notification channel
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 var notification = BuildForegoundSerivceNotification(this);
                 StartForeground(SERVICE_RUNNING_NOTIFICATION_ID, notification);

@@ -85,11 +85,11 @@ namespace Telvimex.ObleVo.Android.MeterComms
 
         private void TryToGetPermissions()
         {
-            if ((int)Build.VERSION.SdkInt >= (int)global::Android.OS.BuildVersionCodes.S)
+            if (Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.S)
             {
                 GetPermissions(BluetoothV31Permissions, 1005);
             }
-            else if ((int)Build.VERSION.SdkInt >= (int)global::Android.OS.BuildVersionCodes.M)
+            else if (Build.VERSION.SdkInt >= global::Android.OS.BuildVersionCodes.M)
             {
                 GetPermissions(FineLocationPermissionGroup, 1002);
             }

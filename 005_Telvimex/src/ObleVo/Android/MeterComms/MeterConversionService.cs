@@ -26,7 +26,7 @@ namespace Telvimex.ObleVo.Android.MeterComms
         {
 
             //create foreground service notification channel
-            if ((int)Build.VERSION.SdkInt >= (int)BuildVersionCodes.O)
+            if (Build.VERSION.SdkInt >= BuildVersionCodes.O)
             {
                 var notification = BluetoothManagerService.BuildForegoundSerivceNotification(this);
                 StartForeground(BluetoothManagerService.SERVICE_RUNNING_NOTIFICATION_ID, notification);

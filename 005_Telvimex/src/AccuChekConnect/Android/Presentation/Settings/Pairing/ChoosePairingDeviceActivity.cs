@@ -80,7 +80,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing
             Telvimex.Logging.Logger.Log("Value Stream OnActivityResult called");
             // A retry result is not passed to the base class, so a retry coming back from a later
             // screen does not finish this screen; the user stays here to pick a meter again.
-            if ((int)resultCode != (int) RetryResult)
+            if (resultCode != RetryResult)
                 base.OnActivityResult(requestCode, resultCode, data);
         }
 

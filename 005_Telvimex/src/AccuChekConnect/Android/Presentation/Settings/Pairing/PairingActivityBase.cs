@@ -24,7 +24,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.Settings.Pairing
 
         protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
-            if (requestCode == FinishedPairFlow && (int) resultCode == (int) Result.Ok)
+            if (requestCode == FinishedPairFlow && resultCode == Result.Ok)
             {
                 FinishPairFlow();
             }
