@@ -911,7 +911,7 @@ namespace Telvimex.ObleVo.Android.Presentation.StructuredTests.Reports
             eventEntryView.DeltaBg.LayoutParameters = new TableRow.LayoutParams(_tableColumns[ColumnType.Delta].Width, _rowHeightScale);
             BlankBgText(eventEntryView.DeltaBg);
             // The change is computed only when both readings of the day exist. Otherwise the delta
-            // cell keeps the blank text from line 815.
+            // cell keeps the blank text set just above.
             if (eventEntryView.PreEventEntry != null && eventEntryView.PostEventEntry != null)
             {
                 var deltaBgValue = ViewModel.TipTestStatistics.GetDeltaForBgValues(eventEntryView.PreEventEntry.BgValue, eventEntryView.PostEventEntry.BgValue);
