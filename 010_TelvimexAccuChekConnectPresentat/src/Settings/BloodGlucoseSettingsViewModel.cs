@@ -131,17 +131,11 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
         public override bool ValidateBothFields(string newBgTargetHighString, string newBgTargetLowString)
         {
             var errors = new List<string>();
-            if (string.IsNullOrEmpty(newBgTargetHighString) || string.IsNullOrEmpty(newBgTargetLowString))
-            {
-                errors.Add(CreateBgNotInRangeErrorMessage());
-                _dialogBuilder.ShowErrors(errors);
-                return false;
-            }
-
             // decimal.TryParse uses the current culture; text that is not a number shows the range
             // message. The value is read in the user's current unit.
             decimal highValue, lowValue;
-            if (!decimal.TryParse(newBgTargetHighString, out highValue) || !decimal.TryParse(newBgTargetLowString, out lowValue))
+            if (string.IsNullOrEmpty(newBgTargetHighString) || string.IsNullOrEmpty(newBgTargetLowString) ||
+                !decimal.TryParse(newBgTargetHighString, out highValue) || !decimal.TryParse(newBgTargetLowString, out lowValue))
             {
                 errors.Add(CreateBgNotInRangeErrorMessage());
                 _dialogBuilder.ShowErrors(errors);
@@ -218,15 +212,8 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings
         public override bool ValidateSingleField(string newBgTargetHypoString)
         {
             var errors = new List<string>();
-            if (string.IsNullOrEmpty(newBgTargetHypoString))
-            {
-                errors.Add(CreateBgNotInRangeErrorMessage());
-                _dialogBuilder.ShowErrors(errors);
-                return false;
-            }
-
             decimal hypoValue;
-            if (!decimal.TryParse(newBgTargetHypoString, out hypoValue))
+            if (string.IsNullOrEmpty(newBgTargetHypoString) || !decimal.TryParse(newBgTargetHypoString, out hypoValue))
             {
                 errors.Add(CreateBgNotInRangeErrorMessage());
                 _dialogBuilder.ShowErrors(errors);
