@@ -79,7 +79,11 @@ namespace Telvimex.AccuChekConnect.Core.Web.Logging
             };
             if (response.Content != null)
             {
-                responseInfo.BodyContent = ReadContent(message, response.Content.Headers);
+                // An unsuccessful response comes with its reason phrase, not its body, so that
+                // plain text is logged as it is, whatever the content encoding says.
+                responseInfo.BodyContent = response.IsSuccessStatusCode
+                    ? ReadContent(message, response.Content.Headers)
+                    : Encoding.UTF8.GetString(message, 0, message.Length);
             }
             return responseInfo;
         }
