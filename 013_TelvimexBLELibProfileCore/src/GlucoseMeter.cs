@@ -78,17 +78,17 @@ namespace Telvimex.BLELib.Profile.Core
                             servicesMap[service.GattService.ID] = service;
                         }
 
+                        // Pushed handlers are wired whether or not the device is connected yet.
+                        if (service.GetType() == typeof(RPCService))
+                        {
+                            ((RPCService)service).SetPushedStoredErrorRecordsHandler(HandleReceivedPushedNotifications);
+                            ((RPCService)service).SetPushedBatteryStatusReceivedEventHandler(HandlePushedBatteryStatus);
+                        }
+
                         //in case device is connected when initialization (e.g. in App Resumed Page, we connect to a remote device),
                         //then service will miss onDeviceConnected notification, so call it here.
                         if (GattDevice.State == Telvimex.BLELib.Gatt.DeviceState.Connected)
                         {
-                            // Pushed handlers are wired only here, when the device is already
-                            // connected during initialisation.
-                            if (service.GetType() == typeof(RPCService))
-                            {
-                                ((RPCService)service).SetPushedStoredErrorRecordsHandler(HandleReceivedPushedNotifications);
-                                ((RPCService)service).SetPushedBatteryStatusReceivedEventHandler(HandlePushedBatteryStatus);
-                            }
                             (service as AbstractService).OnConnectionStateChange(GattDevice);
                         }
                     }

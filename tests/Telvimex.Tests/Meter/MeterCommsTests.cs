@@ -1,7 +1,9 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Telvimex.BLELib.Gatt;
 using Telvimex.BLELib.Profile.Core;
+using Telvimex.BLELib.Utility.Core;
 using Xunit;
 
 namespace Telvimex.Tests.Meter
@@ -68,6 +70,69 @@ namespace Telvimex.Tests.Meter
 
                 MeterLink.WaitFor(() => disconnected);
             }
+        }
+
+        sealed class GattDevice : IGattDevice
+        {
+            public event EventHandler<GattEventArgs> ServicesDiscovered = delegate { };
+            public string Identifier { get { return "00:60:19:0A:00:07"; } }
+            public string Name { get { return "meter"; } }
+            public DeviceState State { get; set; }
+            public IList<IGattService> Services { get; set; }
+            public void DiscoverServices() { }
+        }
+
+        sealed class GattService : IGattService
+        {
+            public event EventHandler CharacteristicsDiscovered = delegate { };
+            public Guid ID { get { return BleUuid.RPC.Service; } }
+            public bool IsPrimary { get { return true; } }
+            public IList<IGattCharacteristic> Characteristics { get; set; }
+            public IGattCharacteristic GetCharacteristic(Guid uuid) { return Characteristics.FirstOrDefault(c => c.ID == uuid); }
+            public void DiscoverCharacteristics() { }
+        }
+
+        sealed class GattCharacteristic : IGattCharacteristic
+        {
+            public event EventHandler<CharacteristicEventArgs> ValueUpdated = delegate { };
+            public event EventHandler<CharacteristicEventArgs> NotificationStateChanged = delegate { };
+            public event EventHandler<CharacteristicEventArgs> WroteCharacteristicValues = delegate { };
+            public byte[] LastReceivedValues { get; set; }
+            public Guid ID { get; set; }
+            public byte[] Value { get; set; }
+            public IGattService Service { get { return null; } }
+            public IList<IGattDescriptor> Descriptors { get { return new List<IGattDescriptor>(); } }
+            public CharacteristicProperty Properties { get { return default(CharacteristicProperty); } }
+            public IGattDescriptor GetDescriptor(Guid uuid) { return null; }
+            public bool IsNotifiying { get { return true; } }
+            public void SetNotify(bool notify) { }
+            public bool Write(byte[] data) { return true; }
+            public bool ReadValue() { return true; }
+
+            public void Notify(byte[] value)
+            {
+                Value = value;
+                ValueUpdated(this, new CharacteristicEventArgs { Characteristic = this });
+            }
+        }
+
+        /// <summary>A meter set up while out of reach forwards the battery status it pushes once it connects.</summary>
+        [Fact]
+        public void MeterSetUpBeforeItConnectsForwardsItsPushedBatteryStatus()
+        {
+            var battery = new GattCharacteristic { ID = BleUuid.RPC.Characteristic.BatteryStatus };
+            var device = new GattDevice { State = DeviceState.Disconnected, Services = new List<IGattService> { new GattService
+                { Characteristics = new List<IGattCharacteristic> { battery, new GattCharacteristic { ID = BleUuid.RPC.Characteristic.RpcCommandControl } } } } };
+            var profile = new GlucoseMeter(device);
+            var pushed = new List<PushedDataType>();
+            profile.PushedDataReceived += (id, type, data) => pushed.Add(type);
+
+            profile.Initialize();
+            device.State = DeviceState.Connected;
+            profile.OnConnectionStateChange(device);
+            battery.Notify(new byte[] { 0x00, 0x01 });
+
+            Assert.Equal(new[] { PushedDataType.BatteryStatusPush }, pushed);
         }
 
         /// <summary>
