@@ -27,10 +27,10 @@ namespace Telvimex.AccuChekConnect.Core.Presentation
         public IDisposable DisplayProgressDialog(string title, string message)
         {
             IDisposable newDialog;
-            //Make sure the previously displayed progress dialog is always dismissed.
-            DismissDialog(_currentDialog);
             lock (_progressDialogLock)
             {
+                //Make sure the previously displayed progress dialog is always dismissed.
+                DismissDialog(_currentDialog);
                 newDialog = _progressDialogBuilder.Show(title, message);
                 _currentDialog = newDialog;
                 // The disposable dismisses only its own dialog, so disposing it after a newer
