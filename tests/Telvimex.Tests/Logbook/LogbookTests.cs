@@ -153,6 +153,19 @@ namespace Telvimex.Tests.Logbook
             Assert.StartsWith("LogBookListActivity", host.Screen());
         }
 
+        [Fact]
+        public void AHighReadingsRowShowsTheHighDot()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            var settings = AppContainer.Instance.Resolve<IUserSettings>();
+            AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(new LogBookEntry(settings) { Timestamp = DateTimeWrapper.Now, BgValue = { DomainValue = new Bg(250m, BloodGlucoseUnit.Mgdl) } });
+            host.Open("LogBookListActivity");
+            host.Wait(TimeSpan.FromSeconds(1));
+
+            var dot = (ImageView)HostScreen.VisibleViews().Single(v => HostScreen.IdName(v) == "mealTime_bg_dot");
+            Assert.Equal(Telvimex.AccuChekConnect.Android.Resource.Drawable.ic_bgHyperSmall, ((Android.Graphics.Drawables.ResourceDrawable)dot.Drawable).ResourceId);
+        }
+
         /// <summary>Opens the logbook on readings of 102, 110 and 145 mg/dL, taken 2, 10 and 45 days ago.</summary>
         static PhoneHost OpenOnReadingsOf2And10And45DaysAgo()
         {

@@ -43,10 +43,9 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
                 dot.Visibility = ViewStates.Visible;
                 dot.SetImageResource(Resource.Drawable.ic_bgInRangeSmall);
             }
-            else if (range.Equals(BgRange.None))
+            else if (range.Equals(BgRange.High))
             {
                 dot.Visibility = ViewStates.Visible;
-                // Unset uses the high-reading image.
                 dot.SetImageResource(Resource.Drawable.ic_bgHyperSmall);
             }
             else
