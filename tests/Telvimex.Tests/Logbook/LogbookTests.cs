@@ -154,16 +154,19 @@ namespace Telvimex.Tests.Logbook
         }
 
         [Fact]
-        public void AHighReadingsRowShowsTheHighDot()
+        public void HighAndHypoReadingsRowsShowTheHighAndTheLowDot()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
             var settings = AppContainer.Instance.Resolve<IUserSettings>();
-            AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(new LogBookEntry(settings) { Timestamp = DateTimeWrapper.Now, BgValue = { DomainValue = new Bg(250m, BloodGlucoseUnit.Mgdl) } });
+            foreach (var mgdl in new[] { 250m, 50m })
+            {
+                AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(new LogBookEntry(settings) { Timestamp = DateTimeWrapper.Now.Subtract(TimeSpan.FromMinutes((double)mgdl)), BgValue = { DomainValue = new Bg(mgdl, BloodGlucoseUnit.Mgdl) } });
+            }
             host.Open("LogBookListActivity");
             host.Wait(TimeSpan.FromSeconds(1));
 
-            var dot = (ImageView)HostScreen.VisibleViews().Single(v => HostScreen.IdName(v) == "mealTime_bg_dot");
-            Assert.Equal(Telvimex.AccuChekConnect.Android.Resource.Drawable.ic_bgHyperSmall, ((Android.Graphics.Drawables.ResourceDrawable)dot.Drawable).ResourceId);
+            var dots = HostScreen.VisibleViews().Where(v => HostScreen.IdName(v) == "mealTime_bg_dot").Select(v => ((Android.Graphics.Drawables.ResourceDrawable)((ImageView)v).Drawable).ResourceId);
+            Assert.Equal(new[] { Telvimex.AccuChekConnect.Android.Resource.Drawable.ic_bgHypoSmall, Telvimex.AccuChekConnect.Android.Resource.Drawable.ic_bgHyperSmall }, dots);
         }
 
         /// <summary>Opens the logbook on readings of 102, 110 and 145 mg/dL, taken 2, 10 and 45 days ago.</summary>

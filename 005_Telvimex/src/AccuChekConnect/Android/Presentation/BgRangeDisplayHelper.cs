@@ -33,7 +33,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation
 
         public static void SetSmallBgImage(ImageView dot, BgRange range)
         {
-            if (range.Equals(BgRange.Low))
+            if (range.Equals(BgRange.Low) || range.Equals(BgRange.Hypo))
             {
                 dot.Visibility = ViewStates.Visible;
                 dot.SetImageResource(Resource.Drawable.ic_bgHypoSmall);
