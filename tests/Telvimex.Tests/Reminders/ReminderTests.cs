@@ -18,8 +18,8 @@ namespace Telvimex.Tests.Reminders
     {
         /// <summary>
         /// A one-time blood-glucose reminder and a weekly insulin reminder (its type chosen on the type screen) are set on
-        /// their screens and each gets its alarm. The app is retired, so the alarm receiver dumps every reminder before it
-        /// handles the alarm: no notification is shown and nothing is scheduled again.
+        /// their screens and each gets its alarm. The app is retired, so the alarm receiver dumps every reminder and its
+        /// alarm before it handles the alarm: no notification is shown and no alarm is left.
         /// </summary>
         [Fact]
         public void RemindersSetOnTheirScreensGetAlarmsWhichTheRetiredAppDropsWhenTheyFire()
@@ -57,10 +57,6 @@ namespace Telvimex.Tests.Reminders
             Assert.Single(host.FireDueAlarms(bgEventAt - DateTime.Now + TimeSpan.FromMinutes(1)));
             Assert.Empty(host.Notifications);
             Assert.Empty(AppContainer.Instance.Resolve<IReminderRepository>().GetReminders());
-            Assert.Equal(new[] { Millis(weeklyAt) }, host.ScheduledAlarms.Select(a => a.TriggerAtMillis));
-
-            Assert.Single(host.FireDueAlarms(TimeSpan.FromMinutes(10)));
-            Assert.Empty(host.Notifications);
             Assert.Empty(host.ScheduledAlarms);
         }
 

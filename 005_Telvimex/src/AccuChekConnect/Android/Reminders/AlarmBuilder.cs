@@ -4,6 +4,7 @@ using Android.Content;
 using Android.OS;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
+using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Reminders;
 using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.Logging;
@@ -13,10 +14,12 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
     public class AlarmBuilder : IAlarmBuilder
     {
         private readonly Context _context;
+        private readonly IReminderRepository _reminderRepository;
 
-        public AlarmBuilder(ApplicationContext appContext)
+        public AlarmBuilder(ApplicationContext appContext, IReminderRepository reminderRepository)
         {
             _context = appContext.AppContext;
+            _reminderRepository = reminderRepository;
         }
 
         /// <summary>
@@ -93,11 +96,11 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
 
         public void StopAllReminderNotifications()
         {
-            //Nothing in Android represents "All Reminders", but passing in null allows you to generate the request code for all reminders
-            var alarmManager = GetAlarmManager();
-            // With no reminder the intent carries id 0 and request code 0, so this cancels only an
-            // alarm registered with that same pair.
-            alarmManager.Cancel(BuildPendingIntentForReminder());
+            //Nothing in Android represents "All Reminders": each reminder's alarm has its own request code, so each is cancelled
+            foreach (var reminder in _reminderRepository.GetReminders())
+            {
+                StopNotificationFor(reminder);
+            }
         }
 
         public void StopNotificationForTest(IStructuredTestReminder reminder)
