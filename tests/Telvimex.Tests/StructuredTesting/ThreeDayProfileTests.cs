@@ -45,11 +45,13 @@ namespace Telvimex.Tests.StructuredTesting
             Assert.Equal(StructuredTestStatus.SCHEDULED, App<IStructuredTestRepository>().GetScheduledThreeDayTest().GetStatus());
             Assert.NotEmpty(host.ScheduledAlarms);
 
-            // its warning and reminder alarms reach the alarm receiver, which first dumps a retired app's structured
-            // tests (RetirementManager.DumpPostRetirementData): the profile is gone and no warning is shown
-            host.FireDueAlarms(TimeSpan.FromDays(1));
+            // its warning alarm (due already: a day before the start date) reaches the alarm receiver, which first dumps a
+            // retired app's structured tests (RetirementManager.DumpPostRetirementData): the profile is gone, no warning is
+            // shown and its reminder's alarm is cancelled
+            host.FireDueAlarms(TimeSpan.Zero);
             Assert.Null(App<IStructuredTestRepository>().GetScheduledThreeDayTest());
             Assert.Empty(host.Notifications);
+            Assert.Empty(host.ScheduledAlarms);
         }
 
         [Fact]

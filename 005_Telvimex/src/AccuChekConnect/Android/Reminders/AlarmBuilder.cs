@@ -15,11 +15,13 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
     {
         private readonly Context _context;
         private readonly IReminderRepository _reminderRepository;
+        private readonly IStructuredTestReminderRepository _testReminderRepository;
 
-        public AlarmBuilder(ApplicationContext appContext, IReminderRepository reminderRepository)
+        public AlarmBuilder(ApplicationContext appContext, IReminderRepository reminderRepository, IStructuredTestReminderRepository testReminderRepository)
         {
             _context = appContext.AppContext;
             _reminderRepository = reminderRepository;
+            _testReminderRepository = testReminderRepository;
         }
 
         /// <summary>
@@ -111,9 +113,11 @@ namespace Telvimex.AccuChekConnect.Android.Reminders
 
         public void StopAllTestNotifications()
         {
-            //Nothing in Android represents "All Reminders", but passing in null allows you to generate the request code for all reminders
-            var alarmManager = GetAlarmManager();
-            alarmManager.Cancel(BuildPendingIntentForTest(null));
+            //Nothing in Android represents "All Reminders": each test reminder's alarm has its own request code, so each is cancelled
+            foreach (var reminder in _testReminderRepository.GetStructuredTestReminders())
+            {
+                StopNotificationForTest(reminder);
+            }
         }
 
         private PendingIntent BuildPendingIntentForTest(IStructuredTestReminder reminder)
