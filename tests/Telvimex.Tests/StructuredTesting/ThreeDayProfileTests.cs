@@ -55,6 +55,15 @@ namespace Telvimex.Tests.StructuredTesting
         }
 
         [Fact]
+        public void TheRangesDialogHeadsItsPreMealAndPostMealLimitsApart()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("ThreeDayBgRangesActivity");
+            Assert.Equal("Before meal", host.View("preMealLabel").HostText);
+            Assert.Equal("After meal", host.View("postMealLabel").HostText);
+        }
+
+        [Fact]
         public void AStartDateInThePastIsRefused()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());

@@ -59,7 +59,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
 
             _titleLabel.Text = AppResources.SettingsTargetThreeDayRangeLabel;
 
-            _postMealLabel.Text = AppResources.MealTitle;
+            _postMealLabel.Text = AppResources.LogBookItem_BgEvent_AfterMeal;
             _postHighLabel.Text = AppResources.High;
             _postHighUnitLabel.Text = unitLabel;
             // Keyboard filters follow the glucose unit, so entries match the format that unit
@@ -70,7 +70,7 @@ namespace Telvimex.AccuChekConnect.Android.Presentation.StructuredTests
             _postLowUnitLabel.Text = unitLabel;
             _postLowEditText.ConfigureKeyboardFiltersForBg(ViewModel.BgUnit);
 
-            _preMealLabel.Text = AppResources.MealTitle;
+            _preMealLabel.Text = AppResources.LogBookItem_BgEvent_BeforeMeal;
             _preHighLabel.Text = AppResources.High;
             _preHighUnitLabel.Text = unitLabel;
             _preHighEditText.ConfigureKeyboardFiltersForBg(ViewModel.BgUnit);
