@@ -4,10 +4,13 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Autofac;
+using Telvimex.AccuChekConnect.Android.Extensions;
 using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel;
 using Telvimex.AccuChekConnect.Core.DomainModel.Units;
 using Telvimex.AccuChekConnect.Core.Persistence;
+using Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels;
+using Telvimex.AccuChekConnect.Presentation.ViewModels;
 using Telvimex.Tests.Start;
 using Xunit;
 
@@ -116,6 +119,40 @@ namespace Telvimex.Tests.StructuredTesting
             Assert.Contains("#schedule_tipEventTitle \"Exercise\"", screen);
             host.Tap("done_button");
             Assert.Equal(StructuredTestEventType.Exercise, AppContainer.Instance.Resolve<IStructuredTestRepository>().GetActiveTestingInPairsTest().GetEventType());
+        }
+
+        [Fact]
+        public void EditingAReadingOfAPastThreeDayProfileOffersItsOwnEventWhileATestInPairsRuns()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("TestContainerActivity");
+            host.Tap("Testing in pairs");
+            host.Tap("btn_tipStartNewTest");
+            host.Tap("done_button");
+
+            // a bedtime reading of a profile done weeks ago, an event the running breakfast pair test does not take
+            var start = DateTimeWrapper.Now.Date.Subtract(TimeSpan.FromDays(30));
+            var profile = new ThreeDayTest(start, UIDateTimeFormatter.DateTimeWrapperToDateString(start),
+                new Time(7, 0), new Time(12, 0), new Time(19, 0), new Time(22, 0), StructuredTestReminderType.None, StructuredTestStatus.PAST);
+            AppContainer.Instance.Resolve<IStructuredTestRepository>().SaveStructuredTest(profile);
+            var entry = new LogBookEntry(AppContainer.Instance.Resolve<IUserSettings>())
+            {
+                Timestamp = start.Add(TimeSpan.FromHours(22)),
+                BgValue = { DomainValue = new Bg(120m, BloodGlucoseUnit.Mgdl) },
+                BgEventValue = BgEvent.Bedtime,
+                StructuredTestType = StructuredTestType.ThreeDay,
+                DayId = AppContainer.Instance.Resolve<IDayRepository>().SaveDay(new Day(profile.GetId(), 1, start)),
+            };
+            AppContainer.Instance.Resolve<ILogBookEntryRepository>().Save(entry);
+
+            // the logbook popup's Edit hands it to the add-entry screen's view model, behind the retirement check
+            using (var scope = AppContainer.Instance.BeginLifetimeScope())
+            {
+                var add = scope.Resolve<AddEntryViewModel>();
+                add.SetDataOnViewModel(new EditEntryData(DataEntryMode.Edit, entry));
+                Assert.Equal(BgEvent.Bedtime, add.BgEventViewModel.SelectedValue);
+                Assert.Contains(add.BgEventViewModel.AllowedBgEventValues, item => item.Value == BgEvent.Bedtime);
+            }
         }
     }
 }

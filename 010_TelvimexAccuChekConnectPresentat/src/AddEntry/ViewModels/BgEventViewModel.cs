@@ -137,7 +137,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
 
             SelectedValue = logBookEntry.BgEventValue;
             // Only a three-day test or a tip test not yet completed can take readings, and an
-            // edited entry qualifies only if it already belongs to a test.
+            // edited entry qualifies only if it already belongs to a test of the active type.
             CanIncludeInStructuredTest = ActiveTestExists() &&
                 (IsActiveTestThreeDay() || IsActiveTestIncompleteTipTest()) &&
                 (IsAdding(mode) || IsEditingAndPartOfTest(mode));
@@ -210,7 +210,7 @@ namespace Telvimex.AccuChekConnect.Presentation.AddEntry.ViewModels
         private bool IsEditingAndPartOfTest(DataEntryMode mode)
         {
             return (mode == DataEntryMode.Edit || mode == DataEntryMode.RecommendationAdditionalDetails) && 
-            LogBookEntry.StructuredTestType!=StructuredTestType.None;
+            LogBookEntry.StructuredTestType==_activeTest.Type;
         }
 
         /// <summary>
