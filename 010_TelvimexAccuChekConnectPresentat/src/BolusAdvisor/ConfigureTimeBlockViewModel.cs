@@ -211,12 +211,12 @@ namespace Telvimex.AccuChekConnect.Presentation.BolusAdvisor
         }
 
         /// <summary>
-        /// Deletes by a block rebuilt from the fields; it carries _id, so the stored block is
-        /// matched even after its values were changed on screen.
+        /// Deletes the stored block handed in through SetData, so fields changed or cleared on
+        /// screen do not matter.
         /// </summary>
         private void Delete()
         {
-            var entriesToDelete = FromViewModel();
+            var entriesToDelete = _data;
             _timeBlocksRepository.DeleteTimeBlock(entriesToDelete);
             _navigator.GoBack();
         }

@@ -107,6 +107,22 @@ namespace Telvimex.Tests.AdvisorApp
         }
 
         [Fact]
+        public void ATimeBlockIsDeletedEvenWithOneOfItsFieldsCleared()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            RunWizard(host, "80", "140");
+            host.Tap("settingsLayout");
+            host.Tap("timeBlocksItem");
+            host.Tap("time_blocks_add");
+            host.Tap("time_block_save");
+            host.Tap("00:00");
+            host.Type("time_block_sensitivity_insulin", "");
+            host.Tap("time_block_delete");
+            Assert.StartsWith("TimeBlockSettingsActivity", host.Screen());
+            Assert.Equal(new Time(6, 0), Resolve<ITimeBlockRepository>().GetTimeBlocks().Single().DesiredTime);
+        }
+
+        [Fact]
         public void AdviceForAHighReadingWithAMealThenItsBolusLowersTheNextCorrection()
         {
             var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
