@@ -339,7 +339,7 @@ namespace Telvimex.AccuChekConnect.Presentation.ViewModels
 
         public bool IsBloodPressureDecimal
         {
-            get { return _userSettings.BloodPressureUnit == Core.DomainModel.Units.BloodPressureUnit.Mmhg; }
+            get { return _userSettings.BloodPressureUnit == Core.DomainModel.Units.BloodPressureUnit.Kpa; }
         }
 
         public bool IsWeightDecimal
