@@ -134,7 +134,8 @@ namespace Telvimex.AccuChekConnect.Presentation.LogBook
                 MenuItem.Instructions);
             _menuViewModel.ItemSelected += MenuViewModel_ItemSelected;
 
-            var filterOptionValues = EnumUtil.GetValues<LogBookFilterType>();
+            // LatestEntry is no filter: it matches no entry and has no name to show.
+            var filterOptionValues = EnumUtil.GetValues<LogBookFilterType>().Except(new[] { LogBookFilterType.LatestEntry });
             // With the advisor off, the Advice filter is not offered at all.
             if (!userSettings.AdvisorEnabled)
             {

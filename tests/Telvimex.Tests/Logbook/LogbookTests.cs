@@ -39,6 +39,7 @@ namespace Telvimex.Tests.Logbook
             host.Pick("logbook_list_filter", "1");
             host.Wait(TimeSpan.FromSeconds(1));
             Assert.Equal(new[] { "135\nmg/dL" }, ShownGlucose());
+            Assert.Equal(11, ((Spinner)host.View("logbook_list_filter")).Adapter.Count);
 
             host.Tap("135\nmg/dL");
             var details = host.Screen();
