@@ -18,12 +18,14 @@ namespace Telvimex.AccuChekConnect.Core
         /// </summary>
         private static readonly DateTime Jan_1_1970_Midnight_UTC = new DateTime (1970, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
+        [JsonProperty]
         [JsonConverter(typeof(TimeZoneIdConverter))]
         private readonly TimeZoneId _timeZone;
         /// <summary>
         /// Wall-clock time in _timeZone, always held as Unspecified kind so conversions read it as
         /// belonging to _timeZone rather than the device zone.
         /// </summary>
+        [JsonProperty]
         private DateTime _zonedDateTime;
 
         public TimeZoneId TimeZone

@@ -8,6 +8,8 @@ using Telvimex.AccuChekConnect.Core;
 using Telvimex.AccuChekConnect.Core.DomainModel.Reminders;
 using Telvimex.AccuChekConnect.Core.Persistence;
 using Telvimex.AccuChekConnect.Core.Reminders;
+using Telvimex.AccuChekConnect.Presentation;
+using Telvimex.AccuChekConnect.Presentation.Settings.Reminders;
 using Telvimex.Tests.Start;
 using Xunit;
 
@@ -141,6 +143,31 @@ namespace Telvimex.Tests.Reminders
             reminder.SetEndDate(noon.AddDays(7));
 
             Assert.Null(reminder.NextReminder(noon));
+        }
+
+        /// <summary>
+        /// An existing reminder's name and time, edited on its screen and not yet saved, survive the screen's state being
+        /// saved and restored into a fresh view model, and saving there updates the reminder.
+        /// </summary>
+        [Fact]
+        public void UnsavedEditsToAReminderSurviveTheScreensStateBeingSavedAndRestored()
+        {
+            var host = PhoneHostCollection.StartOn(PhoneHostCollection.FreshFolder());
+            host.Open("ConfigureReminderActivity");
+            host.Tap("save_button");
+            var repository = AppContainer.Instance.Resolve<IReminderRepository>();
+            var edited = AppContainer.Instance.Resolve<AndroidConfigureReminderViewModel>();
+            edited.SetData(repository.GetReminders().Single());
+            edited.Name = "Evening";
+            edited.Timestamp = edited.Timestamp.Mutate(hour: 21, minute: 30);
+
+            var restored = AppContainer.Instance.Resolve<AndroidConfigureReminderViewModel>();
+            ((ISerializeState) restored).DeserializeStateFrom(((ISerializeState) edited).GetSerializedState());
+
+            Assert.Equal("Evening", restored.Name);
+            Assert.Equal(edited.Timestamp, restored.Timestamp);
+            restored.SaveCommand.Execute(null);
+            Assert.Equal("Evening", repository.GetReminders().Single().GetName());
         }
 
         static DateTime Minute(DateTime time)

@@ -16,18 +16,31 @@ namespace Telvimex.AccuChekConnect.Core.DomainModel.Reminders
         public static string EmDash = '—'.ToString();
 
         private const int SnoozeLimit = 2;
+        [JsonProperty]
         private DateTimeWrapper _configuredTime;
+        [JsonProperty]
         private bool[] _chosenDays = new bool[7];
+        [JsonProperty]
         private bool _isEnabled = true;
+        [JsonProperty]
         private DateTimeWrapper _endDate;
+        [JsonProperty]
         private string _name;
+        [JsonProperty]
         private bool _snoozeEnabled;
+        [JsonProperty]
         private string _type;
+        [JsonProperty]
         private string _subtype;
+        [JsonProperty]
         private int _id;
+        [JsonProperty]
         private bool _vibrationEnabled;
+        [JsonProperty]
         private string _toneUriString;
+        [JsonProperty]
         private bool _isRepeating;
+        [JsonProperty]
         private int _snoozeCount;
         
         public WeeklyReminder()

@@ -14,8 +14,8 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
     using Newtonsoft.Json;
 
     /// <summary>
-    /// Android variant that keeps the last reminder handed in so screen state can be saved and
-    /// restored as JSON.
+    /// Android variant whose screen state, the reminder built from the screen's fields, is saved
+    /// and restored as JSON.
     /// </summary>
     public class AndroidConfigureReminderViewModel : ConfigureReminderViewModel, IAcceptData<IReminder>, IHasTimestamp, INotifyPropertyChanged, ISerializeState
     {
@@ -38,9 +38,10 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
 
         string ISerializeState.GetSerializedState()
         {
-            // Type names are written into the JSON so the concrete reminder type can be rebuilt
-            // from the interface.
-            return JsonConvert.SerializeObject(_data, new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects });
+            // The reminder is built from the screen's fields, so unsaved edits are kept. Type names
+            // are written into the JSON so the concrete reminder type can be rebuilt from the
+            // interface.
+            return JsonConvert.SerializeObject(_converter.FromViewModel(this), new JsonSerializerSettings { TypeNameHandling = TypeNameHandling.Objects });
         }
 
         void ISerializeState.DeserializeStateFrom(String serializedState)

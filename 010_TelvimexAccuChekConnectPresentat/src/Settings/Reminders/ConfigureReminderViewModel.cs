@@ -27,7 +27,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
         private readonly IReminderRepository _reminderRepository;
         private readonly IReminderScheduler _reminderScheduler;
         private readonly IAlarmBuilder _alarmBuilder;
-        private readonly ViewModelConverter _converter;
+        protected readonly ViewModelConverter _converter;
         private readonly IEventTracker _eventTracker;
 
         /// <summary>
@@ -237,7 +237,7 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
         /// Turns the screen fields back into a WeeklyReminder, including the id and enabled flag
         /// kept from SetData.
         /// </summary>
-        private class ViewModelConverter
+        protected class ViewModelConverter
         {
             public IReminder FromViewModel(ConfigureReminderViewModel viewModel)
             {
