@@ -20,7 +20,6 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
     public class AndroidConfigureReminderViewModel : ConfigureReminderViewModel, IAcceptData<IReminder>, IHasTimestamp, INotifyPropertyChanged, ISerializeState
     {
         private IRingtoneProvider _provider;
-        private IReminder _data;
 
         public AndroidConfigureReminderViewModel(
             IMenuViewModelFactory menuViewModelFactory,
@@ -57,7 +56,6 @@ namespace Telvimex.AccuChekConnect.Presentation.Settings.Reminders
 
         public override void SetData(IReminder other)
         {
-            _data = other;
             base.SetData(other);
 
             // The tone name is looked up from the ringtone provider rather than taken from a
