@@ -3,11 +3,6 @@ using Telvimex.Logging;
 
 namespace Telvimex.AccuChekConnect.BolusCalculator.Regression
 {
-    public interface ICalculatorRegressionTester
-    {
-        bool RunRegressionTest();
-    }
-
     /// <summary>
     /// Runs both fixed scenarios in order; the calculator is shared state, which is why each
     /// scenario resets it first.

@@ -11,11 +11,13 @@ namespace Telvimex.AccuChekConnect.Presentation.Reports
   {
     /// <summary>
     /// Gets a value indicating whether the lists is a row header.
+    /// Header rows are told apart from data rows by this flag.
     /// </summary>
     bool IsHeader { get; }
 
     /// <summary>
     /// Populates the cells of the entry row.
+    /// The row calls back into the populator with the method matching its kind.
     /// </summary>
     /// <param name="populator">Row cell populator.</param>
     void Populate(IRowPopulator populator);
